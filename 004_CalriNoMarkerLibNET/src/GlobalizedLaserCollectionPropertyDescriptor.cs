@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+
+using CalriNo.LECDefinitions;
+
+using CalriNo.LocalizedStrings;
+
+
+namespace CalriNo.MarkerLib.NET
+{
+	/// <summary>
+	/// Provides a localized property descriptor for the LaserCollection class
+	/// </summary>
+    public sealed class GlobalizedLaserCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	{
+		private LaserCollection collection;
+		internal List<Attribute> attributeList = new List<Attribute>();
+		private int index = -1;
+		private string localizedName = "";
+		private string localizedDescription = "";
+
+		#region Constructors
+        ///<summary>
+        /// Creates an instance of this class
+        ///</summary>
+		public GlobalizedLaserCollectionPropertyDescriptor(LaserCollection collection, int index)
+			: base("#" + index.ToString(), null)
+		{
+			this.collection = collection;
+			this.index = index;
+		}
+		#endregion
+
+		#region Override functions for LaserCollection objects
+		// Return the localized string that get displayed in the PropertyGrid 
+		public override string DisplayName
+		{
+			get
+			{
+				// The first lookup result is cached; if the lookup throws, the English fallback is
+				// cached and not retried.
+				if (this.localizedName == "")
+				{
+					string tmpLocalizedName;
+					try
+					{
+						tmpLocalizedName = LocStr.GetLocStr(1104);
+					}
+					catch (Exception)
+					{
+						tmpLocalizedName = "Laser";
+					}
+					this.localizedName = tmpLocalizedName;
+				}
+				// Shows as "Laser 1" for index 0, because the number is 1-based.
+				return this.localizedName + " " + (this.index + 1).ToString();
+			}
+		}
+		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
+		public override string Description
+		{
+			get
+			{
+				if (this.localizedDescription == "")
+				{
+					// The ".Comment" suffix makes the integer conversion fail, so the key itself
+					// becomes the description.
+					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
+					string tmpDescription;
+					try
+					{
+						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
+					}
+					catch (Exception)
+					{
+						tmpDescription = tmpCollection;
+					}
+					this.localizedDescription = tmpDescription;
+				}
+				return this.localizedDescription;
+			}
+		}
+		// List of attributes for attributing this sub-class of LaserCollection
+		public override System.ComponentModel.AttributeCollection Attributes
+		{
+			get 
+			{
+				// An empty attribute set hides the base attributes from the grid.
+				return new System.ComponentModel.AttributeCollection(null);
+			}
+		}
+		// Functions for collection
+
+        ///<summary>
+        /// overrides setting the value of the LaserCollection object to its default value
+        ///</summary>
+		public override bool CanResetValue(object component)
+		{
+			return true;
+		}
+        ///<summary>
+        /// gets the Type of the component this GlobalizedLaserCollectionPropertyDescriptor refers to
+        ///</summary>
+		public override Type ComponentType
+		{
+			get 
+			{
+				return this.collection.GetType();
+			}
+		}
+
+        ///<summary>
+        /// overrides retrieving the getting the value of the this object
+        ///</summary>
+		public override object GetValue(object component)
+		{
+			// The component argument is ignored. An index past the end of the collection throws
+			// here.
+			return this.collection[this.index];
+		}
+		// Is the collection read only?
+		public override bool IsReadOnly
+		{
+			get 
+			{ 
+				// The entry is read-only, so the empty SetValue is never relied on for edits.
+				return true;
+			}
+		}
+
+        ///<summary>
+        /// overrides retrieving the getting the index of this object
+        ///</summary>
+		public override string Name
+		{
+			get 
+			{
+				return "#" + this.index.ToString();
+			}
+		}
+
+        ///<summary>
+        /// overrides retrieving the Type of this object
+        ///</summary>
+		public override Type PropertyType
+		{
+			get 
+			{
+				return this.collection[index].GetType();
+			}
+		}
+
+        ///<summary>
+        /// overrides resetting the value of this object to default value
+        ///</summary>
+		public override void ResetValue(object component)
+		{
+		}
+
+        ///<summary>
+        /// override tying to set whether or not the value of this object should be serialized
+        ///</summary>
+		public override bool ShouldSerializeValue(object component)
+		{
+			return false;
+		}
+
+        ///<summary>
+        /// overrides setting the value for the the LaserCollection object
+        ///</summary>
+		public override void SetValue(object component, object value)
+		{
+		}
+		#endregion
+	}
+}

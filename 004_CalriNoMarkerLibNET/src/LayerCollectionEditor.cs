@@ -1,0 +1,309 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+
+using CalriNo;
+using CalriNo.MarkerLib;
+using CalriNo.LocalizedStrings;
+using LECLibrary;
+
+namespace CalriNo.MarkerLib.NET
+{
+	public class LayerCollectionEditor : UITypeEditor
+	{
+		/// <summary>
+		/// the editor service used to show the dialog
+		/// </summary>
+		private IWindowsFormsEditorService edSvc = null;
+
+        /// <summary>
+        /// The collection editor form
+        /// </summary>
+        private BaseCollectionEditorForm bcef = null;
+
+        /// <summary>
+        /// Initial collection version
+        /// </summary>
+        private LayerCollection originalcollection = null;
+
+        /// <summary>
+        /// working copy of the layers
+        /// </summary>
+        private LayerCollection clonedcollection = null; 
+
+        /// <summary>
+        /// we need atleast one layer
+        /// </summary>
+        private int minimumItemCount = 1;
+
+        /// <summary>
+        /// Edits the value
+        /// </summary>
+        /// <param name="context">context of the edit, contains the object this property editor belongs to</param>
+        /// <param name="provider">Can provide an IWindowsFormsService object</param>
+        /// <param name="value">the collection to edit</param>
+        /// <returns>new value for the property, fully readable for all objects involved</returns>
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            // Without a context, an owning instance or a service provider the dialog cannot be
+            // shown, so the value goes back unchanged.
+            if (context == null || context.Instance == null || provider == null)
+            {
+                return value;
+            }
+
+            originalcollection = value as LayerCollection;
+            if (originalcollection == null)
+            {
+                return value;
+            }
+
+            edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+            if (edSvc == null)
+            {
+                return value;
+            }
+
+            // All edits go to this copy, so Cancel can return the original with no changes in it.
+            this.clonedcollection = originalcollection.Clone();
+
+            bcef = new BaseCollectionEditorForm();
+            bcef.StartPosition = FormStartPosition.CenterParent;
+            // Starts at the size saved when this dialog last closed.
+            bcef.Size = CalriNo.MarkerLib.NET.Properties.Settings.Default.LayerCollectionEditorSize;
+            bcef.Text = LocStr.GetLocStr(3445);
+            bcef.CollectionListLabel = LocStr.GetLocStr(3447);
+            bcef.AddButtonText = LocStr.GetLocStr(3446);
+            bcef.CloneButtonText = LocStr.GetLocStr(4090);
+            bcef.SetCollection(clonedcollection);
+            // An empty collection starts with nothing selected, since there is no first item.
+            if (clonedcollection.Count > 0)
+            {
+                bcef.SelectedObjects = new object[] { clonedcollection[0] };
+            }
+            bcef.AddButtonClick += new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_AddButtonClick);
+            bcef.CloneButtonClick += new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_CloneButtonClick);
+            bcef.RemoveButtonClick += new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_RemoveButtonClick);
+            bcef.UpButtonClick += new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_UpButtonClick);
+            bcef.DownButtonClick += new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_DownButtonClick);
+            bcef.PropertyValueChanged += new LECLibrary.PropertyValueChangedEventHandler(bcef_PropertyValueChanged);
+            bcef.FormClosed += new FormClosedEventHandler(bcef_FormClosed);
+
+            // if the users changes settings in the property grid, chances are that some of those 
+            // settings have dependencies on other settings. For example changing a layer from bitmapped
+            // to symbolized will activate and inactivate a number of properties. The events in the property grid
+            // won't pickup those automatic changes, only the user inputs. So after each property change, update
+            // the visible and readonly status of properties
+            DialogResult dr = edSvc.ShowDialog(bcef);
+
+            // The size is saved whether the dialog was confirmed or cancelled.
+            CalriNo.MarkerLib.NET.Properties.Settings.Default.LayerCollectionEditorSize = bcef.Size;
+
+            // Only OK gives the edited copy back; any other result keeps the original object.
+            if (dr == DialogResult.OK)
+            {
+                return this.clonedcollection;
+            }
+
+            return originalcollection;
+        }
+
+        /// <summary>
+        /// Get the edit style
+        /// </summary>
+        /// <param name="context"></param>
+        /// <returns>Always modal</returns>
+        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+        {
+            return UITypeEditorEditStyle.Modal;
+        }
+
+        /// <summary>
+        /// Handler of the PropertyValueChanged event
+        /// </summary>
+        /// <param name="s">sender</param>
+        /// <param name="e">event args</param>
+        private void bcef_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+        {
+            bool updatetreeviewlabels = false;
+
+            // check if name got changed
+            if (e.ChangedItem.Label.Equals(LocStr.GetLocStr(219)))
+            {
+                updatetreeviewlabels = true;
+            }
+
+
+            // update browsable status of the property fields
+            foreach (Layer lab in this.clonedcollection)
+            {
+                lab.ManageBrowsableProps(new LECPropertyEventArgs(new object[] { lab }, null, string.Empty));
+            }
+
+            // update tree view labels if needed
+            if (updatetreeviewlabels == true)
+            {
+                bcef.RefreshTreeViewLabels(this.clonedcollection);
+            }
+        }
+
+        /// <summary>
+        /// Handles the event where the user clicks on the add item button
+        /// </summary>
+        /// <param name="sender">sender of the event</param>
+        /// <param name="items">arguments indicating which items are selected</param>
+        /// <param name="e">empty EventArgs object</param>
+        private void bcef_AddButtonClick(object sender, object[] items, EventArgs e)
+        {
+            // Layers have no count limit and are created without a parent object.
+            Layer layer = new Layer();
+            this.clonedcollection.Add(layer);
+            bcef.SetCollection(this.clonedcollection);
+
+            // focus onto the new item
+            bcef.SelectedObjects = new object[] { layer };
+        }
+
+        /// <summary>
+        /// Handles the event where the user clicks on the clone item button
+        /// Clones the layer that is passed through the first argument
+        /// </summary>
+        /// <param name="sender">sender of the event</param>
+        /// <param name="items">arguments indicating which items are selected</param>
+        /// <param name="e">empty EventArgs object</param>
+        private void bcef_CloneButtonClick(object sender, object[] items, EventArgs e)
+        {
+            Layer layer = null;
+
+            // Only a single selected layer is cloned; otherwise a new default layer is added.
+            if (items != null && items.Length == 1 && items[0] != null && items[0] is Layer)
+            {
+                // clone the layer
+                layer = (items[0] as Layer).Clone();
+            }
+            else
+            {
+                layer = new Layer();
+            }
+
+            this.clonedcollection.Add(layer);
+            bcef.SetCollection(this.clonedcollection);
+
+            // focus onto the new item
+            bcef.SelectedObjects = new object[] { layer };
+        }
+
+        /// <summary>
+        /// Handles the event where the user clicks on the remove item button
+        /// </summary>
+        /// <param name="sender">sender of the event</param>
+        /// <param name="items">arguments indicating which items are selected</param>
+        /// <param name="e">empty EventArgs object</param>
+        private void bcef_RemoveButtonClick(object sender, object[] items, EventArgs e)
+        {
+            if (items == null)
+            {
+                return;
+            }
+
+            // remove items included in the array of objects
+            foreach (Layer o in items)
+            {
+                if (o != null)
+                {
+                    if (this.clonedcollection.IndexOf(o) >= this.minimumItemCount)
+                    {
+                        this.clonedcollection.Remove(o);
+                    }
+                }
+            }
+            
+            bcef.SetCollection(this.clonedcollection);
+        }
+
+        /// <summary>
+        /// Handles the event where the user clicks on the up item button
+        /// </summary>
+        /// <param name="sender">sender of the event</param>
+        /// <param name="items">arguments indicating which items are selected</param>
+        /// <param name="e">empty EventArgs object</param>
+        private void bcef_UpButtonClick(object sender, object[] items, EventArgs e)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            if (items.Length != 1)
+            {
+                return;
+            }
+            Layer layer = items[0] as Layer;
+            if (layer == null)
+            {
+                return;
+            }
+            // Moving up from index 0 gives -1, which is clamped to 0, so the first layer stays
+            // where it is.
+            int index = this.clonedcollection.IndexOf(layer) - 1;
+            if (index < 0) { index = 0; }
+
+            // The item is removed before it is inserted, so the index counts from the collection
+            // without it.
+            this.clonedcollection.Remove(layer);
+            this.clonedcollection.Add(layer, index);
+            bcef.RefreshCollection(this.clonedcollection);
+        }
+
+        /// <summary>
+        /// Handles the event where the user clicks on the down item button
+        /// </summary>
+        /// <param name="sender">sender of the event</param>
+        /// <param name="items">arguments indicating which items are selected</param>
+        /// <param name="e">empty EventArgs object</param>
+        private void bcef_DownButtonClick(object sender, object[] items, EventArgs e)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            if (items.Length != 1)
+            {
+                return;
+            }
+            Layer layer = items[0] as Layer;
+            if (layer == null)
+            {
+                return;
+            }
+            // Example with 3 items: index 0 goes to 1; index 1 is clamped to 2 and appended at the
+            // end; the last item stays last.
+            int index = this.clonedcollection.IndexOf(layer) + 1;
+            if (index >= this.clonedcollection.Count - 1) {index = this.clonedcollection.Count - 1;}
+
+            this.clonedcollection.Remove(layer);
+            this.clonedcollection.Add(layer, index);
+            bcef.RefreshCollection(this.clonedcollection);
+        }
+
+        /// <summary>
+        /// the form is closed, unregister events
+        /// </summary>
+        /// <param name="sender">event sender</param>
+        /// <param name="e">event arguments</param>
+        private void bcef_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            // Handlers are detached so the form holds no references to this editor after it
+            // closes.
+            bcef.AddButtonClick -= new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_AddButtonClick);
+            bcef.RemoveButtonClick -= new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_RemoveButtonClick);
+            bcef.UpButtonClick -= new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_UpButtonClick);
+            bcef.DownButtonClick -= new CalriNo.BaseCollectionEditorForm.CollectionChangeHandler(bcef_DownButtonClick);
+            bcef.PropertyValueChanged -= new LECLibrary.PropertyValueChangedEventHandler(bcef_PropertyValueChanged);
+            bcef.FormClosed -= new FormClosedEventHandler(bcef_FormClosed);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace CalriNo.LECCommonLib
+{
+    // Type of communications client.
+    public enum ClientType
+    {
+        /// <summary>
+        /// Zero is ds_Default. Values 8 and 9 are files rather than live connections, yet they
+        /// share one numbering with the devices.
+        /// </summary>
+        ds_Default                          =   0,
+        ds_RS232                            =   1,
+        ds_LAN                              =   2,
+        ds_USB                              =   3,
+        ds_DeviceLAN                        =   4,
+        ds_DevicePCIe                       =   5,
+        ds_DeviceUSB                        =   6,
+        ds_DeviceFPGA                       =   7,   // FPGA (Xilinix)
+        ds_BinaryFile                       =   8,   // Binary file from MCL/VO file
+        ds_TextFile                         =   9,
+        ds_DeviceEVRARIA                        =   10,
+        ds_DeviceObreRen                  =   11
+    }
+}

@@ -1,0 +1,13 @@
+namespace CalriNo.LECCommonLib
+{
+    /// <summary>
+    /// Zero is cpm_Unassigned, so a default value leaves the port unassigned.
+    /// </summary>
+    public enum LECCOMPortMode
+    {
+        cpm_Unassigned                      =   0,
+        cpm_Motion                          =   1,
+        cpm_API                             =   2,
+        cpm_Pendant                         =   3
+    }
+}

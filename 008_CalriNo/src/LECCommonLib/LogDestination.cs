@@ -1,0 +1,17 @@
+using System;
+
+namespace CalriNo.LECCommonLib
+{
+    [Flags]
+    public enum LogDestination
+    {
+        /// <summary>
+        /// Each destination is one bit of the top byte; OR them together to log to several
+        /// destinations at once.
+        /// </summary>
+        LocalLogFile                       =   0x01000000,
+        Debug                              =   0x02000000,
+        Syslog                             =   0x04000000,
+        SerialOut                          =   0x08000000
+    }
+}

@@ -1,0 +1,12 @@
+namespace CalriNo.LECCommonLib
+{
+    public enum LogMemoryOp
+    {
+        /// <summary>
+        /// Zero disables memory logging. lmo_FlushLogLists is an operation, not a state.
+        /// </summary>
+        lmo_Disable                        =   0,
+        lmo_Enable                         =   1,
+        lmo_FlushLogLists                  =   2
+    }
+}

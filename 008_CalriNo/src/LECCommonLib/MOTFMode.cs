@@ -1,0 +1,13 @@
+namespace CalriNo.LECCommonLib
+{
+    public enum MOTFMode
+    {
+        /// <summary>
+        /// Even values use an encoder and odd values simulate it; 2 and 3 are the circular modes.
+        /// </summary>
+        mm_Encoder_Linear           =  0,
+        mm_Simulated_Linear         =  1,
+        mm_Encoder_Circular         =  2,
+        mm_Simulated_Circular       =  3
+    }
+}

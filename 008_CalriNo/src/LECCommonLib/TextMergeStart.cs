@@ -1,0 +1,12 @@
+namespace CalriNo.LECCommonLib
+{
+    /// <summary>
+    /// Zero, the default, starts the merge at the first line.
+    /// </summary>
+    public enum TextMergeStart
+    {
+        tms_FirstLine                       =   0,
+        tms_LineNumber                      =   1,
+        tms_Bookmark                        =   2
+    }
+}

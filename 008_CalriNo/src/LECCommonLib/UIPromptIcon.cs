@@ -1,0 +1,12 @@
+namespace CalriNo.LECCommonLib
+{
+    public enum UIPromptIcon
+    {
+        /// <summary>
+        /// These values equal the Win32 MessageBox icon flags for error, warning and information.
+        /// </summary>
+        upi_Error                           =   0x00000010,
+        upi_Warning                         =   0x00000030,
+        upi_Information                     =   0x00000040
+    }
+}

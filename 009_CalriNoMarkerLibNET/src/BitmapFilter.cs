@@ -1,0 +1,84 @@
+using CalriNo.LECDefinitions;
+using System.Drawing;
+using System.IO;
+
+namespace CalriNo.MarkerLib.NET
+{
+	/// <summary>
+	/// Bitmap file filter. Uses GDI+
+	/// </summary>
+	public sealed class BitmapFilter
+	{
+		#region Singleton
+		/// <summary>
+		/// Created once by the static constructor; the public constructor still allows separate
+		/// instances with their own LastError.
+		/// </summary>
+		private static readonly BitmapFilter instance;
+
+		static BitmapFilter()
+		{
+			instance = new BitmapFilter();
+		}
+		#endregion
+
+		#region Construction
+		private string lastError = string.Empty;
+
+		/// <summary>
+		/// Default constructor
+		/// </summary>
+		public BitmapFilter() { }
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// Retrieves the single instance of this class
+		/// </summary>
+		public static BitmapFilter Instance
+		{
+			get { return instance; }
+		}
+
+		/// <summary>
+		/// Get/set the last error that occurred
+		/// </summary>
+		public string LastError
+		{
+			get { return lastError; }
+			set { lastError = value; }
+		}
+		#endregion
+
+		#region Interface
+		// this file version is a generic guess used to sort file types.
+		public LECResponse GetVersion(string fileName, out GraphicFileFormat fileVersion, out FileMeasurementUnits measurementUnits)
+		{
+			// Every file is reported as Bmp with undefined units, whatever its name or contents.
+			fileVersion = GraphicFileFormat.Bmp;
+			measurementUnits = FileMeasurementUnits.Undefined;
+			return LECResponse.Ok;
+		}
+
+		public LECResponse ReadFile(string fileName, ref Bitmap b)
+		{
+			// Missing files are reported with a localized message rather than letting the Bitmap
+			// constructor throw.
+			if (!File.Exists(fileName))
+			{
+				LastError = LocalizedStrings.LocStr.GetLocStr(3450);
+				return LECResponse.CannotOpenFile;
+			}
+
+			// An unreadable or unsupported image makes the Bitmap constructor throw, so the null
+			// check below never fails.
+			b = new Bitmap(fileName);
+			if (b == null)
+				return LECResponse.FileDataTypeNotSupported;
+
+			return LECResponse.Ok;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,68 @@
+using System.Drawing;
+using System.Drawing.Design;
+
+namespace CalriNo.MarkerLib.NET
+{
+    /// <summary>
+    /// Shows an icon for the two-dimensional origin value; it offers no editing of its own.
+    /// </summary>
+    public  class LocationOrigin2DEditor : UITypeEditor 
+    {
+        public override bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return true;
+        }
+        public override void PaintValue(PaintValueEventArgs pe)
+        {
+            if (!(pe.Value is LECDefinitions.LocationOrigin2D))
+            {
+                return;
+            }
+
+            Bitmap bitmap = null;
+            LECDefinitions.LocationOrigin2D lo = (LECDefinitions.LocationOrigin2D)pe.Value;
+
+            // Each of the nine grid positions maps to its own icon; other values fall through to a
+            // null bitmap and paint nothing.
+            switch (lo)
+            {
+                case LECDefinitions.LocationOrigin2D.LOC_2D_CENTER_CENTER:
+                    bitmap = MarkerLib.NET.Properties.Resources.centercenter;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_BOTTOM_LEFT:
+                    bitmap = MarkerLib.NET.Properties.Resources.bottomleft;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_MIDDLE_LEFT:
+                    bitmap = MarkerLib.NET.Properties.Resources.middleleft;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_TOP_LEFT:
+                    bitmap = MarkerLib.NET.Properties.Resources.topleft;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_TOP_MIDDLE:
+                    bitmap = MarkerLib.NET.Properties.Resources.topmiddle;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_TOP_RIGHT:
+                    bitmap = MarkerLib.NET.Properties.Resources.topright;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_MIDDLE_RIGHT:
+                    bitmap = MarkerLib.NET.Properties.Resources.middleright;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_BOTTOM_RIGHT:
+                    bitmap = MarkerLib.NET.Properties.Resources.bottomright;
+                    break;
+                case LECDefinitions.LocationOrigin2D.LOC_2D_BOTTOM_MIDDLE:
+                    bitmap = MarkerLib.NET.Properties.Resources.bottommiddle;
+                    break;
+            }
+            if (bitmap == null)
+            {
+                return;
+            }
+
+            pe.Graphics.DrawImage(bitmap, pe.Bounds);
+            // The bitmap comes from a new resource fetch each time, so it is disposed after
+            // drawing.
+            bitmap.Dispose();
+        }
+    }
+}
