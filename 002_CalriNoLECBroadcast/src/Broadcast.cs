@@ -3,6 +3,8 @@ using System.Net;
 using System.Collections;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.ELDELIACommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECBroadcast
 {

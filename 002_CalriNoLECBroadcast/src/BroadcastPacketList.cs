@@ -9,6 +9,8 @@ namespace CalriNo.LECBroadcast
 
 	using CalriNo.LECDefinitions;
 	using CalriNo.LECCommonLib;
+	using CalriNo.ELDELIACommonLib;
+	using CalriNo.SolbeLia;
 
 	/// <summary>
 	/// BroadcastPacketList - class that is used to hold the SysInfoData and StateInfoData received from 
@@ -299,7 +301,7 @@ namespace CalriNo.LECBroadcast
 								AdvertiseEventArgs e	= 
 									new AdvertiseEventArgs(localPacket.GetDataType().ToString(), 
 									localPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
-									localPacket.ServerAddress,  (uint)AdvertiseEventType.ADEVT_CHANGED_SERVER);
+									localPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseUpdateSysInfo);
 
 								// Handlers run while the list lock is held, so a handler that
 								// waits on another thread touching this list can deadlock.
@@ -310,7 +312,7 @@ namespace CalriNo.LECBroadcast
 								AdvertiseEventArgs e	= 
 									new AdvertiseEventArgs(localPacket.GetDataType().ToString(), 
 									localPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
-									localPacket.ServerAddress,  (uint)AdvertiseEventType.ADEVT_CHANGED_STATE);
+									localPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseUpdateStatInfo);
 
 								onAdvertiseEvent(this, e);
 							}
@@ -334,7 +336,7 @@ namespace CalriNo.LECBroadcast
 					{
 						AdvertiseEventArgs e	= new AdvertiseEventArgs(newPacket.GetDataType().ToString(), 
 							 				  	newPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
-												newPacket.ServerAddress,  (uint)AdvertiseEventType.ADEVT_NEW_SERVER);
+												newPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseAddSysInfo);
 						
 						onAdvertiseEvent(this, e);
 					}
@@ -342,7 +344,7 @@ namespace CalriNo.LECBroadcast
 					{
 						AdvertiseEventArgs e	= new AdvertiseEventArgs(newPacket.GetDataType().ToString(), 
 												newPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
-												newPacket.ServerAddress,  (uint)AdvertiseEventType.ADEVT_NEW_STATE);
+												newPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseAddStatInfo);
 						
 						onAdvertiseEvent(this, e);
 					}

@@ -9,6 +9,8 @@ namespace CalriNo.LECBroadcast
 
 	using CalriNo.LECDefinitions;
 	using CalriNo.LECCommonLib;
+	using CalriNo.ELDELIACommonLib;
+	using CalriNo.SolbeLia;
 
 	/// <summary>
 	/// DeviceBroadcastPacket class that contains a broadcast of a device on the network.
@@ -142,7 +144,7 @@ namespace CalriNo.LECBroadcast
 					{
 						sysInfoData.StateCode	= ConnectionStatus.NOT_AVAILABLE;
 						e = new AdvertiseEventArgs(GetDataType().ToString(), ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
-												   ServerAddress,  (uint)AdvertiseEventType.ADEVT_CHANGED_SERVER);
+												   ServerAddress,  (uint)AdvertiseCodes.AdvertiseUpdateSysInfo);
 					}
 
 

@@ -8,6 +8,8 @@ namespace CalriNo.LECBroadcast
 
 	using CalriNo.LECDefinitions;
 	using CalriNo.LECCommonLib;
+	using CalriNo.ELDELIACommonLib;
+	using CalriNo.SolbeLia;
 
 	/// <summary>
 	/// ListenThread - class that derives from BaseThread and is used to listen to broadcast

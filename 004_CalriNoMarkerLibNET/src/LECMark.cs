@@ -54,7 +54,6 @@ namespace CalriNo.MarkerLib.NET
 		/// </summary>
 		protected float[] outlineList;
 		protected float[] outlineDisplayList;
-		protected float[] outlineBackupList;
 		private float[] fillDisplayList;
 		private int leadinXJump;
 		private int leadinYJump;
@@ -5975,41 +5974,6 @@ namespace CalriNo.MarkerLib.NET
 			affineTransformArray[3] = D;
 			affineTransformArray[4] = Xo;
 			affineTransformArray[5] = Yo;
-		}
-
-		/// <summary>
-		/// Deep copy so later edits to the outline do not reach the backup.
-		/// </summary>
-		internal void BackupOutlineList()
-		{
-			if (OutlineList == null || OutlineList.Length == 0)
-				return;
-
-			outlineBackupList = new float[OutlineList.Length];
-			Buffer.BlockCopy(OutlineList, 0, outlineBackupList, 0, 
-				OutlineList.Length*sizeof(float));
-		}
-
-		/// <summary>
-		/// Restores once; the backup is dropped afterwards, so a second call returns false.
-		/// </summary>
-		internal bool RestoreBackupOutlineList()
-		{
-			if (outlineBackupList == null || outlineBackupList.Length == 0)
-				return false;
-
-			//Restore outline list from backup.
-			OutlineList = new float[outlineBackupList.Length];
-			Buffer.BlockCopy(outlineBackupList, 0, OutlineList, 0,
-				outlineBackupList.Length*sizeof(float));
-
-			//Destroy backup object.
-			outlineBackupList = null;
-
-			//Redetermine bounding box.
-			this.boundingRectangle = drawingutils.GetBoundingRectF(OutlineList);
-			
-			return true;
 		}
 
 		/// <summary>

@@ -190,16 +190,22 @@ namespace CalriNo.LECDefinitions
     public enum ConnectionStatus
     {
         Status_Available = 0x000,   
+        ADVERT_NUL = Status_Available,
         Status_StreamClient = 0x001,
+        CONTROLLED = Status_StreamClient, InUseByMe = Status_StreamClient,
         Status_ConnectedHere = 0x002,
+        CONNECTED = Status_ConnectedHere, InUse = Status_ConnectedHere,
         Status_StandAloneClient = 0x004,
         Status_Restarting = 0x008,
         Status_Waiting = 0x010,
         Status_Pausing = 0x020,
         Status_WaitingTCP = 0x040,
         Status_NotAvailable = 0x080,
+        NOT_AVAILABLE = Status_NotAvailable, AdvertOutofDate = Status_NotAvailable,
         Status_Error = 0x100,
+        WrongCommsVer = Status_Error,
         Status_NotFound = 0x200,
+        Lost = Status_NotFound,
         Status_FPGAFirmwareError = 0x400,
         Status_LocalIOClient = 0x800,
         Status_LocalIOJobLoading = 0x1000,
@@ -214,7 +220,9 @@ namespace CalriNo.LECDefinitions
         Disconnected,
         DisconnectedBusy,
         Lost,
-        NotFound
+        NotFound,
+        NetworkConnectionInUseByMe = Connected, NetworkConnectionInUse = ConnectedBusy, NetworkConnectionClear = Disconnected, NetworkConnectionLost = Lost,
+        NetworkConnectionWrongCommsVer = 7, NetworkConnectionClearOutOfDate = 8, NetworkConnectionRemove = 9,
     }
 
     public enum ContourMode

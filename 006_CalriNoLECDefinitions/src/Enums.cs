@@ -206,24 +206,35 @@ namespace CalriNo.LECDefinitions
     public enum LECResponse
     {
             Success = 0, JobIdle = 1, Busy = 2, NoJob = 3, InControl = 4, NotInControl = 5,
+            OK = Success, LEC_OK = Success, No_Error = Success, LEC_SUCCESS = Success, REP_SUCCESS = Success, None = Success,
             LicenseUnavailable = 6, LicenseAccessDenied = 7, BadCommand = 8, BadArg = 9, ArgOutOfRange = 10,
             UnknownTimeZone = 11, TimeZoneError = 12, BadConversion = 13, RegistryError = 14,
             TimeZoneFileError = 15, ResetInterlock = 16, ListNotOpen = 17, ListAlreadyOpen = 18, BadData = 19,
+            LEC_LIST_ID_ERROR = BadArg, LEC_LIST_EMPTY = NoData,
             APIException = 20, JobAborting = 21, FPGALoadFail = 22, JobManagerInitFail = 23, LaserLoadFail = 24,
             LensLoadFail = 25, PMLoadFail = 26, MotionLoadFail = 27, HostManagerInitFail = 28, InvalidIPAddress = 29,
             DataUnknown = 30, BadChecksum = 31, NetworkShareNotConnected = 32,
             WNetAddConnectionFail = 33, UnknownNetworkError = 34, APICommandTimeout = 35,
             ExternalProcessFail = 36, DLLLoadFail = 37, NoAdapter = 38,
+            PROG_MEM_ERROR = ExternalProcessFail, REP_LAUNCH_HELP_FAILED = ExternalProcessFail,
+            NO_VALID_ADAPTER = NoAdapter, NO_NET_ADAPTER = NoAdapter,
             AddIPAddressFailure = 39, BadAPIResponse = 40, CannotCreateSocket = 41, CannotConnectSocket = 42,
+            Not_Connected = CannotConnectSocket,
             CannotGetFPGABufInfo = 43, CannotGetFPGABuf = 44, CannotWriteFPGABuf = 45, FPGAException = 46,
             FTPConnectionError = 47, FileAlreadyExists = 48, UnknownOS = 49, SocketException = 50,
+            Communication_Failed = SocketException,
+            LEC_COMMS_ERROR = SocketException,
             ProcessTimeout = 51, DeviceNotFound = 52, LoginInProgress = 53, APIClientInControl = 54,
+            LEC_ERROR_NO_PRINTDEST = DeviceNotFound,
+            LEC_BAD_BELVEVO_NAME = DeviceNotFound,
             StreamClientInControl = 55, CannotConnectToAPI = 56, ReadFail = 57, StreamBufferFull = 58,
+            ERROR_RECEIVING = ReadFail,
             NoConfigRecord = 59, OperationCanceled = 60, NoData = 61, InitializationError = 62,
             FailToCreateServiceThread = 63, CannotOpenDevice = 64, SegmentFull = 65, 
             MarkerLibraryNotInitialized = 66, RingBufferNotInitialized = 67, AccessDenied = 68,
             RequiresUACElevation = 69, NotAllowed = 70, NoLaserConfig = 71, NoLensConfig = 72,
             OutOfMemory = 73, LensTableNotFound = 74, HostInControlInitError = 75, NoBytesRead = 76,
+            No_Response = NoBytesRead,
             WritePending = 77, NoLicenseContainer = 78, WIBUServerError = 79, ServerNotFound = 80,
             TemporarilyUnreachable = 81, ServerFormatError = 82, ClientError = 83, NoPen = 84, RegistryKeyNotFound = 85,
             NoPixels = 86, BufferOverrun = 87, LicenseKeyAlreadyUsed = 88, PastEndOfFile = 89, FileIsReadOnly = 90,
@@ -236,8 +247,10 @@ namespace CalriNo.LECDefinitions
             NoFilesFound = 100, NoDrive = 101, JobAlreadyLoaded = 102, TooManyObjects = 103, NoObject = 104,
             JobException = 105, NotInHostControl = 106, WrongHostType = 107, ErrorJobBusy = 108, NoActiveJob = 109,
             ErrorSoftware = 110, LoadFail = 111, NoObjects = 112, WriteFail = 113, JobFileFormat = 114,
+            LEC_ERROR_PRINT = WriteFail,
             FileException = 115, UnknownObject = 116, UnknownType = 117, NotSupported = 118, NotAvailable = 119,
             FPGADataFail = 120, FileNotFound = 121, FileCreationError = 122, WriteFileFail = 123, PathNotFound = 124,
+            FILE_NOT_FOUND = FileNotFound,
             NotInCacheMode = 125, NotWaitingForStartMark = 126, MotionNotHomed = 127, No3DModel = 128,
             /// <summary>
             /// 134 to 199 are unassigned.
@@ -249,6 +262,7 @@ namespace CalriNo.LECDefinitions
 
             //Port
             CannotCreatePort = 206, CannotOpenPort = 207, PortNotOpen = 208, PortTimeout = 209, WrongPortNumber = 210,
+            INVALID_CONNECTION = PortNotOpen,
 
             //Vector
             WrongObjectType = 211, AxisNotConfigured = 212, TextBufferOverrun = 213,

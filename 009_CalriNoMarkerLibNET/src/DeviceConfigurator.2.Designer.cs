@@ -796,14 +796,6 @@ namespace CalriNo.MarkerLib.NET
 
         #region Events
 
-        /// <summary>
-        /// CalriNo.MarkerLib.NET.DeviceConfigurator.ConfigurationChangedEventHandler
-        /// </summary>
-        public delegate void ConfigurationChangedEventHandler(System.Object sender, Boolean pendingChanges);
-        /// <summary>
-        /// CalriNo.MarkerLib.NET.DeviceConfigurator.ConfigurationCompleteEventHandler
-        /// </summary>
-        public delegate void ConfigurationCompleteEventHandler(System.Object sender, LECResponse result);
 
         /// <summary>
         /// CalriNo.MarkerLib.NET.DeviceConfigurator.UIEventHandler

@@ -21,41 +21,6 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         private List<object> selectedObjects = new List<object>();
 
-        private IContainer components;
-        private TreeView treeViewCategories;
-        private ComboBox comboBoxCurrentDevice;
-        private ImageList imageList;
-        private SplitContainer splitContainer;
-        private WizardTabControl wizardTabControl;
-        private TabPage tabPageBlank;
-        private TabPage tabPageLaser;
-        private Label labelError;
-        private Button button1;
-        private TreeView treeViewLaserList;
-        private Label labelSelectedLaser;
-        private PropertyGrid propertyGrid;
-        private Button buttonSaveLogToFile;
-        private RichTextBox richTextBoxLog;
-        private TreeView treeViewLensList;
-        private Label labelSelectedLens;
-        private ComboBox comboBoxLensFileSource;
-        private ComboBox comboBoxLaserFileSource;
-        private TabPage tabPageLens;
-        private TabPage tabPageError;
-        private TabPage tabPageDebug;
-        private TabPage tabPagePropertyGrid;
-        private TabPage tabPageSaveSettings;
-        private Panel panel2;
-        private Panel panel1;
-        private Panel panel3;
-        private Panel panel5;
-        private Panel panel4;
-        private TabPage tabPageMotion;
-        private TreeView treeViewMotionList;
-        private Panel panel6;
-        private ComboBox comboBoxMotionFileSource;
-        private Panel panel7;
-        private Label labelSelectedMotion;
 
         /// <summary>
         /// The flag tells subscribers whether configuration has finished. ChangeSelection always

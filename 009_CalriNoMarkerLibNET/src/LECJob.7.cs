@@ -582,6 +582,31 @@ namespace CalriNo.MarkerLib.NET
 					new LECJobEventArgs(LECJobEventType.OnObjectSegmentSelect, new LECBase[] { selectedObjectList[0] }, this));
 		}
 
+        /// <summary>
+        /// Restore the last outline list if available
+        /// </summary>
+        internal bool RestoreBackupOutline() {
+            // Undo works only when exactly one mark is selected (see GetNodeEditTarget).
+            LECMark seg = GetNodeEditTarget();
+            if (seg == null) return false;
+            // The old area is invalidated before the restore and the new area after it, so both
+            // the previous and the restored outline get repainted.
+            drawingControl.Invalidate(this.SelectedObjectsClipRectangleWithHandles, false);
+            // Returns false without repainting again or raising an event when the mark has no
+            // backup to restore.
+            if (seg.RestoreBackupOutlineList() == false)
+                return false;
+
+            // The restored outline list must be re-rendered before the handles are rebuilt,
+            // because the bounding rectangle comes from the rendered result.
+            seg.RenderPolySegmentList();
+            PrepareHandles(convertWorldToScreenMatrix, SelectedObjectsBoundingRectangle);
+            drawingControl.Invalidate(this.SelectedObjectsClipRectangleWithHandles, false);
+            LECLibrary.Instance.ManagedJobEvent(ContainingControl, new LECJobEventArgs(
+                LECJobEventType.OnJobUndo, new LECBase[] { seg }, this));
+            return true;
+        }
+
 		/// <summary>
 		/// Find the target for node editing. Return null if non-existent.
 		/// </summary>

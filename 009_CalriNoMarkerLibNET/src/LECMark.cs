@@ -59,6 +59,7 @@ namespace CalriNo.MarkerLib.NET
 
 		protected float[] outlineList;
 		protected float[] outlineDisplayList;
+		protected float[] outlineBackupList;
 
 		private float[] fillDisplayList;
 
@@ -2080,5 +2081,40 @@ namespace CalriNo.MarkerLib.NET
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Deep copy so later edits to the outline do not reach the backup.
+		/// </summary>
+		internal void BackupOutlineList()
+		{
+			if (OutlineList == null || OutlineList.Length == 0)
+				return;
+
+			outlineBackupList = new float[OutlineList.Length];
+			Buffer.BlockCopy(OutlineList, 0, outlineBackupList, 0, 
+				OutlineList.Length*sizeof(float));
+		}
+
+		/// <summary>
+		/// Restores once; the backup is dropped afterwards, so a second call returns false.
+		/// </summary>
+		internal bool RestoreBackupOutlineList()
+		{
+			if (outlineBackupList == null || outlineBackupList.Length == 0)
+				return false;
+
+			//Restore outline list from backup.
+			OutlineList = new float[outlineBackupList.Length];
+			Buffer.BlockCopy(outlineBackupList, 0, OutlineList, 0,
+				outlineBackupList.Length*sizeof(float));
+
+			//Destroy backup object.
+			outlineBackupList = null;
+
+			//Redetermine bounding box.
+			this.boundingRectangle = drawingutils.GetBoundingRectF(OutlineList);
+			
+			return true;
+		}
 	}
 }

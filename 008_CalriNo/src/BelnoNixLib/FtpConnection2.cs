@@ -6,6 +6,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.IO;
 using System.Threading;
+using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 
 

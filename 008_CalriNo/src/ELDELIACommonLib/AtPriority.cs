@@ -1,7 +1,7 @@
 using System.IO;
 using System.Xml;
 using System;
-using CalriNo.ELDELIADefinitions;
+using CalriNo.LECCommonLib;
 
 namespace CalriNo.ELDELIACommonLib
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.ELDELIACommonLib
 {

@@ -2,7 +2,10 @@ using System;
 using System.Net;
 using System.Xml;
 using System.Text;
-using CalriNo.ELDELIADefinitions;
+using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
+using CalriNo.LECDefinitions;
+using XmlHelper = CalriNo.LECCommonLib.XmlHelper;
 
 namespace CalriNo.ELDELIACommonLib
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.Serialization.Formatters;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

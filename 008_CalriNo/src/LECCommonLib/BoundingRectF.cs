@@ -1,4 +1,5 @@
 using System.Drawing;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

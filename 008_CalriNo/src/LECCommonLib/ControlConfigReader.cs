@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Text;
 using System.Globalization;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

@@ -4,6 +4,7 @@ using System.Xml;
 using System.Collections;
 using System.Text;
 using System.Globalization;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

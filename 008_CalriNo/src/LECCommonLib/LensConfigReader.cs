@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using System.Globalization;
 using CalriNo.LECDefinitions;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

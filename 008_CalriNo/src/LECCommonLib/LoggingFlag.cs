@@ -10,8 +10,10 @@ namespace CalriNo.LECCommonLib
         /// true.
         /// </summary>
         lf_Always             =  0x00000000,   // Always log, equivalent to 0
+        None = lf_Always, Error = lf_Always,
         lf_ConfigChange       =  0x00000001,
         lf_APICommand         =  0x00000002,
+        MESSAGE_SCHEDULER = lf_APICommand,
         lf_TextStringChange   =  0x00000004,
         lf_ObjectTransform    =  0x00000008,
         lf_JobExecution       =  0x00000010,

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib
 {

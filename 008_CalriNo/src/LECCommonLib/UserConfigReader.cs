@@ -4,6 +4,7 @@ using System.Xml;
 using System.Text;
 
 using CalriNo.LECDefinitions;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.LECCommonLib {
   /// <summary>

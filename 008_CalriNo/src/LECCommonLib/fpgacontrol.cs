@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using LaseOpcodes = CalriNo.LECCommonLib.WinLaseOpcodes;
 
 namespace CalriNo.LECCommonLib
 {

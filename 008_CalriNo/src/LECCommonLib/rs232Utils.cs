@@ -1,5 +1,4 @@
 using System;
-using CalriNo.LecStatusPacket;
 
 
 namespace CalriNo.LECCommonLib 

@@ -1,4 +1,5 @@
   using System;
+using CalriNo.LECCommonLib;
 
 
 
@@ -15,6 +16,12 @@
       /// Opcode for the type of packets of this class being passed around.
       /// </summary>
       public const uint Opcode = 0x0009;
+
+      /// <summary>
+      /// Stream id AtTransform.ToBytes writes first: the id of the LECCommonLib reader that
+      /// de-streams those bytes (m00, m01, m10, m11 after the id).
+      /// </summary>
+      public static readonly int ID = CalriNo.LECCommonLib.AtTransformReader.ID;
 
 
       /// <summary>

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Globalization;
+using CalriNo.LECCommonLib;
 
 namespace CalriNo.SolbeLia
 {

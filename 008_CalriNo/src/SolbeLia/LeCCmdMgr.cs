@@ -1,3 +1,4 @@
+using CalriNo.LECCommonLib;
 namespace CalriNo.SolbeLia
 {
     using System;

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using CalriNo.LECCommonLib;
 namespace CalriNo.SolbeLia {
 
     public class LoopJobData : LoopJobReader, IBaseXmlWriter, IByteData {

@@ -1,4 +1,5 @@
 using System;
+using CalriNo.LECCommonLib;
 
 namespace CalriNo.SolbeLia {	
 	/// <summary>

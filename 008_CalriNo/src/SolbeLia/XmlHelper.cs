@@ -1,5 +1,6 @@
 using System.Xml;
 using System.IO;
+using CalriNo.LECCommonLib;
 
 namespace CalriNo.SolbeLia
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using CalriNo.SolbeLia;
+using CalriNo.LECCommonLib;
 
 namespace CalriNo.SolbeLia
 {
@@ -698,7 +699,7 @@ namespace CalriNo.SolbeLia
                 // this value.
                 m_strLogFile = @"c:\marker\temp\winlaselog.txt";
                 logFileStream = new System.IO.StreamWriter(this.LogFile, true);
-                RegistryKeyEx regkey = new RegistryKeyEx();
+                RegistryKeyWriter regkey = new RegistryKeyWriter();
                 m_iLoggingLevel = regkey.GetDWORDValue(Microsoft.Win32.Registry.LocalMachine, "Software\\Seltanor Technologies\\WinLaseServer\\Init", "LoggingLevel");
             }
             catch

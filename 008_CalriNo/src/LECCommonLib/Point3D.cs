@@ -1,0 +1,22 @@
+using System;
+
+namespace CalriNo.LECCommonLib
+{
+    /// <summary>
+    /// A 3D point of doubles (the product's own type, missing from the tree: written from its callers,
+    /// the correction-table offsets in LeCCmdMgr and WLMatrix.ApplyTransform).
+    /// </summary>
+    public class Point3D
+    {
+        public double X;
+        public double Y;
+        public double Z;
+
+        public Point3D(double X, double Y, double Z)
+        {
+            this.X = X;
+            this.Y = Y;
+            this.Z = Z;
+        }
+    }
+}

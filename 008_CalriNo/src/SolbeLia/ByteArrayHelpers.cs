@@ -1,0 +1,15 @@
+using System;
+
+namespace CalriNo.SolbeLia
+{
+	/// <summary>
+	/// Byte sizes of the fields that the packet readers step over (the product's own class, missing
+	/// from the tree: written from its callers AtOffsetsReader and ControlConfigData).
+	/// </summary>
+	public static class ByteArrayHelpers
+	{
+		public const int kiSizeOfUInt32 = sizeof(UInt32);
+		public const int kiSizeOfInt16 = sizeof(Int16);
+		public const int kiSizeOfUInt16 = sizeof(UInt16);
+	}
+}

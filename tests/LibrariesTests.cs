@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using melmefen.LaserControl;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// 003 melmefen.LaserControl: F-theta correction grid and correction table files (jobs 68, 69).
+    /// </summary>
+    public class CorrectionCollectionTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "corrtests_" + Guid.NewGuid().ToString("N"));
+
+        public CorrectionCollectionTests() { Directory.CreateDirectory(dir); }
+
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        // One file record: Z, X, Y as 16-bit values, column-outer, row-inner.
+        private static short[] Record(byte[] file, int row, int col)
+        {
+            int at = (col * 65 + row) * 6;
+            return new short[] { BitConverter.ToInt16(file, at), BitConverter.ToInt16(file, at + 2), BitConverter.ToInt16(file, at + 4) };
+        }
+
+        [Fact]
+        public void FThetaGridIsSavedAsOffsetsFromTheLinearGrid()
+        {
+            CorrectionCollection c = new CorrectionCollection();
+            double resolution = 0;
+            Assert.Equal(0, c.CalculateFThetaCorrection(20, 160, 100, ref resolution));
+            Assert.Equal(655.36, resolution, 6);
+
+            string path = Path.Combine(dir, "ftheta.ctb");
+            Assert.Equal(0, c.SaveCorrectionTableValues(path, 1));
+            byte[] file = File.ReadAllBytes(path);
+            Assert.Equal(65 * 65 * 6, file.Length);
+
+            Assert.Equal(new short[] { 0, 0, 0 }, Record(file, 32, 32));
+            // On the X axis at x = +50 the mirror angle is x / f radians; 20 degrees is 32768 bits.
+            int bits = (int)Math.Round(50.0 / 160.0 * 180.0 / Math.PI / 20.0 * 32768.0);
+            Assert.Equal(new short[] { 0, (short)(bits - 32768), 0 }, Record(file, 64, 32));
+            // The Y axis mirrors it: y = -50 at column 0.
+            Assert.Equal(new short[] { 0, 0, (short)(32768 - bits) }, Record(file, 32, 0));
+        }
+
+        [Fact]
+        public void MaximumFieldFitsTheTableAndALargerOneOverflows()
+        {
+            CorrectionCollection c = new CorrectionCollection();
+            double field = 0, resolution = 0;
+            Assert.Equal(0, c.GetMaximumFThetaField(20, 160, ref field));
+            Assert.Equal(0, c.CalculateFThetaCorrection(20, 160, field, ref resolution));
+            Assert.Equal(2, c.CalculateFThetaCorrection(20, 160, field * 1.12, ref resolution));
+        }
+
+        [Fact]
+        public void BadInputsAreRefused()
+        {
+            CorrectionCollection c = new CorrectionCollection();
+            double field = 7, resolution = 0;
+            Assert.Equal(1, c.GetMaximumFThetaField(0, 160, ref field));
+            Assert.Equal(7, field);
+            Assert.Equal(1, c.CalculateFThetaCorrection(20, 160, 0, ref resolution));
+            Assert.Equal(1, c.SaveCorrectionTableValues("", 1));
+            Assert.Equal(4, c.SaveCorrectionTableValues(Path.Combine(dir, "t.ctb"), 2));
+            Assert.Equal(1, c.LoadCorrectionTableValues(Path.Combine(dir, "t.ctb"), 2));
+            Assert.Equal(2, c.LoadCorrectionTableValues(Path.Combine(dir, "missing", "t.ctb"), 1));
+        }
+
+        [Fact]
+        public void LoadedTableIsReadInTheOrderItIsWritten()
+        {
+            // Each record holds a Z that names it and X, Y that grow by 1000 a grid step.
+            byte[] file = new byte[65 * 65 * 6];
+            for (int col = 0; col <= 64; col++)
+                for (int row = 0; row <= 64; row++)
+                {
+                    int at = (col * 65 + row) * 6;
+                    BitConverter.GetBytes((short)(row * 65 + col)).CopyTo(file, at);
+                    BitConverter.GetBytes((short)((row - 32) * 1000)).CopyTo(file, at + 2);
+                    BitConverter.GetBytes((short)((col - 32) * 1000)).CopyTo(file, at + 4);
+                }
+            string input = Path.Combine(dir, "in.ctb"), output = Path.Combine(dir, "out.ctb");
+            File.WriteAllBytes(input, file);
+
+            CorrectionCollection c = new CorrectionCollection();
+            Assert.Equal(0, c.LoadCorrectionTableValues(input, 1));
+            Assert.Equal(0, c.SaveCorrectionTableValues(output, 1));
+
+            // Saving takes the linear grid of 1024 a step off the values loaded, record by record.
+            byte[] saved = File.ReadAllBytes(output);
+            for (int col = 0; col <= 64; col++)
+                for (int row = 0; row <= 64; row++)
+                    Assert.Equal(new short[] { (short)(row * 65 + col), (short)((row - 32) * -24), (short)((col - 32) * -24) }, Record(saved, row, col));
+        }
+    }
+}
