@@ -1,5 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CalriNo.ELDELIACommonLib;
+using CalriNo.LECBroadcast;
+using CalriNo.LECCommonLib;
+using CalriNo.LECDefinitions;
 using melmefen.LaserControl;
 using Xunit;
 
@@ -93,6 +101,79 @@ namespace Program.Tests
             for (int col = 0; col <= 64; col++)
                 for (int row = 0; row <= 64; row++)
                     Assert.Equal(new short[] { (short)(row * 65 + col), (short)((row - 32) * -24), (short)((col - 32) * -24) }, Record(saved, row, col));
+        }
+    }
+
+    /// <summary>
+    /// 002 CalriNo.LECBroadcast with 008's packets: the live device list fed by advertisements (jobs 65, 66).
+    /// </summary>
+    [Collection("LEC advertisement port")]
+    public class LECBroadcastTests
+    {
+        // The advertisement port the marker library attaches to (001 APIInterfaceManager).
+        private const int AdvertisementPort = 11000;
+
+        [Fact]
+        public void AdvertisementIsListedThenExpires()
+        {
+            List<AdvertiseEventArgs> events = new List<AdvertiseEventArgs>();
+            AutoResetEvent raised = new AutoResetEvent(false);
+            AdvertiseEventHandler handler = delegate (object sender, AdvertiseEventArgs e)
+            {
+                lock (events) events.Add(e);
+                raised.Set();
+            };
+            Broadcast.Instance.OnAdvertiseEvent += handler;
+            int clientId = 0;
+            Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.AttachBroadcast(IPAddress.Broadcast.ToString(), IPAddress.Any.ToString(), AdvertisementPort, ref clientId));
+            try
+            {
+                // What a controller sends: its SysInfo record in a "LECs" packet.
+                SysInfoData info = new SysInfoData();
+                info.FriendlyName = "Marker1";
+                info.NodeMACAddress = "00-11-22-33-44-55";
+                info.Address = IPAddress.Loopback;
+                ServerAdPacket packet = new ServerAdPacket();
+                packet.Opcode = (uint)PacketType.SYS_INFO_DATA_PACKET;
+                packet.Address = IPAddress.Loopback;
+                packet.Data = info.ToBytes();
+                packet.DataSize = (uint)packet.Data.Length;
+                byte[] bytes = packet.ToBytes();
+                using (UdpClient device = new UdpClient())
+                    device.Send(bytes, bytes.Length, new IPEndPoint(IPAddress.Loopback, AdvertisementPort));
+
+                Assert.True(raised.WaitOne(5000), "no add event");
+                lock (events)
+                {
+                    Assert.Equal((uint)AdvertiseCodes.AdvertiseAddSysInfo, events[0].Status);
+                    Assert.Equal(IPAddress.Loopback, events[0].Address);
+                }
+                int count;
+                Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.GetLECServerCount(out count));
+                Assert.Equal(1, count);
+                string ip;
+                Assert.Equal(0, Broadcast.Instance.GetNodeIPByName("Marker1 (00-11-22-33-44-55)", out ip));
+                Assert.Equal("127.0.0.1", ip);
+
+                // Silent for the expiration time: the entry stays but is reported unavailable.
+                Assert.True(raised.WaitOne(15000), "no expiry event");
+                lock (events)
+                {
+                    Assert.Equal(2, events.Count);
+                    Assert.Equal((uint)AdvertiseCodes.AdvertiseUpdateSysInfo, events[1].Status);
+                }
+                BaseConfig data;
+                Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.GetBroadcastData("127.0.0.1", (int)EnumBroadcastItems.SectionSysInfo, out data));
+                Assert.Equal(ConnectionStatus.NOT_AVAILABLE, ((SysInfoData)data).StateCode);
+            }
+            finally
+            {
+                Broadcast.Instance.DetachBroadcast(clientId);
+                Broadcast.Instance.OnAdvertiseEvent -= handler;
+            }
+            int left;
+            Broadcast.Instance.GetLECServerCount(out left);
+            Assert.Equal(0, left);
         }
     }
 }

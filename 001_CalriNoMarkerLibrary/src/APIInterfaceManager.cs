@@ -4,6 +4,8 @@ using System.Net;
 using System.Security.Principal;
 using System.Runtime.InteropServices;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
+using CalriNo.ELDELIACommonLib;
 using CalriNo.LECBroadcast;
 using Microsoft.Win32;
 using System.Diagnostics;

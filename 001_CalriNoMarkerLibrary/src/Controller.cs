@@ -3,10 +3,9 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
-using CalriNo.BroadcastLib;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LECDefinitions;
-using CalriNo.NetLib;
 
 
 namespace CalriNo.MarkerLibrary

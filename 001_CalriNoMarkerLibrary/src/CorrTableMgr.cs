@@ -5,6 +5,7 @@ using System.IO;
 
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using melmefen.LaserControl;
 
 namespace CalriNo.MarkerLibrary

@@ -1,5 +1,4 @@
 using System;
-using WibuCmNET;
 using System.Text;
 using System.Threading;
 using CalriNo.LECDefinitions;

@@ -1,5 +1,6 @@
 using System.IO;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.MarkerLibrary
 {

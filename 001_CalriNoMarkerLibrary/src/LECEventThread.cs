@@ -7,6 +7,7 @@ using System.Xml;
 using System.IO;		// for TextWriter object
 // Local libraries
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 
 namespace CalriNo.MarkerLibrary

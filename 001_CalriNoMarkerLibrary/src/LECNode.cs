@@ -7,6 +7,7 @@ using System.Text;
 using System.IO;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.MarkerLibrary
 {

@@ -1,4 +1,3 @@
-using WibuCmNET;
 using melmefen.LaserControl;
 
 using CalriNo.LECDefinitions;

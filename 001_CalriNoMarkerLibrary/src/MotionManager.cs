@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.MarkerLibrary
 {

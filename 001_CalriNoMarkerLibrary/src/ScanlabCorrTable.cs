@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.MarkerLibrary
 {

@@ -11,6 +11,8 @@ using System.Runtime.CompilerServices;
 
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
+using CalriNo.ELDELIACommonLib;
 using CalriNo.LECBroadcast;
 
 namespace CalriNo.MarkerLibrary

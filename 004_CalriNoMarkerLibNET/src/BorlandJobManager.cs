@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using cadcontrol = CalriNo;
 using lib = CalriNo.MarkerLib.NET;
 using CalriNo.MarkerLib.NET;
-using CalriNo.NativeMethods;
 using CalriNo.LocalizedStrings;
 
 namespace CalriNo.MarkerLib.NET

@@ -14,7 +14,6 @@ using ww = WW;
 using CalriNo.MarkerLib.NET;
 using CalriNo.LECDefinitions;
 using common = CalriNo.LECDefinitions;
-using CalriNo.NativeMethods;
 
 namespace CalriNo.MarkerLib.NET 
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 
-using CalriNo.MarkerLib.NET.PipeComms;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;

@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using LECLibrary;
 using CalriNo;
-using LECCommonUIObjects.MarkerObjects;
 using CalriNo.MarkerLib.NET;
 
 namespace CalriNo.MarkerLib.NET

@@ -10,8 +10,6 @@ namespace CalriNo.MarkerLib.NET
     using System.Text;
     using System.Windows.Forms;
     using Microsoft.Win32;
-    using Belvevo.Security;
-    using Belvevo.Security.BASE;
 
     using System.Collections.Generic;
 

@@ -8,7 +8,6 @@ using System.Text;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
-using CalriNo.LECCommonLib.LECCorrTable;
 
 namespace CalriNo.MarkerLib.NET
 {

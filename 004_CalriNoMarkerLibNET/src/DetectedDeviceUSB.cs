@@ -6,7 +6,6 @@ using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using System.Text;
 using System.IO;
-using Dorsarel;
 
 namespace CalriNo.MarkerLib.NET
 {

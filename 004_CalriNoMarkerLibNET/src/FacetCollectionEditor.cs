@@ -1,13 +1,8 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using LECLibrary;
-using LecCommonUIFormLibrary;
 using CalriNo;
-using LecCommonUIFormLibrary.TreeViewItemTypes;
-using LECCommonUIObjects.Collections;
 using CalriNo.MarkerLib.NET;
-using CalriNo.MarkerLib.NET.Collections;
 
 namespace CalriNo.MarkerLib.NET
 {

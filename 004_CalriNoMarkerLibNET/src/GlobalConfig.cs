@@ -9,7 +9,6 @@ using System.Text;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
-using CalriNo.UI.DisplayControlLib;
 
 
 namespace CalriNo.MarkerLib.NET

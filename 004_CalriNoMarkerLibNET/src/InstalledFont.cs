@@ -8,7 +8,6 @@ using System.ComponentModel;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 
-using LecFileLib.controls;
 
 namespace CalriNo.MarkerLib.NET
 {

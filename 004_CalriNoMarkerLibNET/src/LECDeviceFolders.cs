@@ -4,7 +4,6 @@ using CalriNo.LocalizedStrings;
 
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET;
-using CalriNo.NativeMethods;
 
 namespace CalriNo.MarkerLib.NET
 {

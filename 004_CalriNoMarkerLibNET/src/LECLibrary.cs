@@ -12,7 +12,6 @@ using System.Globalization;
 
 using CalriNo.LocalizedStrings;
 using CalriNo.LECDefinitions;
-using CalriNo.LECStdPropEditors;
 using CalriNo.LECCommonLib;
 
 namespace CalriNo.MarkerLib.NET

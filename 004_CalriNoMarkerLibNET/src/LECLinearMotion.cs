@@ -9,7 +9,6 @@ using System.Xml.Xsl;
 using System.Xml.XPath;
 
 using CalriNo.LECDefinitions;
-using CalriNo.NativeMethods;
 using ww = WW;
 using cadcontrol = CalriNo;
 using CalriNo.MarkerLib.NET;

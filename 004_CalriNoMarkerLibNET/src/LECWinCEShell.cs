@@ -4,9 +4,6 @@ namespace CalriNo.MarkerLib.NET
     using System.Text;
     using System.ComponentModel;
     using CalriNo.LECDefinitions;
-    using CalriNo.MarkerLib.NET.Printing_Types;
-    using CalriNo.MarkerLib.NET.Classes;
-    using CalriNo.MarkerLib.LibraryComponents;
     using CalriNo.LocalizedStrings;
     /// <summary>
     /// This field will typically be used to allow the operator to provide commands to the device and retrieve status. The Shell Command object has provisions for specifying the Command Line String and for allowing the controlling program to wait until the executing program completes (Block Print On Rtn). If you select Block Print On Rtn the block function completes when either the executing program completes, or after a maximum wait time has been reached. The Timeout delay field is used to specify the length of delay before the block is removed if the called application does not send a return. Validation is automatically turned off if you select Block Print On Rtn and a timeout delay is entered. This is made possible by the off values in the Validation is Off field. 

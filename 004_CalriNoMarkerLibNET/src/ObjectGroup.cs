@@ -9,8 +9,6 @@ using WW.Cad.Model;
 using WW.Cad.IO;
 using WW.Cad.Model.Entities;
 using WW.Math;
-using CalriNo.Recent_Coordinates;
-using CalriNo.Command_Line;
 using CalriNo.LocalizedStrings;
 
 #endregion

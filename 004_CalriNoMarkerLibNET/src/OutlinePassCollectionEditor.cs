@@ -8,7 +8,6 @@ using System.Windows.Forms.Design;
 using CalriNo;
 using CalriNo.MarkerLib;
 using CalriNo.LocalizedStrings;
-using LECLibrary;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -3,16 +3,9 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using LECLibrary;
-using LecCommonUIFormLibrary;
 using CalriNo;
-using LecCommonUIFormLibrary.TreeViewItemTypes;
-using LECCommonUIObjects.Collections;
-using CalriNo.StatisticsLibrary;
 using CalriNo.LocalizedStrings;
-using LECCommonUIObjects.MarkerObjects;
 using CalriNo.MarkerLib.NET;
-using CalriNo.MarkerLib.NET.Collections;
 
 namespace CalriNo.MarkerLib.NET
 {

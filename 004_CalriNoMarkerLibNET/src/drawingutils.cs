@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using CalriNo.WinLaseLib.NET;
-using CalriNo.WinLaseLib.NET.WLDBClasses;
 using System.Drawing.Drawing2D;
 using CalriNo.LECCommonLib;
 

@@ -11,32 +11,38 @@ namespace CalriNo.LECDefinitions
     {
         am_Disabled,    
         am_Odd,         
-        am_Even         
+        am_Even,         
+        ALTERNATE_WITH_ALL = 3, ALTERNATE_WITH_NONE = 4, NO_ALTERNATE = 5, NO_OFFSET = 6,
     }
 
     public enum Analog1DataAssignment
     {
         ada_LaserPower,
         ada_Supplemental,
-        ada_PixelData
+        ada_PixelData,
+        EncoderInput = 3, LaserCurrent = 4, LaserPowerMode = 5, Normal = 6, PowerMonitor10 = 7,
+        TriggerInput = 8,
     }
 
     public enum AnalogOutputMode
     {
         ars_StandardTOUT,   
-        ars_AnalogPixels   
+        ars_AnalogPixels,   
+        AnalogLaserCurrent = 2, AnalogPowerMonitor10Volts = 3,
     }
 
     public enum ArrayMarkingOrder
     {
         amo_RowsFirst,   
-        amo_ColumnsFirst
+        amo_ColumnsFirst,
+        LeftRightTopBottom = 2, RepeatAllSites = 3, RepeatAtEachSite = 4,
     }
 
     public enum ArrayMarkingPath
     {
         amp_SingleDirection,
-        amp_Bidirectional
+        amp_Bidirectional,
+        AllSitesAndReturn = 2, Serpentine = 3, SiteToSite = 4,
     }
 
     public enum ArrayMarkingStartPosition
@@ -44,13 +50,15 @@ namespace CalriNo.LECDefinitions
         amsp_TopLeft,   
         amsp_TopRight,  
         amsp_BottomRight,
-        amsp_BottomLeft
+        amsp_BottomLeft,
+        LowerLeft = 4, LowerRight = 5, UpperLeft = 6, UpperRight = 7,
     }
 
     public enum BarcodeFillMode
     {
         bfm_Objects,       
-        bfm_EdgesAligned 
+        bfm_EdgesAligned, 
+        Fill = 2, Outline = 3,
     }
 
     /// <summary>
@@ -66,15 +74,19 @@ namespace CalriNo.LECDefinitions
         /// </summary>
         [System.ComponentModel.Description("Code 39, Extended Code 39, HIBC")]
         Code39 = 8,
+        CODE39 = Code39, CODE_39 = Code39,
 
         [System.ComponentModel.Description("Codabar")]
         Codabar = 9,
+        CODABAR = Codabar,
 
         [System.ComponentModel.Description("Code 93")]
         Code93 = 10,
+        CODE93 = Code93, CODE_93 = Code93,
 
         [System.ComponentModel.Description("Code 128, GS1-128")]
         Code128 = 11,
+        CODE128 = Code128, CODE_128 = Code128,
 
         [System.ComponentModel.Description("Interleaved 2 of 5 (ITF)")]
         Code25i = 12,
@@ -84,22 +96,29 @@ namespace CalriNo.LECDefinitions
 
         [System.ComponentModel.Description("Data Matrix")]
         DataMatrix = 16,
+        DATAMATRIX = DataMatrix,
 
         [System.ComponentModel.Description("QR code")]
-        QRCode = 17
+        QRCode = 17,
+        QRCODE = QRCode,
+        CODE11 = 18, CODE39EXT = 19, CODE9OF5 = 20, CodeAuto = 21, HDIN_128 = 22,
+        INTERLEAVED_2_OF_5 = 23, ITF_14 = 24, ONEBARCODETYPE_CODE_GRID = 25, ONEBARCODETYPE_CODE_TEXT = 26, RSS14LIMITED = 27,
+        TWOBARCODETYPE_BASE = 28,
     };
 
     public enum BitmapPixelDepth
     {
         pd_Monochrome,   
         pd_Halftone,     
-        pd_Grayscale     
+        pd_Grayscale,     
+        Full_Depth = 3, Not_Used = 4,
     }
 
     public enum BitmapPixelMode
     {
         pm_Accuracy,   
-        pm_Speed       
+        pm_Speed,       
+        Bit8 = 2, External = 3, Not_Used = 4, T1 = 5,
     }
 
     public enum BoardReset
@@ -115,16 +134,21 @@ namespace CalriNo.LECDefinitions
         /// Numbering starts at 1, so a zero value is not a defined orientation.
         /// </summary>
         co_Horizontal = 1,     
+        HORIZONTAL = co_Horizontal,
         co_Vertical,           
+        VERTICAL = co_Vertical,
         co_Circumferential,    
         co_Radial_CW,          
-        co_Radial_CCW          
+        co_Radial_CCW,          
+        ARC_TOP_IN = 6, ARC_TOP_OUT = 7, anticlockwise = 8, clockwise = 9, coRotate0 = 10,
+        numericLeft = 11, numericRight = 12,
     }
 
     public enum CircularMode
     {
         cm_Clockwise,    
-        cm_Counterclockwise
+        cm_Counterclockwise,
+        Absolute = 2, Degrees270 = 3, Degrees90 = 4, Relative = 5,
     }
 
     public enum Code128Subset
@@ -132,20 +156,23 @@ namespace CalriNo.LECDefinitions
         c128_Automatic,
         c128_A,  
         c128_B,  
-        c128_C  
+        c128_C,  
+        Code128Subset_A = 4, Code128Subset_B = 5, Code128Subset_C = 6, Code128Subset_None = 7,
     }
 
     public enum Code128Type
     {
         c128_Standard,   
-        c128_GS1        
+        c128_GS1,        
+        Code128Type_Full = 2, Code128Type_Usual = 3,
     }
 
     public enum Code39Type
     {
         c39_Normal,   
         c39_FullASCII,
-        c39_HIBC       
+        c39_HIBC,       
+        Code39Type_3of9 = 3, Code39Type_Full = 4, Code39Type_Usual = 5, EXTENDED = 6,
     }
 
     /// <summary>
@@ -173,14 +200,19 @@ namespace CalriNo.LECDefinitions
     public enum ConfigurationFileType
     {
         cf_None = -1,
+        None = cf_None,
         cf_Laser = 0,
+        LASER = cf_Laser,
         cf_Scanhead,
         cf_Controller,
         cf_Lens,
         cf_Motion,
+        MOTION = cf_Motion,
         cf_Admin,
         cf_Global,
-        cf_Correction
+        cf_Correction,
+        CFG_LASER = 8, CFG_LENS = 9, CFG_MOTION = 10, DeflectionSystemConfigurationFile = 11, LaserConfigurationFile = 12,
+        MotionConfigurationFile = 13, OPTICS = 14, UNDEFINED = 15,
     }
 
     /// <summary>
@@ -195,6 +227,7 @@ namespace CalriNo.LECDefinitions
         CONTROLLED = Status_StreamClient, InUseByMe = Status_StreamClient,
         Status_ConnectedHere = 0x002,
         CONNECTED = Status_ConnectedHere, InUse = Status_ConnectedHere,
+        Connected = CONNECTED,
         Status_StandAloneClient = 0x004,
         Status_Restarting = 0x008,
         Status_Waiting = 0x010,
@@ -210,6 +243,12 @@ namespace CalriNo.LECDefinitions
         Status_LocalIOClient = 0x800,
         Status_LocalIOJobLoading = 0x1000,
         Status_Aborting = 0x2000,
+        Alarmed = 8193, ConnectionHasError = 8194, DeviceHasError = 8195, DeviceIsReleasing = 8196, Idle = 8197,
+        InBrowse = 8198, InStandBy = 8199, LocalIO = 8200, LocalIOLoad = 8201, NONE = 8202,
+        NoHardware = 8203, NotSupported = 8204, PlatformIsRunning = 8205, Ready = 8206, Reconnecting = 8207,
+        RunningApplication = 8208, STATUS_BUSY = 8209, STATUS_CONNECTED = 8210, STATUS_NONE = 8211, STATUS_UPDATING_FIRMWARE = 8212,
+        STATUS_UPDATING_STATUSDATA = 8213, Tasking = 8214, ViewingFile = 8215, WrongSysConfig = 8216, _disconnected = 8217,
+        _idle = 8218, eConnected = 8219,
     }
 
     public enum ConnectionType
@@ -246,7 +285,8 @@ namespace CalriNo.LECDefinitions
         SCAPS = 5,
         CanonTSC = 6,
         CanonBSC = 7,
-        CTI = 8
+        CTI = 8,
+        HP_2D_PINCUSION = 9,
     }
 
 
@@ -254,7 +294,8 @@ namespace CalriNo.LECDefinitions
     {
         co_Speed = 0,
         co_Default,
-        co_Quality
+        co_Quality,
+        MEDIUM = 3,
     }
 
     public enum DACRange
@@ -269,14 +310,20 @@ namespace CalriNo.LECDefinitions
         dst_Galvo,
         dst_Galvo_Galvo,
         dst_Polygon,
-        dst_Polygon_Galvo
+        Polygon = dst_Polygon,
+        dst_Polygon_Galvo,
+        Custom = 4, FTheta = 5, FocusShift = 6, GALVO_SYSTEM = 7, Lissajous = 8,
+        ONE_AND_ONE_HALF_MIRROR = 9, ONE_MIRROR = 10, OrthogonalRotary = 11, POLYGON_SYSTEM = 12, Scan = 13,
+        SquareField = 14, SquareFieldRotated = 15, Standard1D = 16, Standard2D = 17, System_2D = 18,
+        System_2_5D = 19, TWO_REAL_MIRRORS = 20, TWO_VIRTUAL_MIRRORS = 21,
     }
 
     public enum DHCPModeType
     {
         Static = 0,
         Automatic,
-        DNS
+        DNS,
+        HDM_DISABLED = 3, HDM_ENABLED = 4, eDisabled = 5, eEnabled = 6,
     }
 
     public enum DMAspectRatio
@@ -311,7 +358,14 @@ namespace CalriNo.LECDefinitions
         dm_104X104,
         dm_120X120,
         dm_132X132,
-        dm_144X144
+        dm_144X144,
+        Automatic = 31, Symmetrical104x104 = 32, Symmetrical10x10 = 33, Symmetrical120x120 = 34, Symmetrical12x12 = 35,
+        Symmetrical12x16 = 36, Symmetrical12x36 = 37, Symmetrical132x132 = 38, Symmetrical144x144 = 39, Symmetrical14x14 = 40,
+        Symmetrical16x16 = 41, Symmetrical16x36 = 42, Symmetrical16x48 = 43, Symmetrical18x18 = 44, Symmetrical20x20 = 45,
+        Symmetrical22x22 = 46, Symmetrical24x24 = 47, Symmetrical26x26 = 48, Symmetrical32x32 = 49, Symmetrical36x36 = 50,
+        Symmetrical40x40 = 51, Symmetrical44x44 = 52, Symmetrical48x48 = 53, Symmetrical52x52 = 54, Symmetrical64x64 = 55,
+        Symmetrical72x72 = 56, Symmetrical80x80 = 57, Symmetrical88x88 = 58, Symmetrical8x18 = 59, Symmetrical8x32 = 60,
+        Symmetrical96x96 = 61, UNSPECIFIED = 62,
     }
 
     public enum DMDataFormat
@@ -321,13 +375,16 @@ namespace CalriNo.LECDefinitions
         dm_Format3,
         dm_Format4,
         dm_Format5,
-        dm_Format6
+        dm_Format6,
+        Mode1 = 7, Mode2 = 8, Mode3 = 9, Mode4 = 10, Mode5 = 11,
+        Mode6 = 12, UNSPECIFIED = 13,
     }
 
     public enum DMDataInterchange
     {
         dm_ASCII_DATA,
-        dm_EBCDIC_DATA
+        dm_EBCDIC_DATA,
+        GS1Mode = 2, SD3Mode = 3,
     }
 
     /// <summary>
@@ -340,7 +397,9 @@ namespace CalriNo.LECDefinitions
         dm_QUAL_080_OVHD_33 = 6,
         dm_QUAL_100_OVHD_50 = 8,
         dm_QUAL_140_OVHD_75 = 12,
-        dm_QUAL_200 = 26
+        dm_QUAL_200 = 26,
+        ECC000 = 27, ECC050 = 28, ECC080 = 29, ECC100 = 30, ECC140 = 31,
+        ECC200 = 32, MODBITS = 33,
     }
 
     public enum DateFormat
@@ -357,7 +416,8 @@ namespace CalriNo.LECDefinitions
         YY,            
         WorkShift,     
         DMY,            
-        HHMMSS          // hh:mm:ss
+        HHMMSS,          // hh:mm:ss
+        WORKDAY = 13,
     }
 
     public enum DefaultDeviceMode
@@ -371,14 +431,21 @@ namespace CalriNo.LECDefinitions
     {
         dc_UseApplicationDefaults,
         dc_UseDeviceSettings,
-        dc_UseJobSettings
+        dc_UseJobSettings,
+        HARDWARE_CONFIGURATION = 3, Laser = 4, LensSetup = 5, NO_CONFIGURATION = 6, SOFTWARE_CONFIGURATION = 7,
+        Scanhead = 8, ThreeAxis = 9,
     }
 
     public enum DeviceMotorType
     {
         dmt_LinearMotion,    
+        LinearMotion = dmt_LinearMotion,
         dmt_RotaryMotion,    
-        dmt_XYTable          
+        RotaryMotion = dmt_RotaryMotion,
+        dmt_XYTable,          
+        XYTable = dmt_XYTable,
+        AIR = 3, BiPolarStepper = 4, DC = 5, Linear = 6, PIEZZO = 7,
+        Rotary = 8, UnipolarStepper = 9, WORM = 10,
     }
 
     public enum DigitalRasterModeSignal
@@ -386,21 +453,31 @@ namespace CalriNo.LECDefinitions
         drs_LaserOn,   
         drs_PWMPixels,  
         drs_LaserOnOff,
-        drs_LaserMod    
+        drs_LaserMod,    
+        Latch = 4, Pulse_Width = 5,
     }
 
     public enum DisplayUnits
     {
         mm,
+        MM = mm,
         cm,
+        CM = cm,
         mil,
-        inch
+        MIL = mil,
+        inch,
+        Inches = inch,
+        Centimeters = 4, IN = 5, Millimeters = 6, Mils = 7, UNITS_CENTIMETERS = 8,
+        UNITS_CM = 9, UNITS_IN = 10, UNITS_INCHES = 11, UNITS_MILLIINCH = 12, UNITS_MILLIMETERS = 13,
+        UNITS_MM = 14, UNITS_TH = 15,
     }
 
     public enum ElementRepeatMode
     {
         erm_ElementGroup,   
-        erm_SingleElement    
+        erm_SingleElement,    
+        ContinuousRepetition = 2, ElementRepeatNone = 3, NoRepeat = 4, Path = 5, REPEAT_MODE_BASELINE = 6,
+        REPEAT_MODE_BOTTOM_LEFT = 7, Repeat = 8, Standard = 9,
     }
 
     public enum FileAction
@@ -413,27 +490,52 @@ namespace CalriNo.LECDefinitions
     {
         MU_Unspecified = 0,
         MU_Inches,
+        Inch = MU_Inches,
         MU_Feet,
+        Feet = MU_Feet,
         MU_Miles,
+        Mil = MU_Miles, Miles = MU_Miles,
         MU_Millimeters,
+        Millimeter = MU_Millimeters, Millimeters = MU_Millimeters,
         MU_Centimeters,
+        Centimeter = MU_Centimeters,
         MU_Meters,
+        Meters = MU_Meters,
         MU_Kilometers,
+        Kilometers = MU_Kilometers,
         MU_Microinches,
+        Microinch = MU_Microinches,
         MU_Mils,
         MU_Yards,
+        Yard = MU_Yards,
         MU_Angstroms,
+        Angstrom = MU_Angstroms,
         MU_Nanometers,
+        Nanometer = MU_Nanometers,
         MU_Microns,
+        Micron = MU_Microns,
         MU_Decimeters,
+        Decimeter = MU_Decimeters,
         MU_Dekameters,
         MU_Hectometers,
+        Hectometer = MU_Hectometers,
         MU_Gigameters,
+        Gigameter = MU_Gigameters,
         MU_AstronomicalUnits,
+        AstronomicalUnit = MU_AstronomicalUnits,
         MU_LightYears,
+        LightYear = MU_LightYears,
         MU_Parsecs,
+        Parsec = MU_Parsecs,
         MU_Points,
-        MU_Automatic = 50
+        MU_Automatic = 50,
+        BITS = 51, Decameter = 52, EnumFileUnitsAngstroms = 53, EnumFileUnitsAstronomicalUnits = 54, EnumFileUnitsCentimeters = 55,
+        EnumFileUnitsDecimeters = 56, EnumFileUnitsDekameters = 57, EnumFileUnitsFeet = 58, EnumFileUnitsGigameters = 59, EnumFileUnitsHectometers = 60,
+        EnumFileUnitsInches = 61, EnumFileUnitsKilometers = 62, EnumFileUnitsLightYears = 63, EnumFileUnitsMeters = 64, EnumFileUnitsMicroinches = 65,
+        EnumFileUnitsMicrons = 66, EnumFileUnitsMiles = 67, EnumFileUnitsMillimeters = 68, EnumFileUnitsMils = 69, EnumFileUnitsNanometers = 70,
+        EnumFileUnitsParsecs = 71, EnumFileUnitsUnitless = 72, EnumFileUnitsUnspecified = 73, EnumFileUnitsYards = 74, FractionalInch = 75,
+        MM = 76, MU_NONE = 77, Undefined = 78, Unitless = 79, UnitsInFile = 80,
+        Unknown = 81, eFileUnits_IN = 82, fmuMeasurementUnitsEng = 83,
     }
 
     public enum FillMode
@@ -441,7 +543,8 @@ namespace CalriNo.LECDefinitions
         fm_Objects,        
         fm_Characters,     
         fm_Polygons,       
-        fm_EdgesAligned    
+        fm_EdgesAligned,    
+        Fill = 4, Outline = 5, OutlineFill = 6, Spiral = 7,
     }
 
     public enum FillPath
@@ -452,7 +555,10 @@ namespace CalriNo.LECDefinitions
         fp_MeanderNotJoined,   
         fp_IslandSingle,       
         fp_IslandContour,      
-        fp_Array              
+        fp_Array,              
+        Array2D = 7, Hatch = 8, Horizontal = 9, LeftToRightTopToBottom = 10, Random = 11,
+        Raster = 12, ScanVector = 13, Spiral = 14, Spoke = 15, Spur = 16,
+        TopToBottomLeftToRight = 17, Vector = 18,
     }
 
     public enum FillPathNoArray
@@ -462,7 +568,9 @@ namespace CalriNo.LECDefinitions
         fpna_Meander,            
         fpna_MeanderNotJoined,  
         fpna_IslandSingle,       
-        fpna_IslandContour
+        fpna_IslandContour,
+        Hatch = 6, LeftToRightTopToBottom = 7, Random = 8, Raster = 9, Spiral = 10,
+        TopToBottomLeftToRight = 11,
     }
 
     public enum FillProfileMode
@@ -502,6 +610,7 @@ namespace CalriNo.LECDefinitions
         PltASCII = 1000,    
         PltBinary = 1001,   
         Mcl = 1002,
+        MCL = Mcl,
         Wlo = 1003,
         AI = 1004,
         CDR = 1005,
@@ -509,7 +618,17 @@ namespace CalriNo.LECDefinitions
         WMF = 1007,
         Ex2 = 1008,
 
-        Bmp = 2000
+        Bmp = 2000,
+        DXF_2000DWG = 2001, DXF_2004DWG = 2002, DXF_ADT = 2003, DXF_ARCH2005DWG = 2004, DXF_ARCH2007DWG = 2005,
+        DXF_R13DWG = 2006, DXF_R14AC1012DWG = 2007, EnumAdobe_Illustrator = 2008, EnumAutodesk_DXF = 2009, EnumAutodesk_DXF_Binary = 2010,
+        EnumAutodesk_DXF_R12 = 2011, EnumAutodesk_DXF_R13 = 2012, EnumAutodesk_DXF_R14 = 2013, EnumAutodesk_DXF_R2000 = 2014, EnumAutodesk_DXF_R2004 = 2015,
+        EnumAutodesk_DXF_R2007 = 2016, EnumAutodesk_DXF_R2010 = 2017, EnumCorelDRAW = 2018, EnumEnhanced_Metafile = 2019, EnumExcellon2File = 2020,
+        EnumHPGLPlotter = 2021, EnumWindows_Metafile = 2022, GFF_DXF_12 = 2023, GFF_DXF_14 = 2024, GFF_DXF_2000 = 2025,
+        GFF_EMF = 2026, GFF_LSX_1_13 = 2027, GFF_NONE = 2028, GFF_VERSION_12_0 = 2029, GFF_VERSION_1_0_ASCII = 2030,
+        GFF_VERSION_2_0_BINARY = 2031, GFF_VERSION_2_5_BINARY = 2032, GFF_VERSION_8_0 = 2033, GFF_WMF = 2034, ILLUSTRATOR_FILE = 2035,
+        LECFF_3DDRAWING_1_1 = 2036, LECFF_BWLABELMASTER_5_0 = 2037, LECFF_MARKINGINFO_3_0 = 2038, LECFF_PERSONALABELLER_3_0 = 2039, LECFF_QUICKLASE_3_0 = 2040,
+        LECFF_VERSION_1_6 = 2041, MarkCEL = 2042, MarkLib = 2043, RasterImage = 2044, Undetected = 2045,
+        Unknown = 2046, eFileFormatMaxskew = 2047, fvUnknownFormat = 2048, meFileFormatEx2 = 2049,
     }
 
     /// <summary>
@@ -590,7 +709,13 @@ namespace CalriNo.LECDefinitions
         MelmeFen1 = 101,
 
         BinaryFS = 200,
-        TextFS = 201
+        TextFS = 201,
+        CARMODEL100 = 202, DEFLECTION_AND_LASER = 203, DEFLECTION_ONLY = 204, DPC10 = 205, DUAL_YAG_W200 = 206,
+        HDW_MARK4_BOARD = 207, HWDModel_A_XLR8 = 208, HWDModel_B_XLR8 = 209, HWDModel_DS_XLR8 = 210, HWDModel_LS_XLR8 = 211,
+        HWDModel_Lance_HW = 212, LAS30 = 213, LASERLIGHT = 214, LEC1_Black = 215, LMI = 216,
+        LMI_II = 217, LSC1 = 218, LaserLD100CO2 = 219, LaserLD100Lite = 220, LaserLD100Uv = 221,
+        MODEL_D4S = 222, MODEL_MARKER = 223, MODEL_MONITOR = 224, MODEL_SCRIBE = 225, MODEL_SCRIBOSS = 226,
+        MODEL_USMLE = 227, MODEL_XL = 228, ObreRenIP = 229, ObreRenPCIe = 230, Unknown = 231,
     }
 
     /// <summary>

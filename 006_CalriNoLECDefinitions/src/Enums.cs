@@ -16,7 +16,19 @@ namespace CalriNo.LECDefinitions
         HandleMiddleTop = 12, HandleRightTop = 13, HandleRightMiddle = 14,
         HandleRightBottom = 15, HandleMiddleBottom = 16, HandleLeft = 17,
         HandleCenter = 18, HandleRight = 19, HandleTop = 20, HandleBottom = 21,
-        HandleRotate = 22
+        HandleRotate = 22,
+        BeginNode = 23, Bottom = 24, BottomLeft = 25, BottomRight = 26, BottomRight_B = 27,
+        Bottom_B = 28, EndNode = 29, FrameE = 30, FrameSE = 31, GroupObject = 32,
+        HitFullObject = 33, HitGroupMember = 34, HitIntersectionHint = 35, HitLeadIn = 36, HitLeadOut = 37,
+        HitLine = 38, HitNone = 39, HitObject = 40, HitPowerRamp = 41, HitRegular = 42,
+        HitSelectedObject = 43, LEC_HITTEST_NONE = 44, LeadInOutJunctionNode = 45, Left = 46, Left_B = 47,
+        LineerNode = 48, Middle = 49, NativeObject = 50, None = 51, PowerStateJunctionNode = 52,
+        PreNode = 53, Right_B = 54, Segment = 55, SegmentLabel = 56, Top = 57,
+        TopLeft = 58, TopRight = 59, TopRight_B = 60, VertexNode = 61, eHTbottom = 62,
+        eHTbottomCenter = 63, eHTbottomLeft = 64, eHTbottomRight = 65, eHTcenter = 66, eHTleft = 67,
+        eHTleftCenter = 68, eHTnowhere = 69, eHTright = 70, eHTrightCenter = 71, eHTtop = 72,
+        eHTtopCenter = 73, eHTtopLeft = 74, eHTtopRight = 75, htNothing = 76, htOnNode = 77,
+        htOnSegment = 78,
     }
 
     /// <summary>
@@ -26,7 +38,8 @@ namespace CalriNo.LECDefinitions
     {
         HomeHighActive = 0,
         HomeLowActive = 1,
-        HomeToIndex = 2
+        HomeToIndex = 2,
+        BothSwitches = 3, NegativeSwitch = 4, PositiveSwitch = 5,
     }
 
     /// <summary>
@@ -40,22 +53,30 @@ namespace CalriNo.LECDefinitions
         SlewPlusCreepMinus,
         SlewPlusCreepPlus,
         RunToPlusLimit,
-        RunToMinusLimit
+        RunToMinusLimit,
+        ApplyMotorCalibration = 6, ApplyMotorCalibration1 = 7, FieldCalib = 8, LabelCalib = 9, Limit_Step = 10,
+        None = 11,
     }
 
     public enum EVRARIAMarkOptimize
     {
-        imo_Speed, imo_Default, imo_Quality
+        imo_Speed, imo_Default, imo_Quality,
+        Optimize1000 = 3, Optimize250 = 4, Optimize500 = 5,
     }
 
     public enum EVRARIAOperatingMode
     {
-        om_PULSED, om_CW, om_QCW, om_PULSEGATE
+        om_PULSED, om_CW, om_QCW, om_PULSEGATE,
+        OperateStandBy = 4, Simmer = 5, Single = 6, VaryStandBy = 7,
     };
 
     public enum EVRARIAPathElement
     {
-        evraria_Vectors, evraria_Points, evraria_Circles, evraria_Spirals
+        evraria_Vectors, evraria_Points, evraria_Circles, evraria_Spirals,
+        Vector = evraria_Vectors,
+        Circles = evraria_Circles,
+        Spiral = evraria_Spirals,
+        Arc = 4, Linear = 5, Mesh = 6, Outline = 7, Spot = 8,
     };
 
     /// <summary>
@@ -64,18 +85,23 @@ namespace CalriNo.LECDefinitions
     /// </summary>
     public enum EVRARIA_YLP_LaserState
     {
-        ls_TemperatureAlarm = 0, ls_OK = 1, ls_BackReflection = 2, ls_SystemAlarm = 3, ls_PowerSupplyAlarm = 4, ls_LaserNotReady = 5
+        ls_TemperatureAlarm = 0, ls_OK = 1, ls_BackReflection = 2, ls_SystemAlarm = 3, ls_PowerSupplyAlarm = 4, ls_LaserNotReady = 5,
+        EmbeddedMenu = 6, Emission = 7, Error = 8, Init = 9, NA = 10,
+        StandBy = 11, _Ready_to_turn_on = 12,
     };
 
 
     public enum ImageMirror
     {
-        im_None, im_X, im_Y
+        im_None, im_X, im_Y,
+        None = im_None,
+        MirrorNone = 3, MirrorX = 4, MirrorY = 5,
     }
 
     public enum ImageSource
     {
-        CurrentImage, SourceFile
+        CurrentImage, SourceFile,
+        EXTERNAL = 2, ImageSource_Built_In = 3, ImageSource_File = 4,
     }
 
     public enum ImageType
@@ -86,7 +112,8 @@ namespace CalriNo.LECDefinitions
 
     public enum InputMode
     {
-        InputDefault, Sourcing, Sinking
+        InputDefault, Sourcing, Sinking,
+        BitMask = 3, Disabled = 4, SaveCode = 5,
     }
 
     public enum InvokeState
@@ -102,7 +129,11 @@ namespace CalriNo.LECDefinitions
     {
         JustifyNone = 0, TopLeft = 1, TopCenter = 2, TopRight = 4,
         CenterLeft = 8, Center = 16, CenterRight = 32, BottomLeft = 64,
-        BottomCenter = 128, BottomRight = 256
+        BottomCenter = 128, BottomRight = 256,
+        BottomMiddle = 257, CenterCenter = 258, JUSTIFY_BOTTOM_CENTER = 259, JUSTIFY_BOTTOM_LEFT = 260, JUSTIFY_BOTTOM_RIGHT = 261,
+        JUSTIFY_CENTER_CENTER = 262, JUSTIFY_MIDDLE_LEFT = 263, JUSTIFY_MIDDLE_RIGHT = 264, JUSTIFY_TOP_CENTER = 265, JUSTIFY_TOP_LEFT = 266,
+        JUSTIFY_TOP_RIGHT = 267, JUSTIFY_WHITE = 268, MiddleLeft = 269, MiddleMiddle = 270, MiddleRight = 271,
+        NoJustification = 272, TOP = 273, TopMiddle = 274,
     }
 
     /// <summary>
@@ -110,7 +141,8 @@ namespace CalriNo.LECDefinitions
     /// </summary>
     public enum LECFileLocation
     {
-        Flash, USB, Network
+        Flash, USB, Network,
+        LECFILE_FIXED_USB = 3,
     }
 
     public enum LECFileType
@@ -130,7 +162,20 @@ namespace CalriNo.LECDefinitions
         PCProfile, FlashProfile, USBProfile, NetworkProfile,
         PCFont, FlashFont, PCConfigRoot, PCLaser, PCLens, PCMotion, PCLog,
         PCGraphics, PCPCIeDatabase, PCHelp, FlashConfig, WebSiteOEM, WebSiteCustom, WebSiteOS,
-        RAMCERoot, RAMTemp
+        RAMCERoot, RAMTemp,
+        BelvevoDefaults = 34, BinDirectory = 35, Coloring3D = 36, DOCUMENTSGLOBAL = 37, Default = 38,
+        DeflectionSystemFolder = 39, DisketteDrive_C = 40, ExternalStorage = 41, FolderLaserConfig = 42, FolderLensConfig = 43,
+        FolderMarkingProfiles = 44, FolderMotionConfig = 45, Font = 46, GREENLASER_CORRECTIONTABLES_FOLDER = 47, ImportExportFilesFolder = 48,
+        Job = 49, JobDownloadFolder = 50, JobFile = 51, JobFolder = 52, Jobs = 53,
+        JobsFolder = 54, LASERDIRECTORY = 55, LCL_LASER_CONFIGURATION_FILE = 56, LCL_NOT_EXIST = 57, LECFOLDER_APP_LASERCFGS = 58,
+        LECFOLDER_APP_MOTIONCFGS = 59, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_APP_VENDORTABLES = 61, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = 63,
+        LECFOLDER_DEVICE_JOBS = 64, LECFOLDER_DEVICE_PROFILES = 65, LECFOLDER_DEVICE_SHARE_ROOT = 66, LECFOLDER_DEVICE_STORAGE_ROOT = 67, LECFOLDER_DEVICE_USB_JOBS = 68,
+        LECFOLDER_DEVICE_USB_PROFILES = 69, LECFOLDER_DEVICE_USB_STORAGE_ROOT = 70, LEC_CONTROLLER_PERM_FOLDER = 71, LEC_CONTROLLER_RAW_FOLDER = 72, LEC_CONTROLLER_USB_RAW_FOLDER = 73,
+        LEC_FOLDER_DEVICE = 74, LEC_FOLDER_LASERS = 75, LEC_FOLDER_LENSES = 76, LEC_MARKER_FILES = 77, LEC_PERM_RAW_FOLDER = 78,
+        LEC_USB_RAW_FOLDER = 79, LOC_NONE = 80, Laser = 81, LaserConfigFolder = 82, LifeFileFolder = 83,
+        LifeFolder = 84, MotionConfigFolder = 85, None = 86, PermanentStoreUser = 87, ProfileLibrary = 88,
+        RAMDIRECTORY = 89, Sierra = 90, TableDir = 91, USBPermStoreUser = 92, UserGuideFolder = 93,
+        WINDOWS = 94, eflFileList = 95, eflScriptFileList = 96, vendcorr = 97,
     }
 
     /// <summary>
@@ -140,7 +185,9 @@ namespace CalriNo.LECDefinitions
     [Flags]
     public enum LECFontStyle
     {
-        Regular = 0, Bold = 1, Italics = 2
+        Regular = 0, Bold = 1, Italics = 2,
+        Italic = Italics,
+        Italix = 4, None = 8,
     }
 
     /// <summary>
@@ -162,7 +209,15 @@ namespace CalriNo.LECDefinitions
         je_MissingFileNotification, je_MissingFontNotification, je_ProgressUpdate,
         je_InitMotionConnectionsBegin, je_InitMotionConnectionsError,
         je_InitMotionControllersBegin, je_InitMotionControllersError,
-        je_HomeMotionRequest, je_HomeMotionComplete, je_HomeMotionError
+        je_HomeMotionRequest, je_HomeMotionComplete, je_HomeMotionError,
+        DeviceConnecting = je_DeviceConnecting, BuildingObject = 36, BuildingSurfaceContour = 37, ConversionComplete = 38, ConversionNotAllowed = 39,
+        DevicePreCheck = 40, InitializingMotionConnections = 41, JOB_ERRORMESSAGE = 42, JOB_PROMPTFILE = 43, JOB_PROMPTTEXT = 44,
+        JOB_STATUSMESSAGE = 45, JOB_TEXTCHANGED = 46, JOB_WARNINGMESSAGE = 47, JobComplete = 48, JobLoadMissingFont_27 = 49,
+        JobLoadMissingResource_26 = 50, JobLoadOk_25 = 51, JobLoadWarningPresent_24 = 52, JumpTablePreCheck = 53, Mark3dDataPreCheck = 54,
+        MarkingDataConversion = 55, MarkingDataSend = 56, ParameterConversion = 57, PreviewCheck = 58, PreviewProgramBuilding = 59,
+        PreviewProgramExecuting = 60, RampStart = 61, RampStop = 62, SmartMarkuCheck = 63, TrackStart = 64,
+        TrackStop = 65, UIMessageCustomPrompt = 66, UIMessageRequestString = 67, UIMessageSystemPrompt = 68, UIMessageTextMerge = 69,
+        UploadLaser = 70, UploadLens = 71, UploadSurfaceContour = 72,
     }
 
     public enum LECMotionEvents
@@ -172,7 +227,9 @@ namespace CalriNo.LECDefinitions
         me_Start,
         me_StatusUpdate,
         me_Complete,
-        me_RuntimeError
+        me_RuntimeError,
+        MotionConnection = 6, MotionInitialize = 7, MotionMoveComplete = 8, MotionMoveError = 9, MotionMoveStart = 10,
+        MotionMoveUpdate = 11,
     }
 
     /// <summary>
@@ -206,8 +263,18 @@ namespace CalriNo.LECDefinitions
     public enum LECResponse
     {
             Success = 0, JobIdle = 1, Busy = 2, NoJob = 3, InControl = 4, NotInControl = 5,
+            AL_OK = Success, Accepted = Success, LCOM_ERR_SUCCESS = Success, LDS_NORMAL = Success, LECERROR_SUCCESS = Success, LECSUCCESS = Success,
+            LECSuccess = Success, LEC_NOERR = Success, LEC_NO_ERROR = Success, LEC_NoError = Success, LEC_RESPONSE_OK = Success, LEC_RESP_OK = Success,
+            LEC_RESP_SUCCESS = Success, LEC_R_OK = Success, LMP_SUCCESS = Success, LS_OK = Success, LecSuccess = Success, LinkNoError = Success,
+            NONE = Success, NO_ERROR = Success, NoError = Success, OBJ_PROP_PASSED = Success, OKAY = Success, Ok = Success,
+            Okay = Success, RESPONSE_ALLOK = Success, RESPONSE_OK = Success, RESP_SUCCESS = Success, RES_OK = Success, ResultNoErr = Success,
+            SUCCESS = Success, _noerror = Success, er_OK = Success, kResponse_Ok = Success, leSuccess = Success, lec_Ok = Success,
+            lec_response_ok = Success, lecrOK = Success, lsSUCCESS = Success, retSuccess = Success, taOK = Success,
+            BUSY = Busy,
             OK = Success, LEC_OK = Success, No_Error = Success, LEC_SUCCESS = Success, REP_SUCCESS = Success, None = Success,
             LicenseUnavailable = 6, LicenseAccessDenied = 7, BadCommand = 8, BadArg = 9, ArgOutOfRange = 10,
+            INVALIDARG = BadArg, INVALID_PARAMETER = BadArg, INVALID_PARAM_1 = BadArg, LEC_BAD_PARAMETER = BadArg, WRONG_INPUT_PARAMETERS = BadArg,
+            LEC_LICENSED_FEATURE = LicenseAccessDenied, NOT_LICENSED = LicenseAccessDenied,
             UnknownTimeZone = 11, TimeZoneError = 12, BadConversion = 13, RegistryError = 14,
             TimeZoneFileError = 15, ResetInterlock = 16, ListNotOpen = 17, ListAlreadyOpen = 18, BadData = 19,
             LEC_LIST_ID_ERROR = BadArg, LEC_LIST_EMPTY = NoData,
@@ -220,24 +287,35 @@ namespace CalriNo.LECDefinitions
             NO_VALID_ADAPTER = NoAdapter, NO_NET_ADAPTER = NoAdapter,
             AddIPAddressFailure = 39, BadAPIResponse = 40, CannotCreateSocket = 41, CannotConnectSocket = 42,
             Not_Connected = CannotConnectSocket,
+            LECERROR_NOTCONNECTED = Not_Connected,
             CannotGetFPGABufInfo = 43, CannotGetFPGABuf = 44, CannotWriteFPGABuf = 45, FPGAException = 46,
             FTPConnectionError = 47, FileAlreadyExists = 48, UnknownOS = 49, SocketException = 50,
             Communication_Failed = SocketException,
             LEC_COMMS_ERROR = SocketException,
             ProcessTimeout = 51, DeviceNotFound = 52, LoginInProgress = 53, APIClientInControl = 54,
+            LedNoDevice = DeviceNotFound,
             LEC_ERROR_NO_PRINTDEST = DeviceNotFound,
             LEC_BAD_BELVEVO_NAME = DeviceNotFound,
             StreamClientInControl = 55, CannotConnectToAPI = 56, ReadFail = 57, StreamBufferFull = 58,
+            DATA_FILE_READ_ERROR = ReadFail, ERROR_FILE_READ = ReadFail, GraphicFileReadError = ReadFail, LEC_CANT_READ = ReadFail,
             ERROR_RECEIVING = ReadFail,
             NoConfigRecord = 59, OperationCanceled = 60, NoData = 61, InitializationError = 62,
+            LEC_ACTION_CANCELLED = OperationCanceled, LEC_PROMPT_CANCELLED = OperationCanceled, MARKINGDATA_CANCELLED = OperationCanceled, USER_ABORT_PROCESS = OperationCanceled, lec_response_evil_cancel_operation = OperationCanceled,
             FailToCreateServiceThread = 63, CannotOpenDevice = 64, SegmentFull = 65, 
+            CANNOT_ACCESS_DEVICE = CannotOpenDevice,
             MarkerLibraryNotInitialized = 66, RingBufferNotInitialized = 67, AccessDenied = 68,
+            mrklib_NOT_INITIALIZED = MarkerLibraryNotInitialized,
             RequiresUACElevation = 69, NotAllowed = 70, NoLaserConfig = 71, NoLensConfig = 72,
+            BLOCK_LASERCONFIG_MISSING = NoLaserConfig,
+            BLOCK_LENSCONFIG_MISSING = NoLensConfig,
             OutOfMemory = 73, LensTableNotFound = 74, HostInControlInitError = 75, NoBytesRead = 76,
+            leOutOfMemory = OutOfMemory, mrklib_INSUFFICIENT_MEMORY = OutOfMemory,
             No_Response = NoBytesRead,
             WritePending = 77, NoLicenseContainer = 78, WIBUServerError = 79, ServerNotFound = 80,
+            CONTAINER_NOT_FOUND = NoLicenseContainer, LEC_CmContainerNotFound = NoLicenseContainer,
             TemporarilyUnreachable = 81, ServerFormatError = 82, ClientError = 83, NoPen = 84, RegistryKeyNotFound = 85,
             NoPixels = 86, BufferOverrun = 87, LicenseKeyAlreadyUsed = 88, PastEndOfFile = 89, FileIsReadOnly = 90,
+            LEC_ActKeyAlreadyUsed = LicenseKeyAlreadyUsed,
             /// <summary>
             /// 93 to 99 are unassigned. The job band starts at 100.
             /// </summary>
@@ -245,11 +323,20 @@ namespace CalriNo.LECDefinitions
 
             //Job
             NoFilesFound = 100, NoDrive = 101, JobAlreadyLoaded = 102, TooManyObjects = 103, NoObject = 104,
+            NOTHING_SELECTED = NoObject, OBJECT_NOT_PRESENT = NoObject,
             JobException = 105, NotInHostControl = 106, WrongHostType = 107, ErrorJobBusy = 108, NoActiveJob = 109,
+            lec_response_cannot_save_without_job = NoActiveJob,
             ErrorSoftware = 110, LoadFail = 111, NoObjects = 112, WriteFail = 113, JobFileFormat = 114,
+            NOTHING_TO_BE_MARKED = NoObjects, NoMarkableObj = NoObjects,
+            BadJobFileFormat = JobFileFormat, LEC_BAD_FILEFORMAT = JobFileFormat,
             LEC_ERROR_PRINT = WriteFail,
             FileException = 115, UnknownObject = 116, UnknownType = 117, NotSupported = 118, NotAvailable = 119,
+            AL_ERROR_NOT_IMPLEMENTED = NotSupported, CommandNotSupported = NotSupported, LECNotSupported = NotSupported, MOTFSettings_Command_Not_Supported = NotSupported, lecrNotImplemented = NotSupported,
             FPGADataFail = 120, FileNotFound = 121, FileCreationError = 122, WriteFileFail = 123, PathNotFound = 124,
+            CannotOpenFile = FileCreationError, ERROR_FILE_OPEN = FileCreationError, LEC_OPEN_FILE_ERROR = FileCreationError, LEC_RESPONSE_FILE_OPEN_FAIL = FileCreationError, lecrERROR_OPENING_FILE = FileCreationError,
+            AL_ERROR_FILE_DOESNOTEXIST = FileNotFound, DATA_FILE_NOT_FOUND = FileNotFound, FILE_DOESNT_EXIST = FileNotFound, FILE_MISSING = FileNotFound, FileDoesNotExist = FileNotFound, LECERROR_FILENOTFOUND = FileNotFound,
+            LECFILENOTFOUND = FileNotFound, LEC_FH_FILE_NOT_FOUND = FileNotFound,
+            ERROR_FILE_WRITE = WriteFileFail, ERR_FILEWRITE = WriteFileFail, FILE_WRITE_ERROR = WriteFileFail,
             FILE_NOT_FOUND = FileNotFound,
             NotInCacheMode = 125, NotWaitingForStartMark = 126, MotionNotHomed = 127, No3DModel = 128,
             /// <summary>
@@ -259,6 +346,7 @@ namespace CalriNo.LECDefinitions
 
             //Object
             NoProperties = 200, ObjectException = 201, JobAbort = 202, NoFontResource = 203, NoOverride = 204, ExternalEnableDenied = 205,
+            PROPERTY_DOES_NOT_EXIST = NoProperties,
 
             //Port
             CannotCreatePort = 206, CannotOpenPort = 207, PortNotOpen = 208, PortTimeout = 209, WrongPortNumber = 210,
@@ -279,6 +367,7 @@ namespace CalriNo.LECDefinitions
             ObjectOutOfBounds = 231, InvVersion = 232, NoOutline = 233, NoBitmapData = 234, CellIndexOutOfRange = 235,
             NoFrameVectors = 236, FillNotPossible = 237, SkipObject = 238, MergeFileIndexOutOfRange = 239,
             GraphicFileFormat = 240, EmbeddedElementsNotSupported = 241, DaVinciLibraryException = 242, StringExceedsFrame = 243,
+            FileDataTypeNotSupported = GraphicFileFormat, GraphicFileInvalid = GraphicFileFormat, GraphicFileTypeNotSupported = GraphicFileFormat, LEC_INVALID_GRAPHIC_FILE = GraphicFileFormat, UNSUPPORTED_FILE_FORMAT = GraphicFileFormat, leUnketchedGraphicFormat = GraphicFileFormat,
             StreamNotOpen = 244, StreamSizeMismatch = 245, NoBarcodeResource = 246, MarkOutlineDisabled = 247,
             MarkFillDisabled = 248, InvalidPosition = 249, ModelOutOfRange = 250, InvBarcodeSupplementalLength = 251,
 
@@ -297,14 +386,37 @@ namespace CalriNo.LECDefinitions
             EVRARIARegistryKeyNotFound = 400, EVRARIALaserLibNotFound = 401, EVRARIAScanPackNotFound = 402,
             EVRARIALaserLibLoadFail = 403, EVRARIAScanPackLoadFail = 404, IPGXMLFormatError = 405,
             IPGXMLMotionConfigError = 406, EVRARIAIncompatibleScanPack = 407, EVRARIAIncompatibleLaserLib = 408,
-            MotionLibNotFound = 409, MotionLibLoadFail = 410, IncompatibleMotionLib = 411
+            MotionLibNotFound = 409, MotionLibLoadFail = 410, IncompatibleMotionLib = 411,
+            ACTIVATION_FAILED = 412, ACTIVATION_FAILED_TEMPLATE = 413, AL_ERROR_DRIVER_INIT = 414, AL_ERROR_FILE_EMPTY = 415, CommunicationError = 416,
+            DEFLECTION_ANGLE_OUT_OF_RANGE = 417, DEVICE_DIRECTORY_RETURN_FILE_ERROR = 418, DEVICE_IN_MENU_MODE = 419, DeviceNotConnected = 420, ERROR_ACTIVATION_JSON_CLIENTEERROR = 421,
+            ERROR_ACTIVATION_JSON_FORMATERROR = 422, ERROR_ACTIVATION_JSON_NOTFOUNDERROR = 423, ERROR_ACTIVATION_JSON_SERVERERROR = 424, ERROR_ACTIVATION_JSON_TEMPERRROR = 425, ERROR_INVALID_FILE = 426,
+            EmptyJobFileForSave = 427, ErrLostCommBoard = 428, Error = 429, ErrorParsingFile = 430, FILE_IO_ERROR = 431,
+            FILE_NOT_FOUND_403 = 432, Failure = 433, FileError = 434, FileIO = 435, FilterFileMissing = 436,
+            FilterNotFound = 437, GraphicFileEmpty = 438, INVALID_FILE_CONTENT_415 = 439, InvalidFile = 440, InvalidJob = 441,
+            LASERCONTROL_ERROR = 442, LDS_NO_SHARED_PATHS_EXIST = 443, LDS_STARTUP_MODE = 444, LDS_VALUE_INVALID = 445, LECERROR_APIMISSING = 446,
+            LECERROR_BADDEVRESP = 447, LECERROR_INVALIDFILE = 448, LECERROR_INVALIDRESPONSE = 449, LECERROR_INVALID_TYPE = 450, LECERROR_NETWORK_SHARE_MISSING = 451,
+            LECEXCLUDE = 452, LECNOTLEC = 453, LECObjectDataMismatch = 454, LEC_ActKeyIncludesMaxActivations = 455, LEC_ActivationFailed = 456,
+            LEC_BAD_CHARSET = 457, LEC_BAD_INDUSTRY2OF5LENGTH = 458, LEC_BAD_MIN = 459, LEC_BAD_PIXARRAY = 460, LEC_CANT_ADD_VECTOR = 461,
+            LEC_CONTROL_IS_UPDATING = 462, LEC_DEVICE_DOES_NOT_HAVE_THIS_CAPABILITY = 463, LEC_ERROR = 464, LEC_ERRUNKNOWN = 465, LEC_EXECUTE_ERROR = 466,
+            LEC_EXECUTE_NOTFOUND = 467, LEC_GENERAL_ERROR = 468, LEC_INIT_LICENSEFAILURE = 469, LEC_INI_FILE_PARSE_ERROR = 470, LEC_LicenseExpired = 471,
+            LEC_LicenseFileContentError = 472, LEC_LicenseFileNotFound = 473, LEC_NoIntegrityCodeFound = 474, LEC_NoMatchingCmContainerFound = 475, LEC_NoReferenceCodeFound = 476,
+            LEC_PROCESS_FAILED = 477, LEC_PROPERTY_ERROR = 478, LEC_RESPONSE_FILE_TYPE_UNKNOWN = 479, LEC_RESP_BAD_FILENAME = 480, LEC_RESP_FILE_ERROR = 481,
+            LICENSE_FILE_NOT_FOUND = 482, LS_ERROR = 483, LecInsufficientData = 484, MotorCommunicationFailure = 485, NONEXECUTABLE = 486,
+            NO_DEVICE_SET_NO_FUNCTION_ALLOWED = 487, NotDefined = 488, PROPERTY_READ_ONLY = 489, SET_UPDATE_BUFFER_FAILED = 490, TICKET_CLAIMED = 491,
+            UNKNOWN_ERROR = 492, USER_OMITTED_DATA = 493, WORKPIECE_IS_INVALID = 494, __ErrMotionAxisNotLicensed = 495, __ErrMotionHardLimitExceeded = 496,
+            __ErrMotionTaskOverlap = 497, er_NoJobGeometry = 498, leIntegrityCheckFailed = 499, lec_maxPolyListLimitReached = 500, lec_response_basicbcl_1013 = 501,
+            lec_response_cannot_allocate_mark_list = 502, lec_response_corr_table_has_wrong_number_of_points = 503, lec_response_invalid_object_ref = 504, lec_response_job_failed_to_load_missing_file = 505, lec_response_only_one_job = 506,
+            lec_response_projected_marks_source_empty = 507, lec_response_too_few_licenses = 508, lecrSTRUCTALIGN_ERR = 509, mrklib_UNSPECIFIED_ERROR = 510, retErrorInvalidFileType = 511,
+            retSuccessNotImplemented = 512, ticket_list_empty = 513,
     }
 
     public enum LPCProjectionModes
     {
         lpc_ZProjection,
         lpc_PolarWrapping,
-        lpc_CylindricalProjection
+        lpc_CylindricalProjection,
+        ANGULAR = 3, CYLINDER = 4, Rotational = 5, SEMISPHERE = 6, XY = 7,
+        YZ = 8,
     }
 
     /// <summary>
@@ -314,10 +426,12 @@ namespace CalriNo.LECDefinitions
     public enum LaserTiming
     {
         //Discrete Laser Timing
-        lt_UltraHigh = 1, lt_High = 5, lt_Medium = 50, lt_Low = 500
+        lt_UltraHigh = 1, lt_High = 5, lt_Medium = 50, lt_Low = 500,
+        Fiftieth_Microsecond = 501, Fiftth_Microsecond = 502, FiveHundredth_Microsecond = 503, MICROS_PER_TICK_1 = 504, MICROS_PER_TICK_5 = 505,
+        MICROS_PER_TICK_50 = 506, MICROS_PER_TICK_500 = 507, Microsecond = 508,
     }
 
-    public enum LaserType { PWM, Discrete }
+    public enum LaserType { PWM, Discrete, Analog = 2, ContinuousWaveLaser = 3, Digital = 4, DigitalBits = 5, LaserDiscrete = 6, LaserPWM = 7, PULSE = 8, PulsedLaser = 9 }
 
     /// <summary>
     /// Value 3 is kept as lst_Unused, so the focus-shifter codes from 4 up keep their numbers.
@@ -325,30 +439,52 @@ namespace CalriNo.LECDefinitions
     public enum LensSystemType
     {
         lst_fTheta = 0,
+        FTheta = lst_fTheta,
         lst_PostObjective = 1,
         lst_Raylase_FocusShifter = 2,
         lst_Unused = 3,
         lst_Scanlab_FocusShifter = 4,
         lst_Optotune_FocusShifter = 5,
-        lst_FARO_FocusShifter = 6
+        lst_FARO_FocusShifter = 6,
+        AfterObjective = 7, FSX = 8, FieldLensdeflectionHead = 9, Focal = 10, HorizMotorF_ThetaScanner = 11,
+        HorizMotorFlatField = 12, HorizVertMotorF_Theta = 13, HorizVertMotorFlat = 14, HorizVertMotorRotatingF_Theta = 15, Hybrid = 16,
+        IFSX = 17, IMC = 18, IMCLITE = 19, Iris = 20, LensSystem2D = 21,
+        LensSystem2DWithZ_Dynamic = 22, LensSystem2DWithZ_OnlyFocusShift = 23, LensSystem2DWithZ_ZTrack = 24, LensSystemFTheta = 25, LensSystemFTheta_Faro = 26,
+        LensSystemFTheta_Optotune = 27, LensSystemFTheta_Raylase = 28, LensSystemFTheta_Scanlab = 29, LensSystemPST_FTheta = 30, MLDUX = 31,
+        OpticalConfiguration = 32, Other = 33, SphericalHurryScurry = 34, Standard = 35, ThreeAxis = 36,
     }
 
-    public enum LimitDetect { LimitsIgnore, LimitsHighActive, LimitsLowActive }
+    public enum LimitDetect { LimitsIgnore, LimitsHighActive, LimitsLowActive, Both = 3, HighPin = 4, LowPin = 5, None = 6 }
 
     public enum LocationOrigin1D
     {
         lolcr_Left,
+        Left = lolcr_Left,
         lolcr_Center,
-        lolcr_Right
+        Center = lolcr_Center,
+        lolcr_Right,
+        Right = lolcr_Right,
+        Bottom = 3, Fraction = 4, LOC_1D_CENTER_CENTER = 5, LOC_1D_MIDDLE_LEFT = 6, LOC_1D_MIDDLE_RIGHT = 7,
+        Top = 8,
     }
 
     public enum LocationOrigin2D
     {
         lo_Center, lo_BottomLeft, lo_CenterLeft, lo_TopLeft, lo_TopCenter,
-        lo_TopRight, lo_CenterRight, lo_BottomRight, lo_BottomCenter
+        TopCenter = lo_TopCenter,
+        lo_TopRight, lo_CenterRight, lo_BottomRight, lo_BottomCenter,
+        BottomCenter = lo_BottomCenter,
+        BottomRight = lo_BottomRight,
+        TopRight = lo_TopRight,
+        Center = lo_Center, TopLeft = lo_TopLeft, BottomLeft = lo_BottomLeft, Bottom = 9, LOC_2D_BOTTOM_LEFT = 10,
+        LOC_2D_BOTTOM_MIDDLE = 11, LOC_2D_BOTTOM_RIGHT = 12, LOC_2D_CENTER_CENTER = 13, LOC_2D_MIDDLE_LEFT = 14, LOC_2D_MIDDLE_RIGHT = 15,
+        LOC_2D_TOP_LEFT = 16, LOC_2D_TOP_MIDDLE = 17, LOC_2D_TOP_RIGHT = 18, Left = 19, LeftBottom = 20,
+        LeftCenter = 21, LeftTop = 22, LowerLeft = 23, LowerRight = 24, MiddleLeft = 25,
+        MiddleRight = 26, ORIGIN_TOP_LEFT = 27, Right = 28, RightBottom = 29, RightCenter = 30,
+        RightTop = 31, Top = 32, UpperLeft = 33, UpperRight = 34, UserDefined = 35,
     }
 
-    public enum LogicMode { LogicAND, LogicOR }
+    public enum LogicMode { LogicAND, LogicOR, ALL_HIGH = 2, LogicOFF = 3 }
 
     public enum LoginLevel
     {
@@ -357,7 +493,8 @@ namespace CalriNo.LECDefinitions
 
     public enum MOTFJobSpacingMode
     {
-        WaitStartMark, WaitStartMarkWaitDistance, WaitEncoderDistance
+        WaitStartMark, WaitStartMarkWaitDistance, WaitEncoderDistance,
+        JobSpaceDisabled = 3, Margin = 4, NumberOfRepeats = 5, SpaceBetweenJobs = 6,
     }
 
     /// <summary>
@@ -370,7 +507,8 @@ namespace CalriNo.LECDefinitions
         mqr_M1 = 1,
         mqr_M2 = 2,
         mqr_M3 = 3,
-        mqr_M4 = 4
+        mqr_M4 = 4,
+        MicroQRVersion_Automatic = 5, MicroQRVersion_M1 = 6, MicroQRVersion_M2 = 7, MicroQRVersion_M3 = 8, MicroQRVersion_M4 = 9,
     }
 
     public enum MissingCharOption { mco_UseDefaultChar, mco_UseSpaceChar, mco_NoChar }
@@ -380,7 +518,10 @@ namespace CalriNo.LECDefinitions
         mct_IMSMDrivePlus,
         mct_LECDrive,
         mct_MAXnet,
-        mct_CustomMotion
+        MAXNET = mct_MAXnet, MAXnet = mct_MAXnet,
+        mct_CustomMotion,
+        CUSTOM = 4, Custom = 5, EasyDrivePlus = 6, IMSM = 7, IMSMDrive = 8,
+        LEC = 9,
     }
 
     /// <summary>
@@ -390,10 +531,12 @@ namespace CalriNo.LECDefinitions
     public enum MotionSequence
     {
         MotionDisabled = 0,
-        XFirst = 1, YFirst, Simultaneous, StepAndRepeat, Rotation
+        XFirst = 1, YFirst, Simultaneous, StepAndRepeat, Rotation,
+        MS_XY = 6, Simul = 7, XAxis = 8, XYMove = 9, X_Y = 10,
+        YAxis = 11, YXMove = 12, Y_X = 13,
     }
     
-    public enum MotionSystemType { mt_Discrete, mt_VirtualCanvas }
+    public enum MotionSystemType { mt_Discrete, mt_VirtualCanvas, NO_MOTION_SYSTEM = 2, Polygon = 3, USE_DEFAULT_SYSTEM = 4, X4_SYSTEM = 5, _idle = 6, _optics = 7 }
 
     /// <summary>
     /// MotorAxes works as bits, with Axes_Both = Axes_X | Axes_Y = 3, but has no [Flags], so Both
@@ -403,8 +546,11 @@ namespace CalriNo.LECDefinitions
     {
         Axes_None = 0,
         Axes_X = 1,
+        X = Axes_X,
         Axes_Y = 2,
-        Axes_Both = 3
+        Y = Axes_Y,
+        Axes_Both = 3,
+        XAxis = 4, YAxis = 5,
     }
 
     public enum MotorControllerType
@@ -423,12 +569,22 @@ namespace CalriNo.LECDefinitions
         DefaultMotion = -1,
         LinearMotion = 0,
         RotaryMotion = 1,
-        XYTable = 2
+        XYTable = 2,
+        AIR = 3, MOTYPE_HWMOTNOTPHYS = 4, MOTYPE_X = 5, None = 6, PIEZZO = 7,
+        Rotary = 8, SingleAxisLinear = 9, SingleAxisRotational = 10, TwoAxisXY = 11, WORM = 12,
+        XAxis = 13,
     }
     
     public enum MouseMode
     {
-        Arrow, ZoomMouse, Pan, PanEdit, NodeEdit, InflectionEdit, Previous
+        Arrow, ZoomMouse, Pan, PanEdit, NodeEdit, InflectionEdit, Previous,
+        AdvancedNodeEdit = 7, ArrowMouseMode = 8, DrawVectorShape = 9, EditBezierNode = 10, EditCurve = 11,
+        EditNodeTool = 12, EditNodes = 13, EditObjects = 14, InflectionEditMode = 15, MOUSE_ELLIPSE = 16,
+        MOUSE_GRAPHIC_TEXT = 17, MOUSE_LINE = 18, MOUSE_NONE = 19, MOUSE_RECT = 20, NodeEditMode = 21,
+        PanMode = 22, PanNodeEditMode = 23, PanTool = 24, PanWindow = 25, PointerTool = 26,
+        PolylineSelection = 27, Selection = 28, Zoom = 29, ZoomInMode = 30, ZoomInTool = 31,
+        ZoomSelection = 32, ZoomToRegion = 33, modeArrow = 34, modeNodeEdit = 35, modePan = 36,
+        modeZoom = 37, mouseAssignNode = 38, mouseInsertNode = 39, mouseSlideNode = 40,
     }
 
     /// <summary>
@@ -439,7 +595,13 @@ namespace CalriNo.LECDefinitions
     {
         MoveDisabled = 0,
         Absolute = 1, Relative, Home, Stop,
-        ContinuousXPlusYPlus = 5, ContinuousXMinusYMinus, ContinuousXPlusYMinus, ContinuousXMinusYPlus
+        ContinuousXPlusYPlus = 5, ContinuousXMinusYMinus, ContinuousXPlusYMinus, ContinuousXMinusYPlus,
+        AbsoluteAlign = 9, Align = 10, Cycle = 11, CycleAlign = 12, LSPD_Table = 13,
+        MM_None = 14, MM_Sequential = 15, Microsteps = 16, NoReset = 17, OpenLoopInterpolated = 18,
+        OpenLoopOpt = 19, Optimized = 20, Optimized_DDA = 21, OverscanAbsolute = 22, OverscanRelativeUp = 23,
+        PrecisionMove = 24, RapidNoSync = 25, Rapid_Table = 26, RelativeNegative = 27, RelativePositive = 28,
+        SINGLE_AXIS_R = 29, SINGLE_AXIS_T = 30, SINGLE_AXIS_X = 31, SINGLE_AXIS_Y = 32, SINGLE_AXIS_Z = 33,
+        System = 34, TWO_AXIS = 35,
     }
 
     /// <summary>
@@ -451,23 +613,52 @@ namespace CalriNo.LECDefinitions
     {
         /* Vector Objects */
         ot_Polyline = 0, ot_Barcode, ot_Font, ot_Bitmap, ot_Vector,
+        LEC_ID_VECTOR = ot_Vector, OID_VECTOR = ot_Vector, Vector = ot_Vector,
         ot_Drill, ot_Line, ot_Polygon, ot_Rect, ot_RoundedRect, ot_Spiral,
+        LEC_OID_RECTANGLE = ot_Rect, MARKRECTOBJ = ot_Rect, MO_NEWRECT = ot_Rect, NewObj_Rect = ot_Rect, OID_RECT = ot_Rect, eoRectangle = ot_Rect,
+        LEC_OID_LINE = ot_Line, MO_NEWLINE = ot_Line, OID_LINE = ot_Line, eoLine = ot_Line,
+        MO_NEWRNDRECT = ot_RoundedRect, OID_ROUNDEDRECT = ot_RoundedRect, eoRoundRect = ot_RoundedRect,
+        OID_POLYGON = ot_Polygon, POLYGON_OBJ = ot_Polygon, eoPolygon = ot_Polygon,
+        MO_NEWSPIRAL = ot_Spiral, OID_SPIRAL = ot_Spiral, eoSpiral = ot_Spiral,
+        OID_DRILL = ot_Drill,
 
         /* Control Objects */
         ot_LoopControl = 11,
+        MO_NEWLOOPCONTROL = ot_LoopControl, OBI_LOOP = ot_LoopControl, OID_LOOPCTRL = ot_LoopControl, eoLoopControl = ot_LoopControl,
 
         /* UI Objects*/
         ot_UI = 103, ot_WinCEShell = 104, ot_SmartCamera = 105,
+        OID_EXTCOMSMARTCAMERA = ot_SmartCamera, OID_SMARTCAM = ot_SmartCamera,
+        LEC_OID_UI = ot_UI, OID_EXTCOMUI = ot_UI,
+        DEF_CESHELLOBJ = ot_WinCEShell, OID_EXTCOMWINCESHELL = ot_WinCEShell,
         ot_LaserControl = 107, ot_SetPort = 108, ot_TimeDelay = 109,
+        MO_NEWSETOUTPUT = ot_SetPort, OID_SETPORT = ot_SetPort, eoPLOSetOutput = ot_SetPort, lecSetOutputObject = ot_SetPort,
+        MO_NEWTIMEDELAY = ot_TimeDelay, OID_TIMEDELAY = ot_TimeDelay, eoPLOTimeDelay = ot_TimeDelay, kLaserTimedelay = ot_TimeDelay,
+        LEC_OID_LASERCONTROL = ot_LaserControl, MO_NEWLASERCONTROL = ot_LaserControl, OID_LASERCONTROL = ot_LaserControl, eoPLOLaserControl = ot_LaserControl,
         ot_WaitPort = 110, ot_Alignment = 111, 
+        MO_NEWWAITINPUT = ot_WaitPort, NativeObjID_WaitPort = ot_WaitPort, OID_WAITPORT = ot_WaitPort, eoPLOWaitForInput = ot_WaitPort,
+        AlignmentElementType = ot_Alignment, MO_NEWALIGNMENT = ot_Alignment, OID_ALIGNMENT = ot_Alignment, eoPLOAlignmentTool = ot_Alignment,
         
         ot_RS232Port = 112, ot_CANPort = 113, ot_LANPort = 114,
+        LE_LAN_NETWORK = ot_LANPort, OID_EXTCOMLAN = ot_LANPort,
+        NativeObjID_CANBus = ot_CANPort, OID_EXTCOMCANBUS = ot_CANPort,
+        MO_NEWSERIALCOMM = ot_RS232Port, OID_EXTCOMRS232 = ot_RS232Port, RS232 = ot_RS232Port, eoPLOSerialComm = ot_RS232Port,
 
         /* Motion Objects */
         ot_RotaryMotion = 115, ot_LinearMotion = 116, ot_XYMotion = 117,
+        LE_ROTARY_MOTION = ot_RotaryMotion, MO_NEWROTARYMOTION = ot_RotaryMotion, OID_MOTIONROTARY = ot_RotaryMotion, eoPLOSetRotaryMotion = ot_RotaryMotion,
+        MO_NEWXYMOTION = ot_XYMotion, OID_MOTIONXY = ot_XYMotion, eoPLOSetGantryMotion = ot_XYMotion, kXYMotion = ot_XYMotion,
+        MO_NEWLINEARMOTION = ot_LinearMotion, OID_MOTIONLINEAR = ot_LinearMotion, eoPLOSetLinearMotion = ot_LinearMotion,
 
         /* FPGA Objects */
-        ot_FPGAGeneric = 100
+        ot_FPGAGeneric = 100,
+        OID_EXTCOMFPGA = ot_FPGAGeneric,
+        LEC_OT_BARCODE = ot_Barcode, MO_NEWBARCODE = ot_Barcode, OID_BARCODE = ot_Barcode, eoBarcode = ot_Barcode, Bitmap = ot_Bitmap,
+        LEC_ID_RASTER = ot_Bitmap, OID_BITMAP = ot_Bitmap, IDLASER_TEXT = ot_Font, MO_NEWTEXT = ot_Font, OID_FONT = ot_Font,
+        eoText = ot_Font, LEC_ID_POLYLINE = ot_Polyline, MO_NEWPOLY = ot_Polyline, OID_POLYLINE = ot_Polyline, FONTLIBRARY = 118,
+        LO_NONE = 119, MO_NEWPOINT = 120, MO_NEWRUNAPPLICATION = 121, MO_NEWSHOWMESSAGE = 122, NOID_MOTION = 123,
+        No_LCMTSpiral = 124, OID_EXTCOMHARDWARESELECTION = 125, OID_EXTCOMSETUPBROWSER = 126, OID_FPGAREGISTER = 127, eoPLORunApplication = 128,
+        eoPLOShowMessage = 129, eoPoint = 130,
     }
 
     public enum PDF417Compaction
@@ -491,7 +682,10 @@ namespace CalriNo.LECDefinitions
 
     public enum ParametersViewMode
     {
-        pvm_Vectors, pvm_Dots, pvm_Bitmap
+        pvm_Vectors, pvm_Dots, pvm_Bitmap,
+        Bitmap = pvm_Bitmap,
+        Drill = 3, Expert = 4, Standard = 5, T = 6, eParameterViewDefault = 7,
+        eParameterViewDrill = 8, eParameterViewOutline = 9,
     }
 
     public enum PassMode
@@ -500,13 +694,13 @@ namespace CalriNo.LECDefinitions
         FivePass, SixPass, SevenPass, EightPass
     }
 
-    public enum PathElement { ft_Vectors, ft_Points, ft_Circles, ft_Spirals, ft_CustomPath }
+    public enum PathElement { ft_Vectors, ft_Points, ft_Circles, ft_Spirals, ft_CustomPath, Circles = ft_Circles, Spiral = ft_Spirals, Vector = ft_Vectors, Arc = 5, Linear = 6, Mesh = 7, NonMarking = 8, Outline = 9, Raster = 10, Spot = 11, Vector2 = 12, ePathComponentPolyline = 13 }
 
-    public enum PolylineFillMode { pfm_Objects, pfm_Polygons }
+    public enum PolylineFillMode { pfm_Objects, pfm_Polygons, Fill = 2, Outline = 3 }
 
-    public enum PortAction { SetLow = 0, SetHigh = 1, Pulse = 2, SetWord = 3 }
+    public enum PortAction { SetLow = 0, SetHigh = 1, Pulse = 2, SetWord = 3, ClearDWell = 4, NextClearDWell = 5, SetLevel = 6, UserOutPulse = 7, UserOutWord = 8, UserOutputOff = 9, UserOutputOn = 10, WaitForSet = 11 }
 
-    public enum PortDataAssignment { da_LaserPower, da_Supplemental }
+    public enum PortDataAssignment { da_LaserPower, da_Supplemental, EncoderInput = 2, ModulationPortLSBsMSBs = 3, Normal = 4, TOUT2LSBsMSBs = 5 }
 
     /// <summary>
     /// Each value is the grid point count per side: 65 = 2^6+1, 129 = 2^7+1, 257 = 2^8+1.
@@ -515,7 +709,8 @@ namespace CalriNo.LECDefinitions
     {
         pgd_65 = 65,
         pgd_129 = 129,
-        pgd_257 = 257
+        pgd_257 = 257,
+        X1_mmY1_mm = 258,
     }
 
     /// <summary>
@@ -526,7 +721,8 @@ namespace CalriNo.LECDefinitions
         qr_ECC_L = 0,
         qr_ECC_M = 1,
         qr_ECC_Q = 2,
-        qr_ECC_H = 3
+        qr_ECC_H = 3,
+        High = 4, Low = 5, Normal = 6, Quarter = 7,
     }
 
     public enum QRCodeEncodeMode
@@ -534,7 +730,8 @@ namespace CalriNo.LECDefinitions
         qr_Numeric = 0,
         qr_Alphanumeric = 1,
         qr_Binary = 2,
-        qr_Kanji = 3
+        qr_Kanji = 3,
+        QRCodeEncodeMode_Auto = 4, QRCodeEncodeMode_Binary = 5, QRCodeEncodeMode_Kanji = 6, QRCodeEncodeMode_Numeric = 7, QR_AUTO_SELECT = 8,
     }
 
     /// <summary>
@@ -543,7 +740,8 @@ namespace CalriNo.LECDefinitions
     public enum QRCodeModel
     {
         qr_Model2 = 1,
-        qr_MicroQR = 2
+        qr_MicroQR = 2,
+        QRCodeModel1 = 3, QRCodeModel2 = 4, QR_MICROMODEL = 5, QR_MODEL_1 = 6,
     }
 
     /// <summary>
@@ -560,10 +758,19 @@ namespace CalriNo.LECDefinitions
         qr_Version21, qr_Version22, qr_Version23, qr_Version24, qr_Version25, 
         qr_Version26, qr_Version27, qr_Version28, qr_Version29, qr_Version30, 
         qr_Version31, qr_Version32, qr_Version33, qr_Version34, qr_Version35, 
-        qr_Version36, qr_Version37, qr_Version38, qr_Version39, qr_Version40
+        qr_Version36, qr_Version37, qr_Version38, qr_Version39, qr_Version40,
+        QRCodeVersion_01 = 41, QRCodeVersion_02 = 42, QRCodeVersion_03 = 43, QRCodeVersion_04 = 44, QRCodeVersion_05 = 45,
+        QRCodeVersion_06 = 46, QRCodeVersion_07 = 47, QRCodeVersion_08 = 48, QRCodeVersion_09 = 49, QRCodeVersion_10 = 50,
+        QRCodeVersion_11 = 51, QRCodeVersion_12 = 52, QRCodeVersion_13 = 53, QRCodeVersion_14 = 54, QRCodeVersion_15 = 55,
+        QRCodeVersion_16 = 56, QRCodeVersion_17 = 57, QRCodeVersion_18 = 58, QRCodeVersion_19 = 59, QRCodeVersion_20 = 60,
+        QRCodeVersion_21 = 61, QRCodeVersion_22 = 62, QRCodeVersion_23 = 63, QRCodeVersion_24 = 64, QRCodeVersion_25 = 65,
+        QRCodeVersion_26 = 66, QRCodeVersion_27 = 67, QRCodeVersion_28 = 68, QRCodeVersion_29 = 69, QRCodeVersion_30 = 70,
+        QRCodeVersion_31 = 71, QRCodeVersion_32 = 72, QRCodeVersion_33 = 73, QRCodeVersion_34 = 74, QRCodeVersion_35 = 75,
+        QRCodeVersion_36 = 76, QRCodeVersion_37 = 77, QRCodeVersion_38 = 78, QRCodeVersion_39 = 79, QRCodeVersion_40 = 80,
+        QRCodeVersion_Automatic = 81,
     }
 
-    public enum RasterMode { erm_SingleDirectionRaster, erm_BidirectionalRaster, erm_SyncMotionAxis }
+    public enum RasterMode { erm_SingleDirectionRaster, erm_BidirectionalRaster, erm_SyncMotionAxis, Bidirectional = 3, Not_Used = 4, Serpentine = 5, Single = 6, Unidirectional = 7 }
     
     /// <summary>
     /// rae_None is 0 implicitly. From rae_TakeHostControl onward the values continue from 2, so
@@ -586,39 +793,47 @@ namespace CalriNo.LECDefinitions
         rae_RemoveObject,
         rae_ObjectInvalid,
         rae_AllObjectsInvalid,
-        rae_ObjectPreview
+        rae_ObjectPreview,
+        NEW_FILE_WITH_BUFFER = 16, NEW_FILE_WITH_PATH = 17, OPEN_FILE = 18, REMOVE_ALL_FILES = 19, REMOVE_FILE = 20,
+        SERVICE_LOCKED = 21, SERVICE_STARTED = 22, SERVICE_STOPPED = 23, SERVICE_UNLOCKED = 24, api_add_object = 25,
+        api_delete_object = 26, api_job_save = 27, api_refresh_all = 28, api_refresh_object = 29,
     }
 
     /// <summary>
     /// Values are the rotation in degrees, so a cast to int gives the angle directly.
     /// </summary>
-    public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270 }
+    public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, ZERO = RR_Zero, Degrees0 = 271, Degrees180 = 272, Degrees270 = 273, Degrees90 = 274, None = 275 }
 
     public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate}
 
-    public enum SC1PortAction { sc1_SetLow, sc1_SetHigh }
+    public enum SC1PortAction { sc1_SetLow, sc1_SetHigh, UserOutputOff = 2, UserOutputOn = 3 }
 
-    public enum SC1TriggerMode { SC1_StartMarkDisabled, SC1_Edge }
+    public enum SC1TriggerMode { SC1_StartMarkDisabled, SC1_Edge, ExternalEdge = 2, Immediate = 3, InternalEdge = 4, Normal = 5 }
 
     /// <summary>
     /// sc1PortStartMark is 0 and the user inputs are 1 to 4.
     /// </summary>
     public enum SC1UserInputPort
-    { sc1PortStartMark = 0, sc1PortUserIn1, sc1PortUserIn2, sc1PortUserIn3, sc1PortUserIn4 }
+    { sc1PortStartMark = 0, sc1PortUserIn1, sc1PortUserIn2, sc1PortUserIn3, sc1PortUserIn4, START_MARK = 5, UIPort_Gate = 6, UIPort_Input = 7, UIPort_Port0 = 8, UIPort_xSync = 9, UIPort_ySync = 10, USER_INPUT_1 = 11, USER_INPUT_2 = 12, USER_INPUT_3 = 13, USER_INPUT_4 = 14 }
 
     /// <summary>
     /// Output ports start at 1, so 0 is not a member and default(SC1UserOutputPort) names no port.
     /// </summary>
     public enum SC1UserOutputPort
     {
-        sc1PortUserOut1 = 1, sc1PortUserOut2, sc1PortUserOut3, sc1PortUserOut4
+        sc1PortUserOut1 = 1, sc1PortUserOut2, sc1PortUserOut3, sc1PortUserOut4,
+        PORT_1 = 5, PORT_2 = 6, PORT_3 = 7, PORT_4 = 8, UserOutPort1 = 9,
+        UserOutPort2 = 10, UserOutPort3 = 11, UserOutPort4 = 12,
     }
 
     public enum SRLayerMode { srlm_IOSelect, srlm_Disabled, srlm_SequentialSelect }
 
     public enum STLType
     {
-        st_Flat, st_Plane, st_Cylinder, st_Sphere, st_Import, st_Bytes
+        st_Flat, st_Plane, st_Cylinder, st_Sphere, st_Import, st_Bytes,
+        Analytical = 6, File = 7, FileFromMemory1 = 8, FileFromMemory2 = 9, InMarkspace = 10,
+        None = 11, Off = 12, Projection = 13, STL_CAMERA = 14, STL_MAIN = 15,
+        STL_NONE = 16, ScriptMemory = 17,
     }
 
     /// <summary>
@@ -652,7 +867,7 @@ namespace CalriNo.LECDefinitions
         sc_GB501 = 10
     }
 
-    public enum SerializeResetMode { SerializeResetNone, Threshold, IOPort, Time }
+    public enum SerializeResetMode { SerializeResetNone, Threshold, IOPort, Time, SERIALIZE_RESET_NONE = SerializeResetNone, DELETE = 4, INLINE = 5, NO_RESET = 6, RESET = 7, SERIALIZE_RESET_CB_TRIGGERED = 8, SERIALIZE_RESET_LIMIT_REACHED = 9, SERIALIZE_RESET_TIME_TRIGGERED = 10 }
 
     /// <summary>
     /// The value 14 is unassigned between Cycle_Progress and Fix_Data_Processed.
@@ -759,13 +974,24 @@ namespace CalriNo.LECDefinitions
         ServerError = 0xa678, //c_serverError
         StreamError = 0xa683, //c_streamError
 
-        ExternalStart = 0xffff
+        ExternalStart = 0xffff,
+        DeviceEvent_Beam_Block_Shutter_Fault = 65536, DeviceEvent_BeginJob = 65537, DeviceEvent_Begin_Object = 65538, DeviceEvent_BlockShutter_Comm_Error = 65539, DeviceEvent_Connection_Lost = 65540,
+        DeviceEvent_Controller_CAN_Fault = 65541, DeviceEvent_Device_Fault = 65542, DeviceEvent_EUP_File_Missing = 65543, DeviceEvent_EUP_Integrity_Error = 65544, DeviceEvent_EndJob = 65545,
+        DeviceEvent_End_Object = 65546, DeviceEvent_JumpCompError = 65547, DeviceEvent_Laser_Argon_Fault = 65548, DeviceEvent_Laser_CO2_Fault = 65549, DeviceEvent_Laser_DPSS_Fault = 65550,
+        DeviceEvent_Laser_HeNe_Fault = 65551, DeviceEvent_Laser_Kr_Fault = 65552, DeviceEvent_Laser_PS_Enabled = 65553, DeviceEvent_Laser_PS_Not_Enabled = 65554, DeviceEvent_Motion_Motor_Overload = 65555,
+        DeviceEvent_No_Controller_Rsrvd = 65556, DeviceEvent_No_Event = 65557, DeviceEvent_PSU_Over_Temp = 65558, DeviceEvent_PSU_Overcurrent = 65559, DeviceEvent_PSU_Overvoltage = 65560,
+        DeviceEvent_Process_Abort = 65561, DeviceEvent_ScanHead_Over_Temp = 65562, DeviceEvent_Scanhead_FPGA_Configure_Failed = 65563, DeviceEvent_Scanhead_T4_FPGA_Reset = 65564, DeviceEvent_Stack_Overflow = 65565,
+        DeviceEvent_TagNotFound = 65566, EVT_E_14BITCORRUPTION = 65567, EVT_E_14BITMODERESET = 65568, EVT_E_BADCOMMAND = 65569, EVT_E_BADCOMMSETTINGS = 65570,
+        EVT_E_BADCPRSETTINGS = 65571, EVT_E_BADOIPSETTINGS = 65572, EVT_E_CANTCONNECTTOI80X86 = 65573, EVT_E_CANTOPENCOMM = 65574, EVT_E_CANTSEND2CONTROLLER = 65575,
+        EVT_E_CANTSENDCOMMAND = 65576, EVT_E_DIGICTRLBADMSG = 65577, EVT_E_DIGISOURCE = 65578, EVT_E_EXECUTING = 65579, EVT_E_FIRMWAREINCOMPATIBLE = 65580,
+        EVT_E_INTERNALBADMSG = 65581, EVT_E_INTERNALTIMEOUT = 65582, EVT_E_NOTALLOWED = 65583, EVT_E_NOTIFYFPGACTRL = 65584, EVT_E_SETUPHW = 65585,
+        EVT_E_UNDEFINDEVICE = 65586, EVT_E_WRONGAPI = 65587, EVT_E_WRONGDEVAPI = 65588,
     }
 
     /// <summary>
     /// Values 1, 2, 4 match the left/center/right bit positions. 0 is not a member.
     /// </summary>
-    public enum SimpleJustification { s_JustifyLeft = 1, s_JustifyCenter = 2, s_JustifyRight = 4 }
+    public enum SimpleJustification { s_JustifyLeft = 1, s_JustifyCenter = 2, s_JustifyRight = 4, BOTTOM = 5, CENTER = 6, Center = 7, CenterJustify = 8, Left = 9, LeftJustify = 10, Right = 11, RightJustify = 12 }
 
     /// <summary>
     /// Starts at 1, matching the non-disabled members of MoveMethod.
@@ -773,11 +999,17 @@ namespace CalriNo.LECDefinitions
     public enum SingleAxisMoveMethod
     {
         sa_Absolute = 1,
+        Absolute = sa_Absolute,
         sa_Relative,
         sa_Home,
         sa_Stop,
         sa_ContinuousXPlus,
-        sa_ContinuousXMinus
+        sa_ContinuousXMinus,
+        AbsoluteAlign = 7, Cycle = 8, CycleAlign = 9, HomeMove = 10, Jog = 11,
+        LSPD_Table = 12, MS_LSPD = 13, MS_Rapid = 14, Microsteps = 15, PrecisionMove = 16,
+        RapidNoSync = 17, Rapid_Table = 18, ReadyMove = 19, RelativeNegative = 20, RelativePositive = 21,
+        SINGLE_AXIS_R = 22, SINGLE_AXIS_T = 23, SINGLE_AXIS_X = 24, SINGLE_AXIS_Y = 25, SINGLE_AXIS_Z = 26,
+        SearchMove = 27,
     }
 
     /// <summary>
@@ -788,11 +1020,15 @@ namespace CalriNo.LECDefinitions
     {
         sar_MoveDisabled,
         sar_Absolute,
+        Absolute = sar_Absolute,
         sar_Relative,
         sar_Home,
         sar_Stop,
         sar_ContinuousXPlus,
-        sar_ContinuousXMinus
+        sar_ContinuousXMinus,
+        AbsoluteAlign = 7, Cycle = 8, CycleAlign = 9, LSPD_Table = 10, MS_LSPD = 11,
+        MS_Rapid = 12, Microsteps = 13, NoReset = 14, RapidNoSync = 15, Rapid_Table = 16,
+        RelativeNegative = 17, RelativePositive = 18, System = 19,
     }
 
     public enum StorageType { Permanent, Temporary }
@@ -801,7 +1037,12 @@ namespace CalriNo.LECDefinitions
     {
         CurrentString, TextMerge, AutoDate, ProvideAtStart,
         ProvideEveryMark, Serialize, SerializeCustom, Buffer,
-        Custom, Link
+        Custom, Link,
+        STRING_SOURCE_AUTO_DATE = 10, STRING_SOURCE_AUTO_TIME = 11, STRING_SOURCE_CUSTOM = 12, STRING_SOURCE_FIXED = 13, STRING_SOURCE_LINKED_DATA = 14,
+        STRING_SOURCE_MERGE = 15, STRING_SOURCE_NEW = 16, STRING_SOURCE_SERIAL = 17, STRING_SOURCE_VARIABLE = 18, StringSource_Current_Date = 19,
+        StringSource_Date_Text1 = 20, StringSource_ID_Number = 21, StringSource_ID_Prefix = 22, StringSource_ID_Suffix = 23, StringSource_Mark_Pass = 24,
+        StringSource_Operator_Text1 = 25, StringSource_QA_Text1 = 26, StringSource_Static_Text = 27, StringSource_SubString = 28, WinLaseVariableDate = 29,
+        WinLaseVariableTime = 30,
     }
     
     public enum SublinePath { sp_SingleDirection, sp_Alternate }
@@ -812,23 +1053,44 @@ namespace CalriNo.LECDefinitions
     /// </summary>
     [Flags]
     public enum TextConfig { ConfigNone = 0, Horizontal = 1, Vertical = 2, Circumferential = 4,
-        CW = 8, CCW = 16, RadialFixed = 512, MOTFCharacterReset = 1024 }
+        CW = 8, CCW = 16, RadialFixed = 512, MOTFCharacterReset = 1024, HORIZONTAL = Horizontal, VERTICAL = Vertical, BOTTOM_UP = 2048, FORWARD = 4096, RIGHT_TO_LEFT = 8192, TOP_DOWN = 16384, linearDoubleOutlined = 32768, linearInverted = 65536, linearInvertedSymmetrical = 131072, linearNormal = 262144, linearOutlined = 524288, linearSymmetrical = 1048576, linearUniformOutline = 2097152 }
 
-    public enum TextFillMode { tfm_Objects, tfm_Characters }
+    public enum TextFillMode { tfm_Objects, tfm_Characters, Fill = 2, Outline = 3 }
 
-    public enum TextMergeSource { tms_TXTFile, tms_CSVFile, tms_XLSFile, tms_DataBase }
+    public enum TextMergeSource { tms_TXTFile, tms_CSVFile, tms_XLSFile, tms_DataBase, FromDatabase = 4, FromFile = 5, FromJobList = 6, FromLookupTable = 7 }
 
     public enum TextPosition { TextPosBottom, TextPosTop, TextPosLeft, TextPosRight }
 
     public enum TransformMode
     {
         NoTransform, RubberBanding, NodeRubberBanding, ZoomTransform, 
+        Zoom = ZoomTransform,
         Offset, NodeOffset, NodeSlide, PanTransform, CancelTransform, 
         StretchLeft, StretchUp, StretchRight, StretchDown, ScaleLeftBottom, 
+        ScalingSouthWest = ScaleLeftBottom,
         ScaleLeftTop, ScaleRightTop, ScaleRightBottom, ScaleCenter, 
         ScaleRadius, ShrinkToField, SetLocation, SetSize, SetLength, 
+        Length = SetLength, ObjectLength = SetLength,
         SetRotate, SetGeometricCenter, ApplySkew,
-        ApplyMatrix, SetNodePosition, SetNodeColor, LeadSlide
+        Skew = ApplySkew,
+        ApplyMatrix, SetNodePosition, SetNodeColor, LeadSlide,
+        None = NoTransform, XF_NONE = NoTransform, modeNoTransform = NoTransform, transformNone = NoTransform, BlockSelect = RubberBanding,
+        SegmentRangeSelect = NodeRubberBanding, PanOnFullViewport = PanTransform, DragVertexNode = NodeOffset, Move = Offset, Translate = Offset,
+        Translation = Offset, XF_TRANSLATE = Offset, ScalingNorth = StretchUp, ScalingWest = StretchLeft, ScalingSouth = StretchDown,
+        ScalingEast = StretchRight, ScalingNorthEast = ScaleRightTop, ScalingNorthWest = ScaleLeftTop, ScalingSouthEast = ScaleRightBottom, GRAPHIC_RADIUS_SCALE = ScaleRadius,
+        SHRINK = ShrinkToField, ObjectSize = SetSize, Size = SetSize, Location = SetLocation, ObjectLocation = SetLocation,
+        ObjectRotation = SetRotate, Rotate = SetRotate, Rotation = SetRotate, ArbitraryTransform = 30, CenterAcrossJob = 31,
+        CenterMoveTo = 32, Characters = 33, Drag = 34, DragSegment = 35, DragSegmentAndSplit = 36,
+        GRAPHIC_SCALE = 37, GrabTransformResizeBottom = 38, GrabTransformResizeLeftRight = 39, GrabTransformResizeRight = 40, GrabTransformResizeTopBottom = 41,
+        GrabTransformRotateBottomMiddle = 42, GrabTransformRotateLeftMiddle = 43, GrabTransformRotateRightMiddle = 44, GrabTransformRotateTopMiddle = 45, GrabTransformSheerBottomLeft = 46,
+        Grid = 47, Invalid = 48, LINE_STRING_SCALE_BOTTOM_LEFT = 49, LINE_STRING_SCALE_BOTTOM_RIGHT = 50, LINE_STRING_SCALE_TOP_LEFT = 51,
+        LINE_STRING_SCALE_TOP_RIGHT = 52, LineDensity = 53, LineJumpSpeed = 54, LineSpeed = 55, LineWeight = 56,
+        LocationMoveTo = 57, MOVE_SIZE = 58, Matrix = 59, NewZoomWindow = 60, PreviewMode = 61,
+        Redundant = 62, Reset = 63, RightMouseDrag = 64, Scale = 65, Scaling = 66,
+        ScalingWidth = 67, Transform = 68, Undo = 69, XF_APPLYFORMATTING = 70, XF_CANONICAL = 71,
+        XF_ROTATE = 72, XF_SCALEBOTTOM = 73, XF_SCALELEFT = 74, XF_SCALERIGHT = 75, XF_SCALETOP = 76,
+        XF_SKEWHORIZONTAL = 77, XF_SKEWVERTICAL = 78, XF_SKEWXOMEGAB = 79, XF_SKEWXOMEGAC = 80, XF_SKEWXOMEGAF = 81,
+        XF_TRANSLATEXY = 82, ZoomToFit = 83,
     }
     
     public enum TriggerMode 
@@ -836,7 +1098,9 @@ namespace CalriNo.LECDefinitions
         PlusFive,
         Ground,
         TrailingEdge,
-        LeadingEdge
+        LeadingEdge,
+        ExternalAndMeasure = 4, ExternalEdge = 5, ExternalLevel = 6, ExternalStart = 7, Immediate = 8,
+        InternalEdge = 9, RISING_EDGE = 10, RisingEdge = 11, TriggerMode_Edge = 12,
     }
 
     /// <summary>
@@ -845,12 +1109,16 @@ namespace CalriNo.LECDefinitions
     public enum TwoAxisMoveMethod
     {
         ta_Absolute = 1,
+        Absolute = ta_Absolute,
         ta_Relative,
         ta_Home,
         ta_Stop,
         ta_ContinuousXPlusYPlus,
         ta_ContinuousXMinusYMinus,
         ta_ContinuousXPlusYMinus,
-        ta_ContinuousXMinusYPlus
+        ta_ContinuousXMinusYPlus,
+        Align = 9, Cycle = 10, CycleAlign = 11, LSPD_Table = 12, Microsteps = 13,
+        OpenLoopInterpolated = 14, OpenLoopOpt = 15, Optimized = 16, Optimized_DDA = 17, OverscanAbsolute = 18,
+        OverscanRelativeUp = 19, RapidNoSync = 20, Rapid_Table = 21, RelativeNegative = 22, RelativePositive = 23,
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Common.Utilities;
 using MarkLib;
-using MarkLib.MarkEz.MarkEzDialog;
 using CalriNo.LocalizedStrings;
 
 namespace CalriNo.MarkerLib.NET

@@ -9,11 +9,8 @@ using System.Collections;
 using CalriNo.LECDefinitions;
 
 using System.Windows.Forms.Design;
-using CalriNo.MarkerLib.Dialogs;
 using CalriNo.MarkerLib;
 using CalriNo.LocalizedStrings;
-using CalriNo.Disk;
-using CalriNo.WaitDialogs;
 using System.Windows.Forms;
 
 

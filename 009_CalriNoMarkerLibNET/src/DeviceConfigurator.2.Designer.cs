@@ -6,22 +6,16 @@ using System.Threading;
 using System.Windows.Forms;
 
 
-using Wizard.UI;
 using CalriNo.MarkerLib.NET;
-using CalriNo.Miscellaneous;
 
 using CalriNo.LocalizedStrings;
 using CalriNo.MarkerLib;
 
-using CalriNo.LaserLib;
 
 using DeflectionSystemLib;
 using FThetaDeflectionSystemLib;
 
-using CalriNo.MarkerLib.Model;
 
-using CalriNo.ToolLib;
-using ToolIsoConfiguratorLib;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 

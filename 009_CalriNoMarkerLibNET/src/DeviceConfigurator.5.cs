@@ -10,19 +10,13 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Xml.Serialization;
 
-using vcs;
 
 using MarkLib;
 
-using LECCommonLib;
-using LECDefinitions;
-using LECDefinitions.NET;
-using LECLibrarySCLib;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 
-using LocalizedStrings.NET;
 using DeflectionSystemLib;
 
 namespace CalriNo.MarkerLib.NET

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
 using CalriNo.LocalizedStrings;
-using CalriNo.DeviceLib.NET;
 
 namespace CalriNo.MarkerLib.NET
 {

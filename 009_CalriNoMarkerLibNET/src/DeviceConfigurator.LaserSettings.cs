@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using CalriNo.MarkerLib.NET;
-using CalriNo.LaserControl;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
 using CalriNo.LocalizedStrings;

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Threading;
 using CalriNo.MarkerLib.NET;
 
-using CalriNo.LaserControl;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
 using CalriNo.LocalizedStrings;

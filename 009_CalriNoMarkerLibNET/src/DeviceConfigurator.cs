@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
-using CalriNo.LECForms;
 using CalriNo.LocalizedStrings;
 
 

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
-using WW.Cad.Tools;
-using WW.Graphics;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
 using LecDefs = CalriNo.LECDefinitions;
 using LecCommonLib = CalriNo.LECCommonLib;
 using CalriNo.MarkerLib.NET.Properties;
 using CalriNo.LocalizedStrings;
-using CalriNo.MarkerLib.NET.Common;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -4,7 +4,6 @@ using CalriNo.LECDefinitions;
 
 using STL;
 
-using ww.wwf.wwd;
 
 namespace CalriNo.MarkerLib.NET
 {

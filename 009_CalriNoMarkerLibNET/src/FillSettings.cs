@@ -6,15 +6,12 @@ using System.Security;
 using System.Security.Permissions;
 
 using Microsoft.Win32;
-using WW.Cad.Geom;
 using WW.Cad.Model;
 
 using CalriNo.LECDefinitions;
-using CalriNo.LECManagedMethods;
 using CalriNo.LECCommonLib;
 using CalriNo.MarkerLib;
 using CalriNo.LocalizedStrings;
-using objmark;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.Collections;
 using System.Collections.Generic;
-using CalriNo.Marker;
 using CalriNo.LECDefinitions;
 
 namespace CalriNo.MarkerLib.NET

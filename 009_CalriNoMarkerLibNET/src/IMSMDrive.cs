@@ -1,6 +1,5 @@
 using System;
 using CalriNo.LECDefinitions;
-using CalriNo.CadWrapper;
 using CalriNo.LocalizedStrings;
 using System.Drawing.Design;
 

@@ -1,7 +1,6 @@
 using System.Configuration;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using CalriNo.CadWrapper;
 using CalriNo.LECDefinitions;
 
 namespace CalriNo.MarkerLib.NET

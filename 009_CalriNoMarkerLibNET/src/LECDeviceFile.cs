@@ -10,11 +10,7 @@ using CalriNo.LECCommonLib;
 using WW.Cad.Model;
 using WW.Cad.Base;
 using WW.Cad.Model.Entities;
-using WW.Cad.Model.Tables;
-using WW.Cad.Model.Objects;
-using WW.Cad.Model.Layouts;
 using WW.Cad.IO;
-using CalriNo.CygnusLib;
 
 namespace CalriNo.MarkerLib.NET
 {

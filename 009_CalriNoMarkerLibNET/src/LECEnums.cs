@@ -40,7 +40,9 @@ namespace CalriNo.MarkerLib.NET
 	public enum LECEventResult : int
 	{
 		er_OK = 0,
+		OK = er_OK,
 		er_Cancel = 1,
+		CANCEL = er_Cancel, Cancel = er_Cancel,
 	}
 
 	/// <summary>
@@ -50,29 +52,45 @@ namespace CalriNo.MarkerLib.NET
 	public enum LECJobEventType : int
 	{
 		EventNone = 0,
+		JobEventNone = EventNone,
 		OnJobActivate = 1,
+		JOB_SET_ACTIVE = OnJobActivate,
 		OnJobCloseQuery = 2,
 		OnMultipleJobsClose = 3,
+		JOB_CLOSE_ALL = OnMultipleJobsClose,
 		OnJobOpened = 4,
 		OnJobSave = 5,
+		FILE_SAVE = OnJobSave, JobSave = OnJobSave,
 		OnJobSaveToLaserSystem = 6,
+		FILE_SAVE2DEVICE = OnJobSaveToLaserSystem, JobSaveToLaserSystem = OnJobSaveToLaserSystem,
 		OnJobSaved = 7,
+		JobSaved = OnJobSaved,
 		OnJobClose = 8,
+		JOB_CLOSE = OnJobClose,
 		OnJobClosing = 9,
+		JobClosing = OnJobClosing,
 		OnJobClosed = 10,
 		OnJobPropertyChanged = 11,
+		JobPropertiesChanged = OnJobPropertyChanged,
 		OnJobUndo = 12,
 		OnJobRedo = 13,
 		OnSelect = 14,
+		JobEventSelectionChanged = OnSelect,
 		OnClearSelection = 15,
+		OnDeselectAll = OnClearSelection,
 		OnObjectAdd = 16,
+		ObjectAdded = OnObjectAdd,
 		OnObjectIndexChange = 17,
+		ObjectOrderChanged = OnObjectIndexChange,
 		OnBeforeObjectPropertyBrowse = 18,
 		OnObjectPropertyChanged = 19,
+		ObjectModified = OnObjectPropertyChanged,
 		OnObjectTransform = 20,
+		ObjectMoved = OnObjectTransform,
 		On3DModelTransform = 21,
 		On3DViewportTransform = 22,
 		OnObjectDelete = 23,
+		ObjectDeleted = OnObjectDelete,
 		OnObjectBreakApart = 24,
 		OnObjectSegmentSelect = 25,
 		OnObjectSegmentPropertyChange = 26,
@@ -85,7 +103,9 @@ namespace CalriNo.MarkerLib.NET
 		OnObjectNodePaste = 33,
 		OnObjectNodeDelete = 34,
 		OnObjectGroup = 35,
+		ObjectsGrouped = OnObjectGroup,
 		OnObjectUngroup = 36,
+		ObjectsUngrouped = OnObjectUngroup,
 		OnArrowMouseMode = 37,
 		OnPanMouseMode = 38,
 		OnNodeEditMouseMode = 39,
@@ -93,6 +113,10 @@ namespace CalriNo.MarkerLib.NET
 		OnPanNodeEditMouseMode = 41,
 		OnZoomMouseMode = 42,
 		OnOpenFileRequest = 43,
+		JOB_CLOSE_ACTIVE = 44, JOB_CLOSE_OTHERS = 45, JOB_FORCERESETTIMERS_ACTIVE = 46, JOB_FORCERESETTIMERS_ALL = 47, JOB_FORCE_CLOSE_ALLWITHOUTCHECK = 48,
+		JOB_FULLRESET_ACTIVE = 49, JOB_FULLRESET_ALL = 50, JOB_SEND_ACTIVE = 51, JobModified = 52, JobRenamed = 53,
+		LayerAdded = 54, LayerDeleted = 55, LayerModified = 56, MOUSE_ELLIPSE = 57, MOUSE_GRAPHIC_TEXT = 58,
+		MOUSE_LINE = 59, MOUSE_NONE = 60, MOUSE_POLYLINE = 61, MOUSE_RECT = 62, TRACK_GRAPHIC_NONE = 63,
 	}
 
 	/// <summary>
@@ -109,5 +133,6 @@ namespace CalriNo.MarkerLib.NET
 		UICulture = 6,
 		DockPermissions = 7,
 		ObjPreviewFlags = 8,
+		OPTIONS_TYPE_LASER = 9, OPTIONS_TYPE_LENS = 10, OPTIONS_TYPE_MOTION = 11, OPTIONS_TYPE_USER = 12,
 	}
 }

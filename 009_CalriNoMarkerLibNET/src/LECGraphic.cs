@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel;
 
-using objutils = CalriNo.LECCommonLib.Utils;
 using props = CalriNo.LECCommonLib.LECCommonPropNames;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
-using CalriNo.Resources;
 using System.Text;
 using System.Drawing.Text;
 using CalriNo.LocalizedStrings;

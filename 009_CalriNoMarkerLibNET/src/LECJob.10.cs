@@ -1,11 +1,9 @@
 namespace CalriNo.MarkerLib.NET
 {
-    using comlib;
     using CalriNo;
     using CalriNo.LocalizedStrings;
     using CalriNo.MarkerLib;
     using CalriNo.MarkerLib.NET.Properties;
-    using CalriNo.ObjectsUsedByMultipleLibs;
     using System;
     using System.Drawing;
     using System.Drawing.Drawing2D;

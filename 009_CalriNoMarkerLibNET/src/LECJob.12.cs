@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
-using CalriNo.LECCompilerLib;
 
 namespace CalriNo.MarkerLib.NET
 {

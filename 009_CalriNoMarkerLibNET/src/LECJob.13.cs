@@ -9,7 +9,7 @@ namespace CalriNo.MarkerLib.NET
     using System.Windows.Forms;
     using System.Xml.Serialization;
 
-    using LocalizedStrings;
+    using CalriNo.LocalizedStrings;
     using LECDefinitions;
     using LECCommonLib;
 

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using CalriNo.LecTransform;
 using System.Security.Cryptography;
 using System.Xml.Schema;
 using System.ComponentModel.Design.Serialization;
@@ -15,15 +14,9 @@ using System.Drawing.Design;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
-using CalriNo.MarkerLib.NET.CrackDetect;
 using WW;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
-using CalriNo.MarkerLib.NET.Exchange;
-using CalriNo.MarkerLib.NET.AccelPoint;
-using SyntaxException = WW.Cad.Base.SyntaxException;
-using new_graphicutils = CalriNo.MarkerLib.NET.NewGraphicUtils;
-using PaintGraphics = CalriNo.MarkerLib.NET.NewGraphicUtils.GdiGraphics;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
-using CalriNo.LocalizedStrings.Dialogs;
 using CalriNo.LocalizedStrings;
 using CalriNo.MarkerLib.NET.Properties;
 

@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MarkLib;
-using MarkLib.XMLModels;
 using CalriNo.LocalizedStrings; 
 using CalriNo.MarkerLib.NET;
-using CalriNo.MarkerUI;
 
 namespace CalriNo.MarkerLib.NET
 {

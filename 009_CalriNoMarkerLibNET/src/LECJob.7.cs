@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CalriNo.LECGeom;
 using CalriNo.MarkerLib;
 using CalriNo.LECDefinitions;
 using System.Drawing;

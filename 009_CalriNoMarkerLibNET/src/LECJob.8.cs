@@ -13,8 +13,6 @@ namespace CalriNo.MarkerLib.NET
 	using CalriNo.LocalizedStrings;
 	using CalriNo.LECDefinitions;
 	using CalriNo.LECCommonLib;
-	using CalriNo.OLEUtils;
-	using vcs;
 
 	/// <summary>
 	/// Represents a job 

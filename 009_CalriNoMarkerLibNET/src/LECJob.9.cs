@@ -12,10 +12,7 @@ using CalriNo;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
-using CalriNo.GTxt;
-using CalriNo.NativeMethodsLib;
 
-using melmefen.LaserControl;
 
 namespace CalriNo.MarkerLib.NET {
   /// <summary>

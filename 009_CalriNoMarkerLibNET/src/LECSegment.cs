@@ -76,7 +76,8 @@ namespace CalriNo.MarkerLib.NET
             Begin_End_Lead_Out,
             Continue_Lead,
             End_Lead_In,
-            End_Lead_Out
+            End_Lead_Out,
+            Lineer = 7, None = 8,
         }
 
         public enum SegmentPowerRampType

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Collections;
-using CalriNo.Marker;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using CalriNo;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;
-using CalriNo.LECSettings;
 using CalriNo.LECDefinitions;
 
 namespace CalriNo.MarkerLib.NET

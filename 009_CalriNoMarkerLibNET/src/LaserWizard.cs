@@ -4,13 +4,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Security.AccessControl;
 using CalriNo.MarkerLib.NET.Properties;
-using CalriNo.LaserDB;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
-using CalriNo.XmlLandmark.NET;
-using CalriNo.HardwareDefinitions;
-using Belvevo.Security.CodeMeter;
-using CalriNo.MarkCtrl;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -1,7 +1,6 @@
 using System.Configuration;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using CalriNo.CadWrapper;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -1,4 +1,3 @@
-using LecComLibNet.Serialization;
 using CalriNo;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using CalriNo.ContourLib;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;

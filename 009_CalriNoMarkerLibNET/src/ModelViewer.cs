@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using CalriNo;
 using CalriNo.LECDefinitions;
+using CalriNo.LocalizedStrings;
 using LaserProjectionControl;
 using CalriNo.LECCommonLib;
 

@@ -8,7 +8,6 @@ namespace CalriNo.MarkerLib.NET
     using System.Text;
     using CalriNo.LocalizedStrings;
     using CalriNo.LECDefinitions;
-    using CalriNo.LECLibrary.NET;
 
     //<snippet02>
     [TypeConverter(typeof(ObjSizeConverter))]

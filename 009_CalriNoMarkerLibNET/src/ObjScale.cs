@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using CalriNo.CadWrapper;
 
 using CalriNo.LocalizedStrings;
 

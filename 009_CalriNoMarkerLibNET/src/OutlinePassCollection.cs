@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using CalriNo.CadWrapper;
 using CalriNo.LECDefinitions;
 
 namespace CalriNo.MarkerLib.NET

@@ -5,9 +5,6 @@ using System.IO;
 using Microsoft.Win32;
 using System.Text;
 using System.Xml.Serialization;
-using CalriNo.LaserControlLib;
-using CalriNo.TypeConverters;
-using CalriNo.ExceptionClasses;
 using CalriNo.LocalizedStrings;
 
 

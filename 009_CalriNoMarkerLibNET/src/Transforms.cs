@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
-using CalriNo.CommonLib;
 
 namespace CalriNo.MarkerLib.NET
 {

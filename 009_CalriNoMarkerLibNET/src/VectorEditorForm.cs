@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using CalriNo.LECDefinitions;
-using CalriNo.CadWrapper;
 using CalriNo.LocalizedStrings;
 
 

@@ -5,15 +5,10 @@ using System.ComponentModel;  // descriptions, default values, etc. for Property
 using System.Windows.Forms;
 using System.Text;
 
-using Belvevo.Reflection;
 using CalriNo;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
-using CalriNo.Diagnostics;
-using CalriNo.Windows.Forms;
-using LaserSetup;
-using DeflectionSystem;
 
 namespace CalriNo.MarkerLib.NET {
 

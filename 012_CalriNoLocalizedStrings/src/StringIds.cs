@@ -66,13 +66,6 @@ namespace CalriNo.LocalizedStrings
 		ID_3233 = 3233
 	}
 
-	/// <summary>
-	/// 004 LECJob.cs aliases FontStyle to this type and reads no member of it.
-	/// </summary>
-	public enum FontStyle
-	{
-	}
-
 	public enum enumLocStr
 	{
 		LocObjTypeRect = 111, LocObjTypeUI = 3180, LocObjTypeLine = 110, LocObjTypeLaserControl = 3184

@@ -11,13 +11,17 @@ namespace CalriNo.LECCommonLib
         ds_RS232                            =   1,
         ds_LAN                              =   2,
         ds_USB                              =   3,
+        USB = ds_USB,
         ds_DeviceLAN                        =   4,
         ds_DevicePCIe                       =   5,
         ds_DeviceUSB                        =   6,
         ds_DeviceFPGA                       =   7,   // FPGA (Xilinix)
         ds_BinaryFile                       =   8,   // Binary file from MCL/VO file
         ds_TextFile                         =   9,
+        TextFile = ds_TextFile,
         ds_DeviceEVRARIA                        =   10,
-        ds_DeviceObreRen                  =   11
+        ds_DeviceObreRen                  =   11,
+        Loopback = 12, MarkerTCPIPClient = 13, None = 14, _evrariaSC1 = 15, clientPCIe = 16,
+        eclientTypeBinaryFile = 17,
     }
 }

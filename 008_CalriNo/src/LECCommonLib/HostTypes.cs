@@ -25,7 +25,11 @@ namespace CalriNo.LECCommonLib
         SyslogServer                        =  14,   // This is the Host type that allows LAN1 or LAN2 to be used for Syslog events.  IP of Syslog server stored in LAN1SyslogServerIP and LAN2SyslogServerIP in WinLase.ini.
         HostScriptFile                      =  15,
         HostEtherNetIP                      =  16,
+        HOST_ETHERNET_IP = HostEtherNetIP,
         HostProfinet                        =  17,
-        HostNone                            =  18 // Host type to disable COM port.
+        HOST_PROFINET = HostProfinet,
+        HostNone                            =  18, // Host type to disable COM port.
+        Client = 19, HOST_DISABLED = 20, HT_NONE = 21, eHostFactoryEssential = 22, eHostFactoryIO = 23,
+        eHostScriboss = 24, htNone = 25,
     }
 }

@@ -12,6 +12,7 @@ namespace CalriNo.LECCommonLib
 		/// </summary>
 		OnLine					=    0,
 		PastBeginning			=   1,
-		PastEnd					=   2
+		PastEnd					=   2,
+		LinePointAHit = 3, LinePointBHit = 4, LinesDoNotIntersect = 5,
 	}
 }

@@ -8,6 +8,8 @@ namespace CalriNo.LECCommonLib
         cpm_Unassigned                      =   0,
         cpm_Motion                          =   1,
         cpm_API                             =   2,
-        cpm_Pendant                         =   3
+        cpm_Pendant                         =   3,
+        Disabled = 4, Host = 5, LECCOMPortModeNetwork = 6, LECCOMPortModeSerial = 7, LECCOMPortModeSerialV2 = 8,
+        LECCOMPortModeUSB = 9, MarkerMotion = 10, None = 11, eNone = 12,
     }
 }

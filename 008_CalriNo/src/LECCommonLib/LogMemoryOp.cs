@@ -7,6 +7,7 @@ namespace CalriNo.LECCommonLib
         /// </summary>
         lmo_Disable                        =   0,
         lmo_Enable                         =   1,
-        lmo_FlushLogLists                  =   2
+        lmo_FlushLogLists                  =   2,
+        MEMORY_FLUSH_MEMORY_LOGS = 3, MEMORY_STATS_DISABLE = 4, MEMORY_STATS_ENABLE = 5,
     }
 }

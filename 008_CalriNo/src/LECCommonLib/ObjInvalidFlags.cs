@@ -22,6 +22,13 @@ namespace CalriNo.LECCommonLib
         if_MotorProfiles                    =   0x00000020,
         if_Pens                             =   0x00000040,  // The Pens of an object have changed
         if_String                           =   0x00000080,  // Contents of an object other than the pens has changed
-        if_Clone                            =   0x00000100
+        if_Clone                            =   0x00000100,
+        ALL_INVALID = 512, BitmapOrOrientationNeedsRedraw = 1024, CHARORIENTATION_INVALID = 2048, CHECKSUM = 4096, DATAINBOUNDS = 8192,
+        Display = 16384, DoMark = 32768, Geometry = 65536, GeometryInvalid = 131072, INVALIDDATA = 262144,
+        INV_CLONING = 524288, INV_ONLY_ADDED = 1048576, INV_RETURN_VECTORS = 2097152, IndividualNodesRecalculate = 4194304, InvalidObject = 8388608,
+        Marker = 16777216, NeedBarcodeData = 33554432, NeedGraphicsRenderingUpdate = 67108864, NeedPenSegementColorUpdate = 134217728, NeedPropertyUpdate = 268435456,
+        NeedSizeUpdate = 536870912, NoMark = 1073741824, OBJ_FLAG_DATA = 1073741825, OBJ_FLAG_RESET_LINKS = 1073741826, PATH_INVALID = 1073741827,
+        Paths = 1073741828, PenParametersNeedRebuild = 1073741829, REGENERATE_BIT = 1073741830, Regen = 1073741831, SignalStructure = 1073741832,
+        bitmapInvalid = 1073741833, bitmapSizeInvalid = 1073741834,
     }
 }

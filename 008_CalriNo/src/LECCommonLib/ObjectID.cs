@@ -219,6 +219,7 @@ namespace CalriNo.LECCommonLib
         /// <summary>
         /// This is not an object just a way to let the users know the last one.  Here to make it easier to insert new objects at the end.
         /// </summary>
-        tLastObj                        =  200
+        tLastObj                        =  200,
+        GRAPHIC = 201,
     }
 }

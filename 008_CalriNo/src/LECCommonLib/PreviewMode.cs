@@ -7,7 +7,11 @@ namespace CalriNo.LECCommonLib
         /// </summary>
         pm_SourceImage                      =   0,
         pm_Extents                          =   1,
+        Extents = pm_Extents,
         pm_BoundingBox                      =   2,
-        pm_ConcaveHull                      =   3
+        pm_ConcaveHull                      =   3,
+        BoundingRectangle = 4, Bounds = 5, ClipRectangle = 6, Enhanced = 7, Extended = 8,
+        FormFit = 9, JumpToDotMode = 10, MarkingPath = 11, None = 12, Normal = 13,
+        Object = 14, Shuttle = 15,
     }
 }

@@ -7,6 +7,9 @@ namespace CalriNo.LECCommonLib
     {
         tms_FirstLine                       =   0,
         tms_LineNumber                      =   1,
-        tms_Bookmark                        =   2
+        LineNumber = tms_LineNumber,
+        tms_Bookmark                        =   2,
+        Bookmark = tms_Bookmark,
+        BeginningOfFile = 3,
     }
 }
