@@ -25,7 +25,7 @@ namespace CalriNo.MarkerLib.NET
             // measured from the press, and the first rubber-band erase draws an empty rectangle.
             this.screenPreviousMousePoint.X = e.X;
             this.screenPreviousMousePoint.Y = e.Y;
-            this.drawingutils.ScreenPointToWorldPoint(this.convertScreenToWorldMatrix, this.screenMouseDownPoint.X, this.screenMouseDownPoint.Y, ref this.worldMousePoint);
+            drawingutils.ScreenPointToWorldPoint(this.convertScreenToWorldMatrix, this.screenMouseDownPoint.X, this.screenMouseDownPoint.Y, ref this.worldMousePoint);
             this.worldPreviousMousePoint.X = this.worldMousePoint.X;
             this.worldPreviousMousePoint.Y = this.worldMousePoint.Y;
             this.dragRequest = LECDefinitions.TransformMode.None;
@@ -299,7 +299,7 @@ namespace CalriNo.MarkerLib.NET
             Point screenLineEnd;
             LECSegment slideSegment;
             LECSegment splitSegment;
-            this.drawingutils.ScreenPointToWorldPoint(this.convertScreenToWorldMatrix, e.X, e.Y, ref this.worldMousePoint);
+            drawingutils.ScreenPointToWorldPoint(this.convertScreenToWorldMatrix, e.X, e.Y, ref this.worldMousePoint);
             LECLibrary.Instance.JobMouseMove(this, FormatMousePos(this.worldMousePoint.X, this.worldMousePoint.Y));
             // Hover over handles changes only the cursor, never the drag state, and is skipped in
             // NodeEdit and PolylineSelection.
@@ -444,7 +444,7 @@ namespace CalriNo.MarkerLib.NET
                     {
                         foundSegment = null;
                         screenLineEnd = new Point();
-                        this.drawingutils.WorldPointToScreenPoint(this.convertWorldToScreenMatrix, this.hitSegment.LineEnd.X, this.hitSegment.LineEnd.Y, ref screenLineEnd);
+                        drawingutils.WorldPointToScreenPoint(this.convertWorldToScreenMatrix, this.hitSegment.LineEnd.X, this.hitSegment.LineEnd.Y, ref screenLineEnd);
                         this.HitTestSegments(this.hitSegment.LineEnd, screenLineEnd, false, ref foundSegment, out segmentHitResult, (LECSegment s) =>
                         {
                             if (s.LeadInOutType == LECSegment.SequenceLeadInOutType.Lineer)
@@ -567,11 +567,11 @@ namespace CalriNo.MarkerLib.NET
                     rectIsCrossed = false;
                     // rectIsCrossed comes from how the two corners were placed, and it is passed
                     // to grouping as it stands.
-                    Rectangle screenRect = this.drawingutils.MousePointsToSelectionRectangle(this.screenMouseDownPoint, this.screenPreviousMousePoint, out rectIsCrossed);
+                    Rectangle screenRect = drawingutils.MousePointsToSelectionRectangle(this.screenMouseDownPoint, this.screenPreviousMousePoint, out rectIsCrossed);
                     if (this.dragResult == LECDefinitions.TransformMode.BlockSelect)
                     {
                         RectangleF ef = new RectangleF();
-                        this.drawingutils.ScreenRectToWorldRect(this.convertScreenToWorldMatrix, screenRect, ref ef);
+                        drawingutils.ScreenRectToWorldRect(this.convertScreenToWorldMatrix, screenRect, ref ef);
                         this.GroupObjectsInSelectionRect(ef, rectIsCrossed);
                         this.drawingControl.Invalidate(this.SelectedObjectsClipRectangleWithHandles, false);
                         LECLibrary.Instance.ManagedJobEvent(this.ContainingControl, new LECJobEventArgs(LECJobEventType.OnSelect, this.SelectedObjectList.ToArray(), this));
@@ -587,7 +587,7 @@ namespace CalriNo.MarkerLib.NET
                         break;
                     }
                     Rectangle zoomRect = new Rectangle();
-                    this.drawingutils.ScreenRectToWorldRect(this.convertScreenToWorldMatrix, screenRect, ref zoomRect);
+                    drawingutils.ScreenRectToWorldRect(this.convertScreenToWorldMatrix, screenRect, ref zoomRect);
                     this.ZoomToWorldRect(zoomRect, 0, 0);
                     // Zoom windows and pans are recorded through SetJobProps just like edits.
                     LECLibrary.Instance.SetJobProps(this, LECDefinitions.UndoRedoState.ZoomWindow);
@@ -631,7 +631,7 @@ namespace CalriNo.MarkerLib.NET
                     // Repaints the area the selection covered when the drag began, widened by 4
                     // pixels on each side, as well as its current area. This clears both the old
                     // and new positions. An empty start rectangle is skipped.
-                    this.drawingutils.WorldRectToScreenRect(this.convertWorldToScreenMatrix, this.WorldStartDragClipRectangle, ref r);
+                    drawingutils.WorldRectToScreenRect(this.convertWorldToScreenMatrix, this.WorldStartDragClipRectangle, ref r);
                     if (!r.IsEmpty)
                     {
                         r.Inflate(4, 4);

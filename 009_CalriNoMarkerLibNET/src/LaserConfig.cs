@@ -1673,227 +1673,227 @@ namespace CalriNo.MarkerLib.NET
             byte[] propArray = null;
 
             propArray = BitConverter.GetBytes(this.laserType);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserType", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserType", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart,
                                                 ref numProperties);
 
             propArray = BitConverter.GetBytes(InitType);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "InitType", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "InitType", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart,
                                                 ref numProperties);
 
             propArray = BitConverter.GetBytes(InitLaser);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "InitLaser", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "InitLaser", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart,
                                                 ref numProperties);
 
             // LaserTiming is written before the frequency and width records. When records are
             // applied in this order, those setters clamp with the saved tick.
             propArray = BitConverter.GetBytes(this.laserTiming);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserTiming", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserTiming", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart,
                                                 ref numProperties);
 
             propArray = BitConverter.GetBytes(this.laserPowerMap);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserPowerMap", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserPowerMap", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart,
                                                 ref numProperties);
 
             propArray = BitConverter.GetBytes(Analog2);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "Analog2", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "Analog2", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(FpsWidth);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "FpsWidth", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "FpsWidth", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart,
                                                 ref numProperties);
             propArray = BitConverter.GetBytes(FpsPosition);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "FpsPosition", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "FpsPosition", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(TickleWidth);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "TickleWidth", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "TickleWidth", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(TickleWidth2);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "TickleWidth2", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "TickleWidth2", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(TickleFrequency);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "TickleFrequency", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "TickleFrequency", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(TickleFrequency2);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "TickleFrequency2", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "TickleFrequency2", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(ExtPwrCtrl);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "ExtPwrCtrl", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "ExtPwrCtrl", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(UseExtPwrCtrl);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "UseExtPwrCtrl", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "UseExtPwrCtrl", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(VisiblePointer);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "VisiblePointer", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "VisiblePointer", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserPowerDelay);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserPowerDelay", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserPowerDelay", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserModDelay);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserModDelay", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserModDelay", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(EnableDelay);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "EnableDelay", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "EnableDelay", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(EnableTimeout);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "EnableTimeout", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "EnableTimeout", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserEnableHigh);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserEnableHigh", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserEnableHigh", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserOnHigh);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOnHigh", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOnHigh", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserOn2High);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOn2High", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOn2High", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(EightBitHigh);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "EightBitHigh", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "EightBitHigh", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(PowerLatchHigh);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "PowerLatchHigh", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "PowerLatchHigh", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserFPKHigh);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserFPKHigh", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserFPKHigh", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserMOD1High);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMOD1High", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMOD1High", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserMOD2High);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMOD2High", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMOD2High", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
             propArray = BitConverter.GetBytes(SyncPowerAndGate);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "SyncPowerAndGate", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "SyncPowerAndGate", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserOn2Cfg);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOn2Cfg", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOn2Cfg", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes((int)LaserOn1Raster);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOn1Raster", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserOn1Raster", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes((int)LaserMod1Raster);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMod1Raster", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMod1Raster", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes((int)LaserMod2Raster);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMod2Raster", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserMod2Raster", ref propArray,
                                                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes((int)TOUT1Raster);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "TOUT1Raster", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "TOUT1Raster", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes((int)TOUT2Raster);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "TOUT2Raster", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "TOUT2Raster", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(LaserPowerMode);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "LaserPowerMode", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "LaserPowerMode", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MinWatts);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MinWatts", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MinWatts", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(this.MaxWatts);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MaxWatts", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MaxWatts", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(this.MinBits);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MinBits", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MinBits", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(this.MaxBits);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MaxBits", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MaxBits", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(this.InitBits);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "InitBits", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "InitBits", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MinVolts);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MinVolts", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MinVolts", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MaxVolts);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MaxVolts", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MaxVolts", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MinFrequency);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MinFrequency", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MinFrequency", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MaxFrequency);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MaxFrequency", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MaxFrequency", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MinPulseWidth);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MinPulseWidth", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MinPulseWidth", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MaxPulseWidth);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MaxPulseWidth", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MaxPulseWidth", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MinDutyCycle);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MinDutyCycle", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MinDutyCycle", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(MaxDutyCycle);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "MaxDutyCycle", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "MaxDutyCycle", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(FixedPower);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "FixedPower", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "FixedPower", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(FixedFreq);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "FixedFreq", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "FixedFreq", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(FixedPW);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "FixedPW", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "FixedPW", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(FixedWatts);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "FixedWatts", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "FixedWatts", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             propArray = BitConverter.GetBytes(WattsFlag);
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "WattsFlag", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "WattsFlag", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
             // The name is encoded as UTF-16 to match the decoding in PropertyFromBytes.
             UnicodeEncoding converter = new UnicodeEncoding();
             propArray = converter.GetBytes(EightBitName.ToCharArray());
-            this.objutils.GetPropertyHeaders(ref byteArray, structName, "EightBitName", ref propArray,
+            objutils.GetPropertyHeaders(ref byteArray, structName, "EightBitName", ref propArray,
                 arrayRank, ref jumpTableStart, ref propertiesStart, ref numProperties);
             #endregion
 

@@ -21,8 +21,11 @@ namespace CalriNo.MarkerLib.NET
       public enum MarkDialogType
       {
          PreviewMark,
+         Preview = PreviewMark,
          QuickMark,
-         Run
+         MarkWindow = QuickMark,
+         Run,
+         MarkRun = Run
       }
 
       public enum PreviewObjects

@@ -87,12 +87,14 @@ namespace WW.Cad.Drawing.GDI
                         result.Add(current);
                     }
                     current.Add(transform.Transform(new Vector3(flat[i].X, flat[i].Y, 0)));
-                    if ((flatTypes[i] & (byte)PathPointType.CloseSubpath) != 0 && current.Count > 0)
-                    {
-                        current.Add(current[0]);
-                        current = null;
-                    }
                 }
+            }
+            // glyph contours are closed figures, whether or not the path marks them closed
+            foreach (Polyline4D contour in result)
+            {
+                Vector4D first = contour[0], last = contour[contour.Count - 1];
+                if (contour.Count > 1 && (first.X != last.X || first.Y != last.Y || first.Z != last.Z))
+                    contour.Add(first);
             }
             return result;
         }

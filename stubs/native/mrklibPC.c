@@ -55,7 +55,6 @@
 #define R_PATH_NOT_FOUND 124     /* PathNotFound */
 
 /* ---- LECJobEvents (006 Enums.cs, implicit numbering) ---- */
-#define JE_RUNTIME_ERROR 0       /* je_RuntimeError: read by MarkExecution as JobComplete */
 #define JE_DEVICE_CONNECTING 1   /* je_DeviceConnecting: DeviceConnecting */
 #define JE_OBJECT_BUILDING 12    /* je_ObjectBuilding: BuildingObject */
 #define JE_PREVIEW_BUILDING 18   /* je_PreviewBuilding: PreviewProgramBuilding */

@@ -13,7 +13,7 @@ using CalriNo;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 using CalriNo.MarkerLib.NET;
-using CalriNo.MarkerLib.NET.MarkExecution;
+using static CalriNo.MarkerLib.NET.MarkExecution;
 using CalriNo.WinLase.Properties;
 using DockingForms.Docking;
 

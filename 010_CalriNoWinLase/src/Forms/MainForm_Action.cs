@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using CalriNo;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET;
-using CalriNo.MarkerLib.NET.MarkExecution;
+using static CalriNo.MarkerLib.NET.MarkExecution;
 using CalriNo.WinLase.Properties;
 
 namespace CalriNo.WinLase.Forms
