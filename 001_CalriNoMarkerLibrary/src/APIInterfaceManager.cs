@@ -256,7 +256,7 @@ namespace CalriNo.MarkerLibrary
             {
                 if (m_strInstallationPath.Length == 0)
                 {
-                    RegistryKeyEx rkey = new RegistryKeyEx();
+                    RegistryKeyWriter rkey = new RegistryKeyWriter();
                     m_strInstallationPath = rkey.GetStringValue(Registry.LocalMachine,
                         @"Software\Seltanor Technologies\WinLaseServer\Install", "InstallFolder");
                 }
@@ -313,7 +313,7 @@ namespace CalriNo.MarkerLibrary
                 if (m_sClockTick == 0)
                 {
 
-                    RegistryKeyEx rkey = new RegistryKeyEx();
+                    RegistryKeyWriter rkey = new RegistryKeyWriter();
                     m_sClockTick = (short)rkey.GetDWORDValue(Registry.LocalMachine,
                         @"Software\Seltanor Technologies\WinLaseServer\LEC", "ClockTick");
                     if (m_sClockTick != 0)
@@ -335,7 +335,7 @@ namespace CalriNo.MarkerLibrary
             get
             {
                 int iLanCount = 0;
-                if (Broadcast.Instance.GetLECServerCount(ref iLanCount) != LECResponse.LEC_OK)
+                if (Broadcast.Instance.GetLECServerCount(out iLanCount) != LECResponse.LEC_OK)
                 {
                     return 0;
                 }
@@ -807,7 +807,7 @@ namespace CalriNo.MarkerLibrary
         public bool IsNodeAvailable( int iLanIndex )
         {
             int iLanCount = 0;
-            if (Broadcast.Instance.GetLECServerCount(ref iLanCount) != LECResponse.LEC_OK)
+            if (Broadcast.Instance.GetLECServerCount(out iLanCount) != LECResponse.LEC_OK)
             {
                 return false;
             }

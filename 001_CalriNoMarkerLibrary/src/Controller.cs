@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using System.Xml;
 using CalriNo.LECCommonLib;
 using CalriNo.SolbeLia;
+using XmlHelper = CalriNo.SolbeLia.XmlHelper;
 using CalriNo.LECDefinitions;
 
 

@@ -2049,7 +2049,7 @@ namespace CalriNo.MarkerLibrary
                 // 1000 ms longer than the drive timeout, so the drive's own timeout is reported
                 // before the link gives up.
                 LECResponse sendResult = ThisConnection.SendLine(writeLineHeader +
-                    Convert.ToString(readTimeout) + "," + commandString, ref response, true, readTimeout + 1000);
+                    Convert.ToString(readTimeout) + "," + commandString, out response, true, readTimeout + 1000);
                 if (sendResult != LECResponse.NoError)
                 {
                     openGate.Set();
@@ -2104,7 +2104,7 @@ namespace CalriNo.MarkerLibrary
                 // Unlike COMWriteLine, the link wait here equals the drive timeout with no extra
                 // margin.
                 LECResponse sendResult = ThisConnection.SendLine(writeLineHeader +
-                    Convert.ToString(readTimeout) + "," + commandString, ref response, true, readTimeout);
+                    Convert.ToString(readTimeout) + "," + commandString, out response, true, readTimeout);
                 if (sendResult != LECResponse.NoError)
                 {
                     openGate.Set();

@@ -5,6 +5,7 @@ using System.Xml;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
 using CalriNo.SolbeLia;
+using XmlHelper = CalriNo.SolbeLia.XmlHelper;
 
 namespace CalriNo.MarkerLibrary
 {

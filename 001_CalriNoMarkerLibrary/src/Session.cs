@@ -588,11 +588,11 @@ namespace CalriNo.MarkerLibrary
                 string cIP = (remoteAddress.Length > 0) ? remoteAddress : this.RemoteIPAddress;
                 int cPort = (remotePortNumber > 0) ? remotePortNumber : this.RemoteIPPort;
 
-                LECCommonLib.SysInfoData oBCast = null;
+                SysInfoData oBCast = null;
 
                 bool bFoundLEC = false;
                 int i = 0;
-                Broadcast.Instance.GetLECServerCount(ref i);
+                Broadcast.Instance.GetLECServerCount(out i);
                 if (i > 0)
                 {
                     bFoundLEC = true;
@@ -603,7 +603,7 @@ namespace CalriNo.MarkerLibrary
                 if (bFoundLEC && cIP.Length > 0)
                 {
                     BaseConfig poCfg = null;
-                    if (Broadcast.Instance.GetBroadcastData(cIP, (int)ConfigType.SYSTEM_INFO, ref poCfg) == LECResponse.OK)
+                    if (Broadcast.Instance.GetBroadcastData(cIP, (int)ConfigType.SYSTEM_INFO, out poCfg) == LECResponse.OK)
                     {
                         oBCast = poCfg as SysInfoData;
                         cIP = oBCast.Address.ToString();
@@ -774,7 +774,7 @@ namespace CalriNo.MarkerLibrary
                 if (oBCast == null)
                 {
                     BaseConfig poCfg = null;
-                    if (Broadcast.Instance.GetBroadcastData(cIP, (int)ConfigType.SYSTEM_INFO, ref poCfg) == LECResponse.OK)
+                    if (Broadcast.Instance.GetBroadcastData(cIP, (int)ConfigType.SYSTEM_INFO, out poCfg) == LECResponse.OK)
                     {
                         oBCast = poCfg as SysInfoData;
                     }
@@ -1602,7 +1602,7 @@ namespace CalriNo.MarkerLibrary
                                 pbyteData = new byte[(oCorrTable.TotalPoints * 3) * 8];
                                 int iCorrTablePoints = 0;
                                 int sCorrMaxValue = 0, sCorrMinValue = 0;
-                                oCorrTable.ProcessCorrectData(oCorrTable, sTmpIncrement, ref pbyteData, ref iCorrTablePoints, ref sCorrMaxValue, ref sCorrMinValue);
+                                oCorrTable.ProcessCorrectData(oCorrTable, sTmpIncrement, ref pbyteData, out iCorrTablePoints, ref sCorrMaxValue, out sCorrMinValue);
 
                                 return sendStreamData((uint)AtType.CORRECTION_TABLE, pbyteData, puiTimeout);
                             }
@@ -1869,7 +1869,7 @@ namespace CalriNo.MarkerLibrary
                     case PayloadType.INTERLOCKS:        // 1119
                         {
                             AtInterlocks oInterlocks = new AtInterlocks();
-                            if (!oInterlocks.FromXML(pstrData, ref strErrorMsg))
+                            if (!oInterlocks.FromXML(pstrData, out strErrorMsg))
                             {
                                 m_oEventThread.ErrorNotify((uint)LECResponse.XML_TO_DATA, "XML error: " + strErrorMsg);
                                 return LECResponse.XML_TO_DATA;
@@ -1882,7 +1882,7 @@ namespace CalriNo.MarkerLibrary
                     case PayloadType.OFFSETS:           // 1120
                         {
                             AtOffsets oOffsets = new AtOffsets();
-                            if (!oOffsets.FromXML(pstrData, ref strErrorMsg))
+                            if (!oOffsets.FromXML(pstrData, out strErrorMsg))
                             {
                                 m_oEventThread.ErrorNotify((uint)LECResponse.XML_TO_DATA, "XML error: " + strErrorMsg);
                                 return LECResponse.XML_TO_DATA;
@@ -1895,7 +1895,7 @@ namespace CalriNo.MarkerLibrary
                     case PayloadType.TRANSFORMS:        // 1121
                         {
                             AtTransform oTransform = new AtTransform();
-                            if (!oTransform.FromXML(pstrData, ref strErrorMsg))
+                            if (!oTransform.FromXML(pstrData, out strErrorMsg))
                             {
                                 m_oEventThread.ErrorNotify((uint)LECResponse.XML_TO_DATA, "XML error: " + strErrorMsg);
                                 return LECResponse.XML_TO_DATA;

@@ -130,7 +130,7 @@ namespace CalriNo.MarkerLibrary
 			}
 			else
 			{
-				CalriNo.LECCommonLib.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""
+				CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""
 					+"ConnectionSession::Connect - CopyFileFromDeviceByFTP1" 
 					+ " FAILED - " + controllerFileName + "  Error code: " + iResult.ToString( ) );
 				return iResult;
@@ -157,7 +157,7 @@ namespace CalriNo.MarkerLibrary
 			}
 			else
 			{
-				CalriNo.LECCommonLib.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""
+				CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""
 					+"ConnectionSession::Connect - CopyFileFromDeviceByFTP2" 
 					+ " FAILED - " + motionFileName + "  Error code: " + iResult.ToString( ) );
 			}
@@ -398,7 +398,7 @@ namespace CalriNo.MarkerLibrary
 				// the empty cached string causes the lookup to repeat on each access.
 				if( m_strInstallationPath.Length == 0 )
 				{
-					CalriNo.LECCommonLib.RegistryKeyEx RegKey = new CalriNo.LECCommonLib.RegistryKeyEx();
+					CalriNo.LECCommonLib.RegistryKeyWriter RegKey = new CalriNo.LECCommonLib.RegistryKeyWriter();
 					m_strInstallationPath = RegKey.GetStringValue( Registry.LocalMachine,
 						@"Software\Seltanor Technologies\WinLaseServer\Install",
 						"InstallFolder" );
@@ -563,7 +563,7 @@ namespace CalriNo.MarkerLibrary
 					break;
 
 				default:
-					CalriNo.LECCommonLib.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""+"SessionManager::SaveDefaultConfigurationToFile failed"  );
+					CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""+"SessionManager::SaveDefaultConfigurationToFile failed"  );
 				break;
 			}
 			return iResult;

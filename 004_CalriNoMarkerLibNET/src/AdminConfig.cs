@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using Logging = CalriNo.SolbeLia.Logging;
 
 namespace CalriNo.MarkerLib.NET
 {

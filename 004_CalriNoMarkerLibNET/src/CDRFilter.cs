@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.IO.Compression;
+using ZipFile = Ionic.Zip.ZipFile;
 
 using CalriNo.LECCommonLib;
 using CalriNo.LocalizedStrings;

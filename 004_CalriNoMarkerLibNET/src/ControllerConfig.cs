@@ -5,6 +5,7 @@ using System.Xml;
 using System.ComponentModel;
 
 using CalriNo.LECCommonLib;
+using Logging = CalriNo.SolbeLia.Logging;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 

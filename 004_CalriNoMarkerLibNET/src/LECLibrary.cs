@@ -13,6 +13,7 @@ using System.Globalization;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.MarkerLib.NET
 {

@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.ComponentModel;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET.Collection_Types;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 
 namespace CalriNo.MarkerLib.NET
 {

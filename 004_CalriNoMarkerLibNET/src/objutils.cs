@@ -1,4 +1,5 @@
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LECDefinitions;
 using System;
 using System.Drawing;
@@ -991,7 +992,7 @@ namespace CalriNo.MarkerLib.NET
             returnArray[0] = Convert.ToInt16(numberOfSteps);
 
             //DEBUG
-            LECCommonLib.Logging.Instance.Log(LECCommonLib.LoggingFlag.Misc, "GetWobbleArray Freq " + wobbleFrequency.ToString() + " Amp " + wobbleAmplitude.ToString() + " Period " + stepPeriod.ToString() + " got " + numberOfSteps.ToString() + " Steps");
+            SolbeLia.Logging.Instance.Log(LECCommonLib.LoggingFlag.Misc, "GetWobbleArray Freq " + wobbleFrequency.ToString() + " Amp " + wobbleAmplitude.ToString() + " Period " + stepPeriod.ToString() + " got " + numberOfSteps.ToString() + " Steps");
             {
                 for (int i = 0; i < 256; i++)
                 {

@@ -191,7 +191,8 @@ namespace CalriNo.LECDefinitions
         CommPortRS232,
         CommPortLAN,
         CommPortFPGA,
-        CommPortCustomDLL     
+        CommPortCustomDLL,     
+        RemoteCOMPortCommPort = 4, RemoteTCPIPAddressCommPort = 5
     }
 
     /// <summary>
@@ -213,6 +214,7 @@ namespace CalriNo.LECDefinitions
         cf_Correction,
         CFG_LASER = 8, CFG_LENS = 9, CFG_MOTION = 10, DeflectionSystemConfigurationFile = 11, LaserConfigurationFile = 12,
         MotionConfigurationFile = 13, OPTICS = 14, UNDEFINED = 15,
+        CFT_LASER = CFG_LASER, CFT_LENS = CFG_LENS, CFT_MOTION = CFG_MOTION,
     }
 
     /// <summary>
@@ -249,6 +251,13 @@ namespace CalriNo.LECDefinitions
         RunningApplication = 8208, STATUS_BUSY = 8209, STATUS_CONNECTED = 8210, STATUS_NONE = 8211, STATUS_UPDATING_FIRMWARE = 8212,
         STATUS_UPDATING_STATUSDATA = 8213, Tasking = 8214, ViewingFile = 8215, WrongSysConfig = 8216, _disconnected = 8217,
         _idle = 8218, eConnected = 8219,
+        // CalriNo.MarkerLibrary (001) names:
+        AVAILABLE = Status_Available, SESSION_CLIENT_CONNECTED = CONNECTED, SESSION_CLIENT_CONTROLLED = CONTROLLED, SESSION_IDLE = Idle, SESSION_STANDBY = InStandBy,
+        SESSION_EXECUTE = RunningApplication, SESSION_RUN = Tasking, SESSION_PROCESSING = STATUS_BUSY, SESSION_CLIENT_DISCONNECTED = _disconnected,
+        NO_NET = Status_NotFound, HALTED = Status_Error, CORRUPTED = Status_FPGAFirmwareError,
+        LOOPBACK = 8220, BURN_IN = 8221, BOOT_OPERATING_FLASH = 8222, CONFIG_XSL = 8223, UPDATE_OPERATING_FLASH = 8224, UPDATE_BOOT_FLASH = 8225, SECURITY = 8226,
+        SESSION_FACTORY_TEST = 8227, SESSION_USB_NEW_FIRMWARE = 8228, SESSION_USB_NEW_LICENSE = 8229, SESSION_USB_UPDATE_ERROR = 8230, SESSION_USB_UPDATE_COMPLETE = 8231,
+        NODE_STATUS_INVALID = 8232,
     }
 
     public enum ConnectionType
@@ -262,6 +271,7 @@ namespace CalriNo.LECDefinitions
         NotFound,
         NetworkConnectionInUseByMe = Connected, NetworkConnectionInUse = ConnectedBusy, NetworkConnectionClear = Disconnected, NetworkConnectionLost = Lost,
         NetworkConnectionWrongCommsVer = 7, NetworkConnectionClearOutOfDate = 8, NetworkConnectionRemove = 9,
+        CONNECTION_TYPE_CONNECTED = Connected, CONNECTION_TYPE_DISCONNECTED = Disconnected, CONNECTION_TYPE_TCPATTACHED = 10,
     }
 
     public enum ContourMode
@@ -287,6 +297,8 @@ namespace CalriNo.LECDefinitions
         CanonBSC = 7,
         CTI = 8,
         HP_2D_PINCUSION = 9,
+        // CalriNo.MarkerLibrary (001) names:
+        CORRTABLE_UNKNOWN = UnknownCorrTable, CORRTABLE_GSI = GSI, CORRTABLE_SCANLAB = ScanLab, CORRTABLE_RAYLASE = Raylase, CORRTABLE_LEC_XML = Belvevo, CORRTABLE_NUTFIELD = Nutfield,
     }
 
 
@@ -302,7 +314,8 @@ namespace CalriNo.LECDefinitions
     {
         TwoPointFiveVolts,
         FiveVolts,
-        TenVolts
+        TenVolts,
+        LowRange = TwoPointFiveVolts, MedRange = FiveVolts, FullRange = TenVolts
     }
 
     public enum DeflectionSystemType

@@ -40,6 +40,7 @@ namespace CalriNo.LECDefinitions
         HomeLowActive = 1,
         HomeToIndex = 2,
         BothSwitches = 3, NegativeSwitch = 4, PositiveSwitch = 5,
+        A_Contact = HomeHighActive, B_Contact = HomeLowActive, Index = HomeToIndex, HomeSwitch = 6,
     }
 
     /// <summary>
@@ -56,6 +57,8 @@ namespace CalriNo.LECDefinitions
         RunToMinusLimit,
         ApplyMotorCalibration = 6, ApplyMotorCalibration1 = 7, FieldCalib = 8, LabelCalib = 9, Limit_Step = 10,
         None = 11,
+        // CalriNo.MarkerLibrary (001) names:
+        HardStopCW = 12, HardStopCCW = 13, HomeHard1LimitStop = 14, InwardCW = 15, InwardCCW = 16, OutwardCW = 17, OutwardCCW = 18,
     }
 
     public enum EVRARIAMarkOptimize
@@ -114,6 +117,7 @@ namespace CalriNo.LECDefinitions
     {
         InputDefault, Sourcing, Sinking,
         BitMask = 3, Disabled = 4, SaveCode = 5,
+        ActiveLow = 6, Logic = 7,
     }
 
     public enum InvokeState
@@ -176,6 +180,11 @@ namespace CalriNo.LECDefinitions
         LifeFolder = 84, MotionConfigFolder = 85, None = 86, PermanentStoreUser = 87, ProfileLibrary = 88,
         RAMDIRECTORY = 89, Sierra = 90, TableDir = 91, USBPermStoreUser = 92, UserGuideFolder = 93,
         WINDOWS = 94, eflFileList = 95, eflScriptFileList = 96, vendcorr = 97,
+        // CalriNo.MarkerLibrary (001) names:
+        LEC_CFL_CONFIG = FlashConfig, LEC_USER_CONFIG = FlashJob, FTP_USER_CONFIG = FlashJob, USB_USER_CONFIG = USBJob, LEC_FONT_CONFIG = FlashFont,
+        LEC_USER_PROFILE = FlashProfile, USB_USER_PROFILE = USBProfile, LEC_TARGET = LECFOLDER_DEVICE_STORAGE_ROOT, USB_TARGET = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
+        NET_TARGET = LECFOLDER_DEVICE_SHARE_ROOT, TEMP_MoAPPS_LOCATION = RAMTemp, USER_FTP_ROOT_LOCATION = USBRoot, PERM_STORAGE_LOCATION = PermanentStoreUser,
+        CAL_STORAGE_LOCATION = LEC_FOLDER_LENSES, REF_STORAGE_LOCATION = TableDir, STORE_SCAN_LOCATION = LEC_FOLDER_LASERS, STORE_CONTROL_LOCATION = LEC_CONTROLLER_PERM_FOLDER,
     }
 
     /// <summary>
@@ -408,6 +417,19 @@ namespace CalriNo.LECDefinitions
             lec_response_cannot_allocate_mark_list = 502, lec_response_corr_table_has_wrong_number_of_points = 503, lec_response_invalid_object_ref = 504, lec_response_job_failed_to_load_missing_file = 505, lec_response_only_one_job = 506,
             lec_response_projected_marks_source_empty = 507, lec_response_too_few_licenses = 508, lecrSTRUCTALIGN_ERR = 509, mrklib_UNSPECIFIED_ERROR = 510, retErrorInvalidFileType = 511,
             retSuccessNotImplemented = 512, ticket_list_empty = 513,
+            // CalriNo.MarkerLibrary (001) names:
+            CFG_CANT_CREATE_FILE = FileCreationError, ERROR_CREATING_FILE = FileCreationError, ERROR_OPENING_FILE = FileCreationError, FILE_OPEN = FileCreationError,
+            CFG_FILE_OF_WRONG_TYPE = WrongConfigType, OBJECT_CONFIG_WRONG_TYPE = WrongConfigType, OBJECT_CONFIG_FOR_MARKER_MISSING = NoConfigRecord,
+            COMMAND_IO_ERROR = SocketException, LEC_BROADCAST_ERROR = SocketException, CONNECTION_FAILED = CannotConnectSocket, LEC_CONNECTION_ERROR = CannotConnectSocket,
+            LEC_CONNECTION_LOST = ErrLostCommBoard, CONTROLLER_BUSY = Busy, LEC_LOGIN_BUSY = LoginInProgress, LEC_NOT_HANDLED_NOW = NotReady, STREAM_BUFFER_FULL = StreamBufferFull,
+            ComLibNotLoaded = DLLLoadFail, EncoderFailedToInit = InitializationError, GateTimeout = PortTimeout, Timeout = ProcessTimeout, MOTIONCMD_CANCEL = OperationCanceled,
+            INTERNAL_ERROR = APIException, WL_SERVER_INTERNAL_ERROR = APIException, INVALID_PARAMETERS = BadArg, INVALID_SELECTION = ArgOutOfRange, XML_TO_DATA = BadConversion,
+            INV_FILE = InvalidFile, LEC_BROADCAST_BAD_DATA = BadData, LEC_ERR_FILE_NOT_FOUND = FileNotFound, MOTIONDATA_FILE_MISSING = FileNotFound, LEC_ERR_MEM_ALLOC = OutOfMemory,
+            LEC_ERR_SESSION_NOT_FOUND = DeviceNotConnected, LEC_SESSION_ERROR = NotInControl, LEC_ERR_UNDEFINED = NotDefined, LEC_FILENAME_INVALID = LEC_RESP_BAD_FILENAME,
+            LEC_FILE_SIZE_ERROR = FileError, LEC_LANCARD_NAME_NOT_FOUND = DeviceNotFound, LEC_LENS_EMPTY_FILE = AL_ERROR_FILE_EMPTY, ParsingFailure = ErrorParsingFile,
+            NOT_AVAILABLE = NotAvailable, REMOTE_NA = NotAvailable, REMOTE_CONNECTED = APIClientInControl, REMOTE_OFFLINE = TemporarilyUnreachable, ResponseError = Error,
+            RESPONSE_SUCCESS = Success, WL_NO_ERROR = Success, cLECERR_SUCCESS = Success, cLECERR_COM_OPEN_FAILED = CannotOpenPort, cLECERR_INVALID_IP_ADDRESS = InvalidIPAddress,
+            cLECERR_INVALID_RESPONSE = BadAPIResponse,
     }
 
     public enum LPCProjectionModes
@@ -454,7 +476,7 @@ namespace CalriNo.LECDefinitions
         OpticalConfiguration = 32, Other = 33, SphericalHurryScurry = 34, Standard = 35, ThreeAxis = 36,
     }
 
-    public enum LimitDetect { LimitsIgnore, LimitsHighActive, LimitsLowActive, Both = 3, HighPin = 4, LowPin = 5, None = 6 }
+    public enum LimitDetect { LimitsIgnore, LimitsHighActive, LimitsLowActive, Both = 3, HighPin = 4, LowPin = 5, None = 6, A_Contact = LimitsHighActive, B_Contact = LimitsLowActive, Dont_Care = LimitsIgnore, LimitOnlyOnAtPowerUp = 7 }
 
     public enum LocationOrigin1D
     {
@@ -534,6 +556,7 @@ namespace CalriNo.LECDefinitions
         XFirst = 1, YFirst, Simultaneous, StepAndRepeat, Rotation,
         MS_XY = 6, Simul = 7, XAxis = 8, XYMove = 9, X_Y = 10,
         YAxis = 11, YXMove = 12, Y_X = 13,
+        NoSequence = MotionDisabled, XThenY = XFirst, YThenX = YFirst, SimultaneousXY = Simultaneous,
     }
     
     public enum MotionSystemType { mt_Discrete, mt_VirtualCanvas, NO_MOTION_SYSTEM = 2, Polygon = 3, USE_DEFAULT_SYSTEM = 4, X4_SYSTEM = 5, _idle = 6, _optics = 7 }
@@ -551,6 +574,7 @@ namespace CalriNo.LECDefinitions
         Y = Axes_Y,
         Axes_Both = 3,
         XAxis = 4, YAxis = 5,
+        XYAxes = Axes_Both,
     }
 
     public enum MotorControllerType
@@ -573,6 +597,7 @@ namespace CalriNo.LECDefinitions
         AIR = 3, MOTYPE_HWMOTNOTPHYS = 4, MOTYPE_X = 5, None = 6, PIEZZO = 7,
         Rotary = 8, SingleAxisLinear = 9, SingleAxisRotational = 10, TwoAxisXY = 11, WORM = 12,
         XAxis = 13,
+        XY = XYTable,
     }
     
     public enum MouseMode
@@ -602,6 +627,7 @@ namespace CalriNo.LECDefinitions
         PrecisionMove = 24, RapidNoSync = 25, Rapid_Table = 26, RelativeNegative = 27, RelativePositive = 28,
         SINGLE_AXIS_R = 29, SINGLE_AXIS_T = 30, SINGLE_AXIS_X = 31, SINGLE_AXIS_Y = 32, SINGLE_AXIS_Z = 33,
         System = 34, TWO_AXIS = 35,
+        Continuous_Stop = 36,
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ namespace CalriNo.MarkerLib.NET
 			this.toolStripSeparator6 = new System.Windows.Forms.ToolStripSeparator();
 			this.toolStringLabelNodeScale = new System.Windows.Forms.ToolStripLabel();
 			this.nodeScaleTextBox = new System.Windows.Forms.ToolStripTextBox();
-			this.nodeScaleBar = new CalriNo.MarkerLib.NET.ToolStripTrackBarItem();
+			this.nodeScaleBar = new ToolStripTrackBarItem();
 			this.contextMenuStripObject = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.quickMarkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.previewMarkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();

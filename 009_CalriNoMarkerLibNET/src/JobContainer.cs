@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LocalizedStrings;
 using CalriNo.MarkerLib.NET;
 using System.Collections.Generic;
@@ -782,7 +783,7 @@ namespace CalriNo.MarkerLib.NET
 			this.RestoreDrawingModes();
 
 			// notify LECLibrary that a new job has been opened
-			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.OnJobOpened, new LECJob[] { this.currentJob }));
+			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.OnJobOpened, new LECJob[] { this.currentJob }));
 
 			// refresh the Inspector.
 			LECLibrary.Instance.PropertyInspectorBrowseObjects(this, new object[] { this.currentJob });
@@ -922,7 +923,7 @@ namespace CalriNo.MarkerLib.NET
 				return;
 
 			object[] objArray = this.currentJob.ObjectList.ToArray();
-			LECLibrary.Instance.ManagedJobEvent(this.currentJob, new LECJobEventArgs(LECDefinitions.LECJobEventType.OnSelect, objArray, this.currentJob));
+			LECLibrary.Instance.ManagedJobEvent(this.currentJob, new LECJobEventArgs(LECJobEventType.OnSelect, objArray, this.currentJob));
 			LECLibrary.Instance.PropertyInspectorBrowseObjects(this, objArray);
 		}
 
@@ -1058,7 +1059,7 @@ namespace CalriNo.MarkerLib.NET
 				return resp;
 
 			// notify LECLibrary that a new job has been opened
-			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.OnJobOpened, new LECJob[] { this.currentJob }));
+			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.OnJobOpened, new LECJob[] { this.currentJob }));
 
 			// refresh the Inspector.
 			LECLibrary.Instance.PropertyInspectorBrowseObjects(this, new object[] { this.currentJob });
@@ -1890,17 +1891,17 @@ namespace CalriNo.MarkerLib.NET
 
 		private void saveToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.OnJobSave, new LECJob[] { this.currentJob }));
+			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.OnJobSave, new LECJob[] { this.currentJob }));
 		}
 
 		private void saveToLaserSystemToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.OnJobSaveToLaserSystem, new LECJob[] { this.currentJob }));
+			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.OnJobSaveToLaserSystem, new LECJob[] { this.currentJob }));
 		}
 
 		private void closeToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.OnJobClose, new LECJob[] { this.currentJob }));
+			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.OnJobClose, new LECJob[] { this.currentJob }));
 		}
 
 		private void quickMarkToolStripMenuItem_Click(object sender, EventArgs e)
@@ -2239,7 +2240,7 @@ namespace CalriNo.MarkerLib.NET
 
 			modelTransformed = true;
 
-			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.On3DModelTransform, new object[] { CurrentJob }));
+			LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.On3DModelTransform, new object[] { CurrentJob }));
 			LECLibrary.Instance.PropertyInspectorBrowseObjects(this, new object[] { CurrentJob.ModelProjection });
 		}
 
@@ -2254,7 +2255,7 @@ namespace CalriNo.MarkerLib.NET
 			{
 				modelTransformed = false;
 				CurrentJob.Dirty = true;
-				LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECDefinitions.LECJobEventType.On3DModelTransform, new object[] { CurrentJob }));
+				LECLibrary.Instance.ManagedJobEvent(this, new LECJobEventArgs(LECJobEventType.On3DModelTransform, new object[] { CurrentJob }));
 				LECLibrary.Instance.PropertyInspectorBrowseObjects(this, new object[] { CurrentJob.ModelProjection });
 			}
 		}
@@ -2633,7 +2634,7 @@ namespace CalriNo.MarkerLib.NET
 		{
 			switch (e.eventType)
 			{
-				case LECDefinitions.LECJobEventType.OnClearSelection:
+				case LECJobEventType.OnClearSelection:
 					{
 						// The container that raised the event has already applied it locally;
 						// acting again would repeat the change.
@@ -2731,9 +2732,9 @@ namespace CalriNo.MarkerLib.NET
 					}
 					break;
 
-				case LECDefinitions.LECJobEventType.OnObjectNodeSelect:
-				case LECDefinitions.LECJobEventType.OnNodeEditMouseMode:
-				case LECDefinitions.LECJobEventType.OnInflectionEditMouseMode:
+				case LECJobEventType.OnObjectNodeSelect:
+				case LECJobEventType.OnNodeEditMouseMode:
+				case LECJobEventType.OnInflectionEditMouseMode:
 					{
 						if ((e.objArray != null) && (e.objArray.Length > 0) && (e.objArray[0] is LECJob) && (e.objArray[0] == CurrentJob))
 						{

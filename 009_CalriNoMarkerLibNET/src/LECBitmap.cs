@@ -8,6 +8,7 @@ using System.ComponentModel;
 
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.MarkerLib;
 using CalriNo.LocalizedStrings;
 

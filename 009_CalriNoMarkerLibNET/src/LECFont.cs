@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Drawing;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 using System.Drawing.Design;

@@ -9,6 +9,7 @@ using System.Linq;
 
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LocalizedStrings;
 using MarkLib;
 

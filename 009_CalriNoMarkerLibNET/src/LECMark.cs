@@ -12,6 +12,7 @@ using MarkLib;
 using M3D;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LocalizedStrings;
 
 namespace CalriNo.MarkerLib.NET

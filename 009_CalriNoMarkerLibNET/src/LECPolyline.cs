@@ -131,7 +131,7 @@ namespace CalriNo.MarkerLib.NET
 
         protected override Color GetPenColor(int pen, Color currentColor)
         {
-            return (comLib.objutils.GetPenColor(pen, currentColor));
+            return (objutils.GetPenColor(pen, currentColor));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LECDefinitions;
 
 using CalriNo.MarkerLib.NET;

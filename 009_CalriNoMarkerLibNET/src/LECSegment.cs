@@ -9,6 +9,7 @@ using System.Drawing.Drawing2D;
 
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
 using CalriNo.LocalizedStrings;
 
 

@@ -6,6 +6,7 @@ namespace CalriNo.MarkerLib.NET
     using System.ComponentModel;
     using System.Drawing;
     using CalriNo.LECCommonLib;
+    using CalriNo.SolbeLia;
     using CalriNo.LECDefinitions;
     using CalriNo.LocalizedStrings;
     using System.IO;

@@ -302,7 +302,7 @@ namespace CalriNo.MarkerLib.NET
             // it were 311 by 181.
             rectangle.Inflate(new Size(10, 10));
 
-            DesktopLocation = LECCommonLib.drawingutils.GetOptimumFormLocation(rectangle);
+            DesktopLocation = drawingutils.GetOptimumFormLocation(rectangle);
         }
 
         private void textBoxText_TextChanged(object sender, EventArgs e)

@@ -13,7 +13,9 @@ namespace CalriNo.LECCommonLib
 		/// These numbers are the int written on the wire after the ID.
 		/// </summary>
 		ar_AbortJob				= 1,
-		ar_DisconnectDevice		= 2
+		ar_DisconnectDevice		= 2,
+		USER_ABORT = ar_AbortJob, LOGOUT = ar_DisconnectDevice,
+		RECONFIGURE				= 3
 	}
 	public class AtAbortReader
 	{

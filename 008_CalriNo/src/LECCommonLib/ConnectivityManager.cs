@@ -815,6 +815,15 @@ namespace CalriNo.LECCommonLib
             networkChangeCounter--;
         }
 
+        /// <summary>
+        /// Form used by 001 LECBaseMotionAxis for the node's COM bridge: no preamble, the 30000 ms
+        /// read timeout its other Ethernet connections use.
+        /// </summary>
+        public LECBaseConnectivity Connect(bool disconnectExisting, string localIPAddress, string remoteIPAddress, int ipPortNum)
+        {
+            return Connect(disconnectExisting, localIPAddress, remoteIPAddress, ipPortNum, false, 30000);
+        }
+
         void NetworkAvailabilityChangedCallback(object sender, EventArgs e)
         {
         }

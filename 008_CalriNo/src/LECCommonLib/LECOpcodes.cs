@@ -118,6 +118,12 @@ namespace CalriNo.LECCommonLib
         WriteAnalog             = 0x400B,
         WriteDigital            = 0x400C,
         ZAbs                    = 0x5123,
-        ZAbsFP                  = 0x7323
+        ZAbsFP                  = 0x7323,
+        // Server response opcodes read by CalriNo.MarkerLibrary (001):
+        LEC_SET_FIXED_DATA      = 0x0005,
+        SRV_CUSTOM_RESPONSE_OPCODE = 0x0006,
+        PACKET_FROM_SERVER_TIMING = 0x0007,
+        PACKET_FROM_SERVER_DIAGNOSTIC = 0x0008,
+        CMD_DECODE_FAILED_OPCODE = 0x0009
     }
 }

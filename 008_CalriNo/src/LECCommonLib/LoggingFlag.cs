@@ -37,5 +37,8 @@ namespace CalriNo.LECCommonLib
         LogFlag_Protocol = 1073741825, LogFlag_RTCReal = 1073741826, LogFlag_Schedule = 1073741827, Minimal = 1073741828, Misc = 1073741829,
         Normal = 1073741830, USER = 1073741831, eMain = 1073741832, eVerbose = 1073741833,
         
+        // CalriNo.MarkerLibrary (001) names:
+        ALL = lf_Always, LOG = Normal, LOG_GENERAL = Normal, ForError = Error, LOGGING_ERROR = Error, EXCEPTION_MSG = EXCEPTION, WRN_FLAG = Misc,
+        BROADCAST = LogFlag_Protocol, ForConnection = LogFlag_Protocol, FLTrace = DEBUG, LOGGING_3 = LogFlag_Detail, LOGGING_DEBUG_DETAIL3 = LogFlag_Detail,
     }
 }

@@ -64,6 +64,7 @@ namespace CalriNo.LECCommonLib
         /// A new register goes before LAST, and both sentinels then move up by one.
         /// </summary>
         MecReg_LAST                        =  44,
-        MecReg_ALL                         =  45
+        MecReg_ALL                         =  45,
+        RegisterAny = MecReg_ILLEGAL, RegisterBistWordsWrittenPllZ = MecReg_LAST,
     }
 }

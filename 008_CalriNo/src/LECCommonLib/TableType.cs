@@ -12,5 +12,7 @@ namespace CalriNo.LECCommonLib
         Correction2                         =   0x00000002,
         Correction3                         =   0x00000004,
         Correction4                         =   0x00000008,
+        ACTIVE_TABLE                        =   0x00000010,
+        VECTOR_PROCESSOR_TABLE              =   0x00000020,
     }
 }
