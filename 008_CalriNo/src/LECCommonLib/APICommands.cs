@@ -279,6 +279,17 @@ namespace CalriNo.LECCommonLib
         SetEVRARIARotarySettings                       =     551,  // This message is needed to get or set RSR EVRARIA settings in EVRARIAList.xml.           
         GetEVRARIARotarySettings                       =     552,  // This message is needed to get or set RSR EVRARIA settings in EVRARIAList.xml.           
         /// <summary>
+        /// The names MarkerLib.NET's DetectedDeviceEthernet sends these commands under (it imports
+        /// this enum as APIEthernetCommands). Each is the same command, so it has the same number.
+        /// </summary>
+        MarkSoftBoot = HardwareReset, SetNodeName = SetNodeFriendlyName, GetNodeName = GetNodeFriendlyName,
+        SetNetMask = SetSubnetMask, GetNetMask = GetSubnetMask, SetGateway = SetLocalGateway, GetGateway = GetLocalGateway,
+        GetLaserList = GetLaserFileList, GetLensList = GetLensFileList, GetMotionList = GetMotionFileList,
+        GetShareProperties = GetNetworkShareStatus, GetLocalIOEnabled = GetHostInControl,
+        SetAutomationStartup = SetStartupHost, GetAutomationStartup = GetStartupHost,
+        SetCOMPortSettings = SetCOMPortMode, GetCOMPortSettings = GetCOMPortMode,
+        SetBaudRates = SetCOMPortSpeedEx, GetBaudRates = GetCOMPortSpeedEx, GetFileSpace = GetAvailableDiskSpace,
+        /// <summary>
         /// Bootloader commands use only 701 and 702.
         /// </summary>
         FlashBootloader                            =     701,

@@ -1,6 +1,6 @@
 namespace CalriNo.WinLase.Forms
 {
-    using DockingForms.Docking;
+    using WeifenLuo.WinFormsUI.Docking;
     using CalriNo;
     using CalriNo.LECDefinitions;
     using CalriNo.LocalizedStrings;

@@ -15,7 +15,7 @@ using CalriNo.LocalizedStrings;
 using CalriNo.MarkerLib.NET;
 using static CalriNo.MarkerLib.NET.MarkExecution;
 using CalriNo.WinLase.Properties;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace CalriNo.WinLase.Forms
 {

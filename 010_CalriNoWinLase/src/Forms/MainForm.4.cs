@@ -7,7 +7,7 @@ using CalriNo.MarkerLib.NET;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECDefinitions;
 using CalriNo.WinLase.Properties;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace CalriNo.WinLase.Forms
 {

@@ -4,7 +4,7 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 using System.Threading;
 using CalriNo.MarkerLib.NET;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using CalriNo.WinLase.Properties;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;

@@ -3,8 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
-using DockingForms;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI;
+using WeifenLuo.WinFormsUI.Docking;
 using Microsoft.Win32;
 
 using CalriNo.MarkerLib.NET;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CalriNo.LocalizedStrings;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using CalriNo.WinLase;
 
 namespace CalriNo.WinLase.Forms

@@ -1,5 +1,5 @@
 using CalriNo.MarkerLib.NET;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace CalriNo.WinLase.Forms
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace CalriNo.WinLase.Forms
 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 using CalriNo;
 using CalriNo.MarkerLib.NET;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 
 using CalriNo.MarkerLib.NET;
-using DockingForms.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace CalriNo.WinLase.Forms
 {
