@@ -72,9 +72,11 @@ namespace CalriNo.MarkerLibrary
             string osName = APIInterfaceManager.Instance.GetNodeOSVersionByIP(this.RemoteIPAddress);
             LECResponse retVal = FileManagement.CopyFileFromDeviceByFTP(FileManagement.GetOSFromString(osName), this.localIPAddress,
                 this.RemoteIPAddress, fileName, fileName, LECFolderLocation.FTP_USER_CONFIG, string.Empty, localFolder, true);
+            // A file the device cannot hand over is a name it does not hold: the login answers that
+            // by pushing its own copy.
             if (retVal != LECResponse.OK)
             {
-                return retVal;
+                return LECResponse.LEC_FILENAME_INVALID;
             }
 
             string fullLocalPath = Path.Combine(localFolder, fileName);

@@ -166,7 +166,7 @@ namespace CalriNo.MarkerLib.NET
 					{
 						using (MemoryStream stream1 = new MemoryStream())
 						{
-							zip1.Extract("content/riffData.cdr", stream1);
+							zip1["content/riffData.cdr"].Extract(stream1);
 							byte[] temp = stream1.ToArray();
 							data = temp;
 							stream1.Close();

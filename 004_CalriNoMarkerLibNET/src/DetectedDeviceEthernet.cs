@@ -16,6 +16,7 @@ namespace CalriNo.MarkerLib.NET
     using CalriNo.LocalizedStrings;
     using CalriNo.LECDefinitions;
     using CalriNo.LECCommonLib;
+    using APIEthernetCommands = CalriNo.LECCommonLib.APICommands;
 
     /// <summary>
     /// Manages LEC device detected over TCP/IP

@@ -31,6 +31,9 @@ namespace CalriNo.MarkerLib.NET
         private UserInputWord externalEnableWord = UserInputWord.W0;
         private LogicMode externalEnableLogicMode = LogicMode.ALL_HIGH;
         protected string objNotes = "";
+        // The struct name an object's own properties are written under: empty, as for every top-level
+        // property (array members name their struct).
+        protected string globalizedName = String.Empty;
         protected double delayTime = 0.0;
         protected int delayCount = 0;
         protected double jumpTime = 0.0;

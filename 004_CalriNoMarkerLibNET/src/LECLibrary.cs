@@ -14,6 +14,7 @@ using CalriNo.LocalizedStrings;
 using CalriNo.LECDefinitions;
 using CalriNo.LECCommonLib;
 using CalriNo.SolbeLia;
+using LicenseFlags = CalriNo.LECDefinitions.LECLicense;
 
 namespace CalriNo.MarkerLib.NET
 {

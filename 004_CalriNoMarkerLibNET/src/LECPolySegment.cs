@@ -771,6 +771,16 @@ namespace CalriNo.MarkerLib.NET
             point = null;
         }
 
+        /// <summary>
+        /// Refreshes the property grid's names and visibility of every segment of this polyline
+        /// (LECSegment.ManageBrowsableProps), once its segments or their ramps have changed.
+        /// </summary>
+        internal void ManageBrowsableProps()
+        {
+            foreach (LECSegment seg in SegmentList)
+                seg.ManageBrowsableProps();
+        }
+
         internal void AddSegment(LECSegment seg)
         {
             // Add the Node to this list.

@@ -192,6 +192,7 @@ namespace CalriNo.LECDefinitions
         CommPortLAN,
         CommPortFPGA,
         CommPortCustomDLL,     
+        Remote = RemoteTCPIPAddressCommPort, USBDMC = 6, Local = 7,
         RemoteCOMPortCommPort = 4, RemoteTCPIPAddressCommPort = 5
     }
 

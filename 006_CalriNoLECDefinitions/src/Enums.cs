@@ -22,7 +22,7 @@ namespace CalriNo.LECDefinitions
         HitFullObject = 33, HitGroupMember = 34, HitIntersectionHint = 35, HitLeadIn = 36, HitLeadOut = 37,
         HitLine = 38, HitNone = 39, HitObject = 40, HitPowerRamp = 41, HitRegular = 42,
         HitSelectedObject = 43, LEC_HITTEST_NONE = 44, LeadInOutJunctionNode = 45, Left = 46, Left_B = 47,
-        LineerNode = 48, Middle = 49, NativeObject = 50, None = 51, PowerStateJunctionNode = 52,
+        LineerNode = 48, Middle = 49, NativeObject = 50, None = NoHit, PowerStateJunctionNode = 52,
         PreNode = 53, Right_B = 54, Segment = 55, SegmentLabel = 56, Top = 57,
         TopLeft = 58, TopRight = 59, TopRight_B = 60, VertexNode = 61, eHTbottom = 62,
         eHTbottomCenter = 63, eHTbottomLeft = 64, eHTbottomRight = 65, eHTcenter = 66, eHTleft = 67,
@@ -196,7 +196,8 @@ namespace CalriNo.LECDefinitions
     {
         Regular = 0, Bold = 1, Italics = 2,
         Italic = Italics,
-        Italix = 4, None = 8,
+        Italix = Italics, None = Regular,
+        ssBold = Bold, ssItalics = Italics,
     }
 
     /// <summary>
@@ -830,7 +831,7 @@ namespace CalriNo.LECDefinitions
     /// </summary>
     public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, ZERO = RR_Zero, Degrees0 = 271, Degrees180 = 272, Degrees270 = 273, Degrees90 = 274, None = 275 }
 
-    public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate}
+    public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate, Normal = um_UpdateFirstThenMark }
 
     public enum SC1PortAction { sc1_SetLow, sc1_SetHigh, UserOutputOff = 2, UserOutputOn = 3 }
 

@@ -277,6 +277,7 @@ namespace CalriNo.LECDefinitions
     public enum WobblePattern
     {
         wp_Disabled,
+        None = wp_Disabled,
         wp_Sine,
         wp_Circle,
         wp_Infinity,
@@ -284,6 +285,7 @@ namespace CalriNo.LECDefinitions
         wp_Crescent,
         AlternateCutting = 6, AlternateJumpCutting = 7, BackAndForth = 8, DisplacedBackAndForth = 9, DisplacedBackAndForthJumpCutting = 10,
         OneWay = 11,
+        TripleSineWidth = 12,
     };
 
     public enum XYTableMotionSequence

@@ -7,6 +7,7 @@ using CalriNo.MarkerLib.NET;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
+using Measure = CalriNo.MarkerLib.NET.LECLibrary;
 
 namespace CalriNo.MarkerLib.NET
 {

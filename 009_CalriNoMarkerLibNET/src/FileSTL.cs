@@ -1,6 +1,7 @@
 using System.IO;
 
 using CalriNo.LECDefinitions;
+using Lec_err = CalriNo.LECDefinitions.LECResponse;
 
 using STL;
 

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using CalriNo.LECDefinitions;
+using RampType = CalriNo.MarkerLib.NET.LECSegment.SegmentPowerRampType;
 using CalriNo.LocalizedStrings;
 using CalriNo.LECCommonLib;
 using WW.Cad.Drawing;

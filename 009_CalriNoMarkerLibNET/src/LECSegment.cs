@@ -84,6 +84,7 @@ namespace CalriNo.MarkerLib.NET
         public enum SegmentPowerRampType
         {
             None,
+            Constant = None,
             Begin,
             Inflection,
             End

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Text;
 using System.ComponentModel;
@@ -72,6 +73,14 @@ namespace CalriNo.MarkerLib.NET
 			{
 				return (FillPass)List[index];
 			}
+		}
+		/// <summary>
+		/// Enumerates the passes as FillPass, so a foreach over the collection gets typed items.
+		/// </summary>
+		public new System.Collections.Generic.IEnumerator<FillPass> GetEnumerator()
+		{
+			foreach (FillPass pass in List)
+				yield return pass;
 		}
 		/// <summary>
 		/// Create a deep copy of this collection

@@ -77,6 +77,15 @@ namespace CalriNo.MarkerLib.NET
         }
 
         /// <summary>
+        /// Enumerates the passes as OutlinePass, so a foreach over the collection gets typed items.
+        /// </summary>
+        public new System.Collections.Generic.IEnumerator<OutlinePass> GetEnumerator()
+        {
+            foreach (OutlinePass pass in List)
+                yield return pass;
+        }
+
+        /// <summary>
         /// Deep copy: each pass is cloned and keeps the same parent object as this collection.
         /// </summary>
         public OutlinePassCollection Clone()

@@ -1377,7 +1377,7 @@ namespace CalriNo.MarkerLib.NET
         /// <summary>
         /// Builds the model geometry for the current source and fills stl from it.
         /// </summary>
-        internal LECDefinitions.LECResponse GetCStl(ref CalriNo.STL.CStl stl)
+        internal LECDefinitions.LECResponse GetCStl(ref STL.CStl stl)
         {
 
             switch (this.STLSource)

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
+using LECStatus = CalriNo.LECDefinitions.LECResponse;
 using CalriNo.LocalizedStrings;
 
 namespace CalriNo.MarkerLib.NET

@@ -33,6 +33,7 @@ namespace LECDeviceStandIn
     {
         public string Name = "LECStandIn";
         public string MacAddress = "00:11:22:33:44:55";
+        public IPAddress Address = IPAddress.Loopback;
         public string PlatformVersion = "Linux 1.0";
         public ConnectionStatus State = ConnectionStatus.AVAILABLE;
         public int AdvertisePort = 11000;
@@ -92,7 +93,8 @@ namespace LECDeviceStandIn
         public byte[] AdvertisementBytes()
         {
             SysInfoData info = new SysInfoData(Name);
-            info.Address = IPAddress.Loopback;
+            info.FriendlyName = Name;
+            info.Address = Address;
             info.NodeMACAddress = MacAddress;
             info.PlatformVersion = PlatformVersion;
             info.StateCode = State;
@@ -100,7 +102,7 @@ namespace LECDeviceStandIn
             info.NetMask = IPAddress.Parse("255.0.0.0");
 
             ServerAdPacket packet = new ServerAdPacket();
-            packet.Address = IPAddress.Loopback;
+            packet.Address = Address;
             packet.RequestAddress = IPAddress.Loopback;
             packet.PacketCount = 1;
             packet.PacketNumber = 1;

@@ -15,20 +15,22 @@ namespace CalriNo.LECCommonLib
         /// </summary>
         if_Default                          =   0x00000000,
         if_Property                         =   0x00000001,
+        NeedPropertyUpdate = if_Property,
         if_Outline                          =   0x00000002,
+        Geometry = if_Outline, GeometryInvalid = if_Outline, PATH_INVALID = if_Outline, Paths = if_Outline, REGENERATE_BIT = if_Outline, Regen = if_Outline,
         if_Fill                             =   0x00000004,
         if_Profiles                         =   0x00000008,
         if_DeflectionSystem                 =   0x00000010,
         if_MotorProfiles                    =   0x00000020,
         if_Pens                             =   0x00000040,  // The Pens of an object have changed
+        NeedPenSegementColorUpdate = if_Pens, PenParametersNeedRebuild = if_Pens,
         if_String                           =   0x00000080,  // Contents of an object other than the pens has changed
         if_Clone                            =   0x00000100,
+        INV_CLONING = if_Clone,
         ALL_INVALID = 512, BitmapOrOrientationNeedsRedraw = 1024, CHARORIENTATION_INVALID = 2048, CHECKSUM = 4096, DATAINBOUNDS = 8192,
-        Display = 16384, DoMark = 32768, Geometry = 65536, GeometryInvalid = 131072, INVALIDDATA = 262144,
-        INV_CLONING = 524288, INV_ONLY_ADDED = 1048576, INV_RETURN_VECTORS = 2097152, IndividualNodesRecalculate = 4194304, InvalidObject = 8388608,
-        Marker = 16777216, NeedBarcodeData = 33554432, NeedGraphicsRenderingUpdate = 67108864, NeedPenSegementColorUpdate = 134217728, NeedPropertyUpdate = 268435456,
-        NeedSizeUpdate = 536870912, NoMark = 1073741824, OBJ_FLAG_DATA = 1073741825, OBJ_FLAG_RESET_LINKS = 1073741826, PATH_INVALID = 1073741827,
-        Paths = 1073741828, PenParametersNeedRebuild = 1073741829, REGENERATE_BIT = 1073741830, Regen = 1073741831, SignalStructure = 1073741832,
-        bitmapInvalid = 1073741833, bitmapSizeInvalid = 1073741834,
+        Display = 16384, DoMark = 32768, INVALIDDATA = 65536, INV_ONLY_ADDED = 131072, INV_RETURN_VECTORS = 262144,
+        IndividualNodesRecalculate = 524288, InvalidObject = 1048576, Marker = 2097152, NeedBarcodeData = 4194304, NeedGraphicsRenderingUpdate = 8388608,
+        NeedSizeUpdate = 16777216, NoMark = 33554432, OBJ_FLAG_DATA = 67108864, OBJ_FLAG_RESET_LINKS = 134217728, SignalStructure = 268435456,
+        bitmapInvalid = 536870912, bitmapSizeInvalid = 1073741824,
     }
 }

@@ -33,6 +33,11 @@ namespace CalriNo.LECCommonLib
             return new PointD(point1.X + point2.X, point1.Y + point2.Y);
         }
 
+        public static PointD operator *(PointD point, double factor)
+        {
+            return new PointD(point.X * factor, point.Y * factor);
+        }
+
         public static PointD operator /(PointD point, double divisor)
         {
             return new PointD(point.X / divisor, point.Y / divisor);

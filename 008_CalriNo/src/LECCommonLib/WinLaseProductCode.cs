@@ -37,7 +37,7 @@ namespace CalriNo.LECCommonLib
         M2_MOPA = 156, MS8020_MOPA = 157, MS8030_MOPA = 158, Mark3DP = 159, MarkExpert = 160,
         MarkLight = 161, MarkMentor = 162, MarkWorks_3D = 163, MarkWorks_FTheta = 164, MarkWorks_Projection = 165,
         Marker500 = 166, MarkingHead = 167, MarkingHead_MOPA = 168, Max_Scan = 169, NOPRODUCT = 170,
-        NWT_FL_DPSS_Series = 171, Non_LaserStar = 172, Non_LaserStar_Serial = 173, None = 174, OBRERENADVPRODUCT = 175,
+        NWT_FL_DPSS_Series = 171, Non_LaserStar = 172, Non_LaserStar_Serial = 173, None = WL_Undefined, OBRERENADVPRODUCT = 175,
         OBRERENPRODUCT = 176, OBRERENSTDPRODUCT = 177, OCX_API_Demo = 178, Oscillator = 179, PCMARKPRODUCT = 180,
         PC_INSTAMARK2_GALIL_XY2 = 181, PC_INSTAMARK2_GALIL_XY4 = 182, PC_INSTAMARK2_GALIL_XYZ3 = 183, PC_INSTAMARK2_NI_XY2 = 184, PC_INSTAMARK2_NI_XY4 = 185,
         PC_INSTAMARK2_NI_XYZ3 = 186, PM6200 = 187, PM6700 = 188, PMStarter = 189, Polygon = 190,

@@ -14,6 +14,7 @@ using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 using CalriNo.MarkerLib.NET;
 using static CalriNo.MarkerLib.NET.MarkExecution;
+using StringStyles = CalriNo.LECDefinitions.LECFontStyle;
 using CalriNo.WinLase.Properties;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -197,6 +198,9 @@ namespace CalriNo.WinLase.Forms
             ToolStripManager.RenderMode = ToolStripManagerRenderMode.Professional;
             ToolStripManager.VisualStylesEnabled = false;
             statusStripBottom.RenderMode = ToolStripRenderMode.Professional;
+            // DockPanelSuite shows no docked window until its dock panel has a theme (a second call
+            // with the same theme type changes nothing).
+            dockPanel.Theme = new DockPanelTheme();
 
             // The dock panel is refreshed so docked windows repaint with the new renderer.
             dockPanel.Refresh();

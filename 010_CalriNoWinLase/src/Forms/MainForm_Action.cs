@@ -790,7 +790,7 @@ namespace CalriNo.WinLase.Forms
             {
                 theJobForm.JobContainerControl.Add(NativeObjID.eoPLOLaserControl);
             }
-            else if (sender == toolStripButtonNewLinearMotion || sender == laserControlToolStripMenuItem)
+            else if (sender == toolStripButtonNewLinearMotion || sender == linearMotionToolStripMenuItem)
             {
                 theJobForm.JobContainerControl.Add(NativeObjID.eoPLOSetLinearMotion);
             }

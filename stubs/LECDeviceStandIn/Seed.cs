@@ -1,0 +1,31 @@
+// Initial content of the stand-in's file store (not part of the product): the controller and
+// global configuration a controller keeps, written by 008's own configuration classes with their
+// defaults. config/ is LECFolderLocation.LEC_CFL_CONFIG, jobs/ is FTP_USER_CONFIG (FileManagement.GetPath).
+using System.IO;
+
+using CalriNo.LECCommonLib;
+using CalriNo.SolbeLia;
+
+namespace LECDeviceStandIn
+{
+    public static class Seed
+    {
+        public static void DefaultFiles(string root)
+        {
+            string config = Path.Combine(root, "config");
+            string jobs = Path.Combine(root, "jobs");
+            Directory.CreateDirectory(config);
+            Directory.CreateDirectory(jobs);
+            string control = new ControlConfigData().ToXML();
+            WriteIfMissing(Path.Combine(config, "LECControlConfig.xml"), control);
+            WriteIfMissing(Path.Combine(jobs, "LECControlConfig.xml"), control);
+            WriteIfMissing(Path.Combine(jobs, "LECGlobalConfig.xml"), new PerformanceMatrixData().ToXML());
+        }
+
+        private static void WriteIfMissing(string path, string text)
+        {
+            if (!File.Exists(path))
+                File.WriteAllText(path, text);
+        }
+    }
+}
