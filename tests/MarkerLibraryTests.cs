@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Threading;
 using CalriNo.ELDELIACommonLib;
 using CalriNo.LECBroadcast;
@@ -24,8 +25,16 @@ namespace Program.Tests
         public readonly string Root = Path.Combine(Path.GetTempPath(), "lecstandin_" + Guid.NewGuid().ToString("N"));
         public readonly LECDevice Device;
 
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
         public LECDeviceFixture()
         {
+            // The runner shadow-copies the test assemblies away from the native stand-in beside
+            // them; loading it from the build output lets CalriNo.MarkerLibrary's mapped name resolve.
+            string output = Path.GetDirectoryName(new Uri(typeof(LECDeviceFixture).Assembly.CodeBase).LocalPath);
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                dlopen(Path.Combine(output, "libleccbp.so"), 2 | 0x100);
             Device = new LECDevice(Root);
             Seed.DefaultFiles(Root);
             Device.Start();

@@ -1095,7 +1095,7 @@ namespace CalriNo.MarkerLib.NET
                 adapterDescription,
                 cardIPAddress,
                 CanChangeDeviceIPAddress,
-                ref ao);
+                out ao);
 
             if (ec != LECResponse.LECERROR_SUCCESS)
             {

@@ -61,7 +61,7 @@ namespace CalriNo.LECDefinitions
         DuplicateAndTransformStep5 = 45, EditNodesNoMove = 46, EditTemplateEditState = 47, EditTemplateLoadState = 48, EditTemplateRenameState = 49,
         EditTemplateToolbarClear = 50, EditTemplateToolbarIncrementAllGraphic = 51, EditTemplateToolbarIncrementAllString = 52, EditTemplateToolbarSetToAllGraphic = 53, EditTemplateToolbarSetToAllString = 54,
         EditTemplateToolbarSwitchToAllStringSelector = 55, Empty = 56, JobChanged = 57, JobLaserChange = 58, JobMotionChange = 59,
-        JobNameMacroChange = 60, LockObject = 61, MoveObjectVertexNode = 62, MultipleObjectMove = 63, None = 64,
+        JobNameMacroChange = 60, LockObject = 61, MoveObjectVertexNode = 62, MultipleObjectMove = 63, None = la_Start,
         Normal = 65, STATE_OBJ_PROP_SET = 66, SingleObjectMove = 67, TransformAndCopyStep10 = 68, TransformAndCopyStep2 = 69,
         TransformAndCopyStep5 = 70, URS_AllButMarkable = 71, URS_Boolean = 72, URS_Copy = 73, URS_LensProjectionModel = 74,
         URS_Margins = 75, URS_Transformation = 76, WeldObjectStart = 77,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 
+using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.LocalizedStrings;
 

@@ -116,7 +116,7 @@ namespace LECDeviceStandIn
         {
             using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
-                while (running && advertising)
+                while (advertising)
                 {
                     byte[] bytes = AdvertisementBytes();
                     udp.Send(bytes, bytes.Length, new IPEndPoint(IPAddress.Loopback, AdvertisePort));

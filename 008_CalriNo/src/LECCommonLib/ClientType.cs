@@ -21,7 +21,7 @@ namespace CalriNo.LECCommonLib
         TextFile = ds_TextFile,
         ds_DeviceEVRARIA                        =   10,
         ds_DeviceObreRen                  =   11,
-        Loopback = 12, MarkerTCPIPClient = 13, None = 14, _evrariaSC1 = 15, clientPCIe = 16,
+        Loopback = 12, MarkerTCPIPClient = 13, None = ds_Default, _evrariaSC1 = 15, clientPCIe = 16,
         eclientTypeBinaryFile = 17,
     }
 }

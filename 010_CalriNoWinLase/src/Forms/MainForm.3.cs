@@ -198,9 +198,6 @@ namespace CalriNo.WinLase.Forms
             ToolStripManager.RenderMode = ToolStripManagerRenderMode.Professional;
             ToolStripManager.VisualStylesEnabled = false;
             statusStripBottom.RenderMode = ToolStripRenderMode.Professional;
-            // DockPanelSuite shows no docked window until its dock panel has a theme (a second call
-            // with the same theme type changes nothing).
-            dockPanel.Theme = new DockPanelTheme();
 
             // The dock panel is refreshed so docked windows repaint with the new renderer.
             dockPanel.Refresh();

@@ -1894,7 +1894,7 @@ namespace CalriNo.WinLase.Forms
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanel.Skin = dockPanelSkin1;
+            this.dockPanel.Theme = new DockPanelTheme(dockPanelSkin1);
             this.dockPanel.TabIndex = 6;
             // 
             // toolStripLayout

@@ -93,7 +93,7 @@ namespace CalriNo.WinLase.Forms
       LocalizeStrings();
 
       // Set this container to be a dockable container.
-      this.DockAreas = DockingForms.Docking.DockAreas.None;
+      this.DockAreas = 0;
       // Top docking is excluded; the allowed areas are document, float, bottom, left and right.
       this.DockAreas = DockingForms.Docking.DockAreas.Document | DockingForms.Docking.DockAreas.Float | DockingForms.Docking.DockAreas.DockBottom | DockingForms.Docking.DockAreas.DockLeft | DockingForms.Docking.DockAreas.DockRight;
 		}

@@ -20,7 +20,7 @@ namespace CalriNo.WinLase.Forms
          // controls created there.
          LocalizeStrings();
 
-         DockAreas = DockAreas.None;
+         DockAreas = 0;
          DockAreas = DockAreas.Float | DockAreas.DockLeft | DockAreas.DockRight | DockAreas.DockTop | DockAreas.DockBottom;
       }
 

@@ -32,7 +32,7 @@ namespace CalriNo.WinLase.Forms
 
       LocalizeStrings();
       // Set this container to be a dockable container.
-      this.DockAreas = DockingForms.Docking.DockAreas.None;
+      this.DockAreas = 0;
       // Top docking is left out, so the panel can only be a document, float, or dock bottom, left
       // or right.
       this.DockAreas = DockingForms.Docking.DockAreas.Document | DockingForms.Docking.DockAreas.Float | DockingForms.Docking.DockAreas.DockBottom | DockingForms.Docking.DockAreas.DockLeft | DockingForms.Docking.DockAreas.DockRight;

@@ -46,7 +46,7 @@ namespace CalriNo.WinLase.Forms
 
             // Set the dock areas
             // Note: Must hide the content... a framework bug that does not respect initiial docking
-            this.DockAreas = DockAreas.None;
+            this.DockAreas = 0;
             this.DockAreas = DockAreas.DockLeft | DockAreas.DockRight | DockAreas.DockTop | DockAreas.DockBottom | DockAreas.Float;
         }
 
