@@ -363,7 +363,7 @@ namespace CalriNo.LECBroadcast
                 // A persisted state is stored as the enum's name in client data, for example
                 // "InUse". The SysInfo record is not touched.
                 if(pbPersistState)
-                    BroadcastPacketList.Instance.SetClientData(iListIndex, penumStatus.ToString());
+                    BroadcastPacketList.Instance.SetClientData(iListIndex, ((uint)penumStatus).ToString());
                 else
                 {
                     // This assumes the SysInfo section really is a SysInfoData. Any other type

@@ -46,6 +46,14 @@ namespace CalriNo.MarkerLib.NET
             this.objArray = objArray;
             this.parentObject = parentObject;
         }
+
+        /// <summary>
+        /// Initialization from the event type and the objects, without a parent object
+        /// </summary>
+        public LECJobEventArgs(LECJobEventType eventType, object[] objArray)
+            : this(eventType, objArray, null)
+        {
+        }
     }
 
     /// <summary>
@@ -82,6 +90,14 @@ namespace CalriNo.MarkerLib.NET
             this.containedProperty = containedProperty;
             this.propertyName = propertyName;
 
+        }
+
+        /// <summary>
+        /// constructor for the selected objects alone, without a contained class or property name
+        /// </summary>
+        public LECPropertyEventArgs(object[] selectedObjects)
+            : this(selectedObjects, null, string.Empty)
+        {
         }
     }
 
@@ -147,6 +163,14 @@ namespace CalriNo.MarkerLib.NET
             this.eventType = eventType;
             this.objArray = objArray;
             this.parentObject = parentObject;
+        }
+
+        /// <summary>
+        /// Initialization from the event type and the objects, without a parent object
+        /// </summary>
+        public LECClipboardEventArgs(LECClipboardEventType eventType, object[] objArray)
+            : this(eventType, objArray, null)
+        {
         }
     }
 

@@ -272,7 +272,7 @@ namespace CalriNo.LECDefinitions
         NotFound,
         NetworkConnectionInUseByMe = Connected, NetworkConnectionInUse = ConnectedBusy, NetworkConnectionClear = Disconnected, NetworkConnectionLost = Lost,
         NetworkConnectionWrongCommsVer = 7, NetworkConnectionClearOutOfDate = 8, NetworkConnectionRemove = 9,
-        CONNECTION_TYPE_CONNECTED = Connected, CONNECTION_TYPE_DISCONNECTED = Disconnected, CONNECTION_TYPE_TCPATTACHED = 10,
+        CONNECTION_TYPE_CONNECTED = Connected, CONNECTION_TYPE_DISCONNECTED = Disconnected, CONNECTION_TYPE_TCPATTACHED = Disconnected,
     }
 
     public enum ContourMode

@@ -126,12 +126,13 @@ namespace CalriNo
             get { return propertyGrid.SelectedObjects; }
             set
             {
-                propertyGrid.SelectedObjects = value;
+                // the node is selected first, since selecting it shows only its own object
                 TreeNode node = null;
                 if (value != null && value.Length > 0)
                     node = FindNode(value[0]);
                 if (node != null)
                     treeViewCollection.SelectedNode = node;
+                propertyGrid.SelectedObjects = value;
             }
         }
         #endregion

@@ -148,7 +148,7 @@ namespace CalriNo.MarkerLib.NET
                         continue;
 
                     LECDeviceFile deviceFile = new LECDeviceFile(folder.Device, folder.Location, fileItem);
-                    ListViewItem item = AddItem(deviceFile.FileName, folder.Image, folder.Key, deviceFile);
+                    ListViewItem item = AddItem(deviceFile.FileName, null, null, deviceFile);
                     item.SubItems.Add(deviceFile.FileSize);
                     item.SubItems.Add(deviceFile.FileDate);
                 }
