@@ -102,6 +102,8 @@ namespace CalriNo.MarkerLib.NET
 
         private string customMotionControllerName = string.Empty;
         private List<object> clipboardObjectList = new List<object>();
+        private MarkingProfile defaultMarkingProfile = null;
+        private MarkingProfile clipboardMarkingProfile = null;
 
         // Native callback delegates, held here so they aren't collected while the native side uses them
         private DeviceEventDelegate deviceEventDelegate;
@@ -536,6 +538,36 @@ namespace CalriNo.MarkerLib.NET
         internal List<object> ClipboardObjectList
         {
             get { return clipboardObjectList; }
+        }
+
+        /// <summary>
+        /// The profile marked IsDefault in the profile library, read from the library the first
+        /// time it is asked for. With none in the library, a new profile marked default is used.
+        /// Setting it replaces the held default; a null value is ignored.
+        /// </summary>
+        internal MarkingProfile DefaultMarkingProfile
+        {
+            get
+            {
+                if (defaultMarkingProfile == null)
+                {
+                    defaultMarkingProfile = FindDefaultMarkingProfile();
+                }
+                return defaultMarkingProfile;
+            }
+            set
+            {
+                if (value == null) return;
+                defaultMarkingProfile = value;
+            }
+        }
+
+        /// <summary>
+        /// The profile put on the clipboard by CopyProfile or CopyLibraryProfile; null until then.
+        /// </summary>
+        internal MarkingProfile ClipboardMarkingProfile
+        {
+            get { return clipboardMarkingProfile; }
         }
 
         public int ConnectedDeviceCount
@@ -1744,6 +1776,24 @@ namespace CalriNo.MarkerLib.NET
             return path.ToString();
         }
 
+        /// <summary>
+        /// Docking permissions of the main window, kept in the library settings the Options page edits.
+        /// </summary>
+        public bool AllowUserDocking
+        {
+            get { return Properties.Settings.Default.AllowUserDocking; }
+        }
+
+        public bool AllowUserNestedDocking
+        {
+            get { return Properties.Settings.Default.AllowUserNestedDocking; }
+        }
+
+        public LECResponse LaunchUserGuide(string fileName)
+        {
+            return HelpSystem.Instance.LaunchUserGuide(fileName);
+        }
+
         public bool ShowTranslationManager()
         {
             return true;
@@ -2817,6 +2867,113 @@ namespace CalriNo.MarkerLib.NET
             {
                 Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.GetMarkingProfileFolders - EXCEPTION -" + ex.Message);
                 return listOfDirs;
+            }
+        }
+
+        /// <summary>
+        /// Looks through the profile library and its subfolders for the profile marked IsDefault.
+        /// </summary>
+        private MarkingProfile FindDefaultMarkingProfile()
+        {
+            try
+            {
+                string root = GetPath(LECFolderLocation.ProfileLibrary);
+                if (!root.Equals(string.Empty) && Directory.Exists(root))
+                {
+                    foreach (string extension in FileManagement.GetFileExtensionsByLocation(LECFolderLocation.ProfileLibrary))
+                    {
+                        foreach (string fileName in Directory.GetFiles(root, "*" + extension, SearchOption.AllDirectories))
+                        {
+                            MarkingProfile markingProfile = new MarkingProfile();
+                            if (markingProfile.FromFile(fileName) == LECResponse.LEC_OK && markingProfile.IsDefault)
+                            {
+                                return markingProfile;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.FindDefaultMarkingProfile - EXCEPTION -" + ex.Message);
+            }
+
+            MarkingProfile newDefault = new MarkingProfile();
+            newDefault.IsDefault = true;
+            return newDefault;
+        }
+
+        /// <summary>
+        /// Writes a copy of markingProfile as a new, not default, profile file. An empty folder
+        /// means the profile library's root; an empty name means the source profile's name. An
+        /// existing file is not overwritten: the next free name is used. On success the new
+        /// profile replaces markingProfile and newName holds its full path.
+        /// </summary>
+        internal LECResponse NewMarkingProfile(string folder, ref MarkingProfile markingProfile, string name, ref string newName)
+        {
+            try
+            {
+                if (folder.Equals(string.Empty))
+                {
+                    folder = GetPath(LECFolderLocation.ProfileLibrary);
+                }
+                if (name.Equals(string.Empty) && markingProfile != null)
+                {
+                    name = markingProfile.ToString();
+                }
+                if (name.Equals(string.Empty))
+                {
+                    name = typeof(MarkingProfile).Name;
+                }
+
+                List<string> extensions = FileManagement.GetFileExtensionsByLocation(LECFolderLocation.ProfileLibrary);
+                string extension = extensions.Count > 0 ? extensions[0] : string.Empty;
+
+                MarkingProfile newProfile = new MarkingProfile();
+                newProfile.Copy(markingProfile);
+                newProfile.IsDefault = false;
+                newProfile.CurrentFilePath = fileutil.GetNextAvailableFileName(Path.Combine(folder, fileutil.ConvertToLegalFileName(name)), extension);
+
+                LECResponse response = newProfile.ToFile();
+                if (response != LECResponse.LEC_OK)
+                {
+                    return response;
+                }
+
+                markingProfile = newProfile;
+                newName = newProfile.CurrentFilePath;
+                return LECResponse.LEC_OK;
+            }
+            catch (Exception ex)
+            {
+                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.NewMarkingProfile - EXCEPTION -" + ex.Message);
+                return LECResponse.ERROR_FILE_WRITE;
+            }
+        }
+
+        /// <summary>
+        /// Creates a new subfolder in folder (the profile library's root when empty), under the
+        /// next free name. newName holds its full path.
+        /// </summary>
+        internal LECResponse NewMarkingProfileFolder(string folder, ref string newName)
+        {
+            try
+            {
+                if (folder.Equals(string.Empty))
+                {
+                    folder = GetPath(LECFolderLocation.ProfileLibrary);
+                }
+
+                string folderName = fileutil.GetNextAvailableFolderName(Path.Combine(folder, fileutil.ConvertToLegalFileName(LocStr.GetLocStr(308))));
+                Directory.CreateDirectory(folderName);
+
+                newName = folderName;
+                return LECResponse.LEC_OK;
+            }
+            catch (Exception ex)
+            {
+                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.NewMarkingProfileFolder - EXCEPTION -" + ex.Message);
+                return LECResponse.ERROR_FILE_WRITE;
             }
         }
 
@@ -4306,6 +4463,20 @@ namespace CalriNo.MarkerLib.NET
                 case LECClipboardEventType.PasteObject:
                 case LECClipboardEventType.PasteComplete:
                     e.objArray = ClipboardObjectList.ToArray();
+                    break;
+
+                case LECClipboardEventType.CopyProfile:
+                    if ((e.objArray != null) && (e.objArray.Length > 0) && (e.objArray[0] is LECMark))
+                    {
+                        clipboardMarkingProfile = (e.objArray[0] as LECMark).CurrentMarkingProfile;
+                    }
+                    break;
+
+                case LECClipboardEventType.CopyLibraryProfile:
+                    if ((e.objArray != null) && (e.objArray.Length > 0) && (e.objArray[0] is MarkingProfile))
+                    {
+                        clipboardMarkingProfile = e.objArray[0] as MarkingProfile;
+                    }
                     break;
             }
 

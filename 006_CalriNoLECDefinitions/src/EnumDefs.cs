@@ -202,20 +202,18 @@ namespace CalriNo.LECDefinitions
     public enum ConfigurationFileType
     {
         cf_None = -1,
-        None = cf_None,
+        None = cf_None, UNDEFINED = cf_None,
         cf_Laser = 0,
-        LASER = cf_Laser,
+        LASER = cf_Laser, CFG_LASER = cf_Laser, CFT_LASER = cf_Laser, LaserConfigurationFile = cf_Laser,
         cf_Scanhead,
         cf_Controller,
         cf_Lens,
+        CFG_LENS = cf_Lens, CFT_LENS = cf_Lens, DeflectionSystemConfigurationFile = cf_Lens, OPTICS = cf_Lens,
         cf_Motion,
-        MOTION = cf_Motion,
+        MOTION = cf_Motion, CFG_MOTION = cf_Motion, CFT_MOTION = cf_Motion, MotionConfigurationFile = cf_Motion,
         cf_Admin,
         cf_Global,
         cf_Correction,
-        CFG_LASER = 8, CFG_LENS = 9, CFG_MOTION = 10, DeflectionSystemConfigurationFile = 11, LaserConfigurationFile = 12,
-        MotionConfigurationFile = 13, OPTICS = 14, UNDEFINED = 15,
-        CFT_LASER = CFG_LASER, CFT_LENS = CFG_LENS, CFT_MOTION = CFG_MOTION,
     }
 
     /// <summary>
@@ -474,16 +472,13 @@ namespace CalriNo.LECDefinitions
     public enum DisplayUnits
     {
         mm,
-        MM = mm,
+        MM = mm, Millimeters = mm, UNITS_MM = mm, UNITS_MILLIMETERS = mm,
         cm,
-        CM = cm,
+        CM = cm, Centimeters = cm, UNITS_CM = cm, UNITS_CENTIMETERS = cm,
         mil,
-        MIL = mil,
+        MIL = mil, Mils = mil, UNITS_TH = mil, UNITS_MILLIINCH = mil,
         inch,
-        Inches = inch,
-        Centimeters = 4, IN = 5, Millimeters = 6, Mils = 7, UNITS_CENTIMETERS = 8,
-        UNITS_CM = 9, UNITS_IN = 10, UNITS_INCHES = 11, UNITS_MILLIINCH = 12, UNITS_MILLIMETERS = 13,
-        UNITS_MM = 14, UNITS_TH = 15,
+        Inches = inch, IN = inch, UNITS_IN = inch, UNITS_INCHES = inch,
     }
 
     public enum ElementRepeatMode
@@ -609,40 +604,52 @@ namespace CalriNo.LECDefinitions
     public enum GraphicFileFormat
     {
         GraphicFormatUnknown = 0x00,
+        Unknown = GraphicFormatUnknown, GFF_NONE = GraphicFormatUnknown, fvUnknownFormat = GraphicFormatUnknown,
 
         Dxf10 = 10,
         Dxf10PlusUnofficial = 11,   
         Dxf12 = 12,
+        GFF_DXF_12 = Dxf12, EnumAutodesk_DXF_R12 = Dxf12, DXF_R13DWG = Dxf12,
         Dxf13 = 13,
+        EnumAutodesk_DXF_R13 = Dxf13, DXF_R14AC1012DWG = Dxf13,
         Dxf14 = 14,
+        GFF_DXF_14 = Dxf14, EnumAutodesk_DXF_R14 = Dxf14, DXF_ADT = Dxf14,
         Dxf15 = 15,
+        GFF_DXF_2000 = Dxf15, EnumAutodesk_DXF_R2000 = Dxf15, DXF_2000DWG = Dxf15,
         Dxf18 = 18,
+        EnumAutodesk_DXF_R2004 = Dxf18, DXF_2004DWG = Dxf18,
         Dxf21 = 21,
+        EnumAutodesk_DXF_R2007 = Dxf21, DXF_ARCH2005DWG = Dxf21,
         Dxf24 = 24,
+        EnumAutodesk_DXF_R2010 = Dxf24, DXF_ARCH2007DWG = Dxf24,
         AutoCADVersion_Unknown = 999,
+        Undetected = AutoCADVersion_Unknown,
 
         PltASCII = 1000,    
         PltBinary = 1001,   
         Mcl = 1002,
-        MCL = Mcl,
+        MCL = Mcl, MarkCEL = Mcl, MarkerWorks = Mcl,
         Wlo = 1003,
+        MarkLib = Wlo, eFileFormatMaxskew = Wlo, LayoutDXF = Wlo,
         AI = 1004,
+        EnumAdobe_Illustrator = AI, ILLUSTRATOR_FILE = AI,
         CDR = 1005,
+        EnumCorelDRAW = CDR,
         EMF = 1006,
+        GFF_EMF = EMF, EnumEnhanced_Metafile = EMF,
         WMF = 1007,
+        GFF_WMF = WMF, EnumWindows_Metafile = WMF,
         Ex2 = 1008,
+        meFileFormatEx2 = Ex2, EnumExcellon2File = Ex2,
 
         Bmp = 2000,
-        DXF_2000DWG = 2001, DXF_2004DWG = 2002, DXF_ADT = 2003, DXF_ARCH2005DWG = 2004, DXF_ARCH2007DWG = 2005,
-        DXF_R13DWG = 2006, DXF_R14AC1012DWG = 2007, EnumAdobe_Illustrator = 2008, EnumAutodesk_DXF = 2009, EnumAutodesk_DXF_Binary = 2010,
-        EnumAutodesk_DXF_R12 = 2011, EnumAutodesk_DXF_R13 = 2012, EnumAutodesk_DXF_R14 = 2013, EnumAutodesk_DXF_R2000 = 2014, EnumAutodesk_DXF_R2004 = 2015,
-        EnumAutodesk_DXF_R2007 = 2016, EnumAutodesk_DXF_R2010 = 2017, EnumCorelDRAW = 2018, EnumEnhanced_Metafile = 2019, EnumExcellon2File = 2020,
-        EnumHPGLPlotter = 2021, EnumWindows_Metafile = 2022, GFF_DXF_12 = 2023, GFF_DXF_14 = 2024, GFF_DXF_2000 = 2025,
-        GFF_EMF = 2026, GFF_LSX_1_13 = 2027, GFF_NONE = 2028, GFF_VERSION_12_0 = 2029, GFF_VERSION_1_0_ASCII = 2030,
-        GFF_VERSION_2_0_BINARY = 2031, GFF_VERSION_2_5_BINARY = 2032, GFF_VERSION_8_0 = 2033, GFF_WMF = 2034, ILLUSTRATOR_FILE = 2035,
+        RasterImage = Bmp,
+        EnumAutodesk_DXF = 2009, EnumAutodesk_DXF_Binary = 2010,
+        EnumHPGLPlotter = 2021,
+        GFF_LSX_1_13 = 2027, GFF_VERSION_12_0 = 2029, GFF_VERSION_1_0_ASCII = 2030,
+        GFF_VERSION_2_0_BINARY = 2031, GFF_VERSION_2_5_BINARY = 2032, GFF_VERSION_8_0 = 2033,
         LECFF_3DDRAWING_1_1 = 2036, LECFF_BWLABELMASTER_5_0 = 2037, LECFF_MARKINGINFO_3_0 = 2038, LECFF_PERSONALABELLER_3_0 = 2039, LECFF_QUICKLASE_3_0 = 2040,
-        LECFF_VERSION_1_6 = 2041, MarkCEL = 2042, MarkLib = 2043, RasterImage = 2044, Undetected = 2045,
-        Unknown = 2046, eFileFormatMaxskew = 2047, fvUnknownFormat = 2048, meFileFormatEx2 = 2049,
+        LECFF_VERSION_1_6 = 2041,
     }
 
     /// <summary>

@@ -9,11 +9,13 @@ namespace CalriNo.LECDefinitions
     public enum UndoRedoState
     {
         la_Start,
+        None = la_Start, ACT_NOTHING = la_Start,
         la_Move,
-        URS_Position = la_Move,
+        URS_Position = la_Move, ACT_MOVEOBJECT = la_Move,
         la_Move_Duplicate, // Internal, don't use
         DuplicateAndTransform = la_Move_Duplicate, TransformAndCopy = la_Move_Duplicate,
         la_Size,
+        ACT_RESIZEOBJECT = la_Size,
         la_Size_Duplicate, // Internal, don't use
         DuplicateAndTransformSize = la_Size_Duplicate, TransformSizeAndCopy = la_Size_Duplicate,
         la_Scale,
@@ -21,11 +23,12 @@ namespace CalriNo.LECDefinitions
         la_ScaleRadius,
         la_ScaleRadius_Duplicate,// Internal, don't use
         la_Rotate,
-        RotationChange = la_Rotate,
+        RotationChange = la_Rotate, ACT_ROTATEOBJECT = la_Rotate,
         la_Rotate_Duplicate,// Internal, don't use
         la_Stretch,
+        ACT_STRETCHOBJECT = la_Stretch,
         la_Delete,
-        URS_Deletion = la_Delete,
+        URS_Deletion = la_Delete, Delete = la_Delete,
         la_Paste,
         Paste = la_Paste,
         la_PasteProfile,
@@ -55,13 +58,13 @@ namespace CalriNo.LECDefinitions
         Pan = la_Pan,
         la_SaveDefaults,
         la_ForceEvent,
-        ACT_ACTIVE = 30, ACT_APPLYFORMATTING = 31, ACT_EDITOBJECT = 32, ACT_MOVEOBJECT = 33, ACT_NOTHING = 34,
-        ACT_RESIZEOBJECT = 35, ACT_ROTATEOBJECT = 36, ACT_STRETCHOBJECT = 37, Changed = 38, CommitState = 39,
-        Cut = 40, Delete = 41, Done = 42, DuplicateAndTransformStep10 = 43, DuplicateAndTransformStep2 = 44,
+        ACT_ACTIVE = 30, ACT_APPLYFORMATTING = 31, ACT_EDITOBJECT = 32,
+        Changed = 38, CommitState = 39,
+        Cut = 40, Done = 42, DuplicateAndTransformStep10 = 43, DuplicateAndTransformStep2 = 44,
         DuplicateAndTransformStep5 = 45, EditNodesNoMove = 46, EditTemplateEditState = 47, EditTemplateLoadState = 48, EditTemplateRenameState = 49,
         EditTemplateToolbarClear = 50, EditTemplateToolbarIncrementAllGraphic = 51, EditTemplateToolbarIncrementAllString = 52, EditTemplateToolbarSetToAllGraphic = 53, EditTemplateToolbarSetToAllString = 54,
         EditTemplateToolbarSwitchToAllStringSelector = 55, Empty = 56, JobChanged = 57, JobLaserChange = 58, JobMotionChange = 59,
-        JobNameMacroChange = 60, LockObject = 61, MoveObjectVertexNode = 62, MultipleObjectMove = 63, None = la_Start,
+        JobNameMacroChange = 60, LockObject = 61, MoveObjectVertexNode = 62, MultipleObjectMove = 63,
         Normal = 65, STATE_OBJ_PROP_SET = 66, SingleObjectMove = 67, TransformAndCopyStep10 = 68, TransformAndCopyStep2 = 69,
         TransformAndCopyStep5 = 70, URS_AllButMarkable = 71, URS_Boolean = 72, URS_Copy = 73, URS_LensProjectionModel = 74,
         URS_Margins = 75, URS_Transformation = 76, WeldObjectStart = 77,

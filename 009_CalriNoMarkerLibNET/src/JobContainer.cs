@@ -2113,7 +2113,7 @@ namespace CalriNo.MarkerLib.NET
 
 		#region misc event handlers
 
-		private void Cut()
+		public void Cut()
 		{
 			// In node or inflection editing, Cut does nothing. Copy and paste switch to the job's
 			// node clipboard.
@@ -2122,7 +2122,7 @@ namespace CalriNo.MarkerLib.NET
 
 			LECLibrary.Instance.ClipboardEvent(this, new LECClipboardEventArgs(LECClipboardEventType.CutObject, CurrentJob.SelectedObjectList.ToArray(), CurrentJob));
 		}
-		private void Copy()
+		public void Copy()
 		{
 			if ((currentJob.MousePointerMode == MouseMode.NodeEdit) || (currentJob.MousePointerMode == MouseMode.InflectionEdit))
 			{
@@ -2131,7 +2131,7 @@ namespace CalriNo.MarkerLib.NET
 			else
 				LECLibrary.Instance.ClipboardEvent(this, new LECClipboardEventArgs(LECClipboardEventType.CopyObject, CurrentJob.SelectedObjectList.ToArray(), CurrentJob));
 		}
-		private void Paste()
+		public void Paste()
 		{
 			if ((currentJob.MousePointerMode == MouseMode.NodeEdit) || (currentJob.MousePointerMode == MouseMode.InflectionEdit))
 			{

@@ -7,6 +7,7 @@ namespace CalriNo.LECCommonLib
         /// from 101 to 110 form a separate block.
         /// </summary>
         WL_Undefined                        =   0,
+        None = WL_Undefined, NOPRODUCT = WL_Undefined, Unlicensed = WL_Undefined,
         WL_License_Demo                     =   1,
         WL_License_Lite                     =   2,
         WL_License_Standard                 =   3,
@@ -36,8 +37,8 @@ namespace CalriNo.LECCommonLib
         LS500 = 151, LSM = 152, LW1500 = 153, LW500 = 154, LW500DOB = 155,
         M2_MOPA = 156, MS8020_MOPA = 157, MS8030_MOPA = 158, Mark3DP = 159, MarkExpert = 160,
         MarkLight = 161, MarkMentor = 162, MarkWorks_3D = 163, MarkWorks_FTheta = 164, MarkWorks_Projection = 165,
-        Marker500 = 166, MarkingHead = 167, MarkingHead_MOPA = 168, Max_Scan = 169, NOPRODUCT = 170,
-        NWT_FL_DPSS_Series = 171, Non_LaserStar = 172, Non_LaserStar_Serial = 173, None = WL_Undefined, OBRERENADVPRODUCT = 175,
+        Marker500 = 166, MarkingHead = 167, MarkingHead_MOPA = 168, Max_Scan = 169,
+        NWT_FL_DPSS_Series = 171, Non_LaserStar = 172, Non_LaserStar_Serial = 173, OBRERENADVPRODUCT = 175,
         OBRERENPRODUCT = 176, OBRERENSTDPRODUCT = 177, OCX_API_Demo = 178, Oscillator = 179, PCMARKPRODUCT = 180,
         PC_INSTAMARK2_GALIL_XY2 = 181, PC_INSTAMARK2_GALIL_XY4 = 182, PC_INSTAMARK2_GALIL_XYZ3 = 183, PC_INSTAMARK2_NI_XY2 = 184, PC_INSTAMARK2_NI_XY4 = 185,
         PC_INSTAMARK2_NI_XYZ3 = 186, PM6200 = 187, PM6700 = 188, PMStarter = 189, Polygon = 190,
@@ -45,7 +46,7 @@ namespace CalriNo.LECCommonLib
         STDPRODUCT = 196, Simulator = 197, Standalone_Mark3DP_Angled_Engraver = 198, Standalone_Mark3DP_Engraver = 199, Standalone_Mark3DP_F_Engraver = 200,
         Standalone_Mark3DP_FfD_Engraver = 201, Standalone_Mark3DP_FfD_F_Engraver = 202, Standalone_Mark3DP_G_Engraver = 203, Standalone_Mark3DP_Normal_Engraver = 204, Standalone_Mark3DP_Perfectionist_Engraver = 205,
         Standalone_glalo_F_G_Angled_Engraver = 206, Standalone_glalo_F_G_Normal_Engraver = 207, Standalone_glalo_F_G_Perfectionist_Engraver = 208, Super_Scan_5 = 209, TESTERPRODUCT = 210,
-        THREEDPRODUCT = 211, Unlicensed = 212, WINLASE_AXIAL = 213, WINLASE_FTHETA = 214, WINLASE_FTHETA_LITE = 215,
+        THREEDPRODUCT = 211, WINLASE_AXIAL = 213, WINLASE_FTHETA = 214, WINLASE_FTHETA_LITE = 215,
         WINLASE_FTHETA_LITE95 = 216, WINLASE_GALVO = 217, WINLASE_GALVO_POORE = 218, WINLASE_X4 = 219, WLC_BASE = 220,
         WLC_CIRCLE = 221, WLC_ML32 = 222, WLC_ML32C = 223, WLC_ML32SM = 224, WLC_SM = 225,
         WinLase = 226, WinLase12 = 227, WinLase27 = 228, WinLase50 = 229, WinLase500 = 230,

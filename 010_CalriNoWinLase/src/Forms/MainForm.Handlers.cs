@@ -139,7 +139,7 @@ namespace CalriNo.WinLase.Forms
                 Settings.Default.ExportDir = Path.GetDirectoryName(exportDialog.FileName);
                 Settings.Default.ExportFilterIndex = exportDialog.FilterIndex;
 
-                GraphicFileFormat format = (exportDialog.FilterIndex == 2) ? GraphicFileFormat.MarkerWorks : GraphicFileFormat.LayoutDXF;
+                GraphicFileFormat format = (exportDialog.FilterIndex == 2) ? GraphicFileFormat.MCL : GraphicFileFormat.MarkLib;
                 string errorString;
                 LECResponse response = theJobForm.JobContainerControl.CurrentJob.Export(exportDialog.FileName, FileMeasurementUnits.Millimeters, format, out errorString);
                 if (response != LECResponse.OK)
