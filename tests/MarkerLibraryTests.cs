@@ -121,11 +121,7 @@ namespace Program.Tests
             }
         }
 
-        // Under the xunit runner BelvevoLogin returns NOT_AVAILABLE after pushing the files (no
-        // priority packet reaches the stand-in); the same calls log in from a plain console program.
-        // Under the xunit runner BelvevoLogin returns NOT_AVAILABLE after pushing the files (no
-        // priority packet reaches the stand-in); the same calls log in from a plain console program.
-        [Fact(Skip = "login under the xunit runner returns NOT_AVAILABLE; under investigation")]
+        [Fact]
         public void JobPacketsReachTheNodeInOrder()
         {
             APIInterfaceManager api = APIInterfaceManager.Instance;

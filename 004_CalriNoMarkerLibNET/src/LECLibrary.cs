@@ -616,13 +616,14 @@ namespace CalriNo.MarkerLib.NET
 
        public DisplayUnits CurrentUnits
         {
-            get { return 0; }
+            get { return NumberDisplayAttributes.Instance.CurrentDimensionUnits; }
 
 
             set
             {
-                // Raises the units-changed event without storing the value. Listeners must read
-                // the units from their own source.
+                // Stores the units the dimension converters read, then raises the units-changed
+                // event.
+                NumberDisplayAttributes.Instance.CurrentDimensionUnits = value;
                 DisplayUnitsChangeEvent(this);
                 
             }
@@ -1778,15 +1779,22 @@ namespace CalriNo.MarkerLib.NET
 
         /// <summary>
         /// Docking permissions of the main window, kept in the library settings the Options page edits.
+        /// Under Mono the dock panel (DockPanelSuite) takes no end-user docking and refuses true, so there
+        /// both are false.
         /// </summary>
         public bool AllowUserDocking
         {
-            get { return Properties.Settings.Default.AllowUserDocking; }
+            get { return Properties.Settings.Default.AllowUserDocking && !IsRunningOnMono; }
         }
 
         public bool AllowUserNestedDocking
         {
-            get { return Properties.Settings.Default.AllowUserNestedDocking; }
+            get { return Properties.Settings.Default.AllowUserNestedDocking && !IsRunningOnMono; }
+        }
+
+        private static bool IsRunningOnMono
+        {
+            get { return Type.GetType("Mono.Runtime") != null; }
         }
 
         public LECResponse LaunchUserGuide(string fileName)

@@ -228,15 +228,15 @@ namespace CalriNo.LECDefinitions
     public enum VectorlistType
     {
         vtOutline,
-        Outline = vtOutline,
+        Outline = vtOutline, VLT_DISPLAY = vtOutline, Preview = vtOutline,
         vtFill,
-        Fill = vtFill,
+        Fill = vtFill, VLT_VECTOR = vtFill, Marking = vtFill,
         vtOutlineGenFill,
         vtFrame,
         vtLeadIn,
         vtLeadOut,
-        LeadInOutPoints = 6, Marking = 7, Points = 8, Preview = 9, VLT_DISPLAY = 10,
-        VLT_VECTOR = 11, laserFillParameterPrintln = 12, laserFrameParameterPrintln = 13, laser_Parameter_Println = 14, laser_display_parameter_Println = 15,
+        LeadInOutPoints = 6, Points = 8,
+        laserFillParameterPrintln = 12, laserFrameParameterPrintln = 13, laser_Parameter_Println = 14, laser_display_parameter_Println = 15,
     };
 
     /// <summary>

@@ -294,6 +294,9 @@ namespace CalriNo.MarkerLib.NET
             if(pc != WinLaseProductCode.WinLase6 && 
                pc != WinLaseProductCode.WinLaseXP && 
                pc != WinLaseProductCode.WinLaseDM &&
+               // FirewallPolicy exists only on Windows Vista and later (its constructor throws
+               // elsewhere): off those systems no firewall object is created and the rows stay hidden.
+               systeminfo.WindowsMajorVersion >= systeminfo.OSMajorVersion.Vista &&
                pc != WinLaseProductCode.WinLaseDMX)
             {
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WindowsPrivateFirewallState", true, ref instanceProperties);

@@ -1023,6 +1023,17 @@ namespace CalriNo.MarkerLib.NET
 			}
 		}
 
+		/// <summary>
+		/// The line delay as a distance, in display units (ManageBrowsableProps gives it the units
+		/// label). The engine takes the delay as LineDelayTime, so this value stays with the job
+		/// object and is not shown in the grid.
+		/// </summary>
+		[Description("4495"), DisplayName("4495")]
+		[GlobalizedCategory("CAT3,4237")]
+		[TypeConverter(typeof(DoubleDimensionConverter))]
+		[Browsable(false), ReadOnly(false)]
+		public double LineDelayDistance { get; set; }
+
         [Description("3872"),
         DisplayName("3872"), GlobalizedCategory("CAT3,4237")]
 		[Browsable(true), ReadOnly(false)]
