@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Configuration.Install;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -8,6 +11,7 @@ using CalriNo.ELDELIACommonLib;
 using CalriNo.LECBroadcast;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
+using CalriNo.Security;
 using melmefen.LaserControl;
 using Xunit;
 
@@ -128,14 +132,16 @@ namespace Program.Tests
             Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.AttachBroadcast(IPAddress.Broadcast.ToString(), IPAddress.Any.ToString(), AdvertisementPort, ref clientId));
             try
             {
-                // What a controller sends: its SysInfo record in a "LECs" packet.
+                // What a controller sends: its SysInfo record in a "LECs" packet. Its address is one
+                // no other test's controller uses, since the device list is shared by the process.
+                IPAddress address = IPAddress.Parse("127.0.0.4");
                 SysInfoData info = new SysInfoData();
                 info.FriendlyName = "Marker1";
                 info.NodeMACAddress = "00-11-22-33-44-55";
-                info.Address = IPAddress.Loopback;
+                info.Address = address;
                 ServerAdPacket packet = new ServerAdPacket();
                 packet.Opcode = (uint)PacketType.SYS_INFO_DATA_PACKET;
-                packet.Address = IPAddress.Loopback;
+                packet.Address = address;
                 packet.Data = info.ToBytes();
                 packet.DataSize = (uint)packet.Data.Length;
                 byte[] bytes = packet.ToBytes();
@@ -146,14 +152,14 @@ namespace Program.Tests
                 lock (events)
                 {
                     Assert.Equal((uint)AdvertiseCodes.AdvertiseAddSysInfo, events[0].Status);
-                    Assert.Equal(IPAddress.Loopback, events[0].Address);
+                    Assert.Equal(address, events[0].Address);
                 }
                 int count;
                 Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.GetLECServerCount(out count));
                 Assert.Equal(1, count);
                 string ip;
                 Assert.Equal(0, Broadcast.Instance.GetNodeIPByName("Marker1 (00-11-22-33-44-55)", out ip));
-                Assert.Equal("127.0.0.1", ip);
+                Assert.Equal("127.0.0.4", ip);
 
                 // Silent for the expiration time: the entry stays but is reported unavailable.
                 Assert.True(raised.WaitOne(15000), "no expiry event");
@@ -163,7 +169,7 @@ namespace Program.Tests
                     Assert.Equal((uint)AdvertiseCodes.AdvertiseUpdateSysInfo, events[1].Status);
                 }
                 BaseConfig data;
-                Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.GetBroadcastData("127.0.0.1", (int)EnumBroadcastItems.SectionSysInfo, out data));
+                Assert.Equal(LECResponse.LEC_OK, Broadcast.Instance.GetBroadcastData("127.0.0.4", (int)EnumBroadcastItems.SectionSysInfo, out data));
                 Assert.Equal(ConnectionStatus.NOT_AVAILABLE, ((SysInfoData)data).StateCode);
             }
             finally
@@ -174,6 +180,65 @@ namespace Program.Tests
             int left;
             Broadcast.Instance.GetLECServerCount(out left);
             Assert.Equal(0, left);
+        }
+    }
+}
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// 007 CalriNo.Security: the installer custom action and the firewall rules (jobs 70, 71). Off
+    /// Windows no firewall object exists (stubs/NetFwTypeLib), so these run the code's own paths for
+    /// a system without one.
+    /// </summary>
+    public class SecurityTests
+    {
+        private readonly string dir = Path.GetTempPath();
+
+        // Runs the custom action as the setup does: a context parsed from the installer's command
+        // line, then Install. The warnings it shows are answered, their captions collected.
+        private static List<string> Install(params string[] commandLine)
+        {
+            List<string> shown = new List<string>();
+            InstallerCustomActions action = new InstallerCustomActions();
+            action.Context = new InstallContext(null, commandLine);
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200 };
+            answer.Tick += delegate
+            {
+                foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                {
+                    shown.Add(box.Text);
+                    box.Close();
+                }
+            };
+            answer.Start();
+            try
+            {
+                action.Install(new Hashtable());
+            }
+            finally
+            {
+                answer.Dispose();
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void InstallOffWindowsOnlyWarns()
+        {
+            // Reaching the folder or the firewall would end in a "Windows Security" warning instead.
+            Assert.Equal(new[] { "Operating System not supported" }, Install("/aclpath=" + dir, "/firewall=/opt/WinLase/CalriNo.WinLase.exe,WinLase"));
+        }
+
+        [Fact]
+        public void FirewallRulesReportTheMissingFirewall()
+        {
+            string error;
+            Assert.False(firewall.AddFirewallRules("/opt/WinLase/CalriNo.WinLase.exe", "WinLase", out error));
+            Assert.StartsWith("Exception:", error);
+            Assert.False(firewall.RemoveFirewallRules("WinLase", out error));
+            Assert.StartsWith("Exception:", error);
+            Assert.Throws<InvalidOperationException>(() => firewall.GetFirewallPolicy());
         }
     }
 }

@@ -14,8 +14,8 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// MrkLibDN (CalriNo.MarkerLib.NET): job properties (jobs 18, 45), vendor correction tables (job 44), dimension
-    /// text in the display units (job 52), DXF import (job 27) and software activation (job 50).
+    /// MrkLibDN (CalriNo.MarkerLib.NET): job properties (jobs 16, 45), vendor correction tables (job 44), dimension
+    /// text in the display units (jobs 16, 24), DXF import (job 27) and software activation (job 50).
     /// </summary>
     // Runs with the other users of LECLibrary.Instance (display units, licence answers), not beside them.
     [Collection("LECLibrary")]
@@ -27,13 +27,13 @@ namespace Program.Tests
 
         public void Dispose() { Directory.Delete(dir, true); }
 
-        // The library's internal members that the program reaches through LECLibrary and the import dialog.
+        // Internal members of the library, reached by the program through LECLibrary, the import dialog and the
+        // licence wizard; ref and out arguments come back in args.
         private static object Call(Type type, object target, string name, params object[] args)
         {
             MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                 .Single(m => m.Name == name && m.GetParameters().Length == args.Length);
-            object result = method.Invoke(target, args);
-            return result;
+            return method.Invoke(target, args);
         }
 
         private static LECJob NewJob()

@@ -1696,15 +1696,6 @@ namespace CalriNo.MarkerLibrary
                     break;
             }
 
-            //
-            // tell server the local IP address list for mic connection
-            //
-            lanStatus = Broadcast.Instance.UpdateBroadcastItemInList(localIP, ConnectionType.CONNECTION_TYPE_CONNECTED, true);
-            if (lanStatus == LECResponse.LEC_OK)
-            {
-                CallEvent(EventCallback, (int)TevtKeys.TevtNotifyBroadcast, 0, 0, nodeIndex);
-            }
-
             CallEvent(EventCallback, (int)TevtKeys.TevtConnectLEC, 0, 0, nodeIndex);
 
             lanStatus = SessionManager.Instance.OpenSession(localAddress,
@@ -1723,6 +1714,17 @@ namespace CalriNo.MarkerLibrary
             {
                 m_bAttemptingLogin = false;
                 return lanStatus;
+            }
+
+            // The node is marked connected once the session is open: LoginSession refuses or
+            // skips a node whose broadcast state is anything but available.
+            //
+            // tell server the local IP address list for mic connection
+            //
+            lanStatus = Broadcast.Instance.UpdateBroadcastItemInList(localIP, ConnectionType.CONNECTION_TYPE_CONNECTED, true);
+            if (lanStatus == LECResponse.LEC_OK)
+            {
+                CallEvent(EventCallback, (int)TevtKeys.TevtNotifyBroadcast, 0, 0, nodeIndex);
             }
 
             m_bAttemptingLogin = false;

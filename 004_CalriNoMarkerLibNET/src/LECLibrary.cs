@@ -248,16 +248,49 @@ namespace CalriNo.MarkerLib.NET
                 OnJobUndoRedoEvent(jobRef, undo, redo);
         }
 
+        /// <summary>
+        /// The engine reports each detected device as a property record written by the device
+        /// class the record's header names. A device already in the detection list takes the new
+        /// values in place and is reported again as changed (invalid); any other device is
+        /// reported as new.
+        /// </summary>
         internal void OnNativeDetectEvent(HardwareModel model, IntPtr deviceBytes, int byteSize)
         {
+            if (deviceBytes == IntPtr.Zero || byteSize <= 0)
+                return;
+
+            byte[] bytes = new byte[byteSize];
+            Marshal.Copy(deviceBytes, bytes, 0, byteSize);
+
+            LECObjectHeader header = new LECObjectHeader(ref bytes, 0);
+            Type deviceType = typeof(BaseDetectedDevice).Assembly.GetType(header.type);
+            if (deviceType == null || !typeof(BaseDetectedDevice).IsAssignableFrom(deviceType))
+                return;
+
+            BaseDetectedDevice device = (BaseDetectedDevice)Activator.CreateInstance(deviceType);
+            if (device.ProcessBroadcastEvent(ref bytes) != LECResponse.LEC_OK)
+                return;
+
+            BaseDetectedDevice knownDevice = LECDetectionManager.Instance.FindDeviceByID(device.DeviceID);
+            if (knownDevice == null || knownDevice.GetType() != deviceType)
+            {
+                DeviceDetected(this, new LECBroadcastEventArgs(device, false));
+                return;
+            }
+
+            knownDevice.ProcessBroadcastEvent(ref bytes);
+            DeviceDetected(this, new LECBroadcastEventArgs(knownDevice, true));
         }
 
         internal void OnNativeNetworkChangeEvent()
         {
+            OnNetworkChange();
         }
 
         internal void OnNativeLogEvent(LoggingFlag flag, IntPtr logBytes, int byteSize)
         {
+            if (OnLogEvent != null)
+                OnLogEvent(this, flag, ReadNativeString(logBytes, byteSize));
         }
 
         /// <summary>
@@ -644,24 +677,31 @@ namespace CalriNo.MarkerLib.NET
 
         #region Product Specs
 
+        // The program's company and product names (its assembly's AssemblyCompany and AssemblyProduct)
+        // until a caller sets others; an empty name is not taken.
+        private string companyName = Application.CompanyName;
+        private string appName = Application.ProductName;
+
         public string CompanyName
         {
-            get { return string.Empty; }
+            get { return companyName; }
             set
             {
                 if (value.Equals(string.Empty))
                     return;
+                companyName = value;
             }
         }
 
         public string AppName
         {
-            get { return string.Empty; }
+            get { return appName; }
 
             set
             {
                 if (value.Equals(string.Empty))
                     return;
+                appName = value;
             }
         }
 
@@ -1741,14 +1781,26 @@ namespace CalriNo.MarkerLib.NET
 
         public void ShowLicenseWizard()
         {
+            using (LicenseWizardForm form = new LicenseWizardForm())
+            {
+                form.ShowDialog();
+            }
         }
 
         public void ShowBitmapBuilder()
         {
+            using (BitmapBuilderForm form = new BitmapBuilderForm())
+            {
+                form.ShowDialog();
+            }
         }
 
         public void ShowAboutDialog(string appVersion)
         {
+            using (AboutForm form = new AboutForm(appVersion))
+            {
+                form.ShowDialog();
+            }
         }
 
         private LECResponse GetActiveProductCode(ref WinLaseProductCode pc)
@@ -1804,6 +1856,10 @@ namespace CalriNo.MarkerLib.NET
 
         public bool ShowTranslationManager()
         {
+            using (TranslationManagerForm form = new TranslationManagerForm())
+            {
+                form.ShowDialog();
+            }
             return true;
         }
 
@@ -2993,8 +3049,14 @@ namespace CalriNo.MarkerLib.NET
         {
         }
 
+        /// <summary>
+        /// Reports every device detected so far again, as new, to the detection listeners (a
+        /// device tree that starts over asks for them this way).
+        /// </summary>
         public void RequestDetectedDeviceList()
         {
+            foreach (BaseDetectedDevice device in LECDetectionManager.Instance.DeviceListArray)
+                DeviceDetected(this, new LECBroadcastEventArgs(device, false));
         }
 
         public void ResetDeviceDetection(VisibleBroadcastDevices vbd, string exclusiveDeviceName)
@@ -3009,6 +3071,8 @@ namespace CalriNo.MarkerLib.NET
 
         internal void OnNetworkChange()
         {
+            if (OnNetworkChangeEvent != null)
+                OnNetworkChangeEvent();
         }
 
         #endregion LaserDevice

@@ -724,6 +724,7 @@ namespace CalriNo.MarkerLib.NET
                 LECCommonLib.PointD4D first = null;
 
                 idx = 0;
+                pointsAdded = false;
                 foreach (Vector4D point in polyline)
                 {
                     Point3D p = (Point3D)point;

@@ -178,9 +178,9 @@ namespace CalriNo.LECDefinitions
         GREENLASER_CORRECTIONTABLES_FOLDER = 47,
         Job = 49, JobDownloadFolder = 50, JobFile = 51, JobFolder = 52,
         LASERDIRECTORY = 55, LCL_LASER_CONFIGURATION_FILE = 56, LCL_NOT_EXIST = 57, LECFOLDER_APP_LASERCFGS = 58,
-        LECFOLDER_APP_MOTIONCFGS = 59, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_APP_VENDORTABLES = 61, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = 63,
-        LECFOLDER_DEVICE_JOBS = 64, LECFOLDER_DEVICE_PROFILES = 65, LECFOLDER_DEVICE_SHARE_ROOT = 66, LECFOLDER_DEVICE_STORAGE_ROOT = 67, LECFOLDER_DEVICE_USB_JOBS = 68,
-        LECFOLDER_DEVICE_USB_PROFILES = 69, LECFOLDER_DEVICE_USB_STORAGE_ROOT = 70, LEC_CONTROLLER_PERM_FOLDER = 71, LEC_CONTROLLER_RAW_FOLDER = 72, LEC_CONTROLLER_USB_RAW_FOLDER = 73,
+        LECFOLDER_APP_MOTIONCFGS = 59, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_APP_VENDORTABLES = 61, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = FlashFont,
+        LECFOLDER_DEVICE_JOBS = FlashJob, LECFOLDER_DEVICE_PROFILES = FlashProfile, LECFOLDER_DEVICE_SHARE_ROOT = 66, LECFOLDER_DEVICE_STORAGE_ROOT = 67, LECFOLDER_DEVICE_USB_JOBS = USBJob,
+        LECFOLDER_DEVICE_USB_PROFILES = USBProfile, LECFOLDER_DEVICE_USB_STORAGE_ROOT = 70, LEC_CONTROLLER_PERM_FOLDER = 71, LEC_CONTROLLER_RAW_FOLDER = 72, LEC_CONTROLLER_USB_RAW_FOLDER = 73,
         LEC_FOLDER_DEVICE = 74, LEC_FOLDER_LASERS = 75, LEC_FOLDER_LENSES = 76, LEC_MARKER_FILES = 77, LEC_PERM_RAW_FOLDER = 78,
         LEC_USB_RAW_FOLDER = 79, LOC_NONE = 80, Laser = 81, LifeFileFolder = 83,
         LifeFolder = 84, None = 86, PermanentStoreUser = 87,
@@ -560,8 +560,8 @@ namespace CalriNo.LECDefinitions
         mct_MAXnet,
         MAXNET = mct_MAXnet, MAXnet = mct_MAXnet,
         mct_CustomMotion,
-        CUSTOM = 4, Custom = 5, EasyDrivePlus = 6, IMSM = 7, IMSMDrive = 8,
-        LEC = 9,
+        CUSTOM = mct_CustomMotion, Custom = mct_CustomMotion, EasyDrivePlus = mct_LECDrive, IMSM = mct_IMSMDrivePlus, IMSMDrive = mct_IMSMDrivePlus,
+        LEC = mct_LECDrive,
     }
 
     /// <summary>
@@ -572,8 +572,8 @@ namespace CalriNo.LECDefinitions
     {
         MotionDisabled = 0,
         XFirst = 1, YFirst, Simultaneous, StepAndRepeat, Rotation,
-        MS_XY = 6, Simul = 7, XAxis = 8, XYMove = 9, X_Y = 10,
-        YAxis = 11, YXMove = 12, Y_X = 13,
+        MS_XY = 6, Simul = 7, XAxis = X_Y, XYMove = 9, X_Y = 10,
+        YAxis = Y_X, YXMove = 12, Y_X = 13,
         NoSequence = MotionDisabled, XThenY = XFirst, YThenX = YFirst, SimultaneousXY = Simultaneous,
     }
     
@@ -591,7 +591,7 @@ namespace CalriNo.LECDefinitions
         Axes_Y = 2,
         Y = Axes_Y,
         Axes_Both = 3,
-        XAxis = 4, YAxis = 5,
+        XAxis = Axes_X, YAxis = Axes_Y,
         XYAxes = Axes_Both,
     }
 

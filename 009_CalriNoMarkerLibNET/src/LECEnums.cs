@@ -59,6 +59,7 @@ namespace CalriNo.MarkerLib.NET
 		OnMultipleJobsClose = 3,
 		JOB_CLOSE_ALL = OnMultipleJobsClose,
 		OnJobOpened = 4,
+		JobRenamed = OnJobOpened,
 		OnJobSave = 5,
 		FILE_SAVE = OnJobSave, JobSave = OnJobSave,
 		OnJobSaveToLaserSystem = 6,
@@ -114,7 +115,7 @@ namespace CalriNo.MarkerLib.NET
 		OnZoomMouseMode = 42,
 		OnOpenFileRequest = 43,
 		JOB_CLOSE_ACTIVE = 44, JOB_CLOSE_OTHERS = 45, JOB_FORCERESETTIMERS_ACTIVE = 46, JOB_FORCERESETTIMERS_ALL = 47, JOB_FORCE_CLOSE_ALLWITHOUTCHECK = 48,
-		JOB_FULLRESET_ACTIVE = 49, JOB_FULLRESET_ALL = 50, JOB_SEND_ACTIVE = 51, JobModified = 52, JobRenamed = 53,
+		JOB_FULLRESET_ACTIVE = 49, JOB_FULLRESET_ALL = 50, JOB_SEND_ACTIVE = 51, JobModified = 52,
 		LayerAdded = 54, LayerDeleted = 55, LayerModified = 56, MOUSE_ELLIPSE = 57, MOUSE_GRAPHIC_TEXT = 58,
 		MOUSE_LINE = 59, MOUSE_NONE = 60, MOUSE_POLYLINE = 61, MOUSE_RECT = 62, TRACK_GRAPHIC_NONE = 63,
 	}

@@ -37,8 +37,7 @@ namespace CalriNo.MarkerLib.NET
         VectorPoint currentpoint;
         VectorPoint nextpoint;
         /// <summary>
-        /// Last opcode appended to the output, but AddToVectorList never assigns it, so it stays at
-        /// its default value.
+        /// Last opcode appended to the output; AddToVectorList assigns it.
         /// </summary>
         WinLaseOpcodes lastopcode;
         List<float> pBuffList = new List<float>();
@@ -261,8 +260,8 @@ namespace CalriNo.MarkerLib.NET
                         case (WinLaseOpcodes)WinLaseOpcodes.JUMP:
                             if (firstRecord)
                             {
-                                nX = (ushort)vectors[i + 1];
-                                nY = (ushort)vectors[i + 2];
+                                nX = (ushort)(Int16)vectors[i + 1];
+                                nY = (ushort)(Int16)vectors[i + 2];
                                 rec.cmd = (byte)MCLCmdEnum.MCL_VJUMP;
                                 firstRecord = false;
                             }
@@ -270,8 +269,8 @@ namespace CalriNo.MarkerLib.NET
                             {
                                 // A negative delta wraps into ushort, e.g. 90 - 100 = -10 is
                                 // stored as 65526, and the Int16 sum in ReadFile wraps it back.
-                                nX = (ushort)(vectors[i + 1] - nLastX);
-                                nY = (ushort)(vectors[i + 2] - nLastY);
+                                nX = (ushort)(Int16)(vectors[i + 1] - nLastX);
+                                nY = (ushort)(Int16)(vectors[i + 2] - nLastY);
                                 rec.cmd = (byte)MCLCmdEnum.MCL_MJUMP;
                             }
                                 rec.xhi = (byte)(nX >> 8);
@@ -289,8 +288,8 @@ namespace CalriNo.MarkerLib.NET
                         case (WinLaseOpcodes)WinLaseOpcodes.LEFT_MARK_MID:
                         case (WinLaseOpcodes)WinLaseOpcodes.LEFT_MARK_END:
  
-                           nX = (ushort)(vectors[i + 1] - nLastX);
-                           nY = (ushort)(vectors[i + 2] - nLastY);
+                           nX = (ushort)(Int16)(vectors[i + 1] - nLastX);
+                           nY = (ushort)(Int16)(vectors[i + 2] - nLastY);
                                 rec.cmd = (byte)MCLCmdEnum.MCL_VECTOR;
                                 rec.xhi = (byte)(nX >> 8);
                                 rec.xlo = (byte)(nX & 0x00FF);
@@ -426,6 +425,7 @@ namespace CalriNo.MarkerLib.NET
             pBuffList.Add((Int32)opcode);
             pBuffList.Add(x);
             pBuffList.Add(y);
+            lastopcode = opcode;
         }
     }
     #endregion MCLFilter class

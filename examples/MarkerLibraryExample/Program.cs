@@ -1,6 +1,6 @@
 // Example caller of CalriNo.MarkerLibrary (001): discovers a controller, logs in, pushes a laser
-// and lens file, sends a job, reads the node's settings and files, builds a correction table with
-// melmefen.LaserControl (003) and logs out. Run it against stubs/LECDeviceStandIn (README.md).
+// and lens file, sends a job, reads the node's settings and files (copying a job file there),
+// builds a correction table with melmefen.LaserControl (003) and logs out. Run it against stubs/LECDeviceStandIn (README.md).
 using System;
 using System.Configuration;
 using System.IO;
@@ -9,6 +9,7 @@ using System.Threading;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLibrary;
+using CalriNo.SolbeLia;
 
 public static class Program
 {
@@ -40,18 +41,29 @@ public static class Program
             return 1;
 
         LECNode node = (LECNode)api.LECNodeList[index];
+        string job = "<Data type=\"JobData\" rev=\"1.0\"><Cmd id=\"JumpAbs\">0,0,0</Cmd>"
+            + "<Cmd id=\"MarkAbs\">1000,0,0</Cmd><Cmd id=\"MarkAbs\">1000,1000,0</Cmd></Data>";
         node.AddBeginJobToCache(false, false);
         string error;
-        api.CurrentJob(index).FromXML("<Data type=\"JobData\" rev=\"1.0\"><Cmd id=\"JumpAbs\">0,0,0</Cmd>"
-            + "<Cmd id=\"MarkAbs\">1000,0,0</Cmd><Cmd id=\"MarkAbs\">1000,1000,0</Cmd></Data>", out error);
+        api.CurrentJob(index).FromXML(job, out error);
         node.AddObjToJobCache(false, true, false, 0);
-        Console.WriteLine("Job sent: " + node.AddEndJobToCache());
+        Console.WriteLine("Job sent: " + node.AddEndJobToCache() + " (begin, 3 commands, end)");
 
-        Console.WriteLine("Laser file on the node: " + node.Configuration.LaserFile + ", lens file: " + node.Configuration.LensFile);
+        // The node's settings, as login fetched them.
+        ControlConfigData control = api.CurrentControl(index);
+        Console.WriteLine("Node settings: laser file " + control.LaserFile + ", lens file " + control.LensFile
+            + ", correction table " + control.CorrFile1);
+        Console.WriteLine("Laser " + api.CurrentLaser(index).LaserName + ", lens " + api.CurrentLens(index).LensName);
+
+        // A job file copied to the node's user folder, then that folder's listing.
+        string jobFile = Path.Combine(Path.GetTempPath(), "example.wlb");
+        File.WriteAllText(jobFile, job);
+        Console.WriteLine("Copy " + Path.GetFileName(jobFile) + " to the node: "
+            + api.CopyFileToNode(name, local, jobFile, LECFolderLocation.LEC_USER_CONFIG, true));
         string files;
         int count;
-        node.MarkSession.requestFileNameList((int)LECFolderLocation.LEC_USER_CONFIG, local, api.GetNodeIPByIndex(index), out count, out files, 30);
-        Console.WriteLine(count + " files in the node's user folder: " + files);
+        api.GetNodeFileList(index, (int)LECFolderLocation.LEC_USER_CONFIG, local, api.GetNodeIPByIndex(index), out count, out files);
+        Console.WriteLine(count + " job files in the node's user folder: " + files);
 
         string table = Path.Combine(Path.GetTempPath(), "example_ftheta.ctb");
         double resolution = 0;

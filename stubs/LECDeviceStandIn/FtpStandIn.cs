@@ -19,6 +19,8 @@ namespace LECDeviceStandIn
         private readonly int port;
         private TcpListener listener;
         private volatile bool running;
+        /// <summary>When set, each file stored or sent is reported on it.</summary>
+        public TextWriter Log;
 
         public FtpStandIn(string root, int port)
         {
@@ -126,12 +128,14 @@ namespace LECDeviceStandIn
                                 string retrFile = Local(cwd, arg);
                                 if (!File.Exists(retrFile)) { writer.WriteLine("550 No such file"); break; }
                                 Transfer(writer, passive, data => { byte[] b = File.ReadAllBytes(retrFile); data.Write(b, 0, b.Length); });
+                                if (Log != null) Log.WriteLine("FTP sent " + retrFile.Substring(root.Length));
                                 passive = null;
                                 break;
                             case "STOR":
                                 string storFile = Local(cwd, arg);
                                 Directory.CreateDirectory(Path.GetDirectoryName(storFile));
                                 Transfer(writer, passive, data => { using (FileStream f = File.Create(storFile)) data.CopyTo(f); });
+                                if (Log != null) Log.WriteLine("FTP stored " + storFile.Substring(root.Length) + " (" + new FileInfo(storFile).Length + " bytes)");
                                 passive = null;
                                 break;
                             case "LIST":

@@ -41,6 +41,8 @@ namespace LECDeviceStandIn
         public int RemoteApiPort = 12500;
         public int FtpPort = 2121;
         public string RootFolder;
+        /// <summary>When set, each packet received and each file stored or sent is reported on it.</summary>
+        public TextWriter Log;
 
         private readonly List<ReceivedPacket> received = new List<ReceivedPacket>();
         private readonly List<TcpListener> listeners = new List<TcpListener>();
@@ -70,6 +72,7 @@ namespace LECDeviceStandIn
             Listen(SessionPort + 3, "alive");
             Listen(RemoteApiPort, "api");
             ftp = new FtpStandIn(RootFolder, FtpPort);
+            ftp.Log = Log;
             ftp.Start();
             StartAdvertising();
         }
@@ -179,6 +182,9 @@ namespace LECDeviceStandIn
                     }
                     lock (received)
                         received.Add(new ReceivedPacket { Channel = channel, Opcode = packet.Opcode, Data = data });
+                    if (Log != null)
+                        Log.WriteLine("Received on " + channel + ": data type " + packet.Opcode + ", " + data.Length + " bytes"
+                            + (packet.Opcode == JobReader.Opcode && data.Length >= 2 ? ", job command " + (LECOpcodes)BitConverter.ToUInt16(data, 0) : ""));
                 }
             }
             catch (Exception)
@@ -200,6 +206,8 @@ namespace LECDeviceStandIn
             {
                 lock (received)
                     received.Add(new ReceivedPacket { Channel = "api", Opcode = 0, Data = Encoding.ASCII.GetBytes(line) });
+                if (Log != null)
+                    Log.WriteLine("Received on api: " + line);
                 string command = line.Split(',')[0].Trim();
                 if (command.Equals("GetNodeName", StringComparison.OrdinalIgnoreCase))
                     writer.WriteLine("0," + Name);

@@ -1,6 +1,7 @@
 // Runs the LEC controller stand-in (see LECDevice.cs) until Enter is pressed; not part of the
 // product. Arguments: [root folder of its file store] [FTP port]; the file store is seeded with
-// the controller configuration 001 reads at login when it is missing.
+// the controller configuration 001 reads at login when it is missing. What it receives is
+// reported on the console.
 using System;
 using System.IO;
 
@@ -15,6 +16,7 @@ namespace LECDeviceStandIn
             if (args.Length > 1)
                 device.FtpPort = Convert.ToInt32(args[1]);
             Seed.DefaultFiles(root);
+            device.Log = TextWriter.Synchronized(Console.Out);
             device.Start();
             Console.WriteLine("LEC stand-in \"" + device.Name + "\" on 127.0.0.1: session " + device.SessionPort + "-" + (device.SessionPort + 3)
                 + ", remote API " + device.RemoteApiPort + ", FTP " + device.FtpPort + ", store " + root + ". Enter stops it.");

@@ -15,6 +15,8 @@
  *    completing ExecuteObjects/ExecutePreview/ExecuteMotion by raising the job and device events the
  *    managed handlers (009 MarkExecution.cs, MotionManager.cs) wait for; the remote-API lines go over
  *    TCP to the controller's address (a device stand-in answers there), as the real driver does;
+ *  - its remote API service takes a host's remote-API lines on 127.0.0.1 and raises the remote-API
+ *    events the program handles (see the end of this file);
  *  - its licence exports refuse: no licence bits, the unlicensed product code, no object type valid.
  *
  * Numbers of enums are the ones 006/008 declare; where the managed code reads a value under a name
@@ -25,6 +27,7 @@
 
 #include <arpa/inet.h>
 #include <dirent.h>
+#include <ifaddrs.h>
 #include <netdb.h>
 #include <netinet/in.h>
 #include <poll.h>
@@ -71,6 +74,7 @@
 
 /* ---- LECMotionEvents (006 Enums.cs) ---- */
 #define ME_START 2               /* me_Start: MotionMoveStart */
+#define ME_STATUS_UPDATE 3       /* me_StatusUpdate: MotionMoveUpdate */
 #define ME_COMPLETE 4            /* me_Complete: MotionMoveComplete */
 
 /* ---- UndoRedoState (006 LaserDefs.cs) ---- */
@@ -803,7 +807,11 @@ static int config_from_file(int32_t type, const char *path, ConfigRec *rec)
             rec->size = rec->bytes ? n : 0;
         }
     } else {
-        char *name = xml_element((const char *)data, "DisplayName");
+        /* the name element the managed ToXML writes: LsrName (LaserConfig), LensName (LensConfig) */
+        const char *tag = type == CFG_LASER ? "LsrName" : type == CFG_LENS ? "LensName" : "DisplayName";
+        char *name = xml_element((const char *)data, tag);
+        if (!name)
+            name = xml_element((const char *)data, "DisplayName");
         char *fallback = stem(path);
         const char *names[] = {"DisplayName", "CurrentFilePath"};
         const char *values[] = {name ? name : fallback, base_name(path)};
@@ -1010,7 +1018,35 @@ static int sim_is(const wchar16 *deviceID)
     return r;
 }
 
-/* The device record BaseDetectedDevice/DetectedDeviceEthernet.FromBytes read. */
+/* The local adapter the controller is reached through: the first IPv4 interface whose subnet holds
+ * its address (name empty, addresses 0.0.0.0 when none does). The interface name is also its
+ * description, as Mono's NetworkInterface.Description gives it. */
+static void sim_adapter(char *name, size_t nameCap, char *ip, char *mask)
+{
+    struct ifaddrs *list = NULL;
+    struct in_addr dev;
+    name[0] = 0;
+    strcpy(ip, "0.0.0.0");
+    strcpy(mask, "0.0.0.0");
+    if (inet_pton(AF_INET, sim.ip, &dev) != 1 || getifaddrs(&list) != 0)
+        return;
+    for (struct ifaddrs *a = list; a; a = a->ifa_next) {
+        if (!a->ifa_addr || !a->ifa_netmask || a->ifa_addr->sa_family != AF_INET)
+            continue;
+        struct in_addr addr = ((struct sockaddr_in *)a->ifa_addr)->sin_addr;
+        struct in_addr m = ((struct sockaddr_in *)a->ifa_netmask)->sin_addr;
+        if ((addr.s_addr & m.s_addr) != (dev.s_addr & m.s_addr))
+            continue;
+        snprintf(name, nameCap, "%s", a->ifa_name);
+        inet_ntop(AF_INET, &addr, ip, INET_ADDRSTRLEN);
+        inet_ntop(AF_INET, &m, mask, INET_ADDRSTRLEN);
+        break;
+    }
+    freeifaddrs(list);
+}
+
+/* The device record BaseDetectedDevice/DetectedDeviceEthernet.FromBytes read: an Ethernet device's
+ * ID is its MAC address, and the adapter it is seen on groups it in the device tree. */
 static uint8_t *sim_record(int32_t *size)
 {
     if (sim.props) {
@@ -1019,10 +1055,15 @@ static uint8_t *sim_record(int32_t *size)
             *size = sim.propsSize;
         return copy;
     }
-    const char *strNames[] = {"DeviceID", "FriendlyName", "ManufacturerSerialNumber", "IPAddress"};
-    const char *strValues[] = {sim.id, sim.name, sim.id, sim.ip};
+    char adapter[64], adapterIP[INET_ADDRSTRLEN], adapterMask[INET_ADDRSTRLEN];
+    sim_adapter(adapter, sizeof adapter, adapterIP, adapterMask);
+    const char *strNames[] = {"DeviceID", "FriendlyName", "ManufacturerSerialNumber", "IPAddress", "MACAddress",
+                              "AdapterName", "AdapterFriendlyName", "AdapterDescription", "AdapterFirstIP",
+                              "AdapterFirstNetmask", "NetMask"};
+    const char *strValues[] = {sim.id, sim.name, sim.id, sim.ip, sim.id, adapter, adapter, adapter, adapterIP, adapterMask,
+                               adapterMask};
     int32_t recSize = 0;
-    uint8_t *strRec = rec_strings("CalriNo.MarkerLib.NET.DetectedDeviceEthernet", strNames, strValues, 4, &recSize);
+    uint8_t *strRec = rec_strings("CalriNo.MarkerLib.NET.DetectedDeviceEthernet", strNames, strValues, 11, &recSize);
     char type[101];
     RecProp *p = NULL;
     int n = rec_parse(strRec, recSize, type, &p);
@@ -1060,6 +1101,49 @@ static void sim_report(void)
     free(rec);
 }
 
+/* The controller broadcasts its state about once a second; the driver reports the device again each
+ * time it hears it (the watch windows count a device silent for 5 s as gone). */
+static pthread_t beatThread;
+static int beating;
+static pthread_cond_t beatCond = PTHREAD_COND_INITIALIZER;
+
+static void *beat_main(void *arg)
+{
+    (void)arg;
+    LOCK();
+    while (beating) {
+        struct timespec t;
+        clock_gettime(CLOCK_REALTIME, &t);
+        t.tv_sec += 1;
+        pthread_cond_timedwait(&beatCond, &lock, &t);
+        if (!beating)
+            break;
+        UNLOCK();
+        sim_report();
+        LOCK();
+    }
+    UNLOCK();
+    return NULL;
+}
+
+/* Called with the lock held. */
+static void beat_start(void)
+{
+    if (!beating && pthread_create(&beatThread, NULL, beat_main, NULL) == 0)
+        beating = 1;
+}
+
+static void beat_stop(void)
+{
+    LOCK();
+    int join = beating;
+    beating = 0;
+    pthread_cond_broadcast(&beatCond);
+    UNLOCK();
+    if (join)
+        pthread_join(beatThread, NULL);
+}
+
 /* ---- execution on the simulated controller (events come from a worker thread, as from a device) ---- */
 
 typedef struct {
@@ -1072,6 +1156,7 @@ typedef struct {
     int32_t count;
     int maskWaitIO, repeat;
     int32_t axis;
+    double x, y;                 /* motion: the X and Y of the MotionCommand record */
 } Run;
 
 static pthread_t runThread;
@@ -1159,7 +1244,8 @@ static void *run_main(void *arg)
         static const wchar16 empty[1] = {0};
         if (f) {
             f(r->motionName, r->axis, ME_START, 0, 0, 0, 0, 0, 0, 0, 0, empty, empty);
-            f(r->motionName, r->axis, ME_COMPLETE, 0, 0, 0, 0, 0, 0, 0, 0, empty, empty);
+            f(r->motionName, r->axis, ME_STATUS_UPDATE, r->x, r->y, 0, 0, 0, 0, 0, 0, empty, empty);
+            f(r->motionName, r->axis, ME_COMPLETE, r->x, r->y, 0, 0, 0, 0, 0, 0, empty, empty);
         }
     }
     LOCK();
@@ -1283,6 +1369,9 @@ static int api_port(void)
 
 static int initialized;
 
+static void svc_start(void); /* the remote API service, at the end of this file */
+static void svc_stop(void);
+
 STUB_EXPORT int32_t InitializeMarkerLibrary(JobEventCb je, StringEventCb se, MotionEventCb me, RemoteAPIEventCb rae,
                                             ActionEventCb ae, DeviceEventCb de, DeviceDetectCb dd, NetworkChangeCb nc,
                                             LogEventCb le)
@@ -1319,6 +1408,7 @@ STUB_EXPORT int32_t InitializeMarkerLibrary(JobEventCb je, StringEventCb se, Mot
             (void)rc;
         }
         sim_init();
+        beat_start();
         configs_scan(CFG_LASER);
         configs_scan(CFG_LENS);
         configs_scan(CFG_MOTION);
@@ -1327,11 +1417,14 @@ STUB_EXPORT int32_t InitializeMarkerLibrary(JobEventCb je, StringEventCb se, Mot
     }
     UNLOCK();
     sim_report();
+    svc_start();
     return R_SUCCESS;
 }
 
 STUB_EXPORT void ReleaseLibrary(void)
 {
+    beat_stop();
+    svc_stop();
     run_stop();
     API_LOCK();
     for (int i = 0; i < 8; i++)
@@ -1486,6 +1579,7 @@ STUB_EXPORT int32_t ConnectLECDevice(const wchar16 *deviceID)
     LOCK();
     sim.connected = 1;
     UNLOCK();
+    sim_report();
     return R_SUCCESS;
 }
 
@@ -1496,6 +1590,7 @@ STUB_EXPORT int32_t DisconnectLECDevice(const wchar16 *deviceID)
     LOCK();
     sim.connected = 0;
     UNLOCK();
+    sim_report();
     return R_SUCCESS;
 }
 
@@ -2793,6 +2888,17 @@ STUB_EXPORT int32_t ExecuteMotion(const wchar16 *deviceID, const wchar16 *motion
     if (motionName)
         memcpy(r->motionName, motionName, n * 2);
     r->axis = axis;
+    /* the axes end where the command sends them */
+    char type[101];
+    RecProp *p = NULL;
+    int np = rec_parse(bytes, size, type, &p);
+    for (int i = 0; i < np; i++) {
+        if (p[i].size == 8 && !strcmp(p[i].propName, "X"))
+            memcpy(&r->x, p[i].data, 8);
+        else if (p[i].size == 8 && !strcmp(p[i].propName, "Y"))
+            memcpy(&r->y, p[i].data, 8);
+    }
+    free(p);
     LOCK();
     int32_t res = run_start(r);
     UNLOCK();
@@ -2849,4 +2955,242 @@ STUB_EXPORT int32_t GetPreviewTransform(uint8_t *bytes, int32_t *size)
     copy_out((const uint8_t *)previewMatrix, 48, bytes, size);
     UNLOCK();
     return R_SUCCESS;
+}
+
+/* ======================================================================================== */
+/* Remote API service: the program's own remote-API server, which a host PC or PLC drives    */
+/* ======================================================================================== */
+/*
+ * The engine raises OnRemoteAPIEvent (004 LECLibrary.cs, handled by 010 MainForm.5.cs and 009
+ * JobContainer.cs) from what a host sends it. The stand-in listens on 127.0.0.1, on the port in
+ * $MRKLIB_REMOTE_API_SERVICE_PORT (no service when it is unset), one host at a time. A host sends the
+ * remote-API lines the controller takes ("<APICommands number>[,<argument>]", 008 APICommands.cs) and
+ * gets one line back per line: the LECResponse number of the result. What each line raises:
+ *   host connects / disconnects        SERVICE_STARTED / SERVICE_STOPPED
+ *   2 TakeHostControl / 3 Release...    SERVICE_LOCKED / SERVICE_UNLOCKED
+ *   225 NewJob,<name>                   a new job in the engine, NEW_FILE_WITH_BUFFER (job, name)
+ *   222/230 LoadNetworkJob(Ex),<path>   the job file loaded, NEW_FILE_WITH_PATH (job, path)
+ *   201/212 Make(IO)JobActive,<name>    OPEN_FILE (name)
+ *   202 RemoveJob,<name>                REMOVE_FILE (name)
+ *   200 ClearJobList                    REMOVE_ALL_FILES
+ *   223/231 SaveNetworkJob(Ex),<path>   the active job saved to the path, api_job_save (job, path)
+ * Any other command is answered NotAvailable.
+ */
+#define RAE_NEW_FILE_WITH_BUFFER 16
+#define RAE_NEW_FILE_WITH_PATH 17
+#define RAE_OPEN_FILE 18
+#define RAE_REMOVE_ALL_FILES 19
+#define RAE_REMOVE_FILE 20
+#define RAE_SERVICE_LOCKED 21
+#define RAE_SERVICE_STARTED 22
+#define RAE_SERVICE_STOPPED 23
+#define RAE_SERVICE_UNLOCKED 24
+#define RAE_JOB_SAVE 27
+
+static struct {
+    int listenFd, clientFd, running;
+    pthread_t thread;
+    struct { char name[260]; uint64_t ref; } jobs[64];   /* the jobs the service opened, by name */
+    int njobs;
+    uint64_t active;
+} svc = {.listenFd = -1, .clientFd = -1};
+
+static void svc_raise(uint64_t jobRef, int32_t ev, const char *s)
+{
+    RemoteAPIEventCb f;
+    LOCK();
+    f = cb.remoteApi;
+    UNLOCK();
+    if (!f)
+        return;
+    wchar16 buf[1024];
+    utf8_to_u16(s ? s : "", buf, 1024);
+    f(jobRef, 0, ev, buf);
+}
+
+static void svc_name_job(const char *name, uint64_t ref)
+{
+    int i = 0;
+    while (i < svc.njobs && strcmp(svc.jobs[i].name, name))
+        i++;
+    if (i == svc.njobs && svc.njobs < 64)
+        svc.njobs++;
+    if (i < svc.njobs) {
+        snprintf(svc.jobs[i].name, sizeof svc.jobs[i].name, "%s", name);
+        svc.jobs[i].ref = ref;
+    }
+    svc.active = ref;
+}
+
+static uint64_t svc_job_named(const char *name)
+{
+    for (int i = 0; i < svc.njobs; i++)
+        if (!strcmp(svc.jobs[i].name, name))
+            return svc.jobs[i].ref;
+    return 0;
+}
+
+static void svc_forget_job(const char *name)
+{
+    for (int i = 0; i < svc.njobs; i++)
+        if (!name || !strcmp(svc.jobs[i].name, name)) {
+            if (svc.jobs[i].ref == svc.active)
+                svc.active = 0;
+            svc.jobs[i--] = svc.jobs[--svc.njobs];
+        }
+}
+
+/* One line from the host: the result to answer with. */
+static int32_t svc_command(const char *line)
+{
+    const char *comma = strchr(line, ',');
+    const char *arg = comma ? comma + 1 : "";
+    int cmd = atoi(line);
+    wchar16 warg[1024];
+    utf8_to_u16(arg, warg, 1024);
+    uint64_t ref = 0;
+    int32_t r = R_SUCCESS;
+    switch (cmd) {
+    case 2:
+        svc_raise(0, RAE_SERVICE_LOCKED, "");
+        break;
+    case 3:
+        svc_raise(0, RAE_SERVICE_UNLOCKED, "");
+        break;
+    case 225:
+        if (!*arg)
+            return R_BAD_ARG;
+        if ((r = NewJob(warg, &ref)) == R_SUCCESS) {
+            svc_name_job(arg, ref);
+            svc_raise(ref, RAE_NEW_FILE_WITH_BUFFER, arg);
+        }
+        break;
+    case 222:
+    case 230:
+        if ((r = LoadJobFromFile(warg, &ref)) == R_SUCCESS) {
+            svc_name_job(arg, ref);
+            svc_raise(ref, RAE_NEW_FILE_WITH_PATH, arg);
+        }
+        break;
+    case 201:
+    case 212:
+        if (!(ref = svc_job_named(arg)))
+            return R_NO_JOB;
+        svc.active = ref;
+        svc_raise(ref, RAE_OPEN_FILE, arg);
+        break;
+    case 202:
+        if (!(ref = svc_job_named(arg)))
+            return R_NO_JOB;
+        svc_forget_job(arg);
+        svc_raise(ref, RAE_REMOVE_FILE, arg);
+        break;
+    case 200:
+        svc_forget_job(NULL);
+        svc_raise(0, RAE_REMOVE_ALL_FILES, "");
+        break;
+    case 223:
+    case 231:
+        if (!svc.active)
+            return R_NO_JOB;
+        if ((r = SaveJobToFile(svc.active, warg, 0)) == R_SUCCESS)
+            svc_raise(svc.active, RAE_JOB_SAVE, arg);
+        break;
+    default:
+        r = R_NOT_AVAILABLE;
+    }
+    return r;
+}
+
+static void *svc_main(void *unused)
+{
+    (void)unused;
+    for (;;) {
+        int fd = accept(svc.listenFd, NULL, NULL);
+        if (fd < 0)
+            break;
+        LOCK();
+        int running = svc.running;
+        if (running)
+            svc.clientFd = fd;
+        UNLOCK();
+        if (!running) {
+            close(fd);
+            break;
+        }
+        svc_raise(0, RAE_SERVICE_STARTED, "");
+        ApiConn c;
+        memset(&c, 0, sizeof c);
+        c.fd = fd;
+        char line[2048], reply[32];
+        int got;
+        while ((got = api_read_line(&c, line, sizeof line, 1000)) != -2) {
+            if (got != 0) {
+                LOCK();
+                running = svc.running;
+                UNLOCK();
+                if (!running)
+                    break;
+                continue;
+            }
+            snprintf(reply, sizeof reply, "%d\r\n", svc_command(line));
+            if (send(fd, reply, strlen(reply), MSG_NOSIGNAL) < 0)
+                break;
+        }
+        LOCK();
+        svc.clientFd = -1;
+        running = svc.running;
+        UNLOCK();
+        close(fd);
+        if (!running)
+            break;
+        svc_raise(0, RAE_SERVICE_STOPPED, "");
+    }
+    return NULL;
+}
+
+static void svc_start(void)
+{
+    const char *p = getenv("MRKLIB_REMOTE_API_SERVICE_PORT");
+    int port = p ? atoi(p) : 0;
+    if (port <= 0 || svc.running)
+        return;
+    int fd = socket(AF_INET, SOCK_STREAM, 0);
+    int yes = 1;
+    struct sockaddr_in a;
+    memset(&a, 0, sizeof a);
+    a.sin_family = AF_INET;
+    a.sin_port = htons((uint16_t)port);
+    a.sin_addr.s_addr = htonl(INADDR_LOOPBACK);
+    if (fd < 0 || setsockopt(fd, SOL_SOCKET, SO_REUSEADDR, &yes, sizeof yes) != 0 ||
+        bind(fd, (struct sockaddr *)&a, sizeof a) != 0 || listen(fd, 1) != 0) {
+        if (fd >= 0)
+            close(fd);
+        return;
+    }
+    svc.listenFd = fd;
+    svc.running = 1;
+    svc.njobs = 0;
+    svc.active = 0;
+    if (pthread_create(&svc.thread, NULL, svc_main, NULL) != 0) {
+        close(fd);
+        svc.listenFd = -1;
+        svc.running = 0;
+    }
+}
+
+static void svc_stop(void)
+{
+    LOCK();
+    int was = svc.running;
+    svc.running = 0;
+    if (svc.clientFd >= 0)
+        shutdown(svc.clientFd, SHUT_RDWR);
+    UNLOCK();
+    if (!was)
+        return;
+    shutdown(svc.listenFd, SHUT_RDWR);
+    pthread_join(svc.thread, NULL);
+    close(svc.listenFd);
+    svc.listenFd = -1;
 }

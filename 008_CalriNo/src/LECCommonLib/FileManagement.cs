@@ -143,7 +143,8 @@ namespace CalriNo.LECCommonLib
 
             string remoteName = ConvertToLegalFTPFileName(Path.GetFileName(localFilePath));
             FtpConnection2 ftp = Open(localIPAddress, remoteIPAddress, location);
-            if (!overwrite && ftp.GetFileSize(remoteName).Length > 0)
+            // GetFileSize gives "" when the file is missing; an answered size comes in the reply, not the stream (null)
+            if (!overwrite && ftp.GetFileSize(remoteName) != "")
             {
                 ftp.Disconnect();
                 return LECResponse.FileAlreadyExists;

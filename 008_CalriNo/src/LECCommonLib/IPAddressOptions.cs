@@ -11,6 +11,6 @@ namespace CalriNo.LECCommonLib
         NoChangesRequired                   =  0,
         PCChange                            =  1,
         DeviceAndPCChange                   =  2,
-        IP_ADDRESS_CHANGE_SURE = 3, IP_ADDRESS_RESET = 4, eAuto = 5, eProvided = 6, eSubnet = 7,
+        IP_ADDRESS_CHANGE_SURE = 3, IP_ADDRESS_RESET = 4, eAuto = NoChangesRequired, eProvided = 6, eSubnet = 7,
     }
 }

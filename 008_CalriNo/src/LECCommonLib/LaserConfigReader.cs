@@ -1031,15 +1031,20 @@ namespace CalriNo.LECCommonLib
               if (pxmlRead.NodeType == XmlNodeType.Text)
                 InterlockTxtFile = pxmlRead.Value;
               continue;
+            // An empty element, as ToXML writes an empty string, still holds its slot.
             case "InitString":
               pxmlRead.Read();
               if (pxmlRead.NodeType == XmlNodeType.Text)
                 InitStrings.Add((new ASCIIEncoding()).GetBytes(pxmlRead.Value));
+              else
+                InitStrings.Add(new byte[0]);
               continue;
             case "DeinitString":
               pxmlRead.Read();
               if (pxmlRead.NodeType == XmlNodeType.Text)
                 DeinitStrings.Add((new ASCIIEncoding()).GetBytes(pxmlRead.Value));
+              else
+                DeinitStrings.Add(new byte[0]);
               continue;
             case "LsrTiming":
               pxmlRead.Read();

@@ -17,8 +17,17 @@ namespace CalriNo.LECCommonLib
         Pola_Abs                        =   4,
         Polb_Abs                        =   5,
         Polc_Abs                        =   6,
+        // A polyline as PolyLinePen reads and writes it: one segment, or its first, middle and last.
+        DRAW_SINGLE = Mark_Abs, DRAW_FIRST = Pola_Abs, DRAW = Polb_Abs, DRAW_LAST = Polc_Abs,
+        // The plotter filter's names: a pen-up move, a stroke's first, middle and last point, a stroke of one segment.
+        moveto = Jump_Abs, polya = Pola_Abs, moveply = Polb_Abs, rmoveply = Polc_Abs, rpolya = Mark_Abs,
+        // The MarkCEL filter's: a chain's first, middle and last mark.
+        LEFT_MARK_START = Pola_Abs, LEFT_MARK_MID = Polb_Abs, LEFT_MARK_END = Polc_Abs,
+        // The Illustrator/PDF filter's: a pen, a move, a single line, and a chain's first point, middle and last line.
+        WLO_SETPEN = Set_Pen, WLO_MOVETO = Jump_Abs, WLO_LINETO = Mark_Abs,
+        WLO_SPECIALPOINT = Pola_Abs, WLO_SPECIALLINETO = Polb_Abs, WLO_LASTLINETO = Polc_Abs,
         Set_Pen                         =   7,
-        PEN = Set_Pen, SelectPen = Set_Pen,
+        PEN = Set_Pen, SelectPen = Set_Pen, sppen = Set_Pen,
         End_List                        =   8,
         End = End_List,
         No_Op                           =   9,
@@ -35,6 +44,7 @@ namespace CalriNo.LECCommonLib
         Laser_Signal_On                 =   20,
         Laser_Signal_Off                =   21,
         Jump_Fire                       =   22,
+        FIRE = Jump_Fire,
         Begin_Circle                    =   23,
         End_Circle                      =   24,
         Begin_Barcode_Text              =   25,
@@ -82,10 +92,9 @@ namespace CalriNo.LECCommonLib
         BR_Right_Top                    =   1002,
         BR_Right_Bottom                 =   1003,
         ArcTo = 1004, CURVETO = 1007, CurveTo = 1008,
-        DRAW = 1010, DRAW_FIRST = 1011, DRAW_LAST = 1012, DRAW_SINGLE = 1013,
         EYEMARK = 1015,
-        FIRE = 1019, GotoX0Y0 = 1020, ISOLATE = 1021,
-        LEFT_MARK_END = 1025, LEFT_MARK_MID = 1026, LEFT_MARK_START = 1027, LINETO = 1028,
+        GotoX0Y0 = 1020, ISOLATE = 1021,
+        LINETO = 1028,
         LaserPower = 1029, MOVE = 1032, MOVETO = 1033,
         NOP = No_Op, NULL = No_Op, Null = No_Op, OP_CHG_END_OBJ = 1038,
         OP_DRAW_CONT = 1039, OP_DRAW_START = 1040, OP_DRAW_TO = 1041, OP_JUMP_TO = 1042, OP_SELECT_PEN = 1043,
@@ -103,9 +112,7 @@ namespace CalriNo.LECCommonLib
         WINLASE_OPCODE_LSW_RECT_RIGHT = 1099, WINLASE_OPCODE_POLYGON = 1100, WINLASE_OPCODE_POLYGON_CENTER = 1101, WINLASE_OPCODE_RECT = 1102, WINLASE_OPCODE_RECT_RIGHT = 1103,
         WINLASE_OPCODE_SELECT_PEN = 1104, WINLASE_OPCODE_SPIRAL = 1105, WINLASE_OPCODE_SPO = 1106, WINLASE_OPCODE_SPO_END = 1107, WINLASE_OPCODE_SPO_INFLECTION = 1108,
         WINLASE_OPCODE_TARGET_REACHED = 1109, WINLASE_PEN = 1110, WINLASE_POLYGON = 1111, WINLASE_POLY_POINTS = 1112, WINLASE_SPIRAL = 1113,
-        WINLASE_SWITCHES = 1114, WLO_LASTLINETO = 1115, WLO_LINETO = 1116, WLO_MOVETO = 1117, WLO_SETPEN = 1118,
-        WLO_SPECIALLINETO = 1119, WLO_SPECIALPOINT = 1120, WinLaseOpcode_M = 1121, WinLaseOpcode_Z = 1122, ZCommand = 1123,
-        moveply = 1124, moveto = 1125, polya = 1126, rmoveply = 1127, rpolya = 1128,
-        sppen = 1129,
+        WINLASE_SWITCHES = 1114,
+        WinLaseOpcode_M = 1121, WinLaseOpcode_Z = 1122, ZCommand = 1123,
     }
 }

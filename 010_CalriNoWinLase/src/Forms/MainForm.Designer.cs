@@ -1837,7 +1837,7 @@ namespace CalriNo.WinLase.Forms
             // dockPanel
             // 
             this.dockPanel.ActiveAutoHideContent = null;
-            this.dockPanel.AutoSize = false;
+            this.dockPanel.AutoSize = true;
             this.dockPanel.BackColor = System.Drawing.SystemColors.Control;
             this.dockPanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.dockPanel.CausesValidation = false;

@@ -1,0 +1,378 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using CalriNo.LECDefinitions;
+using CalriNo.MarkerLib.NET;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Job files and editing from the program's own MainForm (jobs 5-9, 12-26 of plan/jobs.md): each
+    /// test makes the MainForm the program runs, invokes the menu or toolbar handler (or, where the
+    /// refused licence stops the handler, the JobContainer/LECJob call it makes) and checks what the
+    /// user would see: the job tab, the objects in the job, the file on disk.
+    /// </summary>
+    [Collection("LECLibrary")]
+    public class JobEditingTests
+    {
+        private readonly LECLibraryFixture fixture;
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
+        public JobEditingTests(LECLibraryFixture fixture)
+        {
+            this.fixture = fixture;
+            // MainForm's constructor calls UserMsgUs.dll; as the fixture does for MrkLibDN's
+            // libraries, its stand-in is loaded from the build output first.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
+        }
+
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo method = target.GetType().GetMethods(Members)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length
+                    && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
+            try
+            {
+                return method.Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfoThrow(e.InnerException);
+                throw;
+            }
+        }
+
+        private static void ExceptionDispatchInfoThrow(Exception e)
+        {
+            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
+        }
+
+        private static object Get(object target, string name)
+        {
+            Type type = target.GetType();
+            while (type != null)
+            {
+                FieldInfo field = type.GetField(name, Members | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return field.GetValue(target);
+                PropertyInfo property = type.GetProperty(name, Members | BindingFlags.DeclaredOnly);
+                if (property != null)
+                    return property.GetValue(target, null);
+                type = type.BaseType;
+            }
+            throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// The program's main window, made and shown as Program.Main runs it (constructor, then
+        /// MainForm_Load on Show). Disposed, not closed: closing releases the library the other
+        /// tests of the collection share.
+        /// </summary>
+        private sealed class WinLase : IDisposable
+        {
+            public readonly Form Main;
+            public readonly List<string> Dialogs = new List<string>();
+            private static readonly List<object> Callbacks = new List<object>();
+
+            public WinLase()
+            {
+                // MainForm's constructor initialises the library again, handing the engine new
+                // callbacks; the fixture's stay alive for a callback already under way.
+                foreach (FieldInfo f in typeof(LECLibrary).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(LECLibrary.Instance) != null)
+                        Callbacks.Add(f.GetValue(LECLibrary.Instance));
+                Main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+                Answering("OK", () => Main.Show());
+                Application.DoEvents();
+                Assert.Empty(Dialogs);
+            }
+
+            public object Call(string name, params object[] args)
+            {
+                return JobEditingTests.Call(Main, name, args);
+            }
+
+            /// <summary>
+            /// A menu or toolbar handler, with the item the designer wires to it as the sender.
+            /// </summary>
+            public void Click(string handler, string item)
+            {
+                Call(handler, item == null ? null : Get(Main, item), EventArgs.Empty);
+                Application.DoEvents();
+            }
+
+            /// <summary>
+            /// Runs an action that shows modal dialogs and answers each of them with the button
+            /// named (OK, Yes, No...), noting each dialog's caption and texts.
+            /// </summary>
+            public void Answering(string button, Action action)
+            {
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (!f.Modal || !f.Visible)
+                            continue;
+                        Dialogs.Add(f.Text + ": " + string.Join(" | ", Texts(f)));
+                        Button b = Buttons(f).FirstOrDefault(x => x.Text.Replace("&", "") == button);
+                        if (b != null)
+                            b.PerformClick();
+                        else
+                            f.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), button);
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                }
+            }
+
+            private static IEnumerable<Control> All(Control c)
+            {
+                foreach (Control child in c.Controls)
+                {
+                    yield return child;
+                    foreach (Control grandChild in All(child))
+                        yield return grandChild;
+                }
+            }
+
+            private static IEnumerable<Button> Buttons(Form f)
+            {
+                return All(f).OfType<Button>();
+            }
+
+            private static IEnumerable<string> Texts(Form f)
+            {
+                return All(f).Where(c => !(c is Button) && !string.IsNullOrEmpty(c.Text)).Select(c => c.Text);
+            }
+
+            /// <summary>The job tabs, in the order the dock panel holds them.</summary>
+            public DockContentView[] JobTabs
+            {
+                get
+                {
+                    object forms = Call("GetJobFormArray");
+                    if (forms == null)
+                        return new DockContentView[0];
+                    return ((Array)forms).Cast<Form>().Select(f => new DockContentView(f)).ToArray();
+                }
+            }
+
+            public DockContentView ActiveTab
+            {
+                get
+                {
+                    object form = Call("GetActiveJobForm");
+                    return form == null ? null : new DockContentView((Form)form);
+                }
+            }
+
+            public void Dispose()
+            {
+                Main.Dispose();
+                Application.DoEvents();
+            }
+        }
+
+        /// <summary>A job tab (JobForm) as the user sees it.</summary>
+        private sealed class DockContentView
+        {
+            public readonly Form Form;
+
+            public DockContentView(Form form)
+            {
+                Form = form;
+            }
+
+            public string TabText
+            {
+                get { return (string)Get(Form, "TabText"); }
+            }
+
+            public JobContainer Container
+            {
+                get { return (JobContainer)Get(Form, "JobContainerControl"); }
+            }
+
+            public LECJob Job
+            {
+                get { return Container.CurrentJob; }
+            }
+        }
+
+        /// <summary>
+        /// LECLibrary.AddLECObject, the call LECJob.AddObject makes once the licence allows the type,
+        /// then the job update JobContainer.Add makes and the managed list rebuilt from the engine as
+        /// undo and load rebuild it.
+        /// </summary>
+        private static LECBase AddBehindLicence(LECJob job, NativeObjID id)
+        {
+            object[] args = { job, id, null, null };
+            LECResponse response = (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args);
+            Assert.Equal(LECResponse.LEC_OK, response);
+            Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition);
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "PopulateManagedObjectListFromNativeJob", job));
+            return job.ObjectList[job.ObjectList.Count - 1];
+        }
+
+        private string NewJobFile(WinLase app, string name, int rectangles)
+        {
+            Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+            LECJob job = app.ActiveTab.Job;
+            for (int i = 0; i < rectangles; i++)
+                AddBehindLicence(job, NativeObjID.eoRectangle);
+            string path = Path.Combine(fixture.DataDir, name);
+            Assert.Equal(LECResponse.LEC_OK, app.ActiveTab.Container.SaveJobToFile(path));
+            app.Click("closeJob_Click", null);
+            return path;
+        }
+
+        [Fact]
+        public void Scratch()
+        {
+            Console.Error.WriteLine("A"); Console.Error.Flush();
+            using (WinLase app = new WinLase())
+            {
+            Console.Error.WriteLine("B"); Console.Error.Flush();
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+            Console.Error.WriteLine("C"); Console.Error.Flush();
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+            Console.Error.WriteLine("C2"); Console.Error.Flush();
+                Console.Error.WriteLine(app.JobTabs.Length);
+            Console.Error.WriteLine("D"); Console.Error.Flush();
+                Console.Error.WriteLine(app.ActiveTab.TabText);
+            Console.Error.WriteLine("E"); Console.Error.Flush();
+            }
+            Console.Error.WriteLine("F"); Console.Error.Flush();
+        }
+
+        // Job 5: File > New Job (CreateNewJob, behind the licence's OpenJobEnabled gate).
+        [Fact]
+        public void NewJob_OpensAnEmptyUntitledJobTab()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+
+                Assert.Equal(2, app.JobTabs.Length);
+                Assert.EndsWith("2.job", app.ActiveTab.TabText);
+                Assert.Equal(app.ActiveTab.Job.Name, app.ActiveTab.TabText);
+                Assert.Empty(app.ActiveTab.Job.ObjectList);
+                Assert.False(app.ActiveTab.Job.Dirty);
+            }
+        }
+
+        // Job 6: a job file dropped on the main window (DragEnter, DragDrop, OpenJobFromFileArray).
+        [Fact]
+        public void DroppedJobFile_OpensInATab_WithItsObjects_AndGoesOnTheRecentList()
+        {
+            using (WinLase app = new WinLase())
+            {
+                string path = NewJobFile(app, "Dropped.job", 2);
+                Assert.Empty(app.JobTabs);
+
+                DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
+                DragEventArgs drag = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+                app.Call("MainForm_DragEnter", app.Main, drag);
+                Assert.Equal(DragDropEffects.Copy, drag.Effect);
+                app.Call("MainForm_DragDrop", app.Main, drag);
+
+                Assert.Single(app.JobTabs);
+                Assert.Equal("Dropped.job", app.ActiveTab.TabText);
+                Assert.Equal(2, app.ActiveTab.Job.ObjectList.Count);
+                ToolStripMenuItem recent = (ToolStripMenuItem)Get(app.Main, "toolStripMenuItemRecentJobFiles");
+                Assert.Equal(path, recent.DropDownItems[0].Tag);
+            }
+        }
+
+        // Job 7: File > Save refuses while the licence does; behind that gate SaveJob saves through
+        // the tab's JobContainer and the tab loses its "*".
+        [Fact]
+        public void Save_IsRefusedByTheLicence_AndBehindItTheJobIsWrittenAndTheTabMarkedClean()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                DockContentView tab = app.ActiveTab;
+                AddBehindLicence(tab.Job, NativeObjID.eoLine);
+                string path = Path.Combine(fixture.DataDir, "Saved.job");
+
+                app.Answering("OK", () => Assert.Equal(LECResponse.NotAllowed, app.Call("SaveJob", tab.Job, path)));
+                Assert.Single(app.Dialogs);
+                Assert.False(File.Exists(path));
+
+                Assert.Equal(LECResponse.LEC_OK, tab.Container.SaveJobToFile(path));
+                Assert.True(File.Exists(path));
+                Assert.Equal("Saved.job", tab.TabText);
+                Assert.False(tab.Job.Dirty);
+            }
+        }
+
+        // Job 8: File > Close All But This Job, Close Job and Close All Jobs.
+        [Fact]
+        public void CloseHandlers_CloseTheOtherTabsThisTabAndAllTabs()
+        {
+            using (WinLase app = new WinLase())
+            {
+                for (int i = 0; i < 3; i++)
+                    Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECJob kept = app.ActiveTab.Job;
+
+                app.Click("closeAllButThisJob_Click", null);
+                Assert.Single(app.JobTabs);
+                Assert.Same(kept, app.JobTabs[0].Job);
+
+                app.Click("closeJob_Click", null);
+                Assert.Empty(app.JobTabs);
+
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                app.Click("closeAllJobs_Click", null);
+                Assert.Empty(app.JobTabs);
+            }
+        }
+
+        // Job 9: job tab > Revert To Saved drops the unsaved change and reopens the file.
+        [Fact]
+        public void RevertToSaved_ReopensTheFileWithoutTheUnsavedObject()
+        {
+            using (WinLase app = new WinLase())
+            {
+                string path = NewJobFile(app, "Revert.job", 1);
+                Assert.Equal(LECResponse.LEC_OK, app.Call("OpenJob", path));
+                DockContentView tab = app.ActiveTab;
+                AddBehindLicence(tab.Job, NativeObjID.eoLine);
+                tab.Job.Dirty = true;
+                Assert.Equal(2, tab.Job.ObjectList.Count);
+
+                app.Answering("Yes", () => Call(tab.Form, "revertToSave_Click", null, EventArgs.Empty));
+                Application.DoEvents();
+
+                Assert.Single(app.JobTabs);
+                Assert.Equal("Revert.job", app.ActiveTab.TabText);
+                Assert.Single(app.ActiveTab.Job.ObjectList);
+                Assert.False(app.ActiveTab.Job.Dirty);
+            }
+        }
+    }
+}

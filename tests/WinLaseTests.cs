@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using CalriNo.LECDefinitions;
+using CalriNo.MarkerLib.NET;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The program's start (plan/jobs.md section B, jobs 1 and 2): MainForm made, shown and loaded as
+    /// Program.Main runs it under Xvfb, and a job file named on its command line.
+    /// </summary>
+    [Collection("LECLibrary")]
+    public class WinLaseTests
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private readonly LECLibraryFixture fixture;
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
+        public WinLaseTests(LECLibraryFixture fixture)
+        {
+            this.fixture = fixture;
+            // MainForm's constructor calls UserMsgUs.dll; its stand-in is loaded from the build output.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Members).GetValue(target);
+        }
+
+        private static object Call(object target, string name)
+        {
+            return target.GetType().GetMethod(name, Members, null, Type.EmptyTypes, null).Invoke(target, null);
+        }
+
+        private static Form[] JobTabs(Form main)
+        {
+            Array forms = (Array)Call(main, "GetJobFormArray");
+            return forms == null ? new Form[0] : forms.Cast<Form>().ToArray();
+        }
+
+        /// <summary>
+        /// Makes and shows the main window, closing (and noting) any modal dialog the start raises:
+        /// InitializeMainForm shows what it catches in a message box.
+        /// </summary>
+        private static Form ShowMainForm(string output, List<string> dialogs)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                {
+                    dialogs.Add(f.Text + ": " + string.Join(" | ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                    f.DialogResult = DialogResult.Cancel;
+                }
+            };
+            timer.Start();
+            try
+            {
+                Form main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+                // The runner shadow-copies the program away from its factory layout, which MainForm_Load
+                // copies to the user's layout on first start; here the test does that copy.
+                string layout = (string)Field(main, "userDockFormsLayoutFullPath");
+                if (!File.Exists(layout))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(layout));
+                    File.Copy(Path.Combine(output, "dockforms.config"), layout);
+                }
+                main.Show();
+                Application.DoEvents();
+                return main;
+            }
+            finally
+            {
+                timer.Stop();
+            }
+        }
+
+        // Job 1: the start path. The saved layout brings the docked windows (the laser system viewer
+        // builds the computer's firewall rows, which this system has none of), the dock panel takes the
+        // permissions Mono's DockPanelSuite allows, the title tells the refused licence and the menus
+        // it gates are hidden.
+        [Fact]
+        public void MainForm_Loads_WithItsMenusAndDockedWindows_Unlicensed_AndLicenceGatedItemsHidden()
+        {
+            List<string> dialogs = new List<string>();
+            Form main = ShowMainForm(fixture.Output, dialogs);
+            try
+            {
+                Assert.Empty(dialogs);
+                Assert.EndsWith("UNLICENSED", main.Text);
+
+                MenuStrip menu = (MenuStrip)Field(main, "menuStripTop");
+                Assert.True(menu.Items.Count >= 5);
+                Assert.True(((ToolStripMenuItem)Field(main, "toolStripMenuItemExit")).Available);
+                Assert.True(((ToolStripMenuItem)Field(main, "toolStripMenuItemTransformationWindow")).Available);
+                foreach (string gated in new[] { "toolStripMenuItemImport", "toolStripMenuItemExport" })
+                    Assert.False(((ToolStripMenuItem)Field(main, gated)).Available, gated);
+
+                WeifenLuo.WinFormsUI.Docking.DockPanel dock = (WeifenLuo.WinFormsUI.Docking.DockPanel)Field(main, "dockPanel");
+                string[] docked = dock.Contents.Select(c => c.GetType().Name).ToArray();
+                Assert.Contains("LaserSystemViewerForm", docked);
+                Assert.Contains("PropertiesForm", docked);
+                Assert.Contains("OutputForm", docked);
+                Assert.True(dock.Height > main.ClientSize.Height / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+
+        // Job 2: a job file named on the command line. MainForm_Load runs every argument, the program's
+        // own path included, through validatePath (.job, .dat or .wlj, as written) and opens those it
+        // keeps with OpenJobFromFileArray: here with such a command line, the job opens in one job tab.
+        [Fact]
+        public void JobFileOnTheCommandLine_OpensInAJobTab()
+        {
+            List<string> dialogs = new List<string>();
+            Form main = ShowMainForm(fixture.Output, dialogs);
+            try
+            {
+                string path = Path.Combine(fixture.DataDir, "CommandLine.wlj");
+                Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+                Form jobForm = JobTabs(main).Single();
+                JobContainer container = (JobContainer)jobForm.GetType().GetProperty("JobContainerControl", Members).GetValue(jobForm, null);
+                Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(path));
+                jobForm.Close();
+                Application.DoEvents();
+
+                MethodInfo validatePath = main.GetType().GetMethod("validatePath", BindingFlags.Static | BindingFlags.NonPublic);
+                string[] commandLine = { Path.Combine(fixture.Output, "CalriNo.WinLase.exe"), path, Path.ChangeExtension(path, ".JOB"), "notes.txt" };
+                string[] kept = commandLine.Where(a => (bool)validatePath.Invoke(null, new object[] { a })).ToArray();
+                Assert.Equal(new[] { path }, kept);
+
+                main.GetType().GetMethod("OpenJobFromFileArray", Members).Invoke(main, new object[] { kept });
+                Application.DoEvents();
+
+                jobForm = JobTabs(main).Single();
+                Assert.Equal("CommandLine.wlj", ((WeifenLuo.WinFormsUI.Docking.DockContent)jobForm).TabText);
+                Assert.Empty(dialogs);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+    }
+}
