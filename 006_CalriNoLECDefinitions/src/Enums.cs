@@ -880,8 +880,8 @@ namespace CalriNo.LECDefinitions
     {
         st_Flat, st_Plane, st_Cylinder, st_Sphere, st_Import, st_Bytes,
         Analytical = 6, File = 7, FileFromMemory1 = 8, FileFromMemory2 = 9, InMarkspace = 10,
-        None = 11, Off = 12, Projection = 13, STL_CAMERA = 14, STL_MAIN = 15,
-        STL_NONE = 16, ScriptMemory = 17,
+        None = st_Flat, Off = st_Flat, STL_NONE = st_Flat,
+        Projection = 13, STL_CAMERA = 14, STL_MAIN = 15, ScriptMemory = 17,
     }
 
     /// <summary>
