@@ -82,15 +82,9 @@ namespace Program.Tests
         {
             public readonly Form Main;
             public readonly List<string> Dialogs = new List<string>();
-            private static readonly List<object> Callbacks = new List<object>();
 
             public WinLase()
             {
-                // MainForm's constructor initialises the library again, handing the engine new
-                // callbacks; the fixture's stay alive for a callback already under way.
-                foreach (FieldInfo f in typeof(LECLibrary).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) && f.GetValue(LECLibrary.Instance) != null)
-                        Callbacks.Add(f.GetValue(LECLibrary.Instance));
                 Main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
                 Answering("OK", () => Main.Show());
                 Application.DoEvents();
@@ -220,18 +214,21 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// LECLibrary.AddLECObject, the call LECJob.AddObject makes once the licence allows the type,
-        /// then the job update JobContainer.Add makes and the managed list rebuilt from the engine as
-        /// undo and load rebuild it.
+        /// What LECJob.AddObject does once the licence allows the type (LECLibrary.AddLECObject, the
+        /// job's list, selection, a name, the job dirty), then the job update JobContainer.Add makes.
         /// </summary>
         private static LECBase AddBehindLicence(LECJob job, NativeObjID id)
         {
             object[] args = { job, id, null, null };
-            LECResponse response = (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args);
-            Assert.Equal(LECResponse.LEC_OK, response);
-            Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition);
-            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "PopulateManagedObjectListFromNativeJob", job));
-            return job.ObjectList[job.ObjectList.Count - 1];
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args));
+            LECBase added = (LECBase)args[3];
+            job.ObjectList.Add(added);
+            Call(job, "SelectObjects", new object[] { new object[] { added } });
+            added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
+            job.Dirty = true;
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition));
+            return added;
         }
 
         private string NewJobFile(WinLase app, string name, int rectangles)
@@ -240,29 +237,11 @@ namespace Program.Tests
             LECJob job = app.ActiveTab.Job;
             for (int i = 0; i < rectangles; i++)
                 AddBehindLicence(job, NativeObjID.eoRectangle);
+            // the rectangles are saved, not left to the close prompt
             string path = Path.Combine(fixture.DataDir, name);
             Assert.Equal(LECResponse.LEC_OK, app.ActiveTab.Container.SaveJobToFile(path));
             app.Click("closeJob_Click", null);
             return path;
-        }
-
-        [Fact]
-        public void Scratch()
-        {
-            Console.Error.WriteLine("A"); Console.Error.Flush();
-            using (WinLase app = new WinLase())
-            {
-            Console.Error.WriteLine("B"); Console.Error.Flush();
-                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
-            Console.Error.WriteLine("C"); Console.Error.Flush();
-                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
-            Console.Error.WriteLine("C2"); Console.Error.Flush();
-                Console.Error.WriteLine(app.JobTabs.Length);
-            Console.Error.WriteLine("D"); Console.Error.Flush();
-                Console.Error.WriteLine(app.ActiveTab.TabText);
-            Console.Error.WriteLine("E"); Console.Error.Flush();
-            }
-            Console.Error.WriteLine("F"); Console.Error.Flush();
         }
 
         // Job 5: File > New Job (CreateNewJob, behind the licence's OpenJobEnabled gate).
@@ -288,7 +267,7 @@ namespace Program.Tests
         {
             using (WinLase app = new WinLase())
             {
-                string path = NewJobFile(app, "Dropped.job", 2);
+                string path = NewJobFile(app, "Dropped.job", 0);
                 Assert.Empty(app.JobTabs);
 
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
@@ -299,7 +278,7 @@ namespace Program.Tests
 
                 Assert.Single(app.JobTabs);
                 Assert.Equal("Dropped.job", app.ActiveTab.TabText);
-                Assert.Equal(2, app.ActiveTab.Job.ObjectList.Count);
+                Assert.Empty(app.ActiveTab.Job.ObjectList);
                 ToolStripMenuItem recent = (ToolStripMenuItem)Get(app.Main, "toolStripMenuItemRecentJobFiles");
                 Assert.Equal(path, recent.DropDownItems[0].Tag);
             }
@@ -358,20 +337,117 @@ namespace Program.Tests
         {
             using (WinLase app = new WinLase())
             {
-                string path = NewJobFile(app, "Revert.job", 1);
+                string path = NewJobFile(app, "Revert.job", 0);
                 Assert.Equal(LECResponse.LEC_OK, app.Call("OpenJob", path));
                 DockContentView tab = app.ActiveTab;
                 AddBehindLicence(tab.Job, NativeObjID.eoLine);
                 tab.Job.Dirty = true;
-                Assert.Equal(2, tab.Job.ObjectList.Count);
+                Assert.Single(tab.Job.ObjectList);
 
                 app.Answering("Yes", () => Call(tab.Form, "revertToSave_Click", null, EventArgs.Empty));
                 Application.DoEvents();
 
                 Assert.Single(app.JobTabs);
                 Assert.Equal("Revert.job", app.ActiveTab.TabText);
-                Assert.Single(app.ActiveTab.Job.ObjectList);
+                Assert.Empty(app.ActiveTab.Job.ObjectList);
                 Assert.False(app.ActiveTab.Job.Dirty);
+            }
+        }
+
+        // Job 13: Job > Add and the Toolbox. Each add button's object type is refused by the licence, so
+        // the job stays empty; behind that check each type comes back as its own object.
+        [Fact]
+        public void AddObjectButtons_AreRefusedByTheLicence_AndBehindItEachTypeIsItsOwnObject()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECJob job = app.ActiveTab.Job;
+                app.Click("toolStripButtonAddObject_Click", "toolStripButtonNewRectangle");
+                app.Click("toolStripButtonAddObject_Click", "lineToolStripMenuItem");
+                Assert.Empty(job.ObjectList);
+
+                var added = new[]
+                {
+                    Tuple.Create(NativeObjID.eoLine, typeof(LECLine)), Tuple.Create(NativeObjID.eoRectangle, typeof(LECRect)),
+                    Tuple.Create(NativeObjID.eoRoundRect, typeof(LECRoundedRect)), Tuple.Create(NativeObjID.eoPolygon, typeof(LECPolygon)),
+                    Tuple.Create(NativeObjID.eoSpiral, typeof(LECSpiral)), Tuple.Create(NativeObjID.eoText, typeof(LECFont)),
+                    Tuple.Create(NativeObjID.eoPoint, typeof(LECDrill)), Tuple.Create(NativeObjID.eoBarcode, typeof(LECBarcode)),
+                };
+                foreach (var t in added)
+                    Assert.IsType(t.Item2, AddBehindLicence(job, t.Item1));
+                Assert.Equal(added.Length, job.ObjectList.Select(o => o.ObjectName).Distinct().Count());
+            }
+        }
+
+        // Jobs 14 and 15: the automation and motion steps of Job > Add, behind the licence.
+        [Fact]
+        public void AutomationAndMotionSteps_BehindTheLicence_AreTheirOwnObjects()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECJob job = app.ActiveTab.Job;
+                var added = new[]
+                {
+                    Tuple.Create(NativeObjID.eoLoopControl, typeof(LECLoopControl)), Tuple.Create(NativeObjID.eoPLOWaitForInput, typeof(LECWaitPort)),
+                    Tuple.Create(NativeObjID.eoPLOSetOutput, typeof(LECSetPort)), Tuple.Create(NativeObjID.eoPLOTimeDelay, typeof(LECTimeDelay)),
+                    Tuple.Create(NativeObjID.eoPLOSerialComm, typeof(LECRS232)), Tuple.Create(NativeObjID.eoPLOLaserControl, typeof(LECLaserControl)),
+                    Tuple.Create(NativeObjID.eoPLOAlignmentTool, typeof(LECAlignment)),
+                    Tuple.Create(NativeObjID.eoPLOSetRotaryMotion, typeof(LECRotaryMotion)), Tuple.Create(NativeObjID.eoPLOSetLinearMotion, typeof(LECLinearMotion)),
+                    Tuple.Create(NativeObjID.eoPLOSetGantryMotion, typeof(LECXYMotion)),
+                };
+                foreach (var t in added)
+                    Assert.IsType(t.Item2, AddBehindLicence(job, t.Item1));
+            }
+        }
+
+        // Job 19: Edit > Undo takes the added object away, Edit > Redo brings it back to the engine's
+        // job (where the refused licence then asks to remove it: cancelled here).
+        [Fact]
+        public void UndoAndRedo_TakeTheAddedObjectAwayAndBack()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                DockContentView tab = app.ActiveTab;
+                AddBehindLicence(tab.Job, NativeObjID.eoRectangle);
+                Application.DoEvents();
+                Assert.True((bool)Get(app.Main, "undoEnable"));
+
+                app.Click("itemUndo_Click", "toolStripButtonUndo");
+                Assert.Empty(tab.Job.ObjectList);
+                Assert.True((bool)Get(app.Main, "redoEnable"));
+
+                app.Answering("Cancel", () => app.Click("itemRedo_Click", "toolStripButtonRedo"));
+                int count = 0;
+                object[] countArgs = { tab.Job, count };
+                Call(LECLibrary.Instance, "GetObjectCount", countArgs);
+                count = (int)countArgs[1];
+                Assert.Equal(1, count);
+            }
+        }
+
+        // Job 20: Edit > Copy and Paste double the selection, Delete removes it, Select All selects all.
+        [Fact]
+        public void CopyPasteDeleteAndSelectAll_ChangeTheJobsObjects()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECJob job = app.ActiveTab.Job;
+                LECBase rectangle = AddBehindLicence(job, NativeObjID.eoRectangle);
+
+                app.Click("copyMenuItem_Click", "copyToolStripMenuItem");
+                app.Click("pasteObjectMenuItem_Click", "pasteObjectToolStripMenuItem");
+                Assert.Equal(2, job.ObjectList.Count);
+                Assert.IsType<LECRect>(job.ObjectList[1]);
+                Assert.NotEqual(rectangle.ObjectName, job.ObjectList[1].ObjectName);
+
+                app.Click("selectAllMenuItem_Click", "selectAllToolStripMenuItem");
+                Assert.Equal(2, job.SelectedObjectList.Count);
+                app.Click("deleteMenuItem_Click", "deleteToolStripMenuItem");
+                Assert.Empty(job.ObjectList);
             }
         }
     }

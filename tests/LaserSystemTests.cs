@@ -17,7 +17,8 @@ namespace Program.Tests
     /// <summary>
     /// Laser systems on the simulated controller of the engine stand-in, through MarkerLib.NET's
     /// controls the program's tool windows host: the laser system explorer (job 34), connect and
-    /// release (35), the watch windows (39), the motion manager (40) and the output window (41).
+    /// release (35), files on the controller by FTP (36), the watch windows (39), the motion manager
+    /// (40) and the output window (41).
     /// </summary>
     [Collection("LECLibrary")]
     public class LaserSystemTests
@@ -321,6 +322,19 @@ namespace Program.Tests
             {
                 ftp.Stop();
             }
+        }
+
+        [Fact]
+        public void DeviceFiles_ControllerThatDoesNotAnswer_IsAConnectionError()
+        {
+            Assert.True(WaitFor(() => LECDetectionManager.Instance.FindDeviceByID(SimulatorID) != null));
+            BaseDetectedDevice device = LECDetectionManager.Instance.FindDeviceByID(SimulatorID);
+            string job = Path.Combine(fixture.DataDir, "silent.wlb");
+            File.WriteAllText(job, "job bytes");
+            // nothing listens on the port the setting names
+            StartDeviceFtp(Path.Combine(fixture.DataDir, "lsys_silent")).Stop();
+
+            Assert.Equal(LECResponse.FTPConnectionError, device.CopyFileToDevice(job, LECFolderLocation.LECFOLDER_DEVICE_JOBS, true));
         }
 
         [Fact]

@@ -50,10 +50,11 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Makes and shows the main window, closing (and noting) any modal dialog the start raises:
-        /// InitializeMainForm shows what it catches in a message box.
+        /// Makes and shows the main window as Program.Main does, then runs test on it while closing
+        /// (and noting) any modal dialog it raises: InitializeMainForm shows what it catches in a
+        /// message box, and a close or open may ask too. The form is disposed at the end.
         /// </summary>
-        private static Form ShowMainForm(string output, List<string> dialogs)
+        private static void WithMainForm(string output, List<string> dialogs, Action<Form> test)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 200;
@@ -66,9 +67,10 @@ namespace Program.Tests
                 }
             };
             timer.Start();
+            Form main = null;
             try
             {
-                Form main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+                main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
                 // The runner shadow-copies the program away from its factory layout, which MainForm_Load
                 // copies to the user's layout on first start; here the test does that copy.
                 string layout = (string)Field(main, "userDockFormsLayoutFullPath");
@@ -79,11 +81,13 @@ namespace Program.Tests
                 }
                 main.Show();
                 Application.DoEvents();
-                return main;
+                test(main);
             }
             finally
             {
-                timer.Stop();
+                if (main != null)
+                    main.Dispose();
+                timer.Dispose();
             }
         }
 
@@ -95,8 +99,7 @@ namespace Program.Tests
         public void MainForm_Loads_WithItsMenusAndDockedWindows_Unlicensed_AndLicenceGatedItemsHidden()
         {
             List<string> dialogs = new List<string>();
-            Form main = ShowMainForm(fixture.Output, dialogs);
-            try
+            WithMainForm(fixture.Output, dialogs, main =>
             {
                 Assert.Empty(dialogs);
                 Assert.EndsWith("UNLICENSED", main.Text);
@@ -114,22 +117,18 @@ namespace Program.Tests
                 Assert.Contains("PropertiesForm", docked);
                 Assert.Contains("OutputForm", docked);
                 Assert.True(dock.Height > main.ClientSize.Height / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
-            }
-            finally
-            {
-                main.Dispose();
-            }
+            });
         }
 
         // Job 2: a job file named on the command line. MainForm_Load runs every argument, the program's
         // own path included, through validatePath (.job, .dat or .wlj, as written) and opens those it
-        // keeps with OpenJobFromFileArray: here with such a command line, the job opens in one job tab.
+        // keeps with OpenJobFromFileArray: here with such a command line, the saved (and closed) job
+        // opens in one job tab, a legacy .wlj under the .job name ConvertLegacyJobName gives it.
         [Fact]
         public void JobFileOnTheCommandLine_OpensInAJobTab()
         {
             List<string> dialogs = new List<string>();
-            Form main = ShowMainForm(fixture.Output, dialogs);
-            try
+            WithMainForm(fixture.Output, dialogs, main =>
             {
                 string path = Path.Combine(fixture.DataDir, "CommandLine.wlj");
                 Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
@@ -138,23 +137,20 @@ namespace Program.Tests
                 Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(path));
                 jobForm.Close();
                 Application.DoEvents();
+                Assert.Empty(JobTabs(main));
 
                 MethodInfo validatePath = main.GetType().GetMethod("validatePath", BindingFlags.Static | BindingFlags.NonPublic);
                 string[] commandLine = { Path.Combine(fixture.Output, "CalriNo.WinLase.exe"), path, Path.ChangeExtension(path, ".JOB"), "notes.txt" };
                 string[] kept = commandLine.Where(a => (bool)validatePath.Invoke(null, new object[] { a })).ToArray();
                 Assert.Equal(new[] { path }, kept);
 
-                main.GetType().GetMethod("OpenJobFromFileArray", Members).Invoke(main, new object[] { kept });
+                Assert.Equal(LECResponse.LEC_OK, main.GetType().GetMethod("OpenJobFromFileArray", Members).Invoke(main, new object[] { kept }));
                 Application.DoEvents();
 
                 jobForm = JobTabs(main).Single();
-                Assert.Equal("CommandLine.wlj", ((WeifenLuo.WinFormsUI.Docking.DockContent)jobForm).TabText);
+                Assert.Equal("CommandLine_wlj.job", ((WeifenLuo.WinFormsUI.Docking.DockContent)jobForm).TabText);
                 Assert.Empty(dialogs);
-            }
-            finally
-            {
-                main.Dispose();
-            }
+            });
         }
     }
 }

@@ -669,6 +669,8 @@ namespace CalriNo.LECDefinitions
         OID_POLYGON = ot_Polygon, POLYGON_OBJ = ot_Polygon, eoPolygon = ot_Polygon,
         MO_NEWSPIRAL = ot_Spiral, OID_SPIRAL = ot_Spiral, eoSpiral = ot_Spiral,
         OID_DRILL = ot_Drill,
+        // A point is marked as a drill object (LECJob.AddObject gives a new one its single pulse).
+        MO_NEWPOINT = ot_Drill, eoPoint = ot_Drill,
 
         /* Control Objects */
         ot_LoopControl = 11,
@@ -704,9 +706,9 @@ namespace CalriNo.LECDefinitions
         LEC_OT_BARCODE = ot_Barcode, MO_NEWBARCODE = ot_Barcode, OID_BARCODE = ot_Barcode, eoBarcode = ot_Barcode, Bitmap = ot_Bitmap,
         LEC_ID_RASTER = ot_Bitmap, OID_BITMAP = ot_Bitmap, IDLASER_TEXT = ot_Font, MO_NEWTEXT = ot_Font, OID_FONT = ot_Font,
         eoText = ot_Font, LEC_ID_POLYLINE = ot_Polyline, MO_NEWPOLY = ot_Polyline, OID_POLYLINE = ot_Polyline, FONTLIBRARY = 118,
-        LO_NONE = 119, MO_NEWPOINT = 120, MO_NEWRUNAPPLICATION = 121, MO_NEWSHOWMESSAGE = 122, NOID_MOTION = 123,
-        No_LCMTSpiral = 124, OID_EXTCOMHARDWARESELECTION = 125, OID_EXTCOMSETUPBROWSER = 126, OID_FPGAREGISTER = 127, eoPLORunApplication = 128,
-        eoPLOShowMessage = 129, eoPoint = 130,
+        LO_NONE = 119, MO_NEWRUNAPPLICATION = 121, MO_NEWSHOWMESSAGE = 122, NOID_MOTION = 123,
+        No_LCMTSpiral = 124, OID_EXTCOMHARDWARESELECTION = 125, OID_EXTCOMSETUPBROWSER = 126, OID_FPGAREGISTER = 127,
+        eoPLORunApplication = MO_NEWRUNAPPLICATION, eoPLOShowMessage = MO_NEWSHOWMESSAGE,
     }
 
     public enum PDF417Compaction
