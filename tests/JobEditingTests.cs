@@ -12,7 +12,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Job files and editing from the program's own MainForm (jobs 5-9, 12-26 of plan/jobs.md): each
+    /// Job files and editing from the program's own MainForm (jobs 5-9, 13-16, 19-20 of plan/jobs.md): each
     /// test makes the MainForm the program runs, invokes the menu or toolbar handler (or, where the
     /// refused licence stops the handler, the JobContainer/LECJob call it makes) and checks what the
     /// user would see: the job tab, the objects in the job, the file on disk.
@@ -47,14 +47,9 @@ namespace Program.Tests
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfoThrow(e.InnerException);
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
-        }
-
-        private static void ExceptionDispatchInfoThrow(Exception e)
-        {
-            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
         }
 
         private static object Get(object target, string name)
@@ -107,7 +102,8 @@ namespace Program.Tests
 
             /// <summary>
             /// Runs an action that shows modal dialogs and answers each of them with the button
-            /// named (OK, Yes, No...), noting each dialog's caption and texts.
+            /// named or labelled (OK, Yes, a task dialog's commandlink0...), noting each dialog's
+            /// caption and texts.
             /// </summary>
             public void Answering(string button, Action action)
             {
@@ -120,7 +116,7 @@ namespace Program.Tests
                         if (!f.Modal || !f.Visible)
                             continue;
                         Dialogs.Add(f.Text + ": " + string.Join(" | ", Texts(f)));
-                        Button b = Buttons(f).FirstOrDefault(x => x.Text.Replace("&", "") == button);
+                        Button b = Buttons(f).FirstOrDefault(x => x.Name == button || x.Text.Replace("&", "") == button);
                         if (b != null)
                             b.PerformClick();
                         else
@@ -215,7 +211,7 @@ namespace Program.Tests
 
         /// <summary>
         /// What LECJob.AddObject does once the licence allows the type (LECLibrary.AddLECObject, the
-        /// job's list, selection, a name, the job dirty), then the job update JobContainer.Add makes.
+        /// job's list, selection, a name, the job dirty, the properties browsing it), then the job update JobContainer.Add makes.
         /// </summary>
         private static LECBase AddBehindLicence(LECJob job, NativeObjID id)
         {
@@ -227,17 +223,17 @@ namespace Program.Tests
             added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
             job.Dirty = true;
+            Call(LECLibrary.Instance, "PropertyInspectorBrowseObjects", job, new object[] { added });
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition));
             return added;
         }
 
-        private string NewJobFile(WinLase app, string name, int rectangles)
+        /// <summary>
+        /// A new, empty job saved to name (behind the licence's SaveJobEnabled gate) and closed.
+        /// </summary>
+        private string NewJobFile(WinLase app, string name)
         {
             Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
-            LECJob job = app.ActiveTab.Job;
-            for (int i = 0; i < rectangles; i++)
-                AddBehindLicence(job, NativeObjID.eoRectangle);
-            // the rectangles are saved, not left to the close prompt
             string path = Path.Combine(fixture.DataDir, name);
             Assert.Equal(LECResponse.LEC_OK, app.ActiveTab.Container.SaveJobToFile(path));
             app.Click("closeJob_Click", null);
@@ -253,21 +249,23 @@ namespace Program.Tests
                 Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
                 Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
 
-                Assert.Equal(2, app.JobTabs.Length);
-                Assert.EndsWith("2.job", app.ActiveTab.TabText);
-                Assert.Equal(app.ActiveTab.Job.Name, app.ActiveTab.TabText);
-                Assert.Empty(app.ActiveTab.Job.ObjectList);
-                Assert.False(app.ActiveTab.Job.Dirty);
+                DockContentView[] tabs = app.JobTabs;
+                Assert.Equal(2, tabs.Length);
+                Assert.EndsWith("1.job", tabs[0].TabText);
+                Assert.EndsWith("2.job", tabs[1].TabText);
+                Assert.Equal(tabs[1].Job.Name, tabs[1].TabText);
+                Assert.Empty(tabs[1].Job.ObjectList);
+                Assert.False(tabs[1].Job.Dirty);
             }
         }
 
         // Job 6: a job file dropped on the main window (DragEnter, DragDrop, OpenJobFromFileArray).
         [Fact]
-        public void DroppedJobFile_OpensInATab_WithItsObjects_AndGoesOnTheRecentList()
+        public void DroppedJobFile_OpensInATab_AndGoesOnTheRecentList()
         {
             using (WinLase app = new WinLase())
             {
-                string path = NewJobFile(app, "Dropped.job", 0);
+                string path = NewJobFile(app, "Dropped.job");
                 Assert.Empty(app.JobTabs);
 
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
@@ -337,7 +335,7 @@ namespace Program.Tests
         {
             using (WinLase app = new WinLase())
             {
-                string path = NewJobFile(app, "Revert.job", 0);
+                string path = NewJobFile(app, "Revert.job");
                 Assert.Equal(LECResponse.LEC_OK, app.Call("OpenJob", path));
                 DockContentView tab = app.ActiveTab;
                 AddBehindLicence(tab.Job, NativeObjID.eoLine);
@@ -411,7 +409,7 @@ namespace Program.Tests
             {
                 Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
                 DockContentView tab = app.ActiveTab;
-                AddBehindLicence(tab.Job, NativeObjID.eoRectangle);
+                LECBase rectangle = AddBehindLicence(tab.Job, NativeObjID.eoRectangle);
                 Application.DoEvents();
                 Assert.True((bool)Get(app.Main, "undoEnable"));
 
@@ -419,7 +417,8 @@ namespace Program.Tests
                 Assert.Empty(tab.Job.ObjectList);
                 Assert.True((bool)Get(app.Main, "redoEnable"));
 
-                app.Answering("Cancel", () => app.Click("itemRedo_Click", "toolStripButtonRedo"));
+                app.Answering("commandlink1", () => app.Click("itemRedo_Click", "toolStripButtonRedo"));
+                Assert.Contains(app.Dialogs, d => d.Contains(rectangle.ObjectName));
                 int count = 0;
                 object[] countArgs = { tab.Job, count };
                 Call(LECLibrary.Instance, "GetObjectCount", countArgs);
@@ -448,6 +447,26 @@ namespace Program.Tests
                 Assert.Equal(2, job.SelectedObjectList.Count);
                 app.Click("deleteMenuItem_Click", "deleteToolStripMenuItem");
                 Assert.Empty(job.ObjectList);
+            }
+        }
+
+        // Job 16: View > Properties Window (and Properties in the job's context menu) shows the
+        // properties of the object just added.
+        [Fact]
+        public void PropertiesWindow_ShowsTheSelectedObject()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECBase rectangle = AddBehindLicence(app.ActiveTab.Job, NativeObjID.eoRectangle);
+
+                app.Click("properties_Click", null);
+                Form window = (Form)Get(app.Main, "PropertiesWindow");
+                Assert.NotNull(window);
+                Assert.True(window.Visible);
+                PropertyGrid grid = (PropertyGrid)Get(Get(window, "propertyInspector"), "propertyGrid");
+                Assert.Same(rectangle, grid.SelectedObject);
+                Assert.NotNull(grid.SelectedGridItem);
             }
         }
     }
