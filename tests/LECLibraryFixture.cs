@@ -18,7 +18,7 @@ namespace Program.Tests
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "mrklib_" + Guid.NewGuid().ToString("N"));
         public readonly LECResponse InitializeResponse;
         public readonly string InitializeError = string.Empty;
-        private static readonly System.Collections.Generic.List<object> EngineCallbacks = new System.Collections.Generic.List<object>();
+        internal static readonly System.Collections.Generic.Dictionary<string, object> EngineCallbacks = new System.Collections.Generic.Dictionary<string, object>();
 
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string file, int mode);
@@ -44,7 +44,7 @@ namespace Program.Tests
             // constructor in a test) makes new delegates, so the first ones are held here for the run.
             foreach (System.Reflection.FieldInfo field in typeof(LECLibrary).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
                 if (typeof(Delegate).IsAssignableFrom(field.FieldType) && field.GetValue(LECLibrary.Instance) != null)
-                    EngineCallbacks.Add(field.GetValue(LECLibrary.Instance));
+                    EngineCallbacks[field.Name] = field.GetValue(LECLibrary.Instance);
         }
 
         public void Dispose()

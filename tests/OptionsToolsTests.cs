@@ -302,8 +302,9 @@ namespace Program.Tests
 
         /// <summary>
         /// The engine starts its remote API service when it is initialised with the service port set.
-        /// The library here was initialised before this test set it: its callbacks are handed to the
-        /// engine once more (what InitializeLibrary passed it), which then starts the service.
+        /// The library here was initialised before this test set it: the callbacks the first
+        /// InitializeLibrary passed (kept alive by the fixture) are handed to the engine once more,
+        /// which then starts the service.
         /// </summary>
         private static void StartRemoteAPIService()
         {
@@ -311,7 +312,7 @@ namespace Program.Tests
             MethodInfo initialize = pinvoke.GetMethod("markerlib_Initialize", BindingFlags.Static | BindingFlags.NonPublic);
             object[] callbacks = new[] { "jobEventDelegate", "stringEventDelegate", "motionEventDelegate", "remoteAPIEventDelegate",
                 "actionEventDelegate", "deviceEventDelegate", "deviceDetectDelegate", "networkChangeDelegate", "logEventDelegate" }
-                .Select(name => typeof(LECLibrary).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(LECLibrary.Instance))
+                .Select(name => LECLibraryFixture.EngineCallbacks[name])
                 .ToArray();
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)initialize.Invoke(null, callbacks));
         }
