@@ -101,7 +101,7 @@ namespace Program.Tests
             dialog.Close();
 
             Assert.Equal("Uddata", output.Text);
-            output.Hide();
+            output.Dispose();
         }
 
         [Fact]

@@ -5,7 +5,7 @@
 //  - the session channels 001's Session opens: data on SessionPort, priority on +1, events on +2,
 //    keep-alive on +3. Packets are 008 TransmitPackets; each one received on the data and priority
 //    channels is recorded in order (Received). Every keep-alive gets a 4-byte reply;
-//  - the remote API lines (RemoteApiPort, 12500): one reply line per command line;
+//  - the remote API lines (RemoteApiPort, 12500): one reply line per command line (ApiStandIn);
 //  - the file store, by FTP (FtpPort), over the folder RootFolder.
 using System;
 using System.Collections.Generic;
@@ -51,6 +51,8 @@ namespace LECDeviceStandIn
         private volatile bool advertising;
         private Thread advertiseThread;
         private FtpStandIn ftp;
+        /// <summary>The remote API: what the controller holds of the settings it is sent.</summary>
+        public ApiStandIn Api;
 
         public LECDevice(string rootFolder)
         {
@@ -70,6 +72,12 @@ namespace LECDeviceStandIn
             Listen(SessionPort + 1, "priority");
             Listen(SessionPort + 2, "event");
             Listen(SessionPort + 3, "alive");
+            Api = new ApiStandIn(RootFolder, RemoteApiPort);
+            Api.Log = Log;
+            Api["NodeFriendlyName"] = Name;
+            Api["LocalIP"] = Address.ToString();
+            Api["SubnetMask"] = "255.0.0.0";
+            Api["DHCPMode"] = "StaticIP";
             Listen(RemoteApiPort, "api");
             ftp = new FtpStandIn(RootFolder, FtpPort);
             ftp.Log = Log;
@@ -198,6 +206,7 @@ namespace LECDeviceStandIn
 
         private void ServeApi(NetworkStream stream)
         {
+            // each line is also recorded among the packets received
             StreamReader reader = new StreamReader(stream, Encoding.ASCII);
             StreamWriter writer = new StreamWriter(stream, Encoding.ASCII);
             writer.AutoFlush = true;
@@ -206,15 +215,7 @@ namespace LECDeviceStandIn
             {
                 lock (received)
                     received.Add(new ReceivedPacket { Channel = "api", Opcode = 0, Data = Encoding.ASCII.GetBytes(line) });
-                if (Log != null)
-                    Log.WriteLine("Received on api: " + line);
-                string command = line.Split(',')[0].Trim();
-                if (command.Equals("GetNodeName", StringComparison.OrdinalIgnoreCase))
-                    writer.WriteLine("0," + Name);
-                else if (command.Equals("GetFileSpace", StringComparison.OrdinalIgnoreCase))
-                    writer.WriteLine("0," + new DriveInfo(Path.GetPathRoot(Path.GetFullPath(RootFolder))).AvailableFreeSpace);
-                else
-                    writer.WriteLine("0");
+                writer.WriteLine(Api.Answer(line));
             }
         }
 

@@ -96,8 +96,10 @@ namespace CalriNo.LECCommonLib
         GotoX0Y0 = 1020, ISOLATE = 1021,
         LINETO = 1028,
         LaserPower = 1029, MOVE = 1032, MOVETO = 1033,
-        NOP = No_Op, NULL = No_Op, Null = No_Op, OP_CHG_END_OBJ = 1038,
-        OP_DRAW_CONT = 1039, OP_DRAW_START = 1040, OP_DRAW_TO = 1041, OP_JUMP_TO = 1042, OP_SELECT_PEN = 1043,
+        NOP = No_Op, NULL = No_Op, Null = No_Op,
+        // The CorelDRAW filter's: a pen, a move, a single line, and a chain's first, middle and last line.
+        OP_SELECT_PEN = Set_Pen, OP_JUMP_TO = Jump_Abs, OP_DRAW_TO = Mark_Abs,
+        OP_DRAW_START = Pola_Abs, OP_DRAW_CONT = Polb_Abs, OP_CHG_END_OBJ = Polc_Abs,
         POINT = 1045, PointTo = 1047, SVG_OP_2D_OUTLINE_RECT = 1048,
         SVG_OP_ARC = 1049, SVG_OP_ASCENDER_BEGIN = 1050, SVG_OP_ASCENDER_END = 1051, SVG_OP_BASELINE_BEGIN = 1052, SVG_OP_BASELINE_END = 1053,
         SVG_OP_BEZIER = 1054, SVG_OP_BOUNDING_BOX = 1055, SVG_OP_BOUNDING_BOX_1 = 1056, SVG_OP_BOUNDING_BOX_2 = 1057, SVG_OP_BOUNDING_BOX_3 = 1058,

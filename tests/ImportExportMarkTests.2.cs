@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using CalriNo.LECDefinitions;
+using CalriNo.MarkerLib.NET;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Job 27 for the CorelDRAW and Illustrator filters, and job 29: the 3D model viewer. The licence
+    /// refuses, so each test starts where the code goes on behind the licence check.
+    /// </summary>
+    [Collection("LECLibrary")]
+    public class ImportExport2Tests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "iem2_" + Guid.NewGuid().ToString("N"));
+        private readonly Form form = new Form();
+        private readonly JobContainer container = new JobContainer();
+
+        public ImportExport2Tests(LECLibraryFixture fixture)
+        {
+            Directory.CreateDirectory(dir);
+            container.Dock = DockStyle.Fill;
+            form.Controls.Add(container);
+            form.CreateControl();
+            Assert.Equal(LECResponse.LEC_OK, container.NewJob("Untitled1.job"));
+        }
+
+        public void Dispose()
+        {
+            if (container.CurrentJob != null)
+                container.CloseJob();
+            form.Dispose();
+            Directory.Delete(dir, true);
+        }
+
+        private static readonly Type Filters = typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.filtermanager");
+
+        /// <summary>
+        /// File › Import: JobContainer.Import reads the format and LECJob.ImportVectorGraphic stops at the
+        /// licence. Behind it, as ImportVectorGraphic goes on: the filter, duplicate removal and the
+        /// vector object added to the job.
+        /// </summary>
+        private float[] ImportVectors(string path, GraphicFileFormat expected)
+        {
+            string error;
+            Assert.Equal(LECResponse.NOT_LICENSED, container.Import(path, out error));
+            LECJob job = container.CurrentJob;
+            string version;
+            GraphicFileFormat format;
+            FileMeasurementUnits units;
+            Assert.Equal(LECResponse.OK, job.GetGraphicFileInfo(path, out version, out format, out units, out error));
+            Assert.Equal(expected, format);
+
+            object[] import = { path, 1000.0, units, 32, false, false, false, null, null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+                .Single(m => m.Name == "ImportFile" && m.GetParameters().Length == 9).Invoke(null, import));
+            object[] dedup = { import[7], null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethod("DeleteDuplicateLineSegs", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, dedup));
+
+            object[] add = { job, NativeObjID.LEC_ID_VECTOR, dedup[1], null };
+            Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
+            job.AddObject((LECMark)add[3]);
+            return Assert.IsType<LECVector>(add[3]).OutlineList;
+        }
+
+        private class Near : System.Collections.Generic.IEqualityComparer<float>
+        {
+            public bool Equals(float a, float b) { return Math.Abs(a - b) < 0.01; }
+            public int GetHashCode(float f) { return 0; }
+        }
+
+        /// <summary>A RIFF chunk: its id, its length and its data, padded to an even length.</summary>
+        private static void Chunk(BinaryWriter w, string id, byte[] data)
+        {
+            w.Write(Encoding.ASCII.GetBytes(id));
+            w.Write(data.Length);
+            w.Write(data);
+            if (data.Length % 2 == 1)
+                w.Write((byte)0);
+        }
+
+        private static byte[] Bytes(Action<BinaryWriter> write)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            using (BinaryWriter w = new BinaryWriter(ms))
+            {
+                write(w);
+                w.Flush();
+                return ms.ToArray();
+            }
+        }
+
+        [Fact]
+        public void Import_Cdr_RedCurveArrivesInTheJob()
+        {
+            // A CorelDRAW 11 RIFF file as CDRFilter reads it: the version, a red RGB outline, one curve
+            // object using that outline and its transform (the identity).
+            byte[] version = Bytes(w => w.Write((short)1100));
+            byte[] outline = Bytes(w =>
+            {
+                w.Write(1);
+                w.Write(new byte[72]);
+                w.Write((byte)5);
+                w.Write(new byte[7]);
+                w.Write(new byte[] { 0, 0, 255, 0 });
+            });
+            byte[] curve = Bytes(w =>
+            {
+                w.Write(0);
+                w.Write(2);          // two entries: the outline and the geometry
+                w.Write(20);         // where their offsets are
+                w.Write(28);         // where their types are (read last first)
+                w.Write(3);          // a curve
+                w.Write(36); w.Write(40);
+                w.Write(30); w.Write(10);
+                w.Write(1);          // the outline id
+                w.Write(3);          // three points in 1/10 micrometre: a start and two lines, the last ending the path
+                w.Write(0); w.Write(0);
+                w.Write(100000); w.Write(0);
+                w.Write(100000); w.Write(50000);
+                w.Write(new byte[] { 0, 64, 64 | 8 });
+            });
+            byte[] transform = Bytes(w =>
+            {
+                w.Write(new byte[32]);
+                foreach (double d in new double[] { 1, 0, 0, 0, 1, 0 })
+                    w.Write(d);
+            });
+            byte[] body = Bytes(w =>
+            {
+                w.Write(Encoding.ASCII.GetBytes("CDRB"));
+                Chunk(w, "vrsn", version);
+                Chunk(w, "outl", outline);
+                Chunk(w, "loda", curve);
+                Chunk(w, "trfd", transform);
+            });
+            string path = Path.Combine(dir, "drawing.cdr");
+            File.WriteAllBytes(path, Bytes(w => Chunk(w, "RIFF", body)));
+
+            float[] vectors = ImportVectors(path, GraphicFileFormat.CDR);
+
+            // The red pen, a jump to the start, then the path's two lines in micrometres.
+            Assert.Equal(new float[] { 7, 3, 0, 0, 0, 0, 4, 10000, 0, 6, 10000, 5000 }, vectors, new Near());
+        }
+
+        [Fact]
+        public void Import_Ai_PathArrivesInTheJob()
+        {
+            string path = Path.Combine(dir, "art.ai");
+            File.WriteAllText(path, "%!PS-Adobe-3.0\n%%Creator: test\n%%AI5_FileFormat 3\n%%EndProlog\n"
+                + "10 10 m\n100 10 L\n100 60 L\nS\n%%Trailer\n", Encoding.ASCII);
+
+            float[] vectors = ImportVectors(path, GraphicFileFormat.ILLUSTRATOR_FILE);
+
+            // Points of 1/72 inch in micrometres: the pen, a move, then the path's two lines.
+            Assert.Equal(new float[] { 7, 0, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, vectors, new Near());
+        }
+    }
+}

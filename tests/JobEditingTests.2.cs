@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using CalriNo.LECDefinitions;
+using CalriNo.MarkerLib.NET;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The rest of the job-editing jobs of plan/jobs.md (12, 17, 18, 21-26) and the rules on their
+    /// paths, from the program's own MainForm as JobEditingTests makes it: each test invokes the
+    /// menu, toolbar or window handler (or, behind the refused licence, the call it makes) and
+    /// checks what the user would see.
+    /// </summary>
+    [Collection("LECLibrary")]
+    public class JobEditing2Tests
+    {
+        private readonly LECLibraryFixture fixture;
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
+        public JobEditing2Tests(LECLibraryFixture fixture)
+        {
+            this.fixture = fixture;
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
+        }
+
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo method = target.GetType().GetMethods(Members)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length
+                    && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
+            try
+            {
+                return method.Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        private static object Get(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, Members | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return field.GetValue(target);
+                PropertyInfo property = type.GetProperty(name, Members | BindingFlags.DeclaredOnly);
+                if (property != null)
+                    return property.GetValue(target, null);
+            }
+            throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in All(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>The MainForm the program runs, shown; modal dialogs answered by a timer.</summary>
+        private sealed class WinLase : IDisposable
+        {
+            public readonly Form Main;
+            public readonly List<string> Dialogs = new List<string>();
+
+            public WinLase()
+            {
+                Main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+                Answering("OK", () => Main.Show());
+                Application.DoEvents();
+            }
+
+            public object Call(string name, params object[] args)
+            {
+                return JobEditing2Tests.Call(Main, name, args);
+            }
+
+            public void Click(string handler, string item)
+            {
+                Answering("OK", () => Call(handler, item == null ? null : Get(Main, item), EventArgs.Empty));
+                Application.DoEvents();
+            }
+
+            public void Answering(string button, Action action)
+            {
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (!f.Modal || !f.Visible)
+                            continue;
+                        Dialogs.Add(f.Text + ": " + string.Join(" | ", All(f).Where(c => !(c is Button) && !string.IsNullOrEmpty(c.Text)).Select(c => c.Text)));
+                        Button b = All(f).OfType<Button>().FirstOrDefault(x => x.Name == button || x.Text.Replace("&", "") == button);
+                        if (b != null)
+                            b.PerformClick();
+                        else
+                            f.DialogResult = (DialogResult)Enum.Parse(typeof(DialogResult), button);
+                    }
+                };
+                timer.Start();
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                }
+            }
+
+            /// <summary>A new job tab (behind the licence's OpenJobEnabled gate).</summary>
+            public Form NewJob()
+            {
+                Assert.Equal(LECResponse.LEC_OK, Call("CreateNewJob"));
+                return (Form)Call("GetActiveJobForm");
+            }
+
+            public JobContainer Container
+            {
+                get { return (JobContainer)Get(Call("GetActiveJobForm"), "JobContainerControl"); }
+            }
+
+            public LECJob Job
+            {
+                get { return Container.CurrentJob; }
+            }
+
+            public void Dispose()
+            {
+                Main.Dispose();
+                Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// What LECJob.AddObject does once the licence allows the type, then the job update
+        /// JobContainer.Add makes (as JobEditingTests adds behind the licence).
+        /// </summary>
+        private static LECBase AddBehindLicence(LECJob job, NativeObjID id)
+        {
+            object[] args = { job, id, null, null };
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args));
+            LECBase added = (LECBase)args[3];
+            job.ObjectList.Add(added);
+            Call(job, "SelectObjects", new object[] { new object[] { added } });
+            added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
+            job.Dirty = true;
+            Call(LECLibrary.Instance, "PropertyInspectorBrowseObjects", job, new object[] { added });
+            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition));
+            return added;
+        }
+
+        private static void Select(LECJob job, params LECBase[] objects)
+        {
+            Call(job, "SelectObjects", new object[] { objects.Cast<object>().ToArray() });
+        }
+
+        // Job 12: View > Job Explorer lists the open jobs with their objects; its context menu's
+        // Transforms opens the transformation window.
+        [Fact]
+        public void JobExplorer_ListsJobsAndObjects_AndItsMenuOpensTransforms()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                app.NewJob();
+                LECBase rectangle = AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+
+                app.Click("jobExplorerToolStripMenuItem_Click", "toolStripMenuItemJobExplorer");
+                Form explorer = (Form)Get(app.Main, "JobExplorerWindow");
+                Assert.True(explorer.Visible);
+                TreeView tree = All(explorer).OfType<TreeView>().Single();
+                Assert.Equal(2, tree.Nodes.Count);
+                Assert.Same(app.Job, tree.Nodes[1].Tag);
+                Assert.Same(rectangle, tree.Nodes[1].Nodes.Cast<TreeNode>().Single().Tag);
+                Assert.Equal(rectangle.ToString(), tree.Nodes[1].Nodes[0].Text);
+
+                ToolStripMenuItem transforms = (ToolStripMenuItem)Get(Get(explorer, "jobExplorer"), "transformsToolStripMenuItem");
+                transforms.PerformClick();
+                Application.DoEvents();
+                Assert.True(((Form)Get(app.Main, "TransformationsWindow")).Visible);
+            }
+        }
+
+        // Job 17: View > Mark Parameters shows the passes of the selected object.
+        [Fact]
+        public void MarkParametersWindow_ShowsTheSelectedObjectsPasses()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+
+                app.Click("toolStripMenuItemQuickProperties_Click", "toolStripMenuItemQuickProperties");
+                Form window = (Form)Get(app.Main, "MarkPassWindow");
+                Assert.True(window.Visible);
+                Application.DoEvents();
+                PropertyGrid grid = (PropertyGrid)Get(Get(window, "markPassInspector"), "propertyGrid");
+                Assert.NotNull(grid.SelectedObjects);
+                Assert.NotEmpty(grid.SelectedObjects);
+            }
+        }
+
+        // Job 18: the transformation window moves the selection to a new location, and "Apply To
+        // Duplicate" moves a copy there, leaving the original where it was.
+        [Fact]
+        public void TransformationWindow_MovesTheSelection_AndApplyToDuplicateMovesACopy()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                LECBase rectangle = AddBehindLicence(job, NativeObjID.eoRectangle);
+
+                app.Click("transforms_Click", null);
+                Form window = (Form)Get(app.Main, "TransformationsWindow");
+                Assert.True(window.Visible);
+                Application.DoEvents();
+                object tool = Get(window, "transformTool");
+                Button apply = (Button)Get(tool, "buttonApply");
+                Button duplicate = (Button)Get(tool, "buttonApplyToDuplicate");
+                Assert.True(apply.Enabled);
+
+                Transforms transforms = (Transforms)Get(tool, "currentTransforms");
+                transforms.ObjectLocation = new ObjLocation(10, 20);
+                apply.PerformClick();
+                Application.DoEvents();
+                LECMark moved = (LECMark)rectangle;
+                Assert.Equal(10, moved.ObjectLocation.X, 3);
+                Assert.Equal(20, moved.ObjectLocation.Y, 3);
+
+                transforms = (Transforms)Get(tool, "currentTransforms");
+                transforms.ObjectLocation = new ObjLocation(-5, 7);
+                duplicate.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(2, job.ObjectList.Count);
+                Assert.Equal(10, moved.ObjectLocation.X, 3);
+                LECMark copy = (LECMark)job.ObjectList[1];
+                Assert.IsType<LECRect>(copy);
+                Assert.Equal(-5, copy.ObjectLocation.X, 3);
+                Assert.Equal(7, copy.ObjectLocation.Y, 3);
+            }
+        }
+
+        // Job 21: Arrange > Center Selection, Group and Ungroup.
+        [Fact]
+        public void ArrangeMenu_CentersGroupsAndUngroupsTheSelection()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                LECMark line = (LECMark)AddBehindLicence(job, NativeObjID.eoLine);
+                LECMark rectangle = (LECMark)AddBehindLicence(job, NativeObjID.eoRectangle);
+                rectangle.ObjectLocation = new ObjLocation(30, 40);
+
+                Select(job, rectangle);
+                app.Click("centerSelection_Click", null);
+                Assert.Equal(0, rectangle.ObjectLocation.X, 3);
+                Assert.Equal(0, rectangle.ObjectLocation.Y, 3);
+
+                Select(job, line, rectangle);
+                app.Click("groupToolStripMenuItem_Click", "groupToolStripMenuItem");
+                int group = line.GroupMembership;
+                Assert.Equal(group, rectangle.GroupMembership);
+                Assert.NotEqual(0, group);
+                Assert.NotNull(Get(rectangle, "OwnerObjectGroup"));
+
+                Select(job, line, rectangle);
+                app.Click("ungroupToolStripMenuItem_Click", "ungroupToolStripMenuItem");
+                Assert.NotEqual(group, line.GroupMembership);
+                Assert.NotEqual(group, rectangle.GroupMembership);
+                Assert.Equal(2, job.ObjectList.Count);
+            }
+        }
+
+        // Job 21: Arrange > Convert To Polyline turns the selected rectangle into a polyline.
+        [Fact]
+        public void ConvertToPolyline_ReplacesTheRectangleWithAPolyline()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                AddBehindLicence(job, NativeObjID.eoRectangle);
+
+                app.Click("convertToPolylinesToolStripMenuItem_Click", "convertToPolylinesToolStripMenuItem");
+                Assert.IsType<LECPolyline>(Assert.Single(job.ObjectList));
+            }
+        }
+
+        // Job 22: Layout > Node Edit puts the job in node-editing mode; Pointer takes it back.
+        [Fact]
+        public void NodeEditButton_PutsTheJobInNodeEditMode()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                AddBehindLicence(app.Job, NativeObjID.eoLine);
+
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonNodeEdit");
+                Assert.Equal(MouseMode.NodeEdit, app.Job.MousePointerMode);
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonArrow");
+                Assert.Equal(MouseMode.Arrow, app.Job.MousePointerMode);
+            }
+        }
+
+        // Job 23: the Formatting toolbar's Bold, Italic and justify buttons change the selected text.
+        [Fact]
+        public void FormattingToolbar_SetsBoldItalicAndJustifyOfTheText()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECFont text = (LECFont)AddBehindLicence(app.Job, NativeObjID.eoText);
+                LECFontStyle styles = text.FontStyles;
+
+                app.Click("toolStripButtonStyle_Click", "toolStripButtonBold");
+                Assert.Equal(styles ^ LECFontStyle.Bold, text.FontStyles);
+                app.Click("toolStripButtonStyle_Click", "toolStripButtonItalics");
+                Assert.Equal(styles ^ LECFontStyle.Bold ^ LECFontStyle.Italic, text.FontStyles);
+
+                app.Click("toolStripButtonJustify_Click", "toolStripButtonRightJustify");
+                Assert.Equal(SimpleJustification.Right, text.ParagraphStyle);
+            }
+        }
+
+        // Job 24: View > units and rulers, and zoom from the Layout toolbar.
+        [Fact]
+        public void ViewMenu_ChangesUnitsAndRulers()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                app.Click("toolStripMenuItemUnitsChange_Click", "toolStripMenuItemInches");
+                Assert.Equal(DisplayUnits.Inches, LECLibrary.Instance.CurrentUnits);
+                Assert.True(((ToolStripMenuItem)Get(app.Main, "toolStripMenuItemInches")).Checked);
+                Assert.False(((ToolStripMenuItem)Get(app.Main, "toolStripMenuItemMM")).Checked);
+                app.Click("toolStripMenuItemUnitsChange_Click", "toolStripMenuItemMM");
+                Assert.Equal(DisplayUnits.Millimeters, LECLibrary.Instance.CurrentUnits);
+
+                bool rulers = LECLibrary.Instance.RulersVisible;
+                app.Click("toolStripMenuItemRulers_Click", "toolStripMenuItemRulers");
+                Assert.Equal(!rulers, LECLibrary.Instance.RulersVisible);
+                app.Click("toolStripMenuItemRulers_Click", "toolStripMenuItemRulers");
+                Assert.Equal(rulers, LECLibrary.Instance.RulersVisible);
+            }
+        }
+    }
+}
