@@ -160,5 +160,64 @@ namespace Program.Tests
             // Points of 1/72 inch in micrometres: the pen, a move, then the path's two lines.
             Assert.Equal(new float[] { 7, 0, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, vectors, new Near());
         }
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Single(x => x.Name == name && x.GetParameters().Length == args.Length);
+            return m.Invoke(target, args);
+        }
+
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        [Fact]
+        public void ModelViewer_FThetaPlane_Builds3DCorrectionTable()
+        {
+            LECJob job = container.CurrentJob;
+            job.CurrentLens.LensFocusType = LensSystemType.FTheta;
+            ProjectionModel model = job.ModelProjection;
+            model.GridDimension = ProjectionGridDimension.pgd_65;
+            model.STLSource = STLType.Projection;
+
+            // Loading the model opens the model viewer, which asks the licence for 3D first.
+            Assert.Equal(LECResponse.lec_response_too_few_licenses, (LECResponse)Call(container, "LoadSTL"));
+
+            // Behind the check, as OpenModelViewer goes on: the viewer in the split view's second
+            // panel, the scan head's model for the job's lens, then LoadSTL's plane loaded into it.
+            Control viewer = (Control)Activator.CreateInstance(typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.ModelViewer"), true);
+            viewer.Dock = DockStyle.Fill;
+            typeof(JobContainer).GetField("modelViewer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(container, viewer);
+            SplitContainer split = (SplitContainer)Field(container, "splitContainer");
+            split.Panel2.Controls.Add(viewer);
+            split.Panel2Collapsed = false;
+            container.SetThreeAxisDeflectionSystem();
+            container.SetModelViewerViewOptions();
+            Assert.IsType<FThetaDeflectionSystemLib.CFThetaDeflectionSystem>(Field(container, "deflectionSystem"));
+
+            object[] get = { null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Call(model, "GetCStl", get));
+            Type modes = viewer.GetType().GetNestedType("ViewMatrixMode", BindingFlags.NonPublic);
+            Assert.Equal(LECResponse.OK, (LECResponse)Call(viewer, "LoadCStl", get[0], model, Enum.Parse(modes, "UseBytes")));
+
+            // Model viewer › Create XML builds the 3D correction table (here without writing the XML).
+            object[] build = { false, null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Call(container, "Build3DTable", build));
+            BaseCorrTable table = Assert.IsType<BelvevoCorrTable>(build[1]);
+            Assert.Equal(65 * 65, table.CorrectionPointTable.Length);
+            // Row by row, 65 by 65: the centre needs no correction, and the F-theta head's corrections
+            // mirror about it, x by column alone and y by row alone.
+            Func<int, int, CalriNo.LECCommonLib.Point3D> at = (row, column) => table.CorrectionPointTable[row * 65 + column];
+            Assert.Equal(0, at(32, 32).X);
+            Assert.Equal(0, at(32, 32).Y);
+            Assert.NotEqual(0, at(0, 0).X);
+            Assert.NotEqual(0, at(0, 0).Y);
+            Assert.InRange(at(10, 0).X + at(10, 64).X, -2, 2);
+            Assert.InRange(at(0, 10).Y + at(64, 10).Y, -2, 2);
+            Assert.Equal(at(0, 5).X, at(40, 5).X);
+            Assert.Equal(at(5, 0).Y, at(5, 40).Y);
+        }
     }
 }

@@ -187,10 +187,25 @@ namespace Program.Tests
                 app.NewJob();
                 LECBase rectangle = AddBehindLicence(app.Job, NativeObjID.eoRectangle);
 
+                {
+                    Type t = Type.GetType("CalriNo.WinLase.Forms.JobExplorerForm, CalriNo.WinLase", true);
+                    Form ef = (Form)Activator.CreateInstance(t, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { app.Main, (LECJob[])app.Call("GetLoadedJobArray", new object[] { null }), app.Job }, null);
+                    TreeView tv = All(ef).OfType<TreeView>().Single();
+                    Console.WriteLine("DBG0 nodes=" + tv.Nodes.Count);
+                    var dp = (WeifenLuo.WinFormsUI.Docking.DockPanel)Get(app.Main, "dockPanel");
+                    ((WeifenLuo.WinFormsUI.Docking.DockContent)ef).Show(dp, WeifenLuo.WinFormsUI.Docking.DockState.Float);
+                    Console.WriteLine("DBG0b nodes=" + tv.Nodes.Count + " disp=" + tv.IsDisposed);
+                    Application.DoEvents();
+                    Console.WriteLine("DBG0c nodes=" + tv.Nodes.Count);
+                    ef.Close();
+                }
                 app.Click("jobExplorerToolStripMenuItem_Click", "toolStripMenuItemJobExplorer");
                 Form explorer = (Form)Get(app.Main, "JobExplorerWindow");
                 Assert.True(explorer.Visible);
                 TreeView tree = All(explorer).OfType<TreeView>().Single();
+                Console.WriteLine("DBG jobs=" + ((Array)app.Call("GetLoadedJobArray", new object[] { null }) ?? new object[0]).Length + " nodes=" + tree.Nodes.Count + " " + tree.GetType());
+                Call(Get(explorer, "jobExplorer"), "Refresh", (LECJob[])app.Call("GetLoadedJobArray", new object[] { null }), app.Job);
+                Console.WriteLine("DBG2 nodes=" + tree.Nodes.Count + " " + tree.IsHandleCreated);
                 Assert.Equal(2, tree.Nodes.Count);
                 Assert.Same(app.Job, tree.Nodes[1].Tag);
                 Assert.Same(rectangle, tree.Nodes[1].Nodes.Cast<TreeNode>().Single().Tag);

@@ -176,15 +176,15 @@ namespace CalriNo.LECDefinitions
         BelvevoDefaults = 34, BinDirectory = 35, Coloring3D = 36, DOCUMENTSGLOBAL = 37, Default = 38,
         DisketteDrive_C = 40, ExternalStorage = 41,
         GREENLASER_CORRECTIONTABLES_FOLDER = 47,
-        Job = 49, JobDownloadFolder = 50, JobFile = 51, JobFolder = 52,
+        Job = 49, JobDownloadFolder = LECFOLDER_DEVICE_JOBS, JobFile = 51, JobFolder = LECFOLDER_DEVICE_STORAGE_ROOT,
         LASERDIRECTORY = 55, LCL_LASER_CONFIGURATION_FILE = 56, LCL_NOT_EXIST = 57, LECFOLDER_APP_LASERCFGS = 58,
         LECFOLDER_APP_MOTIONCFGS = 59, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_APP_VENDORTABLES = 61, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = FlashFont,
         LECFOLDER_DEVICE_JOBS = FlashJob, LECFOLDER_DEVICE_PROFILES = FlashProfile, LECFOLDER_DEVICE_SHARE_ROOT = 66, LECFOLDER_DEVICE_STORAGE_ROOT = 67, LECFOLDER_DEVICE_USB_JOBS = USBJob,
         LECFOLDER_DEVICE_USB_PROFILES = USBProfile, LECFOLDER_DEVICE_USB_STORAGE_ROOT = 70, LEC_CONTROLLER_PERM_FOLDER = 71, LEC_CONTROLLER_RAW_FOLDER = 72, LEC_CONTROLLER_USB_RAW_FOLDER = 73,
         LEC_FOLDER_DEVICE = 74, LEC_FOLDER_LASERS = 75, LEC_FOLDER_LENSES = 76, LEC_MARKER_FILES = 77, LEC_PERM_RAW_FOLDER = 78,
         LEC_USB_RAW_FOLDER = 79, LOC_NONE = 80, Laser = 81, LifeFileFolder = 83,
-        LifeFolder = 84, None = 86, PermanentStoreUser = 87,
-        RAMDIRECTORY = 89, Sierra = 90, TableDir = 91, USBPermStoreUser = 92,
+        LifeFolder = 84, None = 86, PermanentStoreUser = LECFOLDER_DEVICE_STORAGE_ROOT,
+        RAMDIRECTORY = 89, Sierra = 90, TableDir = 91, USBPermStoreUser = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
         WINDOWS = 94, eflFileList = 95, eflScriptFileList = 96, vendcorr = 97,
         // CalriNo.MarkerLibrary (001) names:
         LEC_CFL_CONFIG = FlashConfig, LEC_USER_CONFIG = FlashJob, FTP_USER_CONFIG = FlashJob, USB_USER_CONFIG = USBJob, LEC_FONT_CONFIG = FlashFont,
@@ -424,7 +424,7 @@ namespace CalriNo.LECDefinitions
             LECERROR_BADDEVRESP = 447, LECERROR_INVALIDFILE = 448, LECERROR_INVALIDRESPONSE = 449, LECERROR_INVALID_TYPE = 450, LECERROR_NETWORK_SHARE_MISSING = 451,
             LECEXCLUDE = 452, LECNOTLEC = 453, LECObjectDataMismatch = 454, LEC_ActKeyIncludesMaxActivations = 455, LEC_ActivationFailed = 456,
             LEC_BAD_CHARSET = 457, LEC_BAD_INDUSTRY2OF5LENGTH = 458, LEC_BAD_MIN = 459, LEC_BAD_PIXARRAY = 460, LEC_CANT_ADD_VECTOR = 461,
-            LEC_CONTROL_IS_UPDATING = 462, LEC_DEVICE_DOES_NOT_HAVE_THIS_CAPABILITY = 463, LEC_ERROR = 464, LEC_ERRUNKNOWN = 465, LEC_EXECUTE_ERROR = 466,
+            LEC_CONTROL_IS_UPDATING = Busy, LEC_DEVICE_DOES_NOT_HAVE_THIS_CAPABILITY = 463, LEC_ERROR = 464, LEC_ERRUNKNOWN = 465, LEC_EXECUTE_ERROR = 466,
             LEC_EXECUTE_NOTFOUND = 467, LEC_GENERAL_ERROR = 468, LEC_INIT_LICENSEFAILURE = 469, LEC_INI_FILE_PARSE_ERROR = 470, LEC_LicenseExpired = 471,
             LEC_LicenseFileContentError = 472, LEC_LicenseFileNotFound = 473, LEC_NoIntegrityCodeFound = 474, LEC_NoMatchingCmContainerFound = 475, LEC_NoReferenceCodeFound = 476,
             LEC_PROCESS_FAILED = 477, LEC_PROPERTY_ERROR = 478, LEC_RESPONSE_FILE_TYPE_UNKNOWN = 479, LEC_RESP_BAD_FILENAME = 480, LEC_RESP_FILE_ERROR = 481,
@@ -455,8 +455,9 @@ namespace CalriNo.LECDefinitions
         lpc_ZProjection,
         lpc_PolarWrapping,
         lpc_CylindricalProjection,
-        ANGULAR = 3, CYLINDER = 4, Rotational = 5, SEMISPHERE = 6, XY = 7,
-        YZ = 8,
+        // The job's names (ProjectionModel) and the model viewer's (projectPattern, polarWrapping, cylinderWrapping).
+        XY = lpc_ZProjection, SEMISPHERE = lpc_ZProjection, YZ = lpc_PolarWrapping, ANGULAR = lpc_PolarWrapping,
+        Rotational = lpc_CylindricalProjection, CYLINDER = lpc_CylindricalProjection,
     }
 
     /// <summary>

@@ -221,8 +221,9 @@ namespace CalriNo.LECDefinitions
         vpm_ZProjection,
         vpm_PolarWrapping,
         vpm_CylindricalProjection,
-        CYLINDER = 3, DIRECT = 4, POLAR = 5, Rotational = 6, XY = 7,
-        YZ = 8,
+        // The job's names (ProjectionModel) and the model viewer's (the projection control's modes).
+        XY = vpm_ZProjection, DIRECT = vpm_ZProjection, YZ = vpm_PolarWrapping, POLAR = vpm_PolarWrapping,
+        Rotational = vpm_CylindricalProjection, CYLINDER = vpm_CylindricalProjection,
     };
 
     public enum VectorlistType

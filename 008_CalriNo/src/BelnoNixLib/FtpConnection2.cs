@@ -374,7 +374,6 @@ namespace CalriNo.BelnoNixLib
                 if ("" != remoteDirectory)
                 {
                     currentFileNameAndPath = remoteDirectory + "/" + currentFileNameAndPath;
-                    newFileName = remoteDirectory + "/" + newFileName;
                 }
                 Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "Rename (" + currentFileNameAndPath + ") on " + host);
                 ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + currentFileNameAndPath);
@@ -386,8 +385,8 @@ namespace CalriNo.BelnoNixLib
                 ftpRequest.ServicePoint.BindIPEndPointDelegate = new BindIPEndPoint(BindIPAddress);
                 ftpRequest.Proxy = GlobalProxySelection.GetEmptyWebProxy();
                 ftpRequest.Method = WebRequestMethods.Ftp.Rename;
-                // RenameTo also gets the WorkDir prefix, so both names resolve relative to the
-                // login directory rather than to each other.
+                // The request changes into the file's folder first, so RenameTo is the bare new
+                // name, relative to that folder.
                 ftpRequest.RenameTo = newFileName;
 
                 ftpResponse = (FtpWebResponse)ftpRequest.GetResponse();
