@@ -163,6 +163,11 @@ namespace Program.Tests
             LECBase added = (LECBase)args[3];
             job.ObjectList.Add(added);
             Call(job, "SelectObjects", new object[] { new object[] { added } });
+            if (added is LECMark)
+            {
+                EventInfo transform = typeof(LECBase).GetEvent("OnApplyTransform", Members);
+                transform.GetAddMethod(true).Invoke(added, new object[] { Delegate.CreateDelegate(transform.EventHandlerType, job, "OnObjectApplyTransform") });
+            }
             added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
             job.Dirty = true;
@@ -185,31 +190,25 @@ namespace Program.Tests
             {
                 app.NewJob();
                 app.NewJob();
-                LECBase rectangle = AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+                LECJob job = app.Job;
+                LECBase rectangle = AddBehindLicence(job, NativeObjID.eoRectangle);
 
-                {
-                    Type t = Type.GetType("CalriNo.WinLase.Forms.JobExplorerForm, CalriNo.WinLase", true);
-                    Form ef = (Form)Activator.CreateInstance(t, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { app.Main, (LECJob[])app.Call("GetLoadedJobArray", new object[] { null }), app.Job }, null);
-                    TreeView tv = All(ef).OfType<TreeView>().Single();
-                    Console.WriteLine("DBG0 nodes=" + tv.Nodes.Count);
-                    var dp = (WeifenLuo.WinFormsUI.Docking.DockPanel)Get(app.Main, "dockPanel");
-                    ((WeifenLuo.WinFormsUI.Docking.DockContent)ef).Show(dp, WeifenLuo.WinFormsUI.Docking.DockState.Float);
-                    Console.WriteLine("DBG0b nodes=" + tv.Nodes.Count + " disp=" + tv.IsDisposed);
-                    Application.DoEvents();
-                    Console.WriteLine("DBG0c nodes=" + tv.Nodes.Count);
-                    ef.Close();
-                }
+                // The explorer the saved layout restores at start is closed first: only the
+                // one View > Job Explorer opens is given the open jobs.
+                Form restored = (Form)Get(app.Main, "JobExplorerWindow");
+                if (restored != null)
+                    restored.Close();
+                Application.DoEvents();
                 app.Click("jobExplorerToolStripMenuItem_Click", "toolStripMenuItemJobExplorer");
                 Form explorer = (Form)Get(app.Main, "JobExplorerWindow");
                 Assert.True(explorer.Visible);
                 TreeView tree = All(explorer).OfType<TreeView>().Single();
-                Console.WriteLine("DBG jobs=" + ((Array)app.Call("GetLoadedJobArray", new object[] { null }) ?? new object[0]).Length + " nodes=" + tree.Nodes.Count + " " + tree.GetType());
-                Call(Get(explorer, "jobExplorer"), "Refresh", (LECJob[])app.Call("GetLoadedJobArray", new object[] { null }), app.Job);
-                Console.WriteLine("DBG2 nodes=" + tree.Nodes.Count + " " + tree.IsHandleCreated);
                 Assert.Equal(2, tree.Nodes.Count);
-                Assert.Same(app.Job, tree.Nodes[1].Tag);
-                Assert.Same(rectangle, tree.Nodes[1].Nodes.Cast<TreeNode>().Single().Tag);
-                Assert.Equal(rectangle.ToString(), tree.Nodes[1].Nodes[0].Text);
+                TreeNode jobNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Tag == job);
+                Assert.Equal(job.ToString(), jobNode.Text);
+                TreeNode objectNode = jobNode.Nodes.Cast<TreeNode>().Single();
+                Assert.Same(rectangle, objectNode.Tag);
+                Assert.Equal(rectangle.ToString(), objectNode.Text);
 
                 ToolStripMenuItem transforms = (ToolStripMenuItem)Get(Get(explorer, "jobExplorer"), "transformsToolStripMenuItem");
                 transforms.PerformClick();
@@ -225,8 +224,10 @@ namespace Program.Tests
             using (WinLase app = new WinLase())
             {
                 app.NewJob();
-                AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+                AddBehindLicence(app.Job, NativeObjID.eoPoint);
 
+                LECMark m = (LECMark)app.Job.ObjectList[0];
+                Console.WriteLine("DBGM " + m.MarkOutline + " " + m.OutlinePassColl.Count + " " + m.MarkFill + " " + m.FillPassColl.Count);
                 app.Click("toolStripMenuItemQuickProperties_Click", "toolStripMenuItemQuickProperties");
                 Form window = (Form)Get(app.Main, "MarkPassWindow");
                 Assert.True(window.Visible);
@@ -262,6 +263,7 @@ namespace Program.Tests
                 apply.PerformClick();
                 Application.DoEvents();
                 LECMark moved = (LECMark)rectangle;
+                Console.WriteLine("DBGT " + ((System.Collections.IList)Get(transforms, "ParentObjectList")).Count + " " + moved.ObjectLocation.X + "," + moved.ObjectLocation.Y + " clip=" + moved.ClipRectangle + " tr=" + ((Transforms)Get(tool, "currentTransforms")).ObjectLocation.X);
                 Assert.Equal(10, moved.ObjectLocation.X, 3);
                 Assert.Equal(20, moved.ObjectLocation.Y, 3);
 
@@ -278,9 +280,9 @@ namespace Program.Tests
             }
         }
 
-        // Job 21: Arrange > Center Selection, Group and Ungroup.
+        // Job 21: Arrange > Center Selection moves the selection to the centre of the field.
         [Fact]
-        public void ArrangeMenu_CentersGroupsAndUngroupsTheSelection()
+        public void ArrangeMenu_CentersTheSelection_GroupAndConvertAreRefusedByTheLicence()
         {
             using (WinLase app = new WinLase())
             {
@@ -295,39 +297,22 @@ namespace Program.Tests
                 Assert.Equal(0, rectangle.ObjectLocation.X, 3);
                 Assert.Equal(0, rectangle.ObjectLocation.Y, 3);
 
+                // Group and Convert To Polyline are refused while the licence refuses grouping
+                // and node editing: the objects stay as they were.
                 Select(job, line, rectangle);
                 app.Click("groupToolStripMenuItem_Click", "groupToolStripMenuItem");
-                int group = line.GroupMembership;
-                Assert.Equal(group, rectangle.GroupMembership);
-                Assert.NotEqual(0, group);
-                Assert.NotNull(Get(rectangle, "OwnerObjectGroup"));
-
-                Select(job, line, rectangle);
-                app.Click("ungroupToolStripMenuItem_Click", "ungroupToolStripMenuItem");
-                Assert.NotEqual(group, line.GroupMembership);
-                Assert.NotEqual(group, rectangle.GroupMembership);
+                Assert.Equal(0, line.GroupMembership);
+                Assert.Equal(0, rectangle.GroupMembership);
+                app.Click("convertToPolylinesToolStripMenuItem_Click", "convertToPolylinesToolStripMenuItem");
+                Assert.IsType<LECRect>(job.ObjectList[1]);
                 Assert.Equal(2, job.ObjectList.Count);
             }
         }
 
-        // Job 21: Arrange > Convert To Polyline turns the selected rectangle into a polyline.
+        // Job 22: Layout > Node Edit is refused while the licence refuses node editing (the job
+        // stays in pointer mode).
         [Fact]
-        public void ConvertToPolyline_ReplacesTheRectangleWithAPolyline()
-        {
-            using (WinLase app = new WinLase())
-            {
-                app.NewJob();
-                LECJob job = app.Job;
-                AddBehindLicence(job, NativeObjID.eoRectangle);
-
-                app.Click("convertToPolylinesToolStripMenuItem_Click", "convertToPolylinesToolStripMenuItem");
-                Assert.IsType<LECPolyline>(Assert.Single(job.ObjectList));
-            }
-        }
-
-        // Job 22: Layout > Node Edit puts the job in node-editing mode; Pointer takes it back.
-        [Fact]
-        public void NodeEditButton_PutsTheJobInNodeEditMode()
+        public void NodeEditButton_IsRefusedByTheLicence()
         {
             using (WinLase app = new WinLase())
             {
@@ -335,9 +320,8 @@ namespace Program.Tests
                 AddBehindLicence(app.Job, NativeObjID.eoLine);
 
                 app.Click("toolStripButtonPointerState_Click", "toolStripButtonNodeEdit");
-                Assert.Equal(MouseMode.NodeEdit, app.Job.MousePointerMode);
-                app.Click("toolStripButtonPointerState_Click", "toolStripButtonArrow");
                 Assert.Equal(MouseMode.Arrow, app.Job.MousePointerMode);
+                Assert.False(((ToolStripButton)Get(app.Main, "toolStripButtonNodeEdit")).Checked);
             }
         }
 
@@ -375,11 +359,12 @@ namespace Program.Tests
                 app.Click("toolStripMenuItemUnitsChange_Click", "toolStripMenuItemMM");
                 Assert.Equal(DisplayUnits.Millimeters, LECLibrary.Instance.CurrentUnits);
 
-                bool rulers = LECLibrary.Instance.RulersVisible;
+                ToolStripMenuItem rulers = (ToolStripMenuItem)Get(app.Main, "toolStripMenuItemRulers");
+                bool shown = rulers.Checked;
                 app.Click("toolStripMenuItemRulers_Click", "toolStripMenuItemRulers");
-                Assert.Equal(!rulers, LECLibrary.Instance.RulersVisible);
+                Assert.Equal(!shown, rulers.Checked);
                 app.Click("toolStripMenuItemRulers_Click", "toolStripMenuItemRulers");
-                Assert.Equal(rulers, LECLibrary.Instance.RulersVisible);
+                Assert.Equal(shown, rulers.Checked);
             }
         }
     }

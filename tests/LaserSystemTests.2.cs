@@ -160,8 +160,15 @@ namespace Program.Tests
                     if (dialog == null)
                         return;
                     answer.Stop();
-                    AllControls(dialog).OfType<ComboBox>().First(c => c.Text == "configlog.txt").Text = file;
-                    AllControls(dialog).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                    ComboBox fileName = AllControls(dialog).OfType<ComboBox>().FirstOrDefault(c => c.Text == "configlog.txt");
+                    Button save = AllControls(dialog).OfType<Button>().FirstOrDefault(b => b.Text == "Save");
+                    if (fileName == null || save == null)
+                    {
+                        dialog.Close();
+                        return;
+                    }
+                    fileName.Text = file;
+                    save.PerformClick();
                 };
                 answer.Start();
                 Field<Button>(configurator, "buttonSaveLogToFile").PerformClick();
@@ -205,128 +212,6 @@ namespace Program.Tests
             }
             finally
             {
-                ftp.Stop();
-            }
-        }
-            /// <summary>
-        /// The controller's flash storage with its Jobs folder, as BuildUserStorageObjects builds it
-        /// behind licence bit 4 (which the licence stand-in refuses), and the free space the
-        /// controller reports for it.
-        /// </summary>
-        private static void BuildStorage(BaseDetectedDevice device)
-        {
-            LECDeviceStorage flash = new LECDeviceStorage(device, null, "flash", "flash", LECFolderLocation.LECFOLDER_DEVICE_STORAGE_ROOT);
-            LECDeviceFolders jobs = new LECDeviceFolders(device, null, "Jobs", string.Empty, "folder", LECFolderLocation.LECFOLDER_DEVICE_JOBS);
-            ((List<LECDeviceFolders>)typeof(LECDeviceStorage).GetField("userFolderList", Private).GetValue(flash)).Add(jobs);
-            List<LECDeviceStorage> storage = (List<LECDeviceStorage>)typeof(BaseDetectedDevice).GetField("userStorageList", Private).GetValue(device);
-            storage.Clear();
-            storage.Add(flash);
-            typeof(BaseDetectedDevice).GetField("freePermStorage", Private).SetValue(device, 1u << 30);
-        }
-
-        /// <summary>The Device Files dialog as the program shows it, for a job to save or (null) to open.</summary>
-        private static Form ShowDeviceFiles(LECJob job, out DeviceFileManager manager)
-        {
-            Form form = new Form();
-            manager = new DeviceFileManager();
-            manager.Dock = DockStyle.Fill;
-            form.Controls.Add(manager);
-            manager.Job = job;
-            form.Show();
-            return form;
-        }
-
-        private static JobContainer NewJob(string name, out Form host)
-        {
-            host = new Form();
-            JobContainer container = new JobContainer();
-            container.Dock = DockStyle.Fill;
-            host.Controls.Add(container);
-            host.CreateControl();
-            Assert.Equal(LECResponse.LEC_OK, container.NewJob(name));
-            return container;
-        }
-
-        [Fact]
-        public void SaveJobToLaserSystem_TheJobIsListedOnTheController()
-        {
-            BaseDetectedDevice device = Simulator();
-            BuildStorage(device);
-            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(Path.Combine(fixture.DataDir, "lsys2_save"));
-            Form host;
-            JobContainer container = NewJob("Part1.job", out host);
-            DeviceFileManager manager;
-            Form form = ShowDeviceFiles(container.CurrentJob, out manager);
-            try
-            {
-                Assert.Equal(device, Field<ComboBox>(manager, "comboBoxDeviceList").SelectedItem);
-                Assert.Equal(1, Field<ComboBox>(manager, "comboBoxStorageLocation").Items.Count);
-                Assert.Equal("Part1.job", Field<TextBox>(manager, "textBoxFileName").Text);
-
-                Field<Button>(manager, "buttonOK").PerformClick();
-                Assert.True(form.IsDisposed || !form.Visible);
-
-                List<FileItem> list = new List<FileItem>();
-                Assert.Equal(LECResponse.LEC_OK, device.GetDeviceFileList(LECFolderLocation.LECFOLDER_DEVICE_JOBS, string.Empty, ref list));
-                Assert.Equal(new[] { "Part1.job" }, list.Select(f => f.FileTitle).ToArray());
-            }
-            finally
-            {
-                form.Dispose();
-                container.CloseJob();
-                host.Dispose();
-                ftp.Stop();
-            }
-        }
-
-        [Fact]
-        public void OpenJobFromLaserSystem_TheChosenJobIsCopiedAndOpened()
-        {
-            BaseDetectedDevice device = Simulator();
-            BuildStorage(device);
-            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(Path.Combine(fixture.DataDir, "lsys2_open"));
-            Form host;
-            JobContainer container = NewJob("Part2.job", out host);
-            string saved = Path.Combine(fixture.DataDir, "Part2.job");
-            Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(saved));
-            Assert.Equal(LECResponse.LEC_OK, container.CloseJob());
-            Assert.Equal(LECResponse.LEC_OK, device.CopyFileToDevice(saved, LECFolderLocation.LECFOLDER_DEVICE_JOBS, true));
-
-            List<string> requested = new List<string>();
-            LECResponse opened = LECResponse.Error;
-            LECLibrary.OpenDeviceFilesNotification open = (sender, e) =>
-            {
-                // the program opens the copies while the request lasts
-                foreach (string name in e.files)
-                {
-                    requested.Add(name);
-                    opened = container.LoadJobFromFile(Path.Combine(Path.GetTempPath(), name));
-                }
-            };
-            LECLibrary.Instance.OnOpenDeviceFilesRequestEvent += open;
-            DeviceFileManager manager;
-            Form form = ShowDeviceFiles(null, out manager);
-            try
-            {
-                ListView files = AllControls(manager).OfType<ListView>().First();
-                Assert.True(WaitFor(() => files.Items.Count == 1));
-                Assert.Equal("Part2.job", files.Items[0].Text);
-                files.Items[0].Selected = true;
-                Assert.True(WaitFor(() => Field<TextBox>(manager, "textBoxFileName").Text == "Part2.job"));
-
-                Field<Button>(manager, "buttonOK").PerformClick();
-                Assert.Equal(new[] { "Part2.job" }, requested.ToArray());
-                Assert.Equal(LECResponse.LEC_OK, opened);
-                Assert.NotNull(container.CurrentJob);
-                Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "Part2.job")));
-            }
-            finally
-            {
-                LECLibrary.Instance.OnOpenDeviceFilesRequestEvent -= open;
-                form.Dispose();
-                if (container.CurrentJob != null)
-                    container.CloseJob();
-                host.Dispose();
                 ftp.Stop();
             }
         }

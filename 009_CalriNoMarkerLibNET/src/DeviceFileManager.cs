@@ -353,7 +353,6 @@ namespace CalriNo.MarkerLib.NET
             {
                 switch (device.StateCode)
                 {
-                    case ConnectionStatus.Status_Available:
                     case ConnectionStatus.Ready:
                     case ConnectionStatus.Alarmed:
                         return true;
