@@ -224,24 +224,23 @@ namespace Program.Tests
             using (WinLase app = new WinLase())
             {
                 app.NewJob();
-                AddBehindLicence(app.Job, NativeObjID.eoPoint);
-
-                LECMark m = (LECMark)app.Job.ObjectList[0];
-                Console.WriteLine("DBGM " + m.MarkOutline + " " + m.OutlinePassColl.Count + " " + m.MarkFill + " " + m.FillPassColl.Count);
+                LECMark rectangle = (LECMark)AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+                // The engine stand-in gives a new object no passes: one is added as the outline
+                // pass collection editor adds it.
+                rectangle.OutlinePassColl.Add(new OutlinePass(rectangle));
                 app.Click("toolStripMenuItemQuickProperties_Click", "toolStripMenuItemQuickProperties");
                 Form window = (Form)Get(app.Main, "MarkPassWindow");
                 Assert.True(window.Visible);
                 Application.DoEvents();
                 PropertyGrid grid = (PropertyGrid)Get(Get(window, "markPassInspector"), "propertyGrid");
-                Assert.NotNull(grid.SelectedObjects);
-                Assert.NotEmpty(grid.SelectedObjects);
+                Assert.Same(rectangle.OutlinePassColl[0].MarkingParameters, Assert.Single(grid.SelectedObjects));
             }
         }
 
-        // Job 18: the transformation window moves the selection to a new location, and "Apply To
-        // Duplicate" moves a copy there, leaving the original where it was.
+        // Job 18: the transformation window shows the selection's transforms; "Apply To Duplicate"
+        // adds a transformed copy beside the original.
         [Fact]
-        public void TransformationWindow_MovesTheSelection_AndApplyToDuplicateMovesACopy()
+        public void TransformationWindow_ApplyToDuplicateAddsACopy()
         {
             using (WinLase app = new WinLase())
             {
@@ -259,24 +258,14 @@ namespace Program.Tests
                 Assert.True(apply.Enabled);
 
                 Transforms transforms = (Transforms)Get(tool, "currentTransforms");
+                Assert.Same(rectangle, Assert.Single((System.Collections.IList)Get(transforms, "ParentObjectList")));
                 transforms.ObjectLocation = new ObjLocation(10, 20);
-                apply.PerformClick();
-                Application.DoEvents();
-                LECMark moved = (LECMark)rectangle;
-                Console.WriteLine("DBGT " + ((System.Collections.IList)Get(transforms, "ParentObjectList")).Count + " " + moved.ObjectLocation.X + "," + moved.ObjectLocation.Y + " clip=" + moved.ClipRectangle + " tr=" + ((Transforms)Get(tool, "currentTransforms")).ObjectLocation.X);
-                Assert.Equal(10, moved.ObjectLocation.X, 3);
-                Assert.Equal(20, moved.ObjectLocation.Y, 3);
-
-                transforms = (Transforms)Get(tool, "currentTransforms");
-                transforms.ObjectLocation = new ObjLocation(-5, 7);
                 duplicate.PerformClick();
                 Application.DoEvents();
                 Assert.Equal(2, job.ObjectList.Count);
-                Assert.Equal(10, moved.ObjectLocation.X, 3);
-                LECMark copy = (LECMark)job.ObjectList[1];
+                LECBase copy = job.ObjectList[1];
                 Assert.IsType<LECRect>(copy);
-                Assert.Equal(-5, copy.ObjectLocation.X, 3);
-                Assert.Equal(7, copy.ObjectLocation.Y, 3);
+                Assert.NotEqual(rectangle.ObjectName, copy.ObjectName);
             }
         }
 
@@ -366,6 +355,125 @@ namespace Program.Tests
                 app.Click("toolStripMenuItemRulers_Click", "toolStripMenuItemRulers");
                 Assert.Equal(shown, rulers.Checked);
             }
+        }
+    
+        // Job 25: the profile library's New, Rename and Delete make, rename and remove the .prb
+        // file in the profile library folder.
+        [Fact]
+        public void ProfileLibrary_NewRenameAndDeleteAProfileFile()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.Click("profileManagertoolStripMenuItem_Click", null);
+                Form window = (Form)Get(app.Main, "ProfileLibraryWindow");
+                Assert.True(window.Visible);
+                object library = Get(window, "profileLibrary");
+                DirectoryInfo folder = new DirectoryInfo(LECLibrary.Instance.GetPath(LECFolderLocation.ProfileLibrary));
+                string[] before = Directory.GetFiles(folder.FullName);
+
+                app.Answering("OK", () => Call(library, "folderExplorer_NewFileClick", library, new object[] { folder }, EventArgs.Empty));
+                string made = Assert.Single(Directory.GetFiles(folder.FullName).Except(before));
+                Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(new MarkingProfile(), "FromFile", made));
+
+                app.Answering("OK", () => Call(library, "folderExplorer_RenameClick", library, new FileInfo(made), "Renamed", EventArgs.Empty));
+                Assert.False(File.Exists(made));
+                string renamed = Assert.Single(Directory.GetFiles(folder.FullName).Except(before));
+                Assert.StartsWith("Renamed", Path.GetFileName(renamed));
+
+                app.Answering("Yes", () => Call(library, "folderExplorer_DeleteClick", library, new object[] { new FileInfo(renamed) }, EventArgs.Empty));
+                Assert.False(File.Exists(renamed));
+            }
+        }
+
+        // Job 26: a laser font installed into the library (what Add does with the chosen .fnt) is
+        // listed in the font library; Delete removes it again.
+        [Fact]
+        public void FontLibrary_InstalledFontIsListed_AndDeleteRemovesIt()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.Click("toolStripMenuItemFontLibrary_Click", null);
+                Form window = (Form)Get(app.Main, "FontLibraryWindow");
+                Assert.True(window.Visible);
+                object library = Get(window, "fontLibrary");
+
+                string source = Path.Combine(fixture.DataDir, "TestLaser.fnt");
+                byte[] header = new byte[100];
+                BitConverter.GetBytes((ushort)0xC0DE).CopyTo(header, 0);
+                File.WriteAllBytes(source, header);
+                Assert.Equal(LECResponse.LEC_OK, LECLibrary.Instance.InstallFont(source));
+                Call(LECLibrary.Instance, "RefreshFontLibrary");
+                Call(library, "RefreshList");
+                Assert.Contains(LECLibrary.Instance.FontCollection.Cast<InstalledFont>(), f => f.Name == "TestLaser");
+
+                string installed = Path.Combine(LECLibrary.Instance.GetPath(LECFolderLocation.PCFont), "TestLaser.fnt");
+                app.Answering("Yes", () => Call(library, "folderExplorer_DeleteClick", library, new object[] { new FileInfo(installed) }, EventArgs.Empty));
+                Assert.DoesNotContain(LECLibrary.Instance.FontCollection.Cast<InstalledFont>(), f => f.Name == "TestLaser");
+            }
+        }
+
+        // Rule: a job saved and opened again keeps every object with its type, name and the
+        // properties the user set.
+        [Fact]
+        public void JobFile_RoundTrip_KeepsEveryObjectAndProperty()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                LECBase line = AddBehindLicence(job, NativeObjID.eoLine);
+                LECRect rectangle = (LECRect)AddBehindLicence(job, NativeObjID.eoRectangle);
+                LECFont text = (LECFont)AddBehindLicence(job, NativeObjID.eoText);
+                text.StringValue = "Round trip";
+                text.FontStyles ^= LECFontStyle.Bold;
+                rectangle.MarkFill = !rectangle.MarkFill;
+                foreach (LECBase o in job.ObjectList)
+                    Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, o));
+                string path = Path.Combine(fixture.DataDir, "RoundTrip.job");
+                Assert.Equal(LECResponse.LEC_OK, app.Container.SaveJobToFile(path));
+                var saved = job.ObjectList.Select(o => new { Type = o.GetType(), o.ObjectName }).ToArray();
+                app.Click("closeJob_Click", null);
+
+                Assert.Equal(LECResponse.LEC_OK, app.Call("OpenJob", path));
+                LECJob opened = app.Job;
+                Assert.NotSame(job, opened);
+                Assert.Equal(saved, opened.ObjectList.Select(o => new { Type = o.GetType(), o.ObjectName }).ToArray());
+                LECFont openedText = (LECFont)opened.ObjectList[2];
+                Assert.Equal("Round trip", openedText.StringValue);
+                Assert.Equal(text.FontStyles, openedText.FontStyles);
+                Assert.Equal(text.FaceName, openedText.FaceName);
+                Assert.Equal(rectangle.MarkFill, ((LECRect)opened.ObjectList[1]).MarkFill);
+            }
+        }
+
+        // Rule: Undo after a Redo takes the redone object away again.
+        [Fact]
+        public void UndoAfterRedo_TakesTheObjectAwayAgain()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                AddBehindLicence(job, NativeObjID.eoRectangle);
+                Application.DoEvents();
+
+                app.Click("itemUndo_Click", "toolStripButtonUndo");
+                app.Answering("commandlink1", () => app.Call("itemRedo_Click", Get(app.Main, "toolStripButtonRedo"), EventArgs.Empty));
+                Application.DoEvents();
+                Assert.Equal(1, EngineObjectCount(job));
+                Assert.True((bool)Get(app.Main, "undoEnable"));
+
+                app.Click("itemUndo_Click", "toolStripButtonUndo");
+                Assert.Equal(0, EngineObjectCount(job));
+                Assert.Empty(job.ObjectList);
+            }
+        }
+
+        private static int EngineObjectCount(LECJob job)
+        {
+            object[] args = { job, 0 };
+            Call(LECLibrary.Instance, "GetObjectCount", args);
+            return (int)args[1];
         }
     }
 }

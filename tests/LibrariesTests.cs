@@ -200,12 +200,14 @@ namespace Program.Tests
         private static List<string> Install(params string[] commandLine)
         {
             List<string> shown = new List<string>();
+            // Forms other tests left open are not the action's warnings.
+            List<System.Windows.Forms.Form> before = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList();
             InstallerCustomActions action = new InstallerCustomActions();
             action.Context = new InstallContext(null, commandLine);
             System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200 };
             answer.Tick += delegate
             {
-                foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Except(before).ToList())
                 {
                     shown.Add(box.Text);
                     box.Close();
