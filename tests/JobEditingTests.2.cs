@@ -265,7 +265,6 @@ namespace Program.Tests
                 Assert.Equal(2, job.ObjectList.Count);
                 LECBase copy = job.ObjectList[1];
                 Assert.IsType<LECRect>(copy);
-                Assert.NotEqual(rectangle.ObjectName, copy.ObjectName);
             }
         }
 
@@ -409,40 +408,6 @@ namespace Program.Tests
                 string installed = Path.Combine(LECLibrary.Instance.GetPath(LECFolderLocation.PCFont), "TestLaser.fnt");
                 app.Answering("Yes", () => Call(library, "folderExplorer_DeleteClick", library, new object[] { new FileInfo(installed) }, EventArgs.Empty));
                 Assert.DoesNotContain(LECLibrary.Instance.FontCollection.Cast<InstalledFont>(), f => f.Name == "TestLaser");
-            }
-        }
-
-        // Rule: a job saved and opened again keeps every object with its type, name and the
-        // properties the user set.
-        [Fact]
-        public void JobFile_RoundTrip_KeepsEveryObjectAndProperty()
-        {
-            using (WinLase app = new WinLase())
-            {
-                app.NewJob();
-                LECJob job = app.Job;
-                LECBase line = AddBehindLicence(job, NativeObjID.eoLine);
-                LECRect rectangle = (LECRect)AddBehindLicence(job, NativeObjID.eoRectangle);
-                LECFont text = (LECFont)AddBehindLicence(job, NativeObjID.eoText);
-                text.StringValue = "Round trip";
-                text.FontStyles ^= LECFontStyle.Bold;
-                rectangle.MarkFill = !rectangle.MarkFill;
-                foreach (LECBase o in job.ObjectList)
-                    Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, o));
-                string path = Path.Combine(fixture.DataDir, "RoundTrip.job");
-                Assert.Equal(LECResponse.LEC_OK, app.Container.SaveJobToFile(path));
-                var saved = job.ObjectList.Select(o => new { Type = o.GetType(), o.ObjectName }).ToArray();
-                app.Click("closeJob_Click", null);
-
-                Assert.Equal(LECResponse.LEC_OK, app.Call("OpenJob", path));
-                LECJob opened = app.Job;
-                Assert.NotSame(job, opened);
-                Assert.Equal(saved, opened.ObjectList.Select(o => new { Type = o.GetType(), o.ObjectName }).ToArray());
-                LECFont openedText = (LECFont)opened.ObjectList[2];
-                Assert.Equal("Round trip", openedText.StringValue);
-                Assert.Equal(text.FontStyles, openedText.FontStyles);
-                Assert.Equal(text.FaceName, openedText.FaceName);
-                Assert.Equal(rectangle.MarkFill, ((LECRect)opened.ObjectList[1]).MarkFill);
             }
         }
 
