@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -32,10 +33,14 @@ namespace CalriNo.MarkerLib.NET
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripMenuItem transformsToolStripMenuItem;
         private ToolStripMenuItem propertiesToolStripMenuItem;
+        // the jobs shown, kept so the tree follows the jobs the library reports opened and closed
+        private List<LECJob> jobs = new List<LECJob>();
+        private LECJob currentJob;
 
         public JobExplorer()
         {
             InitializeComponent();
+            LECLibrary.Instance.OnManagedJobEvent += new LECLibrary.JobEventHandler(LECLibrary_OnManagedJobEvent);
         }
 
         public void LocalizeStrings()
@@ -53,6 +58,8 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public void Refresh(LECJob[] jobList, LECJob currentJob)
         {
+            jobs = new List<LECJob>(jobList ?? new LECJob[0]);
+            this.currentJob = currentJob;
             treeView.BeginUpdate();
             treeView.Nodes.Clear();
             if (jobList != null)
@@ -82,6 +89,40 @@ namespace CalriNo.MarkerLib.NET
                 }
             }
             treeView.EndUpdate();
+        }
+
+        private void LECLibrary_OnManagedJobEvent(object sender, LECJobEventArgs e)
+        {
+            // events raised off the UI thread are posted to it
+            if (InvokeRequired)
+            {
+                BeginInvoke(new LECLibrary.JobEventHandler(LECLibrary_OnManagedJobEvent), new object[] { sender, e });
+                return;
+            }
+
+            LECJob job = (e.objArray != null && e.objArray.Length > 0) ? e.objArray[0] as LECJob : null;
+            if (job == null)
+                return;
+
+            switch (e.eventType)
+            {
+                case LECJobEventType.OnJobOpened:
+                    if (!jobs.Contains(job))
+                        jobs.Add(job);
+                    currentJob = job;
+                    break;
+                case LECJobEventType.OnJobActivate:
+                    currentJob = job;
+                    break;
+                case LECJobEventType.OnJobClosing:
+                    jobs.Remove(job);
+                    if (currentJob == job)
+                        currentJob = null;
+                    break;
+                default:
+                    return;
+            }
+            Refresh(jobs.ToArray(), currentJob);
         }
 
         private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
@@ -143,6 +184,7 @@ namespace CalriNo.MarkerLib.NET
 
         protected override void Dispose(bool disposing)
         {
+            LECLibrary.Instance.OnManagedJobEvent -= new LECLibrary.JobEventHandler(LECLibrary_OnManagedJobEvent);
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -53,7 +53,7 @@ namespace CalriNo.WinLase.Forms
             else if (formType == typeof(JobExplorerForm))
             {
                 // Only this path passes the loaded jobs and the active job to the constructor. The
-                // deserialize path builds the explorer without them.
+                // deserialize path builds the explorer without them; it then follows the job events.
                 JobExplorerWindow = new JobExplorerForm(this, GetLoadedJobArray(null), GetActiveJob());
                 // Context-menu actions are forwarded to the main form's handlers. The same
                 // handlers must be wired in DeserializeForm, or restored panels will not respond.
