@@ -8,1110 +8,198 @@ using CalriNo.LocalizedStrings;
 namespace CalriNo.MarkerLib.NET
 {
 	/// <summary>
-	/// Provides a localized property descriptor for the MarkParametersCollection class
+	/// Provides a localized property descriptor for one item of a collection, as the
+	/// Globalized*CollectionPropertyDescriptor classes beside it do: the entry is read-only, named
+	/// "#index", and shows the item itself.
 	/// </summary>
-    public sealed class GlobalizedMarkParametersCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+    public abstract class GlobalizedCollectionItemPropertyDescriptor : System.ComponentModel.PropertyDescriptor
 	{
-		private MarkParametersCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
+		private readonly object collection;
+		private readonly Func<int, GlobalizedObject> item;
+		protected readonly int index = -1;
+		protected string localizedName = "";
 		private string localizedDescription = "";
 
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
+		protected GlobalizedCollectionItemPropertyDescriptor(object collection, int index, Func<int, GlobalizedObject> item)
+			: base("#" + index.ToString(), null)
+		{
+			this.collection = collection;
+			this.index = index;
+			this.item = item;
+		}
+
+		protected GlobalizedObject Item
+		{
+			get { return this.item(this.index); }
+		}
+
+		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
+		public override string Description
+		{
+			get
+			{
+				if (this.localizedDescription == "")
+				{
+					// The ".Comment" suffix makes the integer conversion throw, so the key text
+					// itself is used as the description.
+					string tmpCollection = this.Item.GetComponentName() + ".Comment";
+					string tmpDescription;
+					try
+					{
+						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
+					}
+					catch (Exception)
+					{
+						tmpDescription = tmpCollection;
+					}
+					this.localizedDescription = tmpDescription;
+				}
+				return this.localizedDescription;
+			}
+		}
+
+		// An empty attribute set is returned on each call, so no attributes apply to the entry.
+		public override System.ComponentModel.AttributeCollection Attributes
+		{
+			get { return new System.ComponentModel.AttributeCollection(null); }
+		}
+
+		public override bool CanResetValue(object component)
+		{
+			return true;
+		}
+
+		public override Type ComponentType
+		{
+			get { return this.collection.GetType(); }
+		}
+
+		// The component argument is ignored.
+		public override object GetValue(object component)
+		{
+			return this.Item;
+		}
+
+		// The entry is read-only, so the grid offers no editing; SetValue is empty in any case.
+		public override bool IsReadOnly
+		{
+			get { return true; }
+		}
+
+		public override string Name
+		{
+			get { return "#" + this.index.ToString(); }
+		}
+
+		public override Type PropertyType
+		{
+			get { return this.Item.GetType(); }
+		}
+
+		public override void ResetValue(object component)
+		{
+		}
+
+		public override bool ShouldSerializeValue(object component)
+		{
+			return false;
+		}
+
+		public override void SetValue(object component, object value)
+		{
+		}
+
+		// The label: the localized item type name followed by a 1-based number, looked up once.
+		protected string NumberedLabel(int stringId)
+		{
+			if (this.localizedName == "")
+				this.localizedName = LocStr.GetLocStr(stringId);
+			return this.localizedName + " " + (this.index + 1).ToString();
+		}
+	}
+
+	/// <summary>Provides a localized property descriptor for the MarkParametersCollection class</summary>
+    public sealed class GlobalizedMarkParametersCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
+	{
 		public GlobalizedMarkParametersCollectionPropertyDescriptor(MarkParametersCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { }
 
-		#region Override functions for MarkParametersCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
-		public override string DisplayName
-		{
-			get
-			{
-				// The item has no name of its own, so the label is the localized item type name
-				// followed by a 1-based number, looked up once and cached.
-				if (this.localizedName == "")
-				{
-					this.localizedName = LocStr.GetLocStr(3202);
-				}
-				return this.localizedName + " " + (this.index + 1).ToString();
-			}
-		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of MarkParametersCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedMarkParametersCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
+		public override string DisplayName { get { return NumberedLabel(3202); } }
 	}
 
-	/// <summary>
-	/// Provides a localized property descriptor for the JobSelectionCollection class
-	/// </summary>
-    internal sealed class GlobalizedJobSelectionCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	/// <summary>Provides a localized property descriptor for the JobSelectionCollection class</summary>
+    internal sealed class GlobalizedJobSelectionCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
 	{
-		private JobSelectionCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
-		private string localizedDescription = "";
-
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
 		public GlobalizedJobSelectionCollectionPropertyDescriptor(JobSelectionCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { }
 
-		#region Override functions for JobSelectionCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
-		public override string DisplayName
-		{
-			get
-			{
-				// The item has no name of its own, so the label is the localized item type name
-				// followed by a 1-based number, looked up once and cached.
-				if (this.localizedName == "")
-				{
-					this.localizedName = LocStr.GetLocStr(489);
-				}
-				return this.localizedName + " " + (this.index + 1).ToString();
-			}
-		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of JobSelectionCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedJobSelectionCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
+		public override string DisplayName { get { return NumberedLabel(489); } }
 	}
 
-	/// <summary>
-	/// Provides a localized property descriptor for the LensCollection class
-	/// </summary>
-    public sealed class GlobalizedLensCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	/// <summary>Provides a localized property descriptor for the LensCollection class</summary>
+    public sealed class GlobalizedLensCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
 	{
-		private LensCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
-		private string localizedDescription = "";
-
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
 		public GlobalizedLensCollectionPropertyDescriptor(LensCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { }
 
-		#region Override functions for LensCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
-		public override string DisplayName
-		{
-			get
-			{
-				// The item has no name of its own, so the label is the localized item type name
-				// followed by a 1-based number, looked up once and cached.
-				if (this.localizedName == "")
-				{
-					this.localizedName = LocStr.GetLocStr(3559);
-				}
-				return this.localizedName + " " + (this.index + 1).ToString();
-			}
-		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of LensCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedLensCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
+		public override string DisplayName { get { return NumberedLabel(3559); } }
 	}
 
-	/// <summary>
-	/// Provides a localized property descriptor for the OutlinePassCollection class
-	/// </summary>
-    public sealed class GlobalizedOutlinePassCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	/// <summary>Provides a localized property descriptor for the OutlinePassCollection class</summary>
+    public sealed class GlobalizedOutlinePassCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
 	{
-		private OutlinePassCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
-		private string localizedDescription = "";
+		private readonly OutlinePassCollection collection;
 
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
 		public GlobalizedOutlinePassCollectionPropertyDescriptor(OutlinePassCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { this.collection = collection; }
 
-		#region Override functions for OutlinePassCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
+		// Each pass has a name of its own: "n: Name", as the fill passes are shown.
 		public override string DisplayName
 		{
 			get
 			{
-				// The name is taken from the item on first use and then cached, so a later rename
-				// is not reflected.
 				if (this.localizedName == "")
-				{
 					this.localizedName = this.collection[this.index].Name;
-				}
-				// Shows a 1-based number, for example index 0 as "1: name".
 				return (this.index + 1).ToString() + ": " + this.localizedName;
 			}
 		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of OutlinePassCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedOutlinePassCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
 	}
 
-	/// <summary>
-	/// Provides a localized property descriptor for the ShiftCodeCollection class
-	/// </summary>
-    public sealed class GlobalizedShiftCodeCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	/// <summary>Provides a localized property descriptor for the ShiftCodeCollection class</summary>
+    public sealed class GlobalizedShiftCodeCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
 	{
-		private ShiftCodeCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
-		private string localizedDescription = "";
+		private readonly ShiftCodeCollection collection;
 
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
 		public GlobalizedShiftCodeCollectionPropertyDescriptor(ShiftCodeCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { this.collection = collection; }
 
-		#region Override functions for ShiftCodeCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
+		// Each shift code has a name of its own: "n: Name".
 		public override string DisplayName
 		{
 			get
 			{
-				// The name is taken from the item on first use and then cached, so a later rename
-				// is not reflected.
 				if (this.localizedName == "")
-				{
 					this.localizedName = this.collection[this.index].Name;
-				}
-				// Shows a 1-based number, for example index 0 as "1: name".
 				return (this.index + 1).ToString() + ": " + this.localizedName;
 			}
 		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of ShiftCodeCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedShiftCodeCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
 	}
 
-	/// <summary>
-	/// Provides a localized property descriptor for the NetworkShareCollection class
-	/// </summary>
-    internal sealed class GlobalizedNetworkShareCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	/// <summary>Provides a localized property descriptor for the NetworkShareCollection class</summary>
+    internal sealed class GlobalizedNetworkShareCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
 	{
-		private NetworkShareCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
-		private string localizedDescription = "";
-
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
 		public GlobalizedNetworkShareCollectionPropertyDescriptor(NetworkShareCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { }
 
-		#region Override functions for NetworkShareCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
-		public override string DisplayName
-		{
-			get
-			{
-				// The item has no name of its own, so the label is the localized item type name
-				// followed by a 1-based number, looked up once and cached.
-				if (this.localizedName == "")
-				{
-					this.localizedName = LocStr.GetLocStr(4291);
-				}
-				return this.localizedName + " " + (this.index + 1).ToString();
-			}
-		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of NetworkShareCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedNetworkShareCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
+		public override string DisplayName { get { return NumberedLabel(4291); } }
 	}
 
-	/// <summary>
-	/// Provides a localized property descriptor for the OutlineSettingsCollection class
-	/// </summary>
-    public sealed class GlobalizedOutlineSettingsCollectionPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	/// <summary>Provides a localized property descriptor for the OutlineSettingsCollection class</summary>
+    public sealed class GlobalizedOutlineSettingsCollectionPropertyDescriptor : GlobalizedCollectionItemPropertyDescriptor
 	{
-		private OutlineSettingsCollection collection;
-		internal List<Attribute> attributeList = new List<Attribute>();
-		private int index = -1;
-		private string localizedName = "";
-		private string localizedDescription = "";
-
-		#region Constructors
-        ///<summary>
-        /// Creates an instance of this class
-        ///</summary>
 		public GlobalizedOutlineSettingsCollectionPropertyDescriptor(OutlineSettingsCollection collection, int index)
-			: base("#" + index.ToString(), null)
-		{
-			this.collection = collection;
-			this.index = index;
-		}
-		#endregion
+			: base(collection, index, i => collection[i]) { }
 
-		#region Override functions for OutlineSettingsCollection objects
-		// Return the localized string that get displayed in the PropertyGrid 
-		public override string DisplayName
-		{
-			get
-			{
-				// The item has no name of its own, so the label is the localized item type name
-				// followed by a 1-based number, looked up once and cached.
-				if (this.localizedName == "")
-				{
-					this.localizedName = LocStr.GetLocStr(3531);
-				}
-				return this.localizedName + " " + (this.index + 1).ToString();
-			}
-		}
-		// Return the localized string that get displayed in the bottom portion of the PropertyGrid control
-		public override string Description
-		{
-			get
-			{
-				if (this.localizedDescription == "")
-				{
-					// The ".Comment" suffix makes the integer conversion throw, so the key text
-					// itself is used as the description.
-					string tmpCollection = this.collection[this.index].GetComponentName() + ".Comment";
-					string tmpDescription;
-					try
-					{
-						tmpDescription = LocStr.GetLocStr(System.Convert.ToInt32(tmpCollection));
-					}
-					catch (Exception)
-					{
-						tmpDescription = tmpCollection;
-					}
-					this.localizedDescription = tmpDescription;
-				}
-				return this.localizedDescription;
-			}
-		}
-		// List of attributes for attributing this sub-class of OutlineSettingsCollection
-		public override System.ComponentModel.AttributeCollection Attributes
-		{
-			get 
-			{
-				// An empty attribute set is returned on each call, so no attributes apply to the
-				// entry.
-				return new System.ComponentModel.AttributeCollection(null);
-			}
-		}
-		// Functions for collection
-        
-        ///<summary>
-        /// returns whether or not the value of this object can be resetted to default
-        ///</summary>
-		public override bool CanResetValue(object component)
-		{
-			return true;
-		}
-        ///<summary>
-        /// gets the Type of the component this GlobalizedOutlineSettingsCollectionPropertyDescriptor refers to
-        ///</summary>
-		public override Type ComponentType
-		{
-			get 
-			{
-				return this.collection.GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the value of the this object
-        ///</summary>
-		public override object GetValue(object component)
-		{
-			// The component argument is ignored. An index past the end of the collection throws
-			// here and in PropertyType.
-			return this.collection[this.index];
-		}
-		// Is the collection read only?
-		public override bool IsReadOnly
-		{
-			get 
-			{ 
-				// The entry is read-only, so the grid offers no editing; SetValue is empty in any
-				// case.
-				return true;
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the getting the index of this object
-        ///</summary>
-		public override string Name
-		{
-			get 
-			{
-				return "#" + this.index.ToString();
-			}
-		}
-
-        ///<summary>
-        /// overrides retrieving the Type of this object
-        ///</summary>
-		public override Type PropertyType
-		{
-			get 
-			{
-				return this.collection[index].GetType();
-			}
-		}
-
-        ///<summary>
-        /// overrides resetting the value of this object to default value
-        ///</summary>
-		public override void ResetValue(object component)
-		{
-		}
-
-        ///<summary>
-        /// override tying to set whether or not the value of this object should be serialized
-        ///</summary>
-		public override bool ShouldSerializeValue(object component)
-		{
-			return false;
-		}
-
-        ///<summary>
-        /// overrides setting the value for the the value of this object
-        ///</summary>
-		public override void SetValue(object component, object value)
-		{
-		}
-		#endregion
+		public override string DisplayName { get { return NumberedLabel(3531); } }
 	}
 }
