@@ -112,6 +112,12 @@ namespace Program.Tests
             api["SubnetMask"] = "255.0.0.0";
             api["DHCPMode"] = "StaticIP";
             api.Start();
+            // one exchange first: the stand-in's serving code is ready before the form's 1 s reads
+            using (TcpClient warm = new TcpClient("127.0.0.1", port))
+            {
+                new StreamWriter(warm.GetStream()) { AutoFlush = true }.WriteLine("GetLocalIP");
+                new StreamReader(warm.GetStream()).ReadLine();
+            }
             Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", port.ToString());
             DeviceConfiguratorForm form = new DeviceConfiguratorForm();
             try
