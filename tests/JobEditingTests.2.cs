@@ -355,6 +355,49 @@ namespace Program.Tests
                 Assert.Equal(shown, rulers.Checked);
             }
         }
+
+        // Job 24: the Layout toolbar's Pan and Zoom In set the job view's mouse mode; Zoom Out
+        // shrinks the view's zoom.
+        [Fact]
+        public void LayoutToolbar_PanAndZoomChangeTheJobView()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonPan");
+                Assert.Equal(MouseMode.Pan, app.Job.MousePointerMode);
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonZoomIn");
+                Assert.Equal(MouseMode.ZoomMouse, app.Job.MousePointerMode);
+                double zoom = app.Job.ZoomScaleFactor;
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonZoomOut");
+                Assert.True(app.Job.ZoomScaleFactor < zoom);
+            }
+        }
+
+        // Job 13, barcode check: a string with a character the code type does not allow is refused
+        // with a message naming it, and the barcode keeps its text and its type.
+        [Fact]
+        public void BarcodeString_WithACharacterTheCodeRefuses_IsNotTaken()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECBarcode barcode = (LECBarcode)AddBehindLicence(app.Job, NativeObjID.eoBarcode);
+                barcode.CodeType = BarcodeType.CODE39;
+                app.Answering("OK", () => barcode.StringValue = "AB-12");
+                Assert.Empty(app.Dialogs);
+                app.Answering("OK", () => barcode.StringValue = "AB#12");
+                Assert.Equal("AB-12", barcode.StringValue);
+                Assert.StartsWith("String error", Assert.Single(app.Dialogs));
+                app.Answering("OK", () => barcode.CodeType = BarcodeType.CODE9OF5);
+                Assert.Equal(BarcodeType.CODE39, barcode.CodeType);
+
+                // The text that message box shows names the character.
+                object[] args = { BarcodeType.CODE39, barcode.QRCodeEncodeModeType, barcode.Code39Encoding, barcode.Code128SubsetType, "AB#12", null };
+                Assert.Equal(LECResponse.LEC_BAD_CHARSET, Call(LECLibrary.Instance, "ValidateBarcodeString", args));
+                Assert.Contains(": #\r\n", (string)args[5]);
+            }
+        }
     
         // Job 25: the profile library's New, Rename and Delete make, rename and remove the .prb
         // file in the profile library folder.

@@ -11,6 +11,8 @@
  *  - it saves a job to the file SaveJobToFile names and loads it back (its own container, see
  *    job_save), steps Undo/Redo through the states the managed side set with SetJobProps;
  *  - it regenerates no geometry: the vectors set are the vectors (and display list) returned;
+ *  - it checks barcode strings against the character sets and lengths LECLibrary.GetBarcodeErrorText
+ *    states for each code type, and takes any string for the types those messages leave open;
  *  - it reports one simulated controller to detection, accepts connect, device props and execution,
  *    completing ExecuteObjects/ExecutePreview/ExecuteMotion by raising the job and device events the
  *    managed handlers (009 MarkExecution.cs, MotionManager.cs) wait for; the remote-API lines go over
@@ -56,6 +58,8 @@
 #define R_FILE_NOT_FOUND 121     /* FileNotFound */
 #define R_FILE_CREATION 122      /* FileCreationError */
 #define R_PATH_NOT_FOUND 124     /* PathNotFound */
+#define R_BAD_CHARSET 457        /* LEC_BAD_CHARSET: a barcode string character */
+#define R_BAD_MIN 459            /* LEC_BAD_MIN: a barcode string length */
 
 /* ---- LECJobEvents (006 Enums.cs, implicit numbering) ---- */
 #define JE_DEVICE_CONNECTING 1   /* je_DeviceConnecting: DeviceConnecting */
@@ -2769,10 +2773,53 @@ STUB_EXPORT int32_t ApplyLECObjectFormatting(uint64_t jobRef, uint64_t objRef)
     return o ? R_SUCCESS : j ? R_NO_OBJECT : R_NO_JOB;
 }
 
+/* ---- barcode strings: the rules LECLibrary.GetBarcodeErrorText states (BarcodeType, 006 EnumDefs.cs) ---- */
+#define BC_CODE39 8
+#define BC_CODABAR 9
+#define BC_CODE93 10
+#define BC_CODE39EXT 19
+#define BC_CODE9OF5 20
+#define BC_RSS14LIMITED 27
+
+/* 1 if the UTF-16 unit c may stand in a string of the type; types whose set the messages do not state take any */
+static int barcode_char_ok(int32_t codeType, uint16_t c)
+{
+    switch (codeType) {
+    case BC_CODE39:
+        return c < 128 && c && strchr("1234567890ABCDEFGHIJKLMNOPQRSTUVWXYZ-.*$/+%", c);
+    case BC_CODE93:
+        return c >= 32 && c <= 127;
+    case BC_CODE9OF5:
+    case BC_RSS14LIMITED:
+        return c >= '0' && c <= '9';
+    case BC_CODABAR:
+        return c < 128 && c && strchr("0123456789-$:/.+ABDC", c);
+    default:
+        return 1;
+    }
+}
+
+/* 1 if a string of n units has a length the type allows */
+static int barcode_length_ok(int32_t codeType, int32_t n)
+{
+    switch (codeType) {
+    case BC_CODE39:
+    case BC_CODABAR:
+    case BC_CODE93:
+    case BC_CODE9OF5:
+        return n >= 1 && n <= 100;
+    case BC_CODE39EXT:
+        return n >= 1 && n <= 2999;
+    case BC_RSS14LIMITED:
+        return n == 7 || n == 8 || n == 12 || n == 13;
+    default:
+        return 1;
+    }
+}
+
 STUB_EXPORT int32_t ValidateLECBarcodeString(const uint8_t *bytes, int32_t size, int32_t codeType, int32_t qrMode,
                                              int32_t code39Type, int32_t code128Subset, uint16_t *illegalChar)
 {
-    (void)codeType;
     (void)qrMode;
     (void)code39Type;
     (void)code128Subset;
@@ -2780,7 +2827,16 @@ STUB_EXPORT int32_t ValidateLECBarcodeString(const uint8_t *bytes, int32_t size,
         return R_BAD_ARG;
     if (illegalChar)
         *illegalChar = 0;
-    return R_SUCCESS;
+    int32_t n = size / 2;
+    for (int32_t i = 0; i < n; i++) {
+        uint16_t c = (uint16_t)(bytes[2 * i] | bytes[2 * i + 1] << 8);
+        if (!barcode_char_ok(codeType, c)) {
+            if (illegalChar)
+                *illegalChar = c;
+            return R_BAD_CHARSET;
+        }
+    }
+    return barcode_length_ok(codeType, n) ? R_SUCCESS : R_BAD_MIN;
 }
 
 /* ---- execution ---- */
