@@ -236,6 +236,7 @@ namespace Program.Tests
             // A job file for the host to name, saved from a job window.
             Form form;
             JobContainer container = NewJobContainer(out form);
+            form.Show(); // the job window takes the host's events through its window, as in the program
             string jobFile = Path.Combine(dir, "remote.job");
             Assert.Equal(LECResponse.LEC_OK, container.NewJob("remote.job"));
             Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(jobFile));
@@ -272,11 +273,22 @@ namespace Program.Tests
                     Assert.Equal(RemoteAPIEvent.NEW_FILE_WITH_PATH, e[1]);
                     Assert.Equal(jobFile, e[2]);
 
-                    // The job window's call (JobContainer.RemoteAPIAssignJob): the engine's job as a job of the library.
-                    object[] assign = { e[0], e[2], null };
-                    Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "RemoteAPIAssignJob", assign));
-                    Assert.Equal(jobFile, ((LECJob)assign[2]).FilePath);
+                    // The job window takes the engine's job (MainForm's call), then follows the host's save of it.
+                    Assert.Equal(LECResponse.LEC_OK, container.RemoteAPIAssignJob((ulong)e[0], (string)e[2]));
+                    Assert.Equal(jobFile, container.CurrentJob.FilePath);
                     ulong opened = (ulong)e[0];
+                    string savedFile = Path.Combine(dir, "saved.job");
+                    Assert.Equal("0", send("223," + savedFile));
+                    Assert.True(events.TryTake(out e, 5000));
+                    Assert.Equal(RemoteAPIEvent.api_job_save, e[1]);
+                    for (int i = 0; i < 100 && container.CurrentJob.FilePath != savedFile; i++) // the job window takes the engine event through its message loop
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal(savedFile, container.CurrentJob.FilePath);
+                    Assert.Equal("saved.job", container.CurrentJob.Name);
+                    Assert.True(File.Exists(savedFile));
 
                     Assert.Equal("0", send("225,Remote 2"));
                     Assert.True(events.TryTake(out e, 5000));
