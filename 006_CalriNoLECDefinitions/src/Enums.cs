@@ -176,20 +176,23 @@ namespace CalriNo.LECDefinitions
         BelvevoDefaults = 34, BinDirectory = 35, Coloring3D = 36, DOCUMENTSGLOBAL = 37, Default = 38,
         DisketteDrive_C = 40, ExternalStorage = 41,
         GREENLASER_CORRECTIONTABLES_FOLDER = 47,
-        Job = 49, JobDownloadFolder = 50, JobFile = 51, JobFolder = 52,
+        Job = 49, JobFile = 51,
         LASERDIRECTORY = 55, LCL_LASER_CONFIGURATION_FILE = 56, LCL_NOT_EXIST = 57, LECFOLDER_APP_LASERCFGS = 58,
         LECFOLDER_APP_MOTIONCFGS = 59, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_APP_VENDORTABLES = 61, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = FlashFont,
         LECFOLDER_DEVICE_JOBS = FlashJob, LECFOLDER_DEVICE_PROFILES = FlashProfile, LECFOLDER_DEVICE_SHARE_ROOT = 66, LECFOLDER_DEVICE_STORAGE_ROOT = 67, LECFOLDER_DEVICE_USB_JOBS = USBJob,
         LECFOLDER_DEVICE_USB_PROFILES = USBProfile, LECFOLDER_DEVICE_USB_STORAGE_ROOT = 70, LEC_CONTROLLER_PERM_FOLDER = 71, LEC_CONTROLLER_RAW_FOLDER = 72, LEC_CONTROLLER_USB_RAW_FOLDER = 73,
         LEC_FOLDER_DEVICE = 74, LEC_FOLDER_LASERS = 75, LEC_FOLDER_LENSES = 76, LEC_MARKER_FILES = 77, LEC_PERM_RAW_FOLDER = 78,
         LEC_USB_RAW_FOLDER = 79, LOC_NONE = 80, Laser = 81, LifeFileFolder = 83,
-        LifeFolder = 84, None = 86, PermanentStoreUser = 87,
-        RAMDIRECTORY = 89, Sierra = 90, TableDir = 91, USBPermStoreUser = 92,
+        LifeFolder = 84, None = 86,
+        RAMDIRECTORY = 89, Sierra = 90, TableDir = 91,
         WINDOWS = 94, eflFileList = 95, eflScriptFileList = 96, vendcorr = 97,
+        // MarkerLib.NET (009 DeviceFileManager, LECDeviceStorage) names of the device's stores and jobs folder:
+        PermanentStoreUser = LECFOLDER_DEVICE_STORAGE_ROOT, USBPermStoreUser = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
+        JobFolder = LECFOLDER_DEVICE_STORAGE_ROOT, JobDownloadFolder = LECFOLDER_DEVICE_JOBS,
         // CalriNo.MarkerLibrary (001) names:
         LEC_CFL_CONFIG = FlashConfig, LEC_USER_CONFIG = FlashJob, FTP_USER_CONFIG = FlashJob, USB_USER_CONFIG = USBJob, LEC_FONT_CONFIG = FlashFont,
         LEC_USER_PROFILE = FlashProfile, USB_USER_PROFILE = USBProfile, LEC_TARGET = LECFOLDER_DEVICE_STORAGE_ROOT, USB_TARGET = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
-        NET_TARGET = LECFOLDER_DEVICE_SHARE_ROOT, TEMP_MoAPPS_LOCATION = RAMTemp, USER_FTP_ROOT_LOCATION = USBRoot, PERM_STORAGE_LOCATION = PermanentStoreUser,
+        NET_TARGET = LECFOLDER_DEVICE_SHARE_ROOT, TEMP_MoAPPS_LOCATION = RAMTemp, USER_FTP_ROOT_LOCATION = USBRoot, PERM_STORAGE_LOCATION = 87,
         CAL_STORAGE_LOCATION = LEC_FOLDER_LENSES, REF_STORAGE_LOCATION = TableDir, STORE_SCAN_LOCATION = LEC_FOLDER_LASERS, STORE_CONTROL_LOCATION = LEC_CONTROLLER_PERM_FOLDER,
     }
 
@@ -882,9 +885,12 @@ namespace CalriNo.LECDefinitions
     public enum STLType
     {
         st_Flat, st_Plane, st_Cylinder, st_Sphere, st_Import, st_Bytes,
-        Analytical = 6, File = 7, FileFromMemory1 = 8, FileFromMemory2 = 9, InMarkspace = 10,
+        Analytical = 6, ScriptMemory = 17,
         None = st_Flat, Off = st_Flat, STL_NONE = st_Flat,
-        Projection = 13, STL_CAMERA = 14, STL_MAIN = 15, ScriptMemory = 17,
+        // MarkerLib.NET (009 ProjectionModelEditor, LECJob.ModelProjection, ProjectionModel.GetCStl) names of
+        // the plane over the marking area, of a model read from an STL file and of its bytes kept in the job:
+        Projection = st_Plane, STL_CAMERA = st_Plane, InMarkspace = st_Plane,
+        File = st_Import, STL_MAIN = st_Import, FileFromMemory1 = st_Import, FileFromMemory2 = st_Bytes,
     }
 
     /// <summary>
