@@ -173,6 +173,25 @@ namespace Program.Tests
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
+        /// <summary>
+        /// Loading a model opens the model viewer, which asks the licence for 3D first. Behind the check,
+        /// as OpenModelViewer goes on: the viewer in the split view's second panel and the scan head's
+        /// model for the job's lens.
+        /// </summary>
+        private Control OpenModelViewer()
+        {
+            Assert.Equal(LECResponse.lec_response_too_few_licenses, (LECResponse)Call(container, "LoadSTL"));
+            Control viewer = (Control)Activator.CreateInstance(typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.ModelViewer"), true);
+            viewer.Dock = DockStyle.Fill;
+            typeof(JobContainer).GetField("modelViewer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(container, viewer);
+            SplitContainer split = (SplitContainer)Field(container, "splitContainer");
+            split.Panel2.Controls.Add(viewer);
+            split.Panel2Collapsed = false;
+            container.SetThreeAxisDeflectionSystem();
+            container.SetModelViewerViewOptions();
+            return viewer;
+        }
+
         [Fact]
         public void ModelViewer_FThetaPlane_Builds3DCorrectionTable()
         {
@@ -182,19 +201,8 @@ namespace Program.Tests
             model.GridDimension = ProjectionGridDimension.pgd_65;
             model.STLSource = STLType.Projection;
 
-            // Loading the model opens the model viewer, which asks the licence for 3D first.
-            Assert.Equal(LECResponse.lec_response_too_few_licenses, (LECResponse)Call(container, "LoadSTL"));
-
-            // Behind the check, as OpenModelViewer goes on: the viewer in the split view's second
-            // panel, the scan head's model for the job's lens, then LoadSTL's plane loaded into it.
-            Control viewer = (Control)Activator.CreateInstance(typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.ModelViewer"), true);
-            viewer.Dock = DockStyle.Fill;
-            typeof(JobContainer).GetField("modelViewer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(container, viewer);
-            SplitContainer split = (SplitContainer)Field(container, "splitContainer");
-            split.Panel2.Controls.Add(viewer);
-            split.Panel2Collapsed = false;
-            container.SetThreeAxisDeflectionSystem();
-            container.SetModelViewerViewOptions();
+            // Behind the licence check, LoadSTL's plane loaded into the viewer.
+            Control viewer = OpenModelViewer();
             Assert.IsType<FThetaDeflectionSystemLib.CFThetaDeflectionSystem>(Field(container, "deflectionSystem"));
 
             object[] get = { null };
@@ -218,6 +226,32 @@ namespace Program.Tests
             Assert.InRange(at(0, 10).Y + at(64, 10).Y, -2, 2);
             Assert.Equal(at(0, 5).X, at(40, 5).X);
             Assert.Equal(at(5, 0).Y, at(5, 40).Y);
+        }
+    
+
+        [Fact]
+        public void ModelProjection_StlFile_LoadsTheModelFromTheFile()
+        {
+            // A 30 by 10 mm face rising from 0 to 5 mm, as ASCII STL.
+            string path = Path.Combine(dir, "ramp.stl");
+            File.WriteAllText(path, "solid ramp\n"
+                + "facet normal 0 0 1\nouter loop\nvertex -10 0 0\nvertex 20 0 0\nvertex 20 10 5\nendloop\nendfacet\n"
+                + "facet normal 0 0 1\nouter loop\nvertex -10 0 0\nvertex 20 10 5\nvertex -10 10 5\nendloop\nendfacet\n"
+                + "endsolid ramp\n", Encoding.ASCII);
+            container.CurrentJob.CurrentLens.LensFocusType = LensSystemType.FTheta;
+            OpenModelViewer();
+
+            // Job properties › ModelProjection, an STL file chosen in the model editor: the job loads
+            // it into the viewer and keeps its bytes and bounds (micrometres) in the projection model.
+            ProjectionModel model = (ProjectionModel)Activator.CreateInstance(typeof(ProjectionModel), true);
+            model.Name = "ramp";
+            model.FileName = path;
+            model.STLSource = STLType.STL_MAIN;
+            container.CurrentJob.ModelProjection = model;
+
+            Assert.Equal(File.ReadAllBytes(path), (byte[])Field(model, "modelBytes"));
+            Assert.Equal(new double[] { -10000, 20000, 0, 10000, 0, 5000 },
+                new[] { model.Left, model.Right, model.Front, model.Back, model.Bottom, model.Top }.Select(v => Math.Round(v, 6)));
         }
     }
 }

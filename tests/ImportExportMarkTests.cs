@@ -206,10 +206,10 @@ namespace Program.Tests
         public void Import_Bitmap_PixelsArriveInTheJob()
         {
             string path = Path.Combine(dir, "dots.png");
-            using (Bitmap b = new Bitmap(4, 4, PixelFormat.Format24bppRgb))
+            using (Bitmap b = new Bitmap(3, 3, PixelFormat.Format24bppRgb)) // rows padded to a stride of 4
             {
-                for (int y = 0; y < 4; y++)
-                    for (int x = 0; x < 4; x++)
+                for (int y = 0; y < 3; y++)
+                    for (int x = 0; x < 3; x++)
                         b.SetPixel(x, y, x == y ? Color.White : Color.Black);
                 b.SetResolution(96, 96);
                 b.Save(path, ImageFormat.Png);
@@ -235,9 +235,9 @@ namespace Program.Tests
                 object[] get = { job, added, null, Size.Empty };
                 Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("GetLECObjectPixels", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(LECLibrary.Instance, get));
-                Assert.Equal(new Size(4, 4), (Size)get[3]);
+                Assert.Equal(new Size(3, 3), (Size)get[3]);
                 // The diagonal is white (254 in the grey copy), the rest black, row by row from the top.
-                Assert.Equal(new byte[] { 254, 0, 0, 0, 0, 254, 0, 0, 0, 0, 254, 0, 0, 0, 0, 254 }, (byte[])get[2]);
+                Assert.Equal(new byte[] { 254, 0, 0, 0, 254, 0, 0, 0, 254 }, (byte[])get[2]);
             }
         }
 

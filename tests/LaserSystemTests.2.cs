@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using CalriNo.LECCommonLib;
@@ -218,6 +219,201 @@ namespace Program.Tests
             }
             finally
             {
+                ftp.Stop();
+            }
+        }
+
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo method = target.GetType().GetMethods(Private | BindingFlags.Public).First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            return method.Invoke(target, args);
+        }
+
+        /// <summary>
+        /// Runs what shows dialogs modally, answering them as the user does: the Device/Job Files
+        /// dialog gets the user's steps (and is closed if they leave it open); any other dialog is
+        /// noted and answered with the button named or labelled answer (else its last button). A step
+        /// that fails is thrown once the dialogs are gone.
+        /// </summary>
+        private static List<string> Answering(Action action, Action<DeviceFileManager> steps, string answer = "OK")
+        {
+            List<string> messages = new List<string>();
+            Exception failure = null;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Modal || !f.Visible)
+                        continue;
+                    DeviceFileManager manager = AllControls(f).OfType<DeviceFileManager>().FirstOrDefault();
+                    if (manager == null)
+                    {
+                        messages.Add(f.Text + ": " + string.Join(" | ", AllControls(f).Select(c => c.Text).ToArray()));
+                        Button button = AllControls(f).OfType<Button>().LastOrDefault(b => b.Name == answer || b.Text == answer) ?? AllControls(f).OfType<Button>().LastOrDefault();
+                        if (button != null)
+                            button.PerformClick();
+                        else
+                            f.Close();
+                    }
+                    else if (steps != null)
+                    {
+                        // the steps run from the dialog's message loop, so the ones they raise are answered here
+                        Action<DeviceFileManager> user = steps;
+                        steps = null;
+                        Form dialog = f;
+                        f.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            try
+                            {
+                                user(manager);
+                            }
+                            catch (Exception x)
+                            {
+                                failure = x;
+                            }
+                            dialog.Close();
+                        }));
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            if (failure != null)
+                throw new Exception("Device files dialog: " + failure.Message, failure);
+            return messages;
+        }
+
+        /// <summary>Opens a device combo box, picks the simulated controller and closes it.</summary>
+        private static void PickSimulator(ComboBox combo)
+        {
+            typeof(ComboBox).GetMethod("OnDropDown", Private).Invoke(combo, new object[] { EventArgs.Empty });
+            combo.SelectedItem = combo.Items.OfType<BaseDetectedDevice>().First(d => d.DeviceID == SimulatorID);
+            typeof(ComboBox).GetMethod("OnDropDownClosed", Private).Invoke(combo, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>The program's main window, shown (MainForm's constructor calls UserMsgUs.dll).</summary>
+        private Form WinLase()
+        {
+            dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
+            Form main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+            Answering(() => main.Show(), null);
+            Application.DoEvents();
+            return main;
+        }
+
+        /// <summary>
+        /// The controller's flash store with its Jobs folder, as DetectedDeviceEthernet's
+        /// BuildUserStorageObjects goes on behind its licence check (the refused licence builds none).
+        /// </summary>
+        private static LECDeviceStorage AddFlashStore(BaseDetectedDevice device)
+        {
+            Assert.Empty(device.UserStorageArray);
+            Type resources = typeof(LECLibrary).Assembly.GetType("CalriNo.MarkerLib.NET.Properties.Resources");
+            Func<string, System.Drawing.Bitmap> image = name => (System.Drawing.Bitmap)resources.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null);
+            LECDeviceStorage flash = new LECDeviceStorage(device, image("flash"), "Flash", "flash", LECFolderLocation.LECFOLDER_DEVICE_STORAGE_ROOT);
+            Field<List<LECDeviceFolders>>(flash, "userFolderList").Add(new LECDeviceFolders(device, image("devicefolder"), "Jobs", string.Empty, "folder", LECFolderLocation.LECFOLDER_DEVICE_JOBS));
+            Field<List<LECDeviceStorage>>(device, "userStorageList").Add(flash);
+            return flash;
+        }
+
+        /// <summary>A new job tab holding a line named Rule (added as LECJob.AddObject does behind the licence).</summary>
+        private static LECJob NewJobWithALine(Form main)
+        {
+            Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+            LECJob job = (LECJob)Call(main, "GetActiveJob");
+            object[] args = { job, NativeObjID.eoLine, null, null };
+            Assert.Equal(LECResponse.LEC_OK, Call(LECLibrary.Instance, "AddLECObject", args));
+            job.ObjectList.Add((LECBase)args[3]);
+            ((LECBase)args[3]).ObjectName = "Rule";
+            Assert.Equal(LECResponse.LEC_OK, Call(LECLibrary.Instance, "SetLECObjectProps", job, args[3]));
+            Assert.Equal(LECResponse.LEC_OK, Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition));
+            return job;
+        }
+
+        // Job 11: File > Save Job To Laser System...
+        [Fact]
+        public void SaveJobToLaserSystem_PutsTheActiveJobInTheControllersJobsFolder()
+        {
+            string store = Path.Combine(fixture.DataDir, "lsys2_save");
+            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(store);
+            BaseDetectedDevice device = Simulator();
+            LECDeviceStorage flash = AddFlashStore(device);
+            Form main = WinLase();
+            try
+            {
+                LECJob job = NewJobWithALine(main);
+                List<string> messages = Answering(() => Call(main, "toolStripMenuItemSaveToLaserSystem_Click", null, EventArgs.Empty), manager =>
+                {
+                    // the user picks the controller; its flash store is offered, the job's name filled in
+                    PickSimulator(Field<ComboBox>(manager, "comboBoxDeviceList"));
+                    Assert.Same(flash, Field<ComboBox>(manager, "comboBoxStorageLocation").SelectedItem);
+                    Assert.Equal(job.Name, Field<TextBox>(manager, "textBoxFileName").Text);
+                    Field<Button>(manager, "buttonOK").PerformClick();
+                });
+
+                Assert.Empty(messages);
+                Assert.True(File.Exists(Path.Combine(store, "jobs", job.Name)), job.Name);
+            }
+            finally
+            {
+                main.Dispose();
+                Field<List<LECDeviceStorage>>(device, "userStorageList").Remove(flash);
+                ftp.Stop();
+            }
+        }
+
+        // Job 10: File > Open Job From Laser System...
+        [Fact]
+        public void OpenJobFromLaserSystem_OpensThePickedControllerJobInATab()
+        {
+            string store = Path.Combine(fixture.DataDir, "lsys2_open");
+            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(store);
+            BaseDetectedDevice device = Simulator();
+            LECDeviceStorage flash = AddFlashStore(device);
+            Form main = WinLase();
+            try
+            {
+                // a job with a line in the controller's Jobs folder
+                NewJobWithALine(main);
+                JobContainer container = (JobContainer)Call(Call(main, "GetActiveJobForm"), "get_JobContainerControl");
+                string saved = Path.Combine(fixture.DataDir, "Part.job");
+                Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(saved));
+                Answering(() => Call(main, "closeJob_Click", null, EventArgs.Empty), null);
+                Directory.CreateDirectory(Path.Combine(store, "jobs"));
+                File.Copy(saved, Path.Combine(store, "jobs", "Part.job"));
+
+                List<string> messages = Answering(() => Call(main, "toolStripMenuItemOpenFromLaserSystem_Click", null, EventArgs.Empty), manager =>
+                {
+                    // the user picks the controller and, in its Jobs folder, the job
+                    PickSimulator(Field<ComboBox>(manager, "comboBoxDeviceList"));
+                    ListView files = Field<ListView>(Field<DeviceBrowser>(manager, "deviceBrowser"), "listView");
+                    Assert.Equal(new[] { "Part.job" }, files.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                    files.Items[0].Selected = true;
+                    Field<Button>(manager, "buttonOK").PerformClick();
+                }, "commandlink0");
+
+                // its line reaches the program, where the refused licence asks to remove it (the user
+                // does); the job opens in a tab
+                Assert.Contains("Rule", Assert.Single(messages));
+                Assert.Single((Array)Call(main, "GetJobFormArray"));
+                Assert.Equal("Part.job", ((LECJob)Call(main, "GetActiveJob")).Name);
+            }
+            finally
+            {
+                main.Dispose();
+                Field<List<LECDeviceStorage>>(device, "userStorageList").Remove(flash);
                 ftp.Stop();
             }
         }

@@ -223,7 +223,7 @@ namespace CalriNo.LECDefinitions
     public enum ConnectionStatus
     {
         Status_Available = 0x000,   
-        ADVERT_NUL = Status_Available,
+        ADVERT_NUL = Status_Available, Ready = Status_Available,
         Status_StreamClient = 0x001,
         CONTROLLED = Status_StreamClient, InUseByMe = Status_StreamClient,
         Status_ConnectedHere = 0x002,
@@ -246,7 +246,7 @@ namespace CalriNo.LECDefinitions
         Status_Aborting = 0x2000,
         Alarmed = 8193, ConnectionHasError = 8194, DeviceHasError = 8195, DeviceIsReleasing = 8196, Idle = 8197,
         InBrowse = 8198, InStandBy = 8199, LocalIO = 8200, LocalIOLoad = 8201, NONE = 8202,
-        NoHardware = 8203, NotSupported = 8204, PlatformIsRunning = 8205, Ready = 8206, Reconnecting = 8207,
+        NoHardware = 8203, NotSupported = 8204, PlatformIsRunning = 8205, Reconnecting = 8207,
         RunningApplication = 8208, STATUS_BUSY = 8209, STATUS_CONNECTED = Status_ConnectedHere, STATUS_NONE = Status_Available, STATUS_UPDATING_FIRMWARE = 8212,
         STATUS_UPDATING_STATUSDATA = 8213, Tasking = 8214, ViewingFile = 8215, WrongSysConfig = 8216, _disconnected = 8217,
         _idle = 8218, eConnected = 8219,

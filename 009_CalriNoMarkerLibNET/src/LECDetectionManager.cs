@@ -73,7 +73,7 @@ namespace CalriNo.MarkerLib.NET
 		}
 
 		/// <summary>
-		/// A device can take a job when it is free or only alarmed (the test DeviceFileManager makes);
+		/// A device can take a job when it is free (Ready) or only alarmed (the test DeviceFileManager makes);
 		/// a null device never can.
 		/// </summary>
 		public bool DeviceAvailable(BaseDetectedDevice device)
@@ -83,7 +83,6 @@ namespace CalriNo.MarkerLib.NET
 
 			switch (device.StateCode)
 			{
-				case ConnectionStatus.Status_Available:
 				case ConnectionStatus.Ready:
 				case ConnectionStatus.Alarmed:
 					return true;

@@ -36,6 +36,7 @@
 #include <pthread.h>
 #include <strings.h>
 #include <sys/socket.h>
+#include <sys/statvfs.h>
 #include <time.h>
 #include <unistd.h>
 
@@ -1049,6 +1050,17 @@ static void sim_adapter(char *name, size_t nameCap, char *ip, char *mask)
     freeifaddrs(list);
 }
 
+/* The controller's free permanent (flash) storage in bytes, as its broadcast reports it: here the free
+ * space of the file system holding the engine's data folder, at most what the 32-bit field holds. */
+static uint32_t sim_free_perm(void)
+{
+    struct statvfs fs;
+    if (statvfs(baseDir, &fs) != 0)
+        return 0;
+    unsigned long long bytes = (unsigned long long)fs.f_bavail * fs.f_frsize;
+    return bytes > 0xFFFFFFFFull ? 0xFFFFFFFFu : (uint32_t)bytes;
+}
+
 /* The device record BaseDetectedDevice/DetectedDeviceEthernet.FromBytes read: an Ethernet device's
  * ID is its MAC address, and the adapter it is seen on groups it in the device tree. */
 static uint8_t *sim_record(int32_t *size)
@@ -1073,9 +1085,10 @@ static uint8_t *sim_record(int32_t *size)
     int n = rec_parse(strRec, recSize, type, &p);
     uint8_t *r = NULL;
     if (n >= 0) {
-        RecProp *q = calloc((size_t)n + 2, sizeof *q);
+        RecProp *q = calloc((size_t)n + 3, sizeof *q);
         if (q) {
             int32_t model = SIM_MODEL, state = sim.connected ? STATUS_CONNECTED_HERE : STATUS_AVAILABLE;
+            uint32_t freePerm = sim_free_perm();
             memcpy(q, p, sizeof(RecProp) * (size_t)n);
             strcpy(q[n].propName, "DeviceModel");
             q[n].data = (uint8_t *)&model;
@@ -1083,7 +1096,10 @@ static uint8_t *sim_record(int32_t *size)
             strcpy(q[n + 1].propName, "StateCode");
             q[n + 1].data = (uint8_t *)&state;
             q[n + 1].size = 4;
-            r = rec_build(type, q, n + 2, size);
+            strcpy(q[n + 2].propName, "FreePermStorage");
+            q[n + 2].data = (uint8_t *)&freePerm;
+            q[n + 2].size = 4;
+            r = rec_build(type, q, n + 3, size);
             free(q);
         }
     }
@@ -2750,14 +2766,16 @@ STUB_EXPORT int32_t GetLECObjectPixels(uint64_t jobRef, uint64_t objRef, uint8_t
         UNLOCK();
         return j ? R_NO_OBJECT : R_NO_JOB;
     }
-    int32_t w = o->stride > 0 ? o->stride : o->width, h = o->height;
-    if (!o->pixelsSize || w <= 0 || h <= 0) {
+    /* rows go back packed, width bytes each (objutils.SetPixelData), without the stride's padding */
+    int32_t w = o->width, h = o->height, stride = o->stride >= o->width ? o->stride : o->width;
+    if (o->pixelsSize < w || w <= 0 || h <= 0) {
         w = h = 0;
-    } else if ((int64_t)w * h > o->pixelsSize) {
-        h = o->pixelsSize / w;
+    } else if ((int64_t)stride * (h - 1) + w > o->pixelsSize) {
+        h = (o->pixelsSize - w) / stride + 1;
     }
     if (pixels && (int64_t)*width * *height >= (int64_t)w * h && w * h > 0)
-        memcpy(pixels, o->pixels, (size_t)w * (size_t)h);
+        for (int32_t y = 0; y < h; y++)
+            memcpy(pixels + (size_t)y * w, o->pixels + (size_t)y * stride, (size_t)w);
     *width = w;
     *height = h;
     UNLOCK();
