@@ -5,4 +5,7 @@ cd "$(dirname "$0")"
 if [ -f stubs/native/Makefile ]; then make -C stubs/native; fi
 dotnet build Program.sln -c Debug
 export MONO_IOMAP=all
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/bin/Debug/net48/Program.Tests.dll
+runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+# The tests start from a user with no settings or saved layout yet, and the program from its own
+# output folder (no shadow copy), as on a first start.
+HOME="$(mktemp -d)" xvfb-run -a mono "$runner" tests/bin/Debug/net48/Program.Tests.dll -noshadow

@@ -54,7 +54,7 @@ namespace Program.Tests
         /// (and noting) any modal dialog it raises: InitializeMainForm shows what it catches in a
         /// message box, and a close or open may ask too. The form is disposed at the end.
         /// </summary>
-        private static void WithMainForm(string output, List<string> dialogs, Action<Form> test)
+        private static void WithMainForm(List<string> dialogs, Action<Form> test)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 200;
@@ -71,14 +71,6 @@ namespace Program.Tests
             try
             {
                 main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
-                // The runner shadow-copies the program away from its factory layout, which MainForm_Load
-                // copies to the user's layout on first start; here the test does that copy.
-                string layout = (string)Field(main, "userDockFormsLayoutFullPath");
-                if (!File.Exists(layout))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(layout));
-                    File.Copy(Path.Combine(output, "dockforms.config"), layout);
-                }
                 main.Show();
                 Application.DoEvents();
                 test(main);
@@ -99,7 +91,7 @@ namespace Program.Tests
         public void MainForm_Loads_WithItsMenusAndDockedWindows_Unlicensed_AndLicenceGatedItemsHidden()
         {
             List<string> dialogs = new List<string>();
-            WithMainForm(fixture.Output, dialogs, main =>
+            WithMainForm(dialogs, main =>
             {
                 Assert.Empty(dialogs);
                 Assert.EndsWith("UNLICENSED", main.Text);
@@ -128,7 +120,7 @@ namespace Program.Tests
         public void JobFileOnTheCommandLine_OpensInAJobTab()
         {
             List<string> dialogs = new List<string>();
-            WithMainForm(fixture.Output, dialogs, main =>
+            WithMainForm(dialogs, main =>
             {
                 string path = Path.Combine(fixture.DataDir, "CommandLine.wlj");
                 Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
@@ -150,6 +142,31 @@ namespace Program.Tests
                 jobForm = JobTabs(main).Single();
                 Assert.Equal("CommandLine_wlj.job", ((WeifenLuo.WinFormsUI.Docking.DockContent)jobForm).TabText);
                 Assert.Empty(dialogs);
+            });
+        }
+
+        // A click on another job tab (the tab strip sets its pane's ActiveContent) makes that job the
+        // active one (JobForm's ActiveDocumentChanged handler, ActivateJob): bold in the Job Explorer,
+        // shown in the Properties window, and the job MainForm's commands act on.
+        [Fact]
+        public void ClickOnAnotherJobTab_ActivatesItsJob()
+        {
+            List<string> dialogs = new List<string>();
+            WithMainForm(dialogs, main =>
+            {
+                Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+                Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+                WeifenLuo.WinFormsUI.Docking.DockContent first = (WeifenLuo.WinFormsUI.Docking.DockContent)JobTabs(main)[0];
+                LECJob job = ((JobContainer)first.GetType().GetProperty("JobContainerControl", Members).GetValue(first, null)).CurrentJob;
+
+                first.Pane.ActiveContent = first;
+                Application.DoEvents();
+
+                Assert.Same(job, Call(main, "GetActiveJob"));
+                Assert.Same(job, LECLibrary.Instance.LastSelectedObjects[0]);
+                object explorer = main.GetType().GetProperty("JobExplorerWindow", Members).GetValue(main, null);
+                TreeView tree = (TreeView)Field(Field(explorer, "jobExplorer"), "treeView");
+                Assert.Same(job, tree.Nodes.Cast<TreeNode>().Single(n => n.NodeFont != null && n.NodeFont.Bold).Tag);
             });
         }
     }
