@@ -1791,6 +1791,7 @@ namespace CalriNo.MarkerLib.NET
         {
             using (BitmapBuilderForm form = new BitmapBuilderForm())
             {
+                form.Initialize();
                 form.ShowDialog();
             }
         }

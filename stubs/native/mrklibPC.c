@@ -6,7 +6,8 @@
  *  - it keeps the nine callbacks InitializeMarkerLibrary registers and calls them with the same
  *    signatures as the delegates in 004 LECLibrary.cs (platform calling convention, LPWStr as UTF-16);
  *  - it keeps jobs, objects and config/font records with the bytes the managed side sets and hands
- *    them back; a record never set reads as an object header with no properties (the layout of
+ *    them back (job 0 is the default job each new job starts from); a record never set reads as an
+ *    object header with no properties (the layout of
  *    008 LECJobFileHeader.cs), so LECJob/LECBase/BaseConfiguration.FromBytes apply their defaults;
  *  - it saves a job to the file SaveJobToFile names and loads it back (its own container, see
  *    job_save), steps Undo/Redo through the states the managed side set with SetJobProps;
@@ -640,12 +641,14 @@ static int state_eq(const State *a, const State *b)
     return 1;
 }
 
+static Job *default_job(void);
+
 static Job *job_find(uint64_t ref)
 {
     for (Job *j = jobs; j; j = j->next)
         if (j->ref == ref)
             return j;
-    return NULL;
+    return ref == 0 ? default_job() : NULL;    /* job 0: the default job (Options > Job Defaults) */
 }
 
 static Job *job_new(void)
@@ -2130,6 +2133,31 @@ static uint8_t *empty_job_record(int32_t *size)
     return rec_build("CalriNo.LECJob", NULL, 0, size);
 }
 
+/* The default job: its properties, kept in DefaultJob.rec beside the settings, are the ones each new
+ * job starts with. */
+static void default_job_path(char *out, size_t cap)
+{
+    snprintf(out, cap, "%s/DefaultJob.rec", baseDir);
+}
+
+static Job *default_job(void)
+{
+    Job *j = calloc(1, sizeof *j);
+    if (!j)
+        return NULL;
+    char path[2200];
+    size_t size = 0;
+    default_job_path(path, sizeof path);
+    j->cur.props = read_file(path, &size);
+    j->cur.propsSize = j->cur.props ? (int32_t)size : 0;
+    if (!j->cur.props)
+        j->cur.props = empty_job_record(&j->cur.propsSize);
+    state_copy(&j->committed, &j->cur);
+    j->next = jobs;
+    jobs = j;
+    return j;
+}
+
 STUB_EXPORT int32_t NewJob(const wchar16 *jobName, uint64_t *jobRef)
 {
     (void)jobName;
@@ -2141,7 +2169,11 @@ STUB_EXPORT int32_t NewJob(const wchar16 *jobName, uint64_t *jobRef)
         UNLOCK();
         return R_OUT_OF_MEMORY;
     }
-    j->cur.props = empty_job_record(&j->cur.propsSize);
+    Job *d = job_find(0);
+    j->cur.props = d ? mem_dup(d->cur.props, (size_t)d->cur.propsSize) : NULL;
+    j->cur.propsSize = j->cur.props ? d->cur.propsSize : 0;
+    if (!j->cur.props)
+        j->cur.props = empty_job_record(&j->cur.propsSize);
     state_copy(&j->committed, &j->cur);
     *jobRef = j->ref;
     UNLOCK();
@@ -2408,6 +2440,16 @@ STUB_EXPORT int32_t SetJobProps(uint64_t jobRef, const uint8_t *bytes, int32_t s
         free(j->cur.props);
         j->cur.props = p;
         j->cur.propsSize = size;
+        if (jobRef == 0) {              /* the default job is kept for the next runs */
+            char path[2200];
+            default_job_path(path, sizeof path);
+            mkdirs(baseDir);
+            FILE *f = fopen(path, "wb");
+            if (f) {
+                fwrite(p, 1, (size_t)size, f);
+                fclose(f);
+            }
+        }
     }
     int record = action != URS_NONE && action != URS_ZOOM && action != URS_PAN && action != URS_SAVEDEFAULTS &&
                  action != URS_FORCEEVENT && !state_eq(&j->cur, &j->committed);
