@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET;
 using Xunit;
+using static Program.Tests.JobEditingTests;
 
 namespace Program.Tests
 {
@@ -30,38 +31,6 @@ namespace Program.Tests
             this.fixture = fixture;
             if (Environment.OSVersion.Platform == PlatformID.Unix)
                 dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
-        }
-
-        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            MethodInfo method = target.GetType().GetMethods(Members)
-                .First(m => m.Name == name && m.GetParameters().Length == args.Length
-                    && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
-            try
-            {
-                return method.Invoke(target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
-        }
-
-        private static object Get(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, Members | BindingFlags.DeclaredOnly);
-                if (field != null)
-                    return field.GetValue(target);
-                PropertyInfo property = type.GetProperty(name, Members | BindingFlags.DeclaredOnly);
-                if (property != null)
-                    return property.GetValue(target, null);
-            }
-            throw new MissingMemberException(target.GetType().Name, name);
         }
 
         private static IEnumerable<Control> All(Control c)
@@ -89,7 +58,7 @@ namespace Program.Tests
 
             public object Call(string name, params object[] args)
             {
-                return JobEditing2Tests.Call(Main, name, args);
+                return JobEditingTests.Call(Main, name, args);
             }
 
             public void Click(string handler, string item)
@@ -150,30 +119,6 @@ namespace Program.Tests
                 Main.Dispose();
                 Application.DoEvents();
             }
-        }
-
-        /// <summary>
-        /// What LECJob.AddObject does once the licence allows the type, then the job update
-        /// JobContainer.Add makes (as JobEditingTests adds behind the licence).
-        /// </summary>
-        private static LECBase AddBehindLicence(LECJob job, NativeObjID id)
-        {
-            object[] args = { job, id, null, null };
-            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args));
-            LECBase added = (LECBase)args[3];
-            job.ObjectList.Add(added);
-            Call(job, "SelectObjects", new object[] { new object[] { added } });
-            if (added is LECMark)
-            {
-                EventInfo transform = typeof(LECBase).GetEvent("OnApplyTransform", Members);
-                transform.GetAddMethod(true).Invoke(added, new object[] { Delegate.CreateDelegate(transform.EventHandlerType, job, "OnObjectApplyTransform") });
-            }
-            added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
-            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
-            job.Dirty = true;
-            Call(LECLibrary.Instance, "PropertyInspectorBrowseObjects", job, new object[] { added });
-            Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition));
-            return added;
         }
 
         private static void Select(LECJob job, params LECBase[] objects)

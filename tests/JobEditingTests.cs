@@ -36,7 +36,7 @@ namespace Program.Tests
 
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-        private static object Call(object target, string name, params object[] args)
+        internal static object Call(object target, string name, params object[] args)
         {
             MethodInfo method = target.GetType().GetMethods(Members)
                 .First(m => m.Name == name && m.GetParameters().Length == args.Length
@@ -52,7 +52,7 @@ namespace Program.Tests
             }
         }
 
-        private static object Get(object target, string name)
+        internal static object Get(object target, string name)
         {
             Type type = target.GetType();
             while (type != null)
@@ -211,15 +211,21 @@ namespace Program.Tests
 
         /// <summary>
         /// What LECJob.AddObject does once the licence allows the type (LECLibrary.AddLECObject, the
-        /// job's list, selection, a name, the job dirty, the properties browsing it), then the job update JobContainer.Add makes.
+        /// job's list, selection, a name, the job dirty, its transforms reaching the job, the properties
+        /// browsing it), then the job update JobContainer.Add makes.
         /// </summary>
-        private static LECBase AddBehindLicence(LECJob job, NativeObjID id)
+        internal static LECBase AddBehindLicence(LECJob job, NativeObjID id)
         {
             object[] args = { job, id, null, null };
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args));
             LECBase added = (LECBase)args[3];
             job.ObjectList.Add(added);
             Call(job, "SelectObjects", new object[] { new object[] { added } });
+            if (added is LECMark)
+            {
+                EventInfo transform = typeof(LECBase).GetEvent("OnApplyTransform", Members);
+                transform.GetAddMethod(true).Invoke(added, new object[] { Delegate.CreateDelegate(transform.EventHandlerType, job, "OnObjectApplyTransform") });
+            }
             added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
             job.Dirty = true;
