@@ -35,13 +35,18 @@ namespace CalriNo.MarkerLib.NET
             }
 
             dtp = new DateTimePicker();
-            dtp.Format = DateTimePickerFormat.Time;
-            dtp.ShowUpDown = true;
+            SetFormat(dtp);
             dtp.Value = (DateTime)value;
 
             edSvc.DropDownControl(dtp);
 
             return dtp.Value;
+        }
+
+        protected virtual void SetFormat(DateTimePicker picker)
+        {
+            picker.Format = DateTimePickerFormat.Time;
+            picker.ShowUpDown = true;
         }
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
@@ -54,42 +59,11 @@ namespace CalriNo.MarkerLib.NET
     /// Drop-down editor for the device date. DeviceDateConverter only displays the value, so the
     /// date is set here. The time of day of the value is kept.
     /// </summary>
-    public class DeviceDateEditor : UITypeEditor
+    public class DeviceDateEditor : DeviceTimeEditor
     {
-        private IWindowsFormsEditorService edSvc;
-        private DateTimePicker dtp;
-
-        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        protected override void SetFormat(DateTimePicker picker)
         {
-            if(context == null || context.Instance == null || provider == null)
-            {
-                return value;
-            }
-
-            if(!(value is DateTime))
-            {
-                return value;
-            }
-
-            edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-
-            if(edSvc == null)
-            {
-                return value;
-            }
-
-            dtp = new DateTimePicker();
-            dtp.Format = DateTimePickerFormat.Short;
-            dtp.Value = (DateTime)value;
-
-            edSvc.DropDownControl(dtp);
-
-            return dtp.Value;
-        }
-
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.DropDown;
+            picker.Format = DateTimePickerFormat.Short;
         }
     }
 }
