@@ -14,8 +14,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The configuration library manager, the job defaults and the Bitmap Builder (jobs 43, 45 and 48
-    /// of plan/jobs.md), run from their handlers with each modal dialog answered as the user would.
+    /// The configuration library manager, the job defaults and the Bitmap Builder, run from their handlers with each modal dialog answered as the user would.
     /// </summary>
     [Collection("LECLibrary")]
     public class ConfigLibraryTests : IDisposable

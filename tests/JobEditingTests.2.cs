@@ -12,7 +12,7 @@ using static Program.Tests.JobEditingTests;
 namespace Program.Tests
 {
     /// <summary>
-    /// The rest of the job-editing jobs of plan/jobs.md (12, 17, 18, 21-26) and the rules on their
+    /// The rest of the job-editing jobs and the rules on their
     /// paths, from the program's own MainForm as JobEditingTests makes it: each test invokes the
     /// menu, toolbar or window handler (or, behind the refused licence, the call it makes) and
     /// checks what the user would see.
@@ -396,36 +396,6 @@ namespace Program.Tests
                 app.Answering("Yes", () => Call(library, "folderExplorer_DeleteClick", library, new object[] { new FileInfo(installed) }, EventArgs.Empty));
                 Assert.DoesNotContain(LECLibrary.Instance.FontCollection.Cast<InstalledFont>(), f => f.Name == "TestLaser");
             }
-        }
-
-        // Rule: Undo after a Redo takes the redone object away again.
-        [Fact]
-        public void UndoAfterRedo_TakesTheObjectAwayAgain()
-        {
-            using (WinLase app = new WinLase())
-            {
-                app.NewJob();
-                LECJob job = app.Job;
-                AddBehindLicence(job, NativeObjID.eoRectangle);
-                Application.DoEvents();
-
-                app.Click("itemUndo_Click", "toolStripButtonUndo");
-                app.Answering("commandlink1", () => app.Call("itemRedo_Click", Get(app.Main, "toolStripButtonRedo"), EventArgs.Empty));
-                Application.DoEvents();
-                Assert.Equal(1, EngineObjectCount(job));
-                Assert.True((bool)Get(app.Main, "undoEnable"));
-
-                app.Click("itemUndo_Click", "toolStripButtonUndo");
-                Assert.Equal(0, EngineObjectCount(job));
-                Assert.Empty(job.ObjectList);
-            }
-        }
-
-        private static int EngineObjectCount(LECJob job)
-        {
-            object[] args = { job, 0 };
-            Call(LECLibrary.Instance, "GetObjectCount", args);
-            return (int)args[1];
         }
     }
 }

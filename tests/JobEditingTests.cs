@@ -12,7 +12,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Job files and editing from the program's own MainForm (jobs 5-9, 13-16, 19-20 of plan/jobs.md): each
+    /// Job files and editing from the program's own MainForm: each
     /// test makes the MainForm the program runs, invokes the menu or toolbar handler (or, where the
     /// refused licence stops the handler, the JobContainer/LECJob call it makes) and checks what the
     /// user would see: the job tab, the objects in the job, the file on disk.
@@ -407,7 +407,7 @@ namespace Program.Tests
         }
 
         // Job 19: Edit > Undo takes the added object away, Edit > Redo brings it back to the engine's
-        // job (where the refused licence then asks to remove it: cancelled here).
+        // job (where the refused licence then asks to remove it: cancelled here), Undo again takes it away.
         [Fact]
         public void UndoAndRedo_TakeTheAddedObjectAwayAndBack()
         {
@@ -430,6 +430,12 @@ namespace Program.Tests
                 Call(LECLibrary.Instance, "GetObjectCount", countArgs);
                 count = (int)countArgs[1];
                 Assert.Equal(1, count);
+
+                // Undo after the Redo takes the redone object away again.
+                app.Click("itemUndo_Click", "toolStripButtonUndo");
+                Call(LECLibrary.Instance, "GetObjectCount", countArgs);
+                Assert.Equal(0, (int)countArgs[1]);
+                Assert.Empty(tab.Job.ObjectList);
             }
         }
 

@@ -11,7 +11,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// A job file round trip (jobs 5, 7, 8, 6 of plan/jobs.md): a job with a rectangle, a line and a
+    /// A job file round trip: a job with a rectangle, a line and a
     /// text, its own and its objects' properties set, saved, closed and opened again through
     /// JobContainer, and every object read back from the engine behind the licence check.
     /// </summary>
@@ -103,9 +103,10 @@ namespace Program.Tests
             }
         }
 
-        // Jobs 5, 7, 8, 6: the refused licence asks, on opening, to remove the objects it does not
-        // allow (cancelled here); behind that check the engine hands back the job's notes and timeout
-        // and each object with its kind, name, notes, outline and (for the text) string.
+        // New job, objects, save, close, open. The refused licence stops an object at JobContainer.Add
+        // and, on opening, asks to remove the objects it does not allow (cancelled here); behind that
+        // check the engine hands back the job's notes and timeout and each object with its kind, name,
+        // notes, outline and (for the text) string.
         [Fact]
         public void Job_WithSeveralObjects_SavedClosedAndOpened_KeepsEveryObjectAndProperty()
         {
@@ -118,6 +119,7 @@ namespace Program.Tests
             try
             {
                 Assert.Equal(LECResponse.LEC_OK, container.NewJob("RoundTrip.job"));
+                Assert.Null(container.Add(NativeObjID.eoRectangle));
                 LECJob job = container.CurrentJob;
                 job.Notes = "Job notes";
                 job.WaitTimeout = 1234;

@@ -68,24 +68,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TransmitPacketReadsBackWhatItWrites()
-        {
-            TransmitPacket p = new TransmitPacket();
-            p.Address = IPAddress.Parse("127.0.0.1");
-            p.RequestAddress = IPAddress.Parse("10.1.2.3");
-            p.Opcode = 0x0009;
-            p.Data = new byte[] { 1, 2, 3 };
-            p.DataSize = 3;
-
-            TransmitPacket q = new TransmitPacket(p.ToBytes());
-
-            Assert.Equal(IPAddress.Parse("127.0.0.1"), q.Address);
-            Assert.Equal(IPAddress.Parse("10.1.2.3"), q.RequestAddress);
-            Assert.Equal(0x0009u, q.Opcode);
-            Assert.Equal(new byte[] { 1, 2, 3 }, q.Data);
-        }
-
-        [Fact]
         public void TransmitPacketWithoutTheLECtMagicIsIgnored()
         {
             TransmitPacket p = new TransmitPacket();

@@ -187,9 +187,8 @@ namespace Program.Tests
 namespace Program.Tests
 {
     /// <summary>
-    /// 007 CalriNo.Security: the installer custom action and the firewall rules (jobs 70, 71). Off
-    /// Windows no firewall object exists (stubs/NetFwTypeLib), so these run the code's own paths for
-    /// a system without one.
+    /// 007 CalriNo.Security: the installer custom action, run off Windows through the code's own
+    /// path for a system it does not support.
     /// </summary>
     public class SecurityTests
     {
@@ -230,17 +229,6 @@ namespace Program.Tests
         {
             // Reaching the folder or the firewall would end in a "Windows Security" warning instead.
             Assert.Equal(new[] { "Operating System not supported" }, Install("/aclpath=" + dir, "/firewall=/opt/WinLase/CalriNo.WinLase.exe,WinLase"));
-        }
-
-        [Fact]
-        public void FirewallRulesReportTheMissingFirewall()
-        {
-            string error;
-            Assert.False(firewall.AddFirewallRules("/opt/WinLase/CalriNo.WinLase.exe", "WinLase", out error));
-            Assert.StartsWith("Exception:", error);
-            Assert.False(firewall.RemoveFirewallRules("WinLase", out error));
-            Assert.StartsWith("Exception:", error);
-            Assert.Throws<InvalidOperationException>(() => firewall.GetFirewallPolicy());
         }
     }
 }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Resources;
-using System.Text;
 using System.Threading;
 using CalriNo.LocalizedStrings;
 using Xunit;
@@ -130,19 +129,6 @@ namespace Program.Tests
             while (idEnum.MoveNext()) rows[Convert.ToInt32(idEnum.Key)] = idEnum.Value;
             Assert.Equal(2, rows.Count);
             Assert.Equal("Lagre", rows[3]);
-        }
-
-        [Fact]
-        public void ConvertedLanguageFileOfIndexedLinesIsReadToo()
-        {
-            // translationhelper.ConvertBorlandLanguageFile writes "i=text" lines in UTF-16.
-            File.WriteAllText(Path.Combine(this.tableFolder, "localizedstrings.txt"),
-                "0=OxCODE,MS Sans Serif,8,1252\r\n1=?\r\n2=En\\nTo\r\n", Encoding.Unicode);
-            LocStr.InitResourceManager();
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TableCulture);
-
-            Assert.Equal("?", LocStr.GetLocStr(1));
-            Assert.Equal("En\nTo", LocStr.GetLocStr(2));
         }
     }
 }

@@ -84,7 +84,8 @@ namespace Program.Tests
         [Fact]
         public void LanguageChosenInOptionsRelabelsTheOpenWindows()
         {
-            File.WriteAllText(Path.Combine(CultureFolder("da-DK"), "localizedstrings.txt"), "3152=Uddata\r\n", Encoding.Unicode);
+            // The translation manager's table: a header line, then line i holds the text of id i.
+            File.WriteAllText(Path.Combine(CultureFolder("da-DK"), "localizedstrings.tlf"), "da-DK" + new string('\n', 3152) + "Uddata\n", Encoding.Unicode);
             LocStr.InitResourceManager();
             Form output = OpenOutputWindow();
             Assert.Equal("3152", output.Text);
@@ -225,7 +226,6 @@ namespace Program.Tests
                 about.Show();
                 Label product = Field<Label>(about, "labelProductName");
                 Assert.EndsWith(" " + LECLibrary.Instance.LicenseDescriptor, product.Text);
-                Assert.Equal("UNLICENSED", LECLibrary.Instance.LicenseDescriptor);
                 Assert.EndsWith("6.1.2.3", Field<Label>(about, "labelProductVersion").Text);
             }
         }

@@ -12,7 +12,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The program's start (plan/jobs.md section B, jobs 1 and 2): MainForm made, shown and loaded as
+    /// The program's start: MainForm made, shown and loaded as
     /// Program.Main runs it under Xvfb, and a job file named on its command line.
     /// </summary>
     [Collection("LECLibrary")]

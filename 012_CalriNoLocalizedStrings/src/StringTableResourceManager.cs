@@ -4,15 +4,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Resources;
-using System.Text;
 
 namespace CalriNo.LocalizedStrings
 {
 	/// <summary>
-	/// The resource manager behind LocStr. Its resource sets are the string tables in the two text
-	/// forms the code writes: the translation manager's ".tlf" file (a header line, then line i holds
-	/// the text of string id i) and the "i=text" lines that translationhelper makes of an old
-	/// language file. The neutral table is "localizedstrings.tlf" (or ".txt") beside this assembly;
+	/// The resource manager behind LocStr. Its resource sets are the string tables the translation
+	/// manager writes: a ".tlf" file (a header line, then line i holds the text of string id i).
+	/// The neutral table is "localizedstrings.tlf" beside this assembly;
 	/// the table of a culture is the same file in a folder named after the culture, as satellite
 	/// resources are laid out. The keys of every set are the string ids written as numbers.
 	/// </summary>
@@ -100,7 +98,7 @@ namespace CalriNo.LocalizedStrings
 		/// </summary>
 		internal static bool HasTable(string directory)
 		{
-			return File.Exists(Path.Combine(directory, TableName + ".tlf")) || File.Exists(Path.Combine(directory, TableName + ".txt"));
+			return File.Exists(Path.Combine(directory, TableName + ".tlf"));
 		}
 
 		private ResourceSet Table(CultureInfo culture)
@@ -113,8 +111,6 @@ namespace CalriNo.LocalizedStrings
 			Hashtable entries = null;
 			if (File.Exists(Path.Combine(directory, TableName + ".tlf")))
 				entries = ReadTranslationFile(Path.Combine(directory, TableName + ".tlf"));
-			else if (File.Exists(Path.Combine(directory, TableName + ".txt")))
-				entries = ReadIndexedFile(Path.Combine(directory, TableName + ".txt"));
 			else if (neutral)
 				entries = new Hashtable();
 			set = entries == null ? null : new ResourceSet(new TableReader(entries));
@@ -139,53 +135,6 @@ namespace CalriNo.LocalizedStrings
 				}
 			}
 			return entries;
-		}
-
-		/// <summary>
-		/// A file as translationhelper.ConvertBorlandLanguageFile writes it: "i=text" lines, the
-		/// text form of resources, whose values may hold the escapes \n, \r, \t and \\.
-		/// </summary>
-		internal static Hashtable ReadIndexedFile(string fileName)
-		{
-			Hashtable entries = new Hashtable();
-			using (StreamReader sr = new StreamReader(fileName, true))
-			{
-				string line;
-				while ((line = sr.ReadLine()) != null)
-				{
-					int equals = line.IndexOf('=');
-					if (equals <= 0)
-						continue;
-					entries[line.Substring(0, equals).Trim()] = Unescape(line.Substring(equals + 1));
-				}
-			}
-			return entries;
-		}
-
-		private static string Unescape(string value)
-		{
-			if (value.IndexOf('\\') < 0)
-				return value;
-			StringBuilder sb = new StringBuilder(value.Length);
-			for (int i = 0; i < value.Length; i++)
-			{
-				char c = value[i];
-				if (c == '\\' && i + 1 < value.Length)
-				{
-					char next = value[++i];
-					switch (next)
-					{
-						case 'n': sb.Append('\n'); break;
-						case 'r': sb.Append('\r'); break;
-						case 't': sb.Append('\t'); break;
-						case '\\': sb.Append('\\'); break;
-						default: sb.Append(c).Append(next); break;
-					}
-				}
-				else
-					sb.Append(c);
-			}
-			return sb.ToString();
 		}
 
 		/// <summary>
