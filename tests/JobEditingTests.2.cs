@@ -318,6 +318,106 @@ namespace Program.Tests
             }
         }
 
+        // Job 20: Edit > Cut and Paste move the object; Select All then selects every object and
+        // Delete leaves none in the job or the engine.
+        [Fact]
+        public void CutPasteSelectAllAndDelete_LeaveNoObject()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                LECBase rectangle = AddBehindLicence(job, NativeObjID.eoRectangle);
+                AddBehindLicence(job, NativeObjID.eoText);
+                Select(job, rectangle);
+
+                app.Click("cutMenuItem_Click", "cutToolStripMenuItem");
+                app.Click("pasteObjectMenuItem_Click", "pasteObjectToolStripMenuItem");
+                Assert.Equal(2, job.ObjectList.Count);
+                Assert.DoesNotContain(rectangle, job.ObjectList);
+
+                app.Click("selectAllMenuItem_Click", "selectAllToolStripMenuItem");
+                Assert.Equal(2, job.SelectedObjectList.Count);
+                app.Click("deleteMenuItem_Click", "deleteToolStripMenuItem");
+                Assert.Empty(job.ObjectList);
+                Assert.Equal(0, EngineObjectCount(job));
+            }
+        }
+
+        // Job 24: after Pan and Zoom In the Layout toolbar checks the mode's button, and Pointer
+        // returns the job to selection.
+        [Fact]
+        public void LayoutToolbar_PanThenPointer_ReturnsToSelection()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                ToolStripButton arrow = (ToolStripButton)Get(app.Main, "toolStripButtonArrow");
+                ToolStripButton pan = (ToolStripButton)Get(app.Main, "toolStripButtonPan");
+                ToolStripButton zoomIn = (ToolStripButton)Get(app.Main, "toolStripButtonZoomIn");
+
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonPan");
+                Assert.True(pan.Checked);
+                Assert.False(arrow.Checked);
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonZoomIn");
+                Assert.True(zoomIn.Checked);
+                Assert.False(pan.Checked);
+
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonArrow");
+                Assert.Equal(MouseMode.Arrow, app.Job.MousePointerMode);
+                Assert.True(arrow.Checked);
+                Assert.False(zoomIn.Checked);
+            }
+        }
+
+        // Job 25: a profile imported into the library folder is listed in the profile library.
+        [Fact]
+        public void ProfileLibrary_ImportedProfileIsListed()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.Click("profileManagertoolStripMenuItem_Click", null);
+                Form window = (Form)Get(app.Main, "ProfileLibraryWindow");
+                object library = Get(window, "profileLibrary");
+                DirectoryInfo folder = new DirectoryInfo(LECLibrary.Instance.GetPath(LECFolderLocation.ProfileLibrary));
+                MarkingProfile profile = new MarkingProfile();
+                profile.CurrentFilePath = Path.Combine(fixture.DataDir, "Imported.prb");
+                Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(profile, "ToFile"));
+
+                // The import's file dialog (its file name shown as "*.prb") is given the file's path
+                // and opened.
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                    if (dialog == null)
+                        return;
+                    All(dialog).OfType<ComboBox>().First(c => c.Text == "*.prb").Text = profile.CurrentFilePath;
+                    All(dialog).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                };
+                timer.Start();
+                Call(library, "folderExplorer_ImportFileClick", library, new object[] { folder }, EventArgs.Empty);
+                timer.Dispose();
+                Application.DoEvents();
+
+                string imported = Path.Combine(folder.FullName, "Imported.prb");
+                Assert.True(File.Exists(imported));
+                TreeView tree = All(window).OfType<TreeView>().Single();
+                Assert.Contains(Nodes(tree.Nodes), n => n.Tag is FileInfo && ((FileInfo)n.Tag).FullName == imported);
+            }
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in Nodes(node.Nodes))
+                    yield return child;
+            }
+        }
+
         // Job 13, barcode check: a string with a character the code type does not allow is refused
         // with a message naming it, and the barcode keeps its text and its type.
         [Fact]

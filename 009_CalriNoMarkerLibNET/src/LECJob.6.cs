@@ -961,7 +961,7 @@ namespace CalriNo.MarkerLib.NET
 				}
 			}
 
-			ClearSelectedObjects(true);
+			ClearSelectedObjects(false);
 
 			Dirty = true;
 

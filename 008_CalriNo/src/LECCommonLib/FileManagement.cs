@@ -102,7 +102,7 @@ namespace CalriNo.LECCommonLib
                 extensions.Add(".fnt");
             else if (location == LECFolderLocation.FlashProfile || location == LECFolderLocation.USBProfile
                 || location == LECFolderLocation.ProfileLibrary)
-                extensions.Add(".xml");
+                extensions.Add(".prb");
             return extensions;
         }
 

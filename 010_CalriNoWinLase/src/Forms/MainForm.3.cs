@@ -729,7 +729,7 @@ namespace CalriNo.WinLase.Forms
                 toolStripMenuItemMark.Enabled = (j.ObjectCount > 0);
                 toolStripMenuItemArrange.Enabled = (j.ObjectCount > 0);
 
-                // Layout buttons are resynced only on selection changes, because the mouse mode
+                // Layout buttons are also resynced on selection changes, because the mouse mode
                 // may switch along with the selection.
                 if (e.eventType == LECJobEventType.JobEventSelectionChanged)
                 {

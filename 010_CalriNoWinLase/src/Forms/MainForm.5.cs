@@ -464,6 +464,18 @@ namespace CalriNo.WinLase.Forms
                     ManageLayoutButtons(MouseMode.MOUSE_NONE);
                     break;
 
+                // A job's mouse mode change checks the layout button of the active job's mode.
+                case LECJobEventType.OnArrowMouseMode:
+                case LECJobEventType.OnNodeEditMouseMode:
+                case LECJobEventType.OnInflectionEditMouseMode:
+                case LECJobEventType.OnPanMouseMode:
+                case LECJobEventType.OnZoomMouseMode:
+                    if (GetActiveJob() != null)
+                    {
+                        ManageLayoutButtons(GetActiveJob().MousePointerMode);
+                    }
+                    break;
+
                 case LECJobEventType.FILE_SAVE:
                     if (jobArray != null)
                     {
