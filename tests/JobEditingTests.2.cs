@@ -273,7 +273,7 @@ namespace Program.Tests
                 Assert.Equal(styles ^ LECFontStyle.Bold ^ LECFontStyle.Italic, text.FontStyles);
 
                 app.Click("toolStripButtonJustify_Click", "toolStripButtonRightJustify");
-                Assert.Equal(SimpleJustification.Right, text.ParagraphStyle);
+                Assert.Equal(SimpleJustification.s_JustifyRight, text.ParagraphStyle);
             }
         }
 

@@ -23,7 +23,7 @@ namespace CalriNo.MarkerLib.NET
 		private readonly bool filled = true;
 		private readonly bool invisible = false;
 
-		private CalriNo.LECDefinitions.WinLasePens currentPen = CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLACK;
+		private CalriNo.LECDefinitions.WinLasePens currentPen = CalriNo.LECDefinitions.WinLasePens.Black;
 		private double fileformat = 0.0;
 
 		// PostScript
@@ -619,7 +619,7 @@ namespace CalriNo.MarkerLib.NET
         //PDF
         private void color_space(Token[] args)
         {
-            currentPen = CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLACK;
+            currentPen = CalriNo.LECDefinitions.WinLasePens.Black;
             // An operand that is not a built-in family name is treated as a resource name and
             // looked up in the page resources.
             string cs = args[0].getString();
@@ -670,7 +670,7 @@ namespace CalriNo.MarkerLib.NET
                 case PdfColorSpaces.Separation:
                 case PdfColorSpaces.DeviceN:
                 default:
-                    currentPen = CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLACK;
+                    currentPen = CalriNo.LECDefinitions.WinLasePens.Black;
                     break;
             }
         }
@@ -679,7 +679,7 @@ namespace CalriNo.MarkerLib.NET
         private void gray_color_space(Token[] args)
         {
             currentColorSpace = PdfColorSpaces.DeviceGray;
-            currentPen = CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLACK;
+            currentPen = CalriNo.LECDefinitions.WinLasePens.Black;
         }
 
         //PDF
@@ -726,31 +726,31 @@ namespace CalriNo.MarkerLib.NET
             }
             if (black >= 0.5f)
             {
-                return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLACK;
+                return CalriNo.LECDefinitions.WinLasePens.Black;
             }
             if (cyan >= 0.5f)
             {
                 if (magenta >= 0.5f)
                 {
-                    return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLUE;
+                    return CalriNo.LECDefinitions.WinLasePens.Blue;
                 }
                 if (yellow >= 0.5f)
                 {
-                    return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_GREEN;
+                    return CalriNo.LECDefinitions.WinLasePens.Green;
                 }
-                return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_CYAN;
+                return CalriNo.LECDefinitions.WinLasePens.Cyan;
             }
             if (magenta >= 0.5f)
             {
                 if (yellow >= 0.5f)
                 {
-                    return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_RED;
+                    return CalriNo.LECDefinitions.WinLasePens.Red;
                 }
-                return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_MAGENTA;
+                return CalriNo.LECDefinitions.WinLasePens.Magenta;
             }
             if (yellow >= 0.5f)
             {
-                return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_YELLOW;
+                return CalriNo.LECDefinitions.WinLasePens.Yellow;
             }
             // Mid-dark colours with little cyan, whose channels each stay under the 0.5
             // thresholds, map to the gray pen instead of black.
@@ -758,7 +758,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 return CalriNo.LECDefinitions.WinLasePens.GRAY_1;
             }
-            return CalriNo.LECDefinitions.WinLasePens.BASIC_WEIGHT_BLACK;
+            return CalriNo.LECDefinitions.WinLasePens.Black;
         }
 
         // Path Building

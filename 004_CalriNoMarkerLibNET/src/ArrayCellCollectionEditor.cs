@@ -182,22 +182,22 @@ namespace CalriNo.MarkerLib.NET
             // The signs set which way offsets grow from the mark for each start corner. UpperLeft
             // gives +x and -y, LowerRight gives -x and +y. Any other StartLocation keeps +1 and
             // +1.
-            if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.UpperLeft)
+            if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_TopLeft)
             {
                 x_mult = 1;
                 y_mult = -1;
             }
-            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.LowerLeft)
+            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_BottomLeft)
             {
                 x_mult = -1; 
                 y_mult = -1;    
             }
-            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.LowerRight)
+            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_BottomRight)
             {
                 x_mult = -1;
                 y_mult = 1;
             }
-            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.UpperRight)
+            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_TopRight)
             {
                 x_mult = 1;
                 y_mult = 1;

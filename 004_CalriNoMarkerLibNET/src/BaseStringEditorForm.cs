@@ -35,7 +35,7 @@ namespace CalriNo.MarkerLib.NET
         private string originalText = string.Empty;
         private BarcodeType codeType = BarcodeType.CodeAuto;
         private InstalledFont selectedFont = new InstalledFont();
-        private SimpleJustification justification = SimpleJustification.LeftJustify;
+        private SimpleJustification justification = SimpleJustification.s_JustifyLeft;
         private LECBase baseObj;
         #endregion
 
@@ -270,21 +270,21 @@ namespace CalriNo.MarkerLib.NET
             // justification that will be returned.
             switch (justification)
             {
-                case SimpleJustification.LeftJustify:
+                case SimpleJustification.s_JustifyLeft:
                     {
                         toolStripButtonLeftJustify.Checked = true;
                         toolStripButtonCenterJustify.Checked = false;
                         toolStripButtonRightJustify.Checked = false;
                         textBox.TextAlign = HorizontalAlignment.Left;
                     } break;
-                case SimpleJustification.CenterJustify:
+                case SimpleJustification.s_JustifyCenter:
                     {
                         toolStripButtonLeftJustify.Checked = false;
                         toolStripButtonCenterJustify.Checked = true;
                         toolStripButtonRightJustify.Checked = false;
                         textBox.TextAlign = HorizontalAlignment.Center;
                     } break;
-                case SimpleJustification.RightJustify:
+                case SimpleJustification.s_JustifyRight:
                     {
                         toolStripButtonLeftJustify.Checked = false;
                         toolStripButtonCenterJustify.Checked = false;
@@ -364,19 +364,19 @@ namespace CalriNo.MarkerLib.NET
 
         private void toolStripButtonLeftJustify_Click(object sender, EventArgs e)
         {
-            justification = SimpleJustification.LeftJustify;
+            justification = SimpleJustification.s_JustifyLeft;
             ManageJustifyControls();
         }
 
         private void toolStripButtonCenterJustify_Click(object sender, EventArgs e)
         {
-            justification = SimpleJustification.CenterJustify;
+            justification = SimpleJustification.s_JustifyCenter;
             ManageJustifyControls();
         }
 
         private void toolStripButtonRightJustify_Click(object sender, EventArgs e)
         {
-            justification = SimpleJustification.RightJustify;
+            justification = SimpleJustification.s_JustifyRight;
             ManageJustifyControls();
         }
 

@@ -580,11 +580,11 @@ namespace CalriNo.MarkerLib.NET
         {
             switch ((CalriNo.LECDefinitions.ImageMirror)value)
             {
-                case CalriNo.LECDefinitions.ImageMirror.MirrorNone:
+                case CalriNo.LECDefinitions.ImageMirror.im_None:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_NONE);
-                case CalriNo.LECDefinitions.ImageMirror.MirrorX:
+                case CalriNo.LECDefinitions.ImageMirror.im_X:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_MIRROR_X);
-                case CalriNo.LECDefinitions.ImageMirror.MirrorY:
+                case CalriNo.LECDefinitions.ImageMirror.im_Y:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_MIRROR_Y);
                 default:
                     return value.ToString();
@@ -620,15 +620,15 @@ namespace CalriNo.MarkerLib.NET
             if (value is null)
                 return base.ConvertFrom(context, culture, value);
 
-            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.ImageMirror.MirrorNone)))
-                return CalriNo.LECDefinitions.ImageMirror.MirrorNone;
-            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.ImageMirror.MirrorX)))
-                return CalriNo.LECDefinitions.ImageMirror.MirrorX;
-            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.ImageMirror.MirrorY)))
-                return CalriNo.LECDefinitions.ImageMirror.MirrorY;
+            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.ImageMirror.im_None)))
+                return CalriNo.LECDefinitions.ImageMirror.im_None;
+            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.ImageMirror.im_X)))
+                return CalriNo.LECDefinitions.ImageMirror.im_X;
+            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.ImageMirror.im_Y)))
+                return CalriNo.LECDefinitions.ImageMirror.im_Y;
 
             // Text that matches no label becomes no mirroring.
-            return CalriNo.LECDefinitions.ImageMirror.MirrorNone;
+            return CalriNo.LECDefinitions.ImageMirror.im_None;
         }
     }
     /// <summary>

@@ -510,12 +510,12 @@ namespace CalriNo.MarkerLib.NET
             // InvalidCastException.
             switch((LECDefinitions.LaserTiming)value)
             {
-                case LECDefinitions.LaserTiming.Microsecond:                return (LocStr.GetLocStr(4247));    // Pre.N.LT.Microsecond
+                case LECDefinitions.LaserTiming.lt_UltraHigh:                return (LocStr.GetLocStr(4247));    // Pre.N.LT.Microsecond
                 // The member name is spelled Fiftth_Microsecond. It must be written that way
                 // wherever it is used.
-                case LECDefinitions.LaserTiming.Fiftth_Microsecond:         return (LocStr.GetLocStr(2805));    // Pre.N.LT.5th Microsecond
-                case LECDefinitions.LaserTiming.Fiftieth_Microsecond:       return (LocStr.GetLocStr(2804));    // Pre.N.LT.50th Microsecond
-                case LECDefinitions.LaserTiming.FiveHundredth_Microsecond:  return (LocStr.GetLocStr(2532));    // Pre.N.LT.500th Microsecond
+                case LECDefinitions.LaserTiming.lt_High:         return (LocStr.GetLocStr(2805));    // Pre.N.LT.5th Microsecond
+                case LECDefinitions.LaserTiming.lt_Medium:       return (LocStr.GetLocStr(2804));    // Pre.N.LT.50th Microsecond
+                case LECDefinitions.LaserTiming.lt_Low:  return (LocStr.GetLocStr(2532));    // Pre.N.LT.500th Microsecond
                 default:
                     return (value.ToString());                                      // Show numeric value as string
             }
@@ -545,13 +545,13 @@ namespace CalriNo.MarkerLib.NET
 
             // The label IDs must match those in ConvertTo so every shown label converts back to
             // the same value.
-            if (((string)value) == LocStr.GetLocStr(4247)) return (LECDefinitions.LaserTiming.Microsecond);
-            if (((string)value) == LocStr.GetLocStr(2805)) return (LECDefinitions.LaserTiming.Fiftth_Microsecond);
-            if (((string)value) == LocStr.GetLocStr(2804)) return (LECDefinitions.LaserTiming.Fiftieth_Microsecond);
-            if (((string)value) == LocStr.GetLocStr(2532)) return (LECDefinitions.LaserTiming.FiveHundredth_Microsecond);
+            if (((string)value) == LocStr.GetLocStr(4247)) return (LECDefinitions.LaserTiming.lt_UltraHigh);
+            if (((string)value) == LocStr.GetLocStr(2805)) return (LECDefinitions.LaserTiming.lt_High);
+            if (((string)value) == LocStr.GetLocStr(2804)) return (LECDefinitions.LaserTiming.lt_Medium);
+            if (((string)value) == LocStr.GetLocStr(2532)) return (LECDefinitions.LaserTiming.lt_Low);
 
             // Text that matches no label becomes Fiftth_Microsecond, not the first member listed.
-            return (LECDefinitions.LaserTiming.Fiftth_Microsecond);
+            return (LECDefinitions.LaserTiming.lt_High);
         }
     }
 

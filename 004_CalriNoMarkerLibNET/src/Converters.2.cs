@@ -134,9 +134,9 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (value)
             {
-                case Code39Type.Code39Type_Usual:
+                case Code39Type.c39_Normal:
                     return LocStr.GetLocStr(722);
-                case Code39Type.Code39Type_Full:
+                case Code39Type.c39_FullASCII:
                     return LocStr.GetLocStr(723);
                 case Code39Type.Code39Type_3of9:
                     return LocStr.GetLocStr(724);
@@ -202,15 +202,15 @@ namespace CalriNo.MarkerLib.NET
 
             // The tests run in order and the first equal text wins, so duplicate localized strings
             // resolve to the earliest case.
-            if ((string)value == GetDisplayString(Code39Type.Code39Type_Usual))
-                return Code39Type.Code39Type_Usual;
-            if ((string)value == GetDisplayString(Code39Type.Code39Type_Full))
-                return Code39Type.Code39Type_Full;
+            if ((string)value == GetDisplayString(Code39Type.c39_Normal))
+                return Code39Type.c39_Normal;
+            if ((string)value == GetDisplayString(Code39Type.c39_FullASCII))
+                return Code39Type.c39_FullASCII;
             if ((string)value == GetDisplayString(Code39Type.Code39Type_3of9))
                 return Code39Type.Code39Type_3of9;
 
             // Unmatched or empty text becomes Usual rather than raising an error.
-            return Code39Type.Code39Type_Usual;
+            return Code39Type.c39_Normal;
         }
     }
 
@@ -316,11 +316,11 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (value)
             {
-                case Code128Subset.Code128Subset_B:
+                case Code128Subset.c128_B:
                     return LocStr.GetLocStr(2227);
-                case Code128Subset.Code128Subset_C:
+                case Code128Subset.c128_C:
                     return LocStr.GetLocStr(2228);
-                case Code128Subset.Code128Subset_A:
+                case Code128Subset.c128_A:
                     return LocStr.GetLocStr(2229);
                 case Code128Subset.Code128Subset_None:
                     return LocStr.GetLocStr(2230);
@@ -383,17 +383,17 @@ namespace CalriNo.MarkerLib.NET
             if (value == null) return base.ConvertFrom(context, culture, value);
 
             // B is tested first and is also the default, so unknown text and B text both give B.
-            if ((string)value == GetDisplayString(Code128Subset.Code128Subset_B))
-                return Code128Subset.Code128Subset_B;
-            if ((string)value == GetDisplayString(Code128Subset.Code128Subset_C))
-                return Code128Subset.Code128Subset_C;
-            if ((string)value == GetDisplayString(Code128Subset.Code128Subset_A))
-                return Code128Subset.Code128Subset_A;
+            if ((string)value == GetDisplayString(Code128Subset.c128_B))
+                return Code128Subset.c128_B;
+            if ((string)value == GetDisplayString(Code128Subset.c128_C))
+                return Code128Subset.c128_C;
+            if ((string)value == GetDisplayString(Code128Subset.c128_A))
+                return Code128Subset.c128_A;
             if ((string)value == GetDisplayString(Code128Subset.Code128Subset_None))
                 return Code128Subset.Code128Subset_None;
 
             // Unmatched or empty text becomes subset B.
-            return Code128Subset.Code128Subset_B;
+            return Code128Subset.c128_B;
         }
     }
 
@@ -412,7 +412,7 @@ namespace CalriNo.MarkerLib.NET
             switch (value)
             {
                 case QRCodeModel.QRCodeModel1: return LocStr.GetLocStr(4426);
-                case QRCodeModel.QRCodeModel2: return LocStr.GetLocStr(4427);
+                case QRCodeModel.qr_Model2: return LocStr.GetLocStr(4427);
                 default: return value.ToString();
             }
         }
@@ -472,8 +472,8 @@ namespace CalriNo.MarkerLib.NET
 
             if ((string)value == GetDisplayString(QRCodeModel.QRCodeModel1))
                 return QRCodeModel.QRCodeModel1;
-            if ((string)value == GetDisplayString(QRCodeModel.QRCodeModel2))
-                return QRCodeModel.QRCodeModel2;
+            if ((string)value == GetDisplayString(QRCodeModel.qr_Model2))
+                return QRCodeModel.qr_Model2;
 
             // Unmatched text falls back to Model 1.
             return QRCodeModel.QRCodeModel1;
@@ -495,7 +495,7 @@ namespace CalriNo.MarkerLib.NET
             // Automatic reuses the same localized string as Code128Subset_B (key 2227), so the two
             // drop-downs show the same text for these two choices. Changing that key here changes
             // both.
-            if (value == QRCodeVersion.QRCodeVersion_Automatic)
+            if (value == QRCodeVersion.qr_Version_Automatic)
             {
                 return LocStr.GetLocStr(2227);
             }
@@ -561,93 +561,93 @@ namespace CalriNo.MarkerLib.NET
             // Automatic is tested before the numbered versions, so if a numbered text were equal
             // to the Automatic text, Automatic would win. Each test rebuilds the display string,
             // so a miss costs up to 41 string lookups and concatenations.
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_Automatic))
-                return QRCodeVersion.QRCodeVersion_Automatic;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_01))
-                return QRCodeVersion.QRCodeVersion_01;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_02))
-                return QRCodeVersion.QRCodeVersion_02;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_03))
-                return QRCodeVersion.QRCodeVersion_03;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_04))
-                return QRCodeVersion.QRCodeVersion_04;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_05))
-                return QRCodeVersion.QRCodeVersion_05;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_06))
-                return QRCodeVersion.QRCodeVersion_06;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_07))
-                return QRCodeVersion.QRCodeVersion_07;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_08))
-                return QRCodeVersion.QRCodeVersion_08;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_09))
-                return QRCodeVersion.QRCodeVersion_09;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_10))
-                return QRCodeVersion.QRCodeVersion_10;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_11))
-                return QRCodeVersion.QRCodeVersion_11;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_12))
-                return QRCodeVersion.QRCodeVersion_12;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_13))
-                return QRCodeVersion.QRCodeVersion_13;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_14))
-                return QRCodeVersion.QRCodeVersion_14;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_15))
-                return QRCodeVersion.QRCodeVersion_15;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_16))
-                return QRCodeVersion.QRCodeVersion_16;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_17))
-                return QRCodeVersion.QRCodeVersion_17;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_18))
-                return QRCodeVersion.QRCodeVersion_18;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_19))
-                return QRCodeVersion.QRCodeVersion_19;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_20))
-                return QRCodeVersion.QRCodeVersion_20;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_21))
-                return QRCodeVersion.QRCodeVersion_21;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_22))
-                return QRCodeVersion.QRCodeVersion_22;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_23))
-                return QRCodeVersion.QRCodeVersion_23;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_24))
-                return QRCodeVersion.QRCodeVersion_24;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_25))
-                return QRCodeVersion.QRCodeVersion_25;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_26))
-                return QRCodeVersion.QRCodeVersion_26;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_27))
-                return QRCodeVersion.QRCodeVersion_27;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_28))
-                return QRCodeVersion.QRCodeVersion_28;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_29))
-                return QRCodeVersion.QRCodeVersion_29;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_30))
-                return QRCodeVersion.QRCodeVersion_30;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_31))
-                return QRCodeVersion.QRCodeVersion_31;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_32))
-                return QRCodeVersion.QRCodeVersion_32;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_33))
-                return QRCodeVersion.QRCodeVersion_33;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_34))
-                return QRCodeVersion.QRCodeVersion_34;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_35))
-                return QRCodeVersion.QRCodeVersion_35;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_36))
-                return QRCodeVersion.QRCodeVersion_36;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_37))
-                return QRCodeVersion.QRCodeVersion_37;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_38))
-                return QRCodeVersion.QRCodeVersion_38;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_39))
-                return QRCodeVersion.QRCodeVersion_39;
-            if ((string)value == GetDisplayString(QRCodeVersion.QRCodeVersion_40))
-                return QRCodeVersion.QRCodeVersion_40;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version_Automatic))
+                return QRCodeVersion.qr_Version_Automatic;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version1))
+                return QRCodeVersion.qr_Version1;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version2))
+                return QRCodeVersion.qr_Version2;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version3))
+                return QRCodeVersion.qr_Version3;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version4))
+                return QRCodeVersion.qr_Version4;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version5))
+                return QRCodeVersion.qr_Version5;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version6))
+                return QRCodeVersion.qr_Version6;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version7))
+                return QRCodeVersion.qr_Version7;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version8))
+                return QRCodeVersion.qr_Version8;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version9))
+                return QRCodeVersion.qr_Version9;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version10))
+                return QRCodeVersion.qr_Version10;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version11))
+                return QRCodeVersion.qr_Version11;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version12))
+                return QRCodeVersion.qr_Version12;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version13))
+                return QRCodeVersion.qr_Version13;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version14))
+                return QRCodeVersion.qr_Version14;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version15))
+                return QRCodeVersion.qr_Version15;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version16))
+                return QRCodeVersion.qr_Version16;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version17))
+                return QRCodeVersion.qr_Version17;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version18))
+                return QRCodeVersion.qr_Version18;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version19))
+                return QRCodeVersion.qr_Version19;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version20))
+                return QRCodeVersion.qr_Version20;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version21))
+                return QRCodeVersion.qr_Version21;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version22))
+                return QRCodeVersion.qr_Version22;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version23))
+                return QRCodeVersion.qr_Version23;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version24))
+                return QRCodeVersion.qr_Version24;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version25))
+                return QRCodeVersion.qr_Version25;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version26))
+                return QRCodeVersion.qr_Version26;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version27))
+                return QRCodeVersion.qr_Version27;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version28))
+                return QRCodeVersion.qr_Version28;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version29))
+                return QRCodeVersion.qr_Version29;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version30))
+                return QRCodeVersion.qr_Version30;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version31))
+                return QRCodeVersion.qr_Version31;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version32))
+                return QRCodeVersion.qr_Version32;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version33))
+                return QRCodeVersion.qr_Version33;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version34))
+                return QRCodeVersion.qr_Version34;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version35))
+                return QRCodeVersion.qr_Version35;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version36))
+                return QRCodeVersion.qr_Version36;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version37))
+                return QRCodeVersion.qr_Version37;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version38))
+                return QRCodeVersion.qr_Version38;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version39))
+                return QRCodeVersion.qr_Version39;
+            if ((string)value == GetDisplayString(QRCodeVersion.qr_Version40))
+                return QRCodeVersion.qr_Version40;
             
 
             // Any unmatched text gives Automatic, not an error. This includes text typed in
             // another language, or text from a value outside 1..40.
-            return QRCodeVersion.QRCodeVersion_Automatic;
+            return QRCodeVersion.qr_Version_Automatic;
         }
     }
 
@@ -666,13 +666,13 @@ namespace CalriNo.MarkerLib.NET
             {
                 // Key 2227 is also the text for Code128Subset_B and QR Automatic, and it is kept
                 // in step with them.
-                case MicroQRVersion.MicroQRVersion_Automatic: return LocStr.GetLocStr(2227);
+                case MicroQRVersion.mqr_Version_Automatic: return LocStr.GetLocStr(2227);
                 // M1 to M4 are fixed text and are not localized, so they match the same way in
                 // every UI language.
-                case MicroQRVersion.MicroQRVersion_M1: return "M1";
-                case MicroQRVersion.MicroQRVersion_M2: return "M2";
-                case MicroQRVersion.MicroQRVersion_M3: return "M3";
-                case MicroQRVersion.MicroQRVersion_M4: return "M4";
+                case MicroQRVersion.mqr_M1: return "M1";
+                case MicroQRVersion.mqr_M2: return "M2";
+                case MicroQRVersion.mqr_M3: return "M3";
+                case MicroQRVersion.mqr_M4: return "M4";
                 default: return value.ToString();
             }
         }
@@ -730,20 +730,20 @@ namespace CalriNo.MarkerLib.NET
             if (value == null) return base.ConvertFrom(context, culture, value);
 
             // Automatic is tested first. An unmatched string falls through to the default below.
-            if ((string)value == GetDisplayString(MicroQRVersion.MicroQRVersion_Automatic))
-                return MicroQRVersion.MicroQRVersion_Automatic;
-            if ((string)value == GetDisplayString(MicroQRVersion.MicroQRVersion_M1))
-                return MicroQRVersion.MicroQRVersion_M1;
-            if ((string)value == GetDisplayString(MicroQRVersion.MicroQRVersion_M2))
-                return MicroQRVersion.MicroQRVersion_M2;
-            if ((string)value == GetDisplayString(MicroQRVersion.MicroQRVersion_M3))
-                return MicroQRVersion.MicroQRVersion_M3;
-            if ((string)value == GetDisplayString(MicroQRVersion.MicroQRVersion_M4))
-                return MicroQRVersion.MicroQRVersion_M4;
+            if ((string)value == GetDisplayString(MicroQRVersion.mqr_Version_Automatic))
+                return MicroQRVersion.mqr_Version_Automatic;
+            if ((string)value == GetDisplayString(MicroQRVersion.mqr_M1))
+                return MicroQRVersion.mqr_M1;
+            if ((string)value == GetDisplayString(MicroQRVersion.mqr_M2))
+                return MicroQRVersion.mqr_M2;
+            if ((string)value == GetDisplayString(MicroQRVersion.mqr_M3))
+                return MicroQRVersion.mqr_M3;
+            if ((string)value == GetDisplayString(MicroQRVersion.mqr_M4))
+                return MicroQRVersion.mqr_M4;
 
             // Text that matches nothing becomes Automatic, so a bad value silently resets the
             // setting.
-            return MicroQRVersion.MicroQRVersion_Automatic;
+            return MicroQRVersion.mqr_Version_Automatic;
         }
     }
 
@@ -762,9 +762,9 @@ namespace CalriNo.MarkerLib.NET
             switch (value)
             {
                 case QRCodeEncodeMode.QRCodeEncodeMode_Auto: return LocStr.GetLocStr(4428);
-                case QRCodeEncodeMode.QRCodeEncodeMode_Kanji: return LocStr.GetLocStr(4429);
-                case QRCodeEncodeMode.QRCodeEncodeMode_Binary: return LocStr.GetLocStr(4430);
-                case QRCodeEncodeMode.QRCodeEncodeMode_Numeric: return LocStr.GetLocStr(4431);
+                case QRCodeEncodeMode.qr_Kanji: return LocStr.GetLocStr(4429);
+                case QRCodeEncodeMode.qr_Binary: return LocStr.GetLocStr(4430);
+                case QRCodeEncodeMode.qr_Numeric: return LocStr.GetLocStr(4431);
                 default: return value.ToString();
             }
         }
@@ -825,12 +825,12 @@ namespace CalriNo.MarkerLib.NET
             // Auto is tested first and is also the fallback, so unknown text gives Auto.
             if ((string)value == GetDisplayString(QRCodeEncodeMode.QRCodeEncodeMode_Auto))
                 return QRCodeEncodeMode.QRCodeEncodeMode_Auto;
-            if ((string)value == GetDisplayString(QRCodeEncodeMode.QRCodeEncodeMode_Kanji))
-                return QRCodeEncodeMode.QRCodeEncodeMode_Kanji;
-            if ((string)value == GetDisplayString(QRCodeEncodeMode.QRCodeEncodeMode_Binary))
-                return QRCodeEncodeMode.QRCodeEncodeMode_Binary;
-            if ((string)value == GetDisplayString(QRCodeEncodeMode.QRCodeEncodeMode_Numeric))
-                return QRCodeEncodeMode.QRCodeEncodeMode_Numeric;
+            if ((string)value == GetDisplayString(QRCodeEncodeMode.qr_Kanji))
+                return QRCodeEncodeMode.qr_Kanji;
+            if ((string)value == GetDisplayString(QRCodeEncodeMode.qr_Binary))
+                return QRCodeEncodeMode.qr_Binary;
+            if ((string)value == GetDisplayString(QRCodeEncodeMode.qr_Numeric))
+                return QRCodeEncodeMode.qr_Numeric;
 
             // Unmatched or empty text becomes Auto rather than raising an error.
             return QRCodeEncodeMode.QRCodeEncodeMode_Auto;

@@ -37,26 +37,26 @@ namespace CalriNo.MarkerLib.NET
 			// here changes what ConvertFrom accepts.
 			switch (value)
 			{
-				case UserOutputPort.PORT_1: return "User Out 1";
-				case UserOutputPort.PORT_2: return "User Out 2";
-				case UserOutputPort.PORT_3: return "User Out 3";
-				case UserOutputPort.PORT_4: return "User Out 4";
-				case UserOutputPort.PORT_5: return "User Out 5";
-				case UserOutputPort.PORT_6: return "User Out 6";
-				case UserOutputPort.PORT_7: return "User Out 7";
-				case UserOutputPort.PORT_8: return "User Out 8";
-				case UserOutputPort.PORT_9: return "User Out 9";
-				case UserOutputPort.PORT_10: return "User Out 10";
-				case UserOutputPort.PORT_11: return "User Out 11";
-				case UserOutputPort.PORT_12: return "User Out 12";
-				case UserOutputPort.PORT_13: return "User Out 13";
-				case UserOutputPort.PORT_14: return "User Out 14";
-				case UserOutputPort.PORT_15: return "User Out 15";
-				case UserOutputPort.PORT_16: return "User Out 16";
-				case UserOutputPort.PORT_17: return "User Out 17";
-				case UserOutputPort.PORT_18: return "User Out 18";
-				case UserOutputPort.PORT_19: return "User Out 19";
-				case UserOutputPort.PORT_20: return "User Out 20";
+				case UserOutputPort.uPortUserOut1: return "User Out 1";
+				case UserOutputPort.uPortUserOut2: return "User Out 2";
+				case UserOutputPort.uPortUserOut3: return "User Out 3";
+				case UserOutputPort.uPortUserOut4: return "User Out 4";
+				case UserOutputPort.uPortUserOut5: return "User Out 5";
+				case UserOutputPort.uPortUserOut6: return "User Out 6";
+				case UserOutputPort.uPortUserOut7: return "User Out 7";
+				case UserOutputPort.uPortUserOut8: return "User Out 8";
+				case UserOutputPort.uPortUserOut9: return "User Out 9";
+				case UserOutputPort.uPortUserOut10: return "User Out 10";
+				case UserOutputPort.uPortUserOut11: return "User Out 11";
+				case UserOutputPort.uPortUserOut12: return "User Out 12";
+				case UserOutputPort.uPortUserOut13: return "User Out 13";
+				case UserOutputPort.uPortUserOut14: return "User Out 14";
+				case UserOutputPort.uPortUserOut15: return "User Out 15";
+				case UserOutputPort.uPortUserOut16: return "User Out 16";
+				case UserOutputPort.uPortUserOut17: return "User Out 17";
+				case UserOutputPort.uPortUserOut18: return "User Out 18";
+				case UserOutputPort.uPortUserOut19: return "User Out 19";
+				case UserOutputPort.uPortUserOut20: return "User Out 20";
 				// A value outside PORT_1 to PORT_20, such as an undefined number cast to the enum,
 				// shows as its enum text. ConvertFrom does not map that text back.
 				default: return value.ToString();
@@ -160,7 +160,7 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="culture">A CultureInfo class. If null then the culture is
 		/// taken from the current thread.</param>
 		/// <param name="value">The value to convert to an enum.</param>
-		/// <returns>An enum for a valid input string, otherwise UserOutputPort.PORT_1.
+		/// <returns>An enum for a valid input string, otherwise UserOutputPort.uPortUserOut1.
 		/// </returns>
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo
 			culture, object value)
@@ -171,69 +171,69 @@ namespace CalriNo.MarkerLib.NET
 
 			// Matching uses string.Equals, which is ordinal and case-sensitive. "user out 1", or a
 			// label with extra spaces, will not match and falls through to the PORT_1 default.
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_1)))
-				return UserOutputPort.PORT_1;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut1)))
+				return UserOutputPort.uPortUserOut1;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_2)))
-				return UserOutputPort.PORT_2;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut2)))
+				return UserOutputPort.uPortUserOut2;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_3)))
-				return UserOutputPort.PORT_3;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut3)))
+				return UserOutputPort.uPortUserOut3;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_4)))
-				return UserOutputPort.PORT_4;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut4)))
+				return UserOutputPort.uPortUserOut4;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_5)))
-				return UserOutputPort.PORT_5;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut5)))
+				return UserOutputPort.uPortUserOut5;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_6)))
-				return UserOutputPort.PORT_6;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut6)))
+				return UserOutputPort.uPortUserOut6;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_7)))
-				return UserOutputPort.PORT_7;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut7)))
+				return UserOutputPort.uPortUserOut7;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_8)))
-				return UserOutputPort.PORT_8;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut8)))
+				return UserOutputPort.uPortUserOut8;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_9)))
-				return UserOutputPort.PORT_9;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut9)))
+				return UserOutputPort.uPortUserOut9;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_10)))
-				return UserOutputPort.PORT_10;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut10)))
+				return UserOutputPort.uPortUserOut10;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_11)))
-				return UserOutputPort.PORT_11;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut11)))
+				return UserOutputPort.uPortUserOut11;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_12)))
-				return UserOutputPort.PORT_12;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut12)))
+				return UserOutputPort.uPortUserOut12;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_13)))
-				return UserOutputPort.PORT_13;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut13)))
+				return UserOutputPort.uPortUserOut13;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_14)))
-				return UserOutputPort.PORT_14;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut14)))
+				return UserOutputPort.uPortUserOut14;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_15)))
-				return UserOutputPort.PORT_15;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut15)))
+				return UserOutputPort.uPortUserOut15;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_16)))
-				return UserOutputPort.PORT_16;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut16)))
+				return UserOutputPort.uPortUserOut16;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_17)))
-				return UserOutputPort.PORT_17;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut17)))
+				return UserOutputPort.uPortUserOut17;
 
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_18)))
-				return UserOutputPort.PORT_18;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut18)))
+				return UserOutputPort.uPortUserOut18;
 			
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_19)))
-				return UserOutputPort.PORT_19;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut19)))
+				return UserOutputPort.uPortUserOut19;
 			
-			if (((string)value).Equals(GetDisplayString(UserOutputPort.PORT_20)))
-				return UserOutputPort.PORT_20;
+			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut20)))
+				return UserOutputPort.uPortUserOut20;
 			
 			// Any unrecognised text becomes PORT_1 and no exception is raised. As a result, a
 			// mistyped value silently selects port 1.
-			return UserOutputPort.PORT_1;
+			return UserOutputPort.uPortUserOut1;
 		}
 	}
 
@@ -267,11 +267,11 @@ namespace CalriNo.MarkerLib.NET
 			// both display and parsing.
 			switch (value)
 			{
-				case SC1UserInputPort.START_MARK: return "Start Mark";
-				case SC1UserInputPort.USER_INPUT_1: return "User In 1";
-				case SC1UserInputPort.USER_INPUT_2: return "User In 2";
-				case SC1UserInputPort.USER_INPUT_3: return "User In 3";
-				case SC1UserInputPort.USER_INPUT_4: return "User In 4";
+				case SC1UserInputPort.sc1PortStartMark: return "Start Mark";
+				case SC1UserInputPort.sc1PortUserIn1: return "User In 1";
+				case SC1UserInputPort.sc1PortUserIn2: return "User In 2";
+				case SC1UserInputPort.sc1PortUserIn3: return "User In 3";
+				case SC1UserInputPort.sc1PortUserIn4: return "User In 4";
 				// An undefined value shows its enum text. ConvertFrom does not accept that text
 				// and would return USER_INPUT_1 instead.
 				default: return value.ToString();
@@ -363,7 +363,7 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="culture">A CultureInfo class. If null then the culture is
 		/// taken from the current thread.</param>
 		/// <param name="value">The value to convert to an enum.</param>
-		/// <returns>An enum for a valid input string, otherwise SC1UserInputPort.USER_INPUT_1.
+		/// <returns>An enum for a valid input string, otherwise SC1UserInputPort.sc1PortUserIn1.
 		/// </returns>
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo
 			culture, object value)
@@ -373,24 +373,24 @@ namespace CalriNo.MarkerLib.NET
 
 			// START_MARK is tested first, but every label is distinct, so the order of these tests
 			// does not affect the result.
-			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.START_MARK)))
-				return SC1UserInputPort.START_MARK;
+			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortStartMark)))
+				return SC1UserInputPort.sc1PortStartMark;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.USER_INPUT_1)))
-				return SC1UserInputPort.USER_INPUT_1;
+			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortUserIn1)))
+				return SC1UserInputPort.sc1PortUserIn1;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.USER_INPUT_2)))
-				return SC1UserInputPort.USER_INPUT_2;
+			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortUserIn2)))
+				return SC1UserInputPort.sc1PortUserIn2;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.USER_INPUT_3)))
-				return SC1UserInputPort.USER_INPUT_3;
+			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortUserIn3)))
+				return SC1UserInputPort.sc1PortUserIn3;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.USER_INPUT_4)))
-				return SC1UserInputPort.USER_INPUT_4;
+			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortUserIn4)))
+				return SC1UserInputPort.sc1PortUserIn4;
 
 			// Unmatched text defaults to USER_INPUT_1, not to START_MARK, even though START_MARK
 			// is the first member this converter lists.
-			return SC1UserInputPort.USER_INPUT_1;
+			return SC1UserInputPort.sc1PortUserIn1;
 		}
 	}
 
@@ -425,10 +425,10 @@ namespace CalriNo.MarkerLib.NET
 			// told apart by their text.
 			switch (value)
 			{
-				case SC1UserOutputPort.PORT_1: return "User Out 1";
-				case SC1UserOutputPort.PORT_2: return "User Out 2";
-				case SC1UserOutputPort.PORT_3: return "User Out 3";
-				case SC1UserOutputPort.PORT_4: return "User Out 4";
+				case SC1UserOutputPort.sc1PortUserOut1: return "User Out 1";
+				case SC1UserOutputPort.sc1PortUserOut2: return "User Out 2";
+				case SC1UserOutputPort.sc1PortUserOut3: return "User Out 3";
+				case SC1UserOutputPort.sc1PortUserOut4: return "User Out 4";
 				// Values other than PORT_1 to PORT_4 show their enum text and do not convert back.
 				default: return value.ToString();
 			}
@@ -519,7 +519,7 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="culture">A CultureInfo class. If null then the culture is
 		/// taken from the current thread.</param>
 		/// <param name="value">The value to convert to an enum.</param>
-		/// <returns>An enum for a valid input string, otherwise SC1UserOutputPort.PORT_1.
+		/// <returns>An enum for a valid input string, otherwise SC1UserOutputPort.sc1PortUserOut1.
 		/// </returns>
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo
 			culture, object value)
@@ -527,21 +527,21 @@ namespace CalriNo.MarkerLib.NET
 			if (value == null)
 				return base.ConvertFrom(context, culture, value);
 
-			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.PORT_1)))
-				return SC1UserOutputPort.PORT_1;
+			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.sc1PortUserOut1)))
+				return SC1UserOutputPort.sc1PortUserOut1;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.PORT_2)))
-				return SC1UserOutputPort.PORT_2;
+			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.sc1PortUserOut2)))
+				return SC1UserOutputPort.sc1PortUserOut2;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.PORT_3)))
-				return SC1UserOutputPort.PORT_3;
+			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.sc1PortUserOut3)))
+				return SC1UserOutputPort.sc1PortUserOut3;
 
-			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.PORT_4)))
-				return SC1UserOutputPort.PORT_4;
+			if (((string)value).Equals(GetDisplayString(SC1UserOutputPort.sc1PortUserOut4)))
+				return SC1UserOutputPort.sc1PortUserOut4;
 
 			// Unmatched text, including "User Out 5" and higher from the wider port enum, becomes
 			// PORT_1.
-			return SC1UserOutputPort.PORT_1;
+			return SC1UserOutputPort.sc1PortUserOut1;
 		}
 	}
 

@@ -33,31 +33,31 @@ namespace CalriNo.MarkerLib.NET
             case Justification.JUSTIFY_WHITE:
                 bmp = Properties.Resources.colorwhite;
                 break;
-            case Justification.JUSTIFY_CENTER_CENTER:
+            case Justification.Center:
                 bmp = Properties.Resources.stringcenter;
                 break;
-            case Justification.JUSTIFY_BOTTOM_LEFT:
+            case Justification.BottomLeft:
                 bmp = Properties.Resources.stringbottomleft;
                 break;
-            case Justification.JUSTIFY_MIDDLE_LEFT:
+            case Justification.CenterLeft:
                 bmp = Properties.Resources.stringcenterleft;
                 break;
-            case Justification.JUSTIFY_TOP_LEFT:
+            case Justification.TopLeft:
                 bmp = Properties.Resources.stringtopleft;
                 break;
-            case Justification.JUSTIFY_TOP_CENTER:
+            case Justification.TopCenter:
                 bmp = Properties.Resources.stringtopcenter;
                 break;
-            case Justification.JUSTIFY_TOP_RIGHT:
+            case Justification.TopRight:
                 bmp = Properties.Resources.stringtopright;
                 break;
-            case Justification.JUSTIFY_MIDDLE_RIGHT:
+            case Justification.CenterRight:
                 bmp = Properties.Resources.stringcenterright;
                 break;
-            case Justification.JUSTIFY_BOTTOM_RIGHT:
+            case Justification.BottomRight:
                 bmp = Properties.Resources.stringbottomright;
                 break;
-            case Justification.JUSTIFY_BOTTOM_CENTER:
+            case Justification.BottomCenter:
                 bmp = Properties.Resources.stringbottomcenter;
                 break;
             }
@@ -96,13 +96,13 @@ namespace CalriNo.MarkerLib.NET
             SimpleJustification val = (SimpleJustification)pe.Value;
             switch(val)
             {
-            case SimpleJustification.Center:
+            case SimpleJustification.s_JustifyCenter:
                 bmp = Properties.Resources.paragraphcenter;
                 break;
-            case SimpleJustification.Left:
+            case SimpleJustification.s_JustifyLeft:
                 bmp = Properties.Resources.paragraphleft;
                 break;
-            case SimpleJustification.Right:
+            case SimpleJustification.s_JustifyRight:
                 bmp = Properties.Resources.paragraphright;
                 break;
             }
@@ -140,13 +140,13 @@ namespace CalriNo.MarkerLib.NET
             SimpleJustification val = (SimpleJustification)pe.Value;
             switch(val)
             {
-            case SimpleJustification.Center:
+            case SimpleJustification.s_JustifyCenter:
                 bmp = Properties.Resources.paragraphcenter;
                 break;
-            case SimpleJustification.Left:
+            case SimpleJustification.s_JustifyLeft:
                 bmp = Properties.Resources.paragraphleft;
                 break;
-            case SimpleJustification.Right:
+            case SimpleJustification.s_JustifyRight:
                 bmp = Properties.Resources.paragraphright;
                 break;
             }
@@ -186,31 +186,31 @@ namespace CalriNo.MarkerLib.NET
             case Justification.JUSTIFY_WHITE:
                 bmp = Properties.Resources.colorwhite;
                 break;
-            case Justification.JUSTIFY_CENTER_CENTER:
+            case Justification.Center:
                 bmp = Properties.Resources.barcodecenter;
                 break;
-            case Justification.JUSTIFY_BOTTOM_LEFT:
+            case Justification.BottomLeft:
                 bmp = Properties.Resources.barcodebottomleft;
                 break;
-            case Justification.JUSTIFY_MIDDLE_LEFT:
+            case Justification.CenterLeft:
                 bmp = Properties.Resources.barcodecenterleft;
                 break;
-            case Justification.JUSTIFY_TOP_LEFT:
+            case Justification.TopLeft:
                 bmp = Properties.Resources.barcodetopleft;
                 break;
-            case Justification.JUSTIFY_TOP_CENTER:
+            case Justification.TopCenter:
                 bmp = Properties.Resources.barcodetopcenter;
                 break;
-            case Justification.JUSTIFY_TOP_RIGHT:
+            case Justification.TopRight:
                 bmp = Properties.Resources.barcodetopright;
                 break;
-            case Justification.JUSTIFY_MIDDLE_RIGHT:
+            case Justification.CenterRight:
                 bmp = Properties.Resources.barcodecenterright;
                 break;
-            case Justification.JUSTIFY_BOTTOM_RIGHT:
+            case Justification.BottomRight:
                 bmp = Properties.Resources.barcodebottomright;
                 break;
-            case Justification.JUSTIFY_BOTTOM_CENTER:
+            case Justification.BottomCenter:
                 bmp = Properties.Resources.barcodebottomcenter;
                 break;
             }

@@ -28,7 +28,7 @@ namespace CalriNo.MarkerLib.NET
         private int numCyclesToSkip = 0;
         private int skipCyclesOffset = 0;
         private bool externalEnable = false;
-        private UserInputWord externalEnableWord = UserInputWord.W0;
+        private UserInputWord externalEnableWord = 0;
         private LogicMode externalEnableLogicMode = LogicMode.ALL_HIGH;
         protected string objNotes = "";
         // The struct name an object's own properties are written under: empty, as for every top-level

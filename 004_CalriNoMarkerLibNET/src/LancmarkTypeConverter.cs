@@ -333,9 +333,9 @@ namespace CalriNo.MarkerLib.NET
 			{
 				case LocationOrigin2D.Right:
 					return CalriNo.LocalizedStrings.LocStr.GetLocStr(250); //"Right"
-				case LocationOrigin2D.LowerRight:
+				case LocationOrigin2D.lo_BottomRight:
 					return LocalizedStrings.LocStr.GetLocStr(3979); //"Lower Right"
-				case LocationOrigin2D.UpperRight:
+				case LocationOrigin2D.lo_TopRight:
 					return CalriNo.LocalizedStrings.LocStr.GetLocStr(4005); //"Upper Right"
 				case LocationOrigin2D.Bottom:
 					return CalriNo.LocalizedStrings.LocStr.GetLocStr(3976); //"Bottom"
@@ -345,9 +345,9 @@ namespace CalriNo.MarkerLib.NET
 					return CalriNo.LocalizedStrings.LocStr.GetLocStr(3977); //"Top"
                 case LocationOrigin2D.Left:
                     return CalriNo.LocalizedStrings.LocStr.GetLocStr(4007); //"Left"
-				case LocationOrigin2D.LowerLeft:
+				case LocationOrigin2D.lo_BottomLeft:
 					return CalriNo.LocalizedStrings.LocStr.GetLocStr(3978); //"Lower Left"
-				case LocationOrigin2D.UpperLeft:
+				case LocationOrigin2D.lo_TopLeft:
 					return CalriNo.LocalizedStrings.LocStr.GetLocStr(4008); //"Upper Left"
 			}
 			return value.ToString();
@@ -394,17 +394,17 @@ namespace CalriNo.MarkerLib.NET
 			// Nine exact comparisons. When two display strings are the same text, the first check
 			// in this list decides the result.
 			if ((string)value == GetDisplayString(LocationOrigin2D.Right))	return LocationOrigin2D.Right;
-			if ((string)value == GetDisplayString(LocationOrigin2D.LowerRight))	return LocationOrigin2D.LowerRight;
-			if ((string)value == GetDisplayString(LocationOrigin2D.UpperRight))	return LocationOrigin2D.UpperRight;
+			if ((string)value == GetDisplayString(LocationOrigin2D.lo_BottomRight))	return LocationOrigin2D.lo_BottomRight;
+			if ((string)value == GetDisplayString(LocationOrigin2D.lo_TopRight))	return LocationOrigin2D.lo_TopRight;
 			if ((string)value == GetDisplayString(LocationOrigin2D.Bottom))	return LocationOrigin2D.Bottom;
 			if ((string)value == GetDisplayString(LocationOrigin2D.Center))	return LocationOrigin2D.Center;
 			if ((string)value == GetDisplayString(LocationOrigin2D.Top)) return LocationOrigin2D.Top;
 			if ((string)value == GetDisplayString(LocationOrigin2D.Left)) return LocationOrigin2D.Left;
-			if ((string)value == GetDisplayString(LocationOrigin2D.LowerLeft)) return LocationOrigin2D.LowerLeft;
-			if ((string)value == GetDisplayString(LocationOrigin2D.UpperLeft))	return LocationOrigin2D.UpperLeft;
+			if ((string)value == GetDisplayString(LocationOrigin2D.lo_BottomLeft)) return LocationOrigin2D.lo_BottomLeft;
+			if ((string)value == GetDisplayString(LocationOrigin2D.lo_TopLeft))	return LocationOrigin2D.lo_TopLeft;
 
 			// the value is what we display by default, that can happen e.g. when setting the property in Designer
-			return LocationOrigin2D.LowerRight;
+			return LocationOrigin2D.lo_BottomRight;
 		}
 	}
 
@@ -470,45 +470,45 @@ namespace CalriNo.MarkerLib.NET
 		{
 			switch (value)
 			{
-				case UserOutputWord.OUTBIT1:
+				case UserOutputWord.uo_Bit1:
 					return "1";
-				case UserOutputWord.OUTBIT2:
+				case UserOutputWord.uo_Bit2:
 					return "2";
-				case UserOutputWord.OUTBIT3:
+				case UserOutputWord.uo_Bit3:
 					return "3";
-				case UserOutputWord.OUTBIT4:
+				case UserOutputWord.uo_Bit4:
 					return "4";
-				case UserOutputWord.OUTBIT5:
+				case UserOutputWord.uo_Bit5:
 					return "5";
-				case UserOutputWord.OUTBIT6:
+				case UserOutputWord.uo_Bit6:
 					return "6";
-				case UserOutputWord.OUTBIT7:
+				case UserOutputWord.uo_Bit7:
 					return "7";
-				case UserOutputWord.OUTBIT8:
+				case UserOutputWord.uo_Bit8:
 					return "8";
-				case UserOutputWord.OUTBIT9:
+				case UserOutputWord.uo_Bit9:
 					return "9";
-				case UserOutputWord.OUTBIT10:
+				case UserOutputWord.uo_Bit10:
 					return "10";
-				case UserOutputWord.OUTBIT11:
+				case UserOutputWord.uo_Bit11:
 					return "11";
-				case UserOutputWord.OUTBIT12:
+				case UserOutputWord.uo_Bit12:
 					return "12";
-				case UserOutputWord.OUTBIT13:
+				case UserOutputWord.uo_Bit13:
 					return "13";
-				case UserOutputWord.OUTBIT14:
+				case UserOutputWord.uo_Bit14:
 					return "14";
-				case UserOutputWord.OUTBIT15:
+				case UserOutputWord.uo_Bit15:
 					return "15";
-				case UserOutputWord.OUTBIT16:
+				case UserOutputWord.uo_Bit16:
 					return "16";
-				case UserOutputWord.OUTBIT17:
+				case UserOutputWord.uo_Bit17:
 					return "17";
-				case UserOutputWord.OUTBIT18:
+				case UserOutputWord.uo_Bit18:
 					return "18";
-				case UserOutputWord.OUTBIT19:
+				case UserOutputWord.uo_Bit19:
 					return "19";
-				case UserOutputWord.OUTBIT20:
+				case UserOutputWord.uo_Bit20:
 					return "20";
 			}
 			return value.ToString();
@@ -606,45 +606,45 @@ namespace CalriNo.MarkerLib.NET
 		{
 			switch (value)
 			{
-				case UserInputWord.INBIT1:
+				case UserInputWord.ui_Bit1:
 					return "1";
-				case UserInputWord.INBIT2:
+				case UserInputWord.ui_Bit2:
 					return "2";
-				case UserInputWord.INBIT3:
+				case UserInputWord.ui_Bit3:
 					return "3";
-				case UserInputWord.INBIT4:
+				case UserInputWord.ui_Bit4:
 					return "4";
-				case UserInputWord.INBIT5:
+				case UserInputWord.ui_Bit5:
 					return "5";
-				case UserInputWord.INBIT6:
+				case UserInputWord.ui_Bit6:
 					return "6";
-				case UserInputWord.INBIT7:
+				case UserInputWord.ui_Bit7:
 					return "7";
-				case UserInputWord.INBIT8:
+				case UserInputWord.ui_Bit8:
 					return "8";
-				case UserInputWord.INBIT9:
+				case UserInputWord.ui_Bit9:
 					return "9";
-				case UserInputWord.INBIT10:
+				case UserInputWord.ui_Bit10:
 					return "10";
-				case UserInputWord.INBIT11:
+				case UserInputWord.ui_Bit11:
 					return "11";
-				case UserInputWord.INBIT12:
+				case UserInputWord.ui_Bit12:
 					return "12";
-				case UserInputWord.INBIT13:
+				case UserInputWord.ui_Bit13:
 					return "13";
-				case UserInputWord.INBIT14:
+				case UserInputWord.ui_Bit14:
 					return "14";
-				case UserInputWord.INBIT15:
+				case UserInputWord.ui_Bit15:
 					return "15";
-				case UserInputWord.INBIT16:
+				case UserInputWord.ui_Bit16:
 					return "16";
-				case UserInputWord.INBIT17:
+				case UserInputWord.ui_Bit17:
 					return "17";
-				case UserInputWord.INBIT18:
+				case UserInputWord.ui_Bit18:
 					return "18";
-				case UserInputWord.INBIT19:
+				case UserInputWord.ui_Bit19:
 					return "19";
-				case UserInputWord.INBIT20:
+				case UserInputWord.ui_Bit20:
 					return "20";
 			}
 			return value.ToString();

@@ -37,13 +37,13 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (value)
             {
-                case QRCodeECC.Low:
+                case QRCodeECC.qr_ECC_L:
                     return LocStr.GetLocStr(4432);
-                case QRCodeECC.Normal:
+                case QRCodeECC.qr_ECC_M:
                     return LocStr.GetLocStr(4433);
-                case QRCodeECC.Quarter:
+                case QRCodeECC.qr_ECC_Q:
                     return LocStr.GetLocStr(4434);
-                case QRCodeECC.High:
+                case QRCodeECC.qr_ECC_H:
                     return LocStr.GetLocStr(4435);
                 default:
                     return value.ToString();
@@ -108,18 +108,18 @@ namespace CalriNo.MarkerLib.NET
             // Each check calls GetDisplayString again, so reading back works only while the
             // localized table returns the same text it returned when the value was shown; the
             // culture argument is never used for matching.
-            if ((string)value == GetDisplayString(QRCodeECC.Low))
-                return QRCodeECC.Low;
-            if ((string)value == GetDisplayString(QRCodeECC.Normal))
-                return QRCodeECC.Normal;
-            if ((string)value == GetDisplayString(QRCodeECC.Quarter))
-                return QRCodeECC.Quarter;
-            if ((string)value == GetDisplayString(QRCodeECC.High))
-                return QRCodeECC.High;
+            if ((string)value == GetDisplayString(QRCodeECC.qr_ECC_L))
+                return QRCodeECC.qr_ECC_L;
+            if ((string)value == GetDisplayString(QRCodeECC.qr_ECC_M))
+                return QRCodeECC.qr_ECC_M;
+            if ((string)value == GetDisplayString(QRCodeECC.qr_ECC_Q))
+                return QRCodeECC.qr_ECC_Q;
+            if ((string)value == GetDisplayString(QRCodeECC.qr_ECC_H))
+                return QRCodeECC.qr_ECC_H;
 
             // The fallback is Low, so unmatched text selects the lowest error correction level
             // rather than failing.
-            return QRCodeECC.Low;
+            return QRCodeECC.qr_ECC_L;
         }
     }
 
@@ -258,22 +258,22 @@ namespace CalriNo.MarkerLib.NET
             if (value == null)
                 return base.ConvertFrom(context, culture, value);
 
-            if ((string)value == GetDisplayString(DMDataFormat.Mode1))
-                return DMDataFormat.Mode1;
-            if ((string)value == GetDisplayString(DMDataFormat.Mode2))
-                return DMDataFormat.Mode2;
-            if ((string)value == GetDisplayString(DMDataFormat.Mode3))
-                return DMDataFormat.Mode3;
-            if ((string)value == GetDisplayString(DMDataFormat.Mode4))
-                return DMDataFormat.Mode4;
-            if ((string)value == GetDisplayString(DMDataFormat.Mode5))
-                return DMDataFormat.Mode5;
-            if ((string)value == GetDisplayString(DMDataFormat.Mode6))
-                return DMDataFormat.Mode6;
+            if ((string)value == GetDisplayString(DMDataFormat.dm_Format1))
+                return DMDataFormat.dm_Format1;
+            if ((string)value == GetDisplayString(DMDataFormat.dm_Format2))
+                return DMDataFormat.dm_Format2;
+            if ((string)value == GetDisplayString(DMDataFormat.dm_Format3))
+                return DMDataFormat.dm_Format3;
+            if ((string)value == GetDisplayString(DMDataFormat.dm_Format4))
+                return DMDataFormat.dm_Format4;
+            if ((string)value == GetDisplayString(DMDataFormat.dm_Format5))
+                return DMDataFormat.dm_Format5;
+            if ((string)value == GetDisplayString(DMDataFormat.dm_Format6))
+                return DMDataFormat.dm_Format6;
 
             // Unmatched text, including a number that belongs to no listed mode, falls back to
             // Mode1.
-            return DMDataFormat.Mode1;
+            return DMDataFormat.dm_Format1;
         }
     }
 
@@ -295,17 +295,17 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (value)
             {
-                case DMECC.ECC000:
+                case DMECC.dm_QUAL_000_OVHD_00:
                     return "ECC 000";
-                case DMECC.ECC050:
+                case DMECC.dm_QUAL_050_OVHD_25:
                     return "ECC 050";
-                case DMECC.ECC080:
+                case DMECC.dm_QUAL_080_OVHD_33:
                     return "ECC 080";
-                case DMECC.ECC100:
+                case DMECC.dm_QUAL_100_OVHD_50:
                     return "ECC 100";
-                case DMECC.ECC140:
+                case DMECC.dm_QUAL_140_OVHD_75:
                     return "ECC 140";
-                case DMECC.ECC200:
+                case DMECC.dm_QUAL_200:
                     return "ECC 200";                
                 default:
                     return value.ToString();
@@ -351,21 +351,21 @@ namespace CalriNo.MarkerLib.NET
             if (value == null)
                 return base.ConvertFrom(context, culture, value);
 
-            if ((string)value == GetDisplayString(DMECC.ECC000))
-                 return DMECC.ECC000;
-            if ((string)value == GetDisplayString(DMECC.ECC050))
-                 return DMECC.ECC050;
-            if ((string)value == GetDisplayString(DMECC.ECC080))
-                 return DMECC.ECC080;
-            if ((string)value == GetDisplayString(DMECC.ECC100))
-                 return DMECC.ECC100;
-            if ((string)value == GetDisplayString(DMECC.ECC140))
-                 return DMECC.ECC140;
-            if ((string)value == GetDisplayString(DMECC.ECC200))
-                 return DMECC.ECC200;
+            if ((string)value == GetDisplayString(DMECC.dm_QUAL_000_OVHD_00))
+                 return DMECC.dm_QUAL_000_OVHD_00;
+            if ((string)value == GetDisplayString(DMECC.dm_QUAL_050_OVHD_25))
+                 return DMECC.dm_QUAL_050_OVHD_25;
+            if ((string)value == GetDisplayString(DMECC.dm_QUAL_080_OVHD_33))
+                 return DMECC.dm_QUAL_080_OVHD_33;
+            if ((string)value == GetDisplayString(DMECC.dm_QUAL_100_OVHD_50))
+                 return DMECC.dm_QUAL_100_OVHD_50;
+            if ((string)value == GetDisplayString(DMECC.dm_QUAL_140_OVHD_75))
+                 return DMECC.dm_QUAL_140_OVHD_75;
+            if ((string)value == GetDisplayString(DMECC.dm_QUAL_200))
+                 return DMECC.dm_QUAL_200;
   
             // Unmatched text falls back to ECC000.
-            return DMECC.ECC000;
+            return DMECC.dm_QUAL_000_OVHD_00;
         }
     }
 
@@ -387,37 +387,37 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (value)
             {
-                case DMAspectRatio.Automatic :			return LocStr.GetLocStr(2227);   //2227	"Automatic"
-                case DMAspectRatio.Symmetrical8x18 :		return "8 X 18";
-                case DMAspectRatio.Symmetrical8x32 :	        return "8 X 32";
-                case DMAspectRatio.Symmetrical10x10 :        return "10 X 10";
-                case DMAspectRatio.Symmetrical12x12 :        return "12 X 12";
+                case DMAspectRatio.dm_Aspect_Automatic :			return LocStr.GetLocStr(2227);   //2227	"Automatic"
+                case DMAspectRatio.dm_8X18 :		return "8 X 18";
+                case DMAspectRatio.dm_8X32 :	        return "8 X 32";
+                case DMAspectRatio.dm_10X10 :        return "10 X 10";
+                case DMAspectRatio.dm_12X12 :        return "12 X 12";
                 case DMAspectRatio.Symmetrical12x16 :        return "12 X 16";
-                case DMAspectRatio.Symmetrical12x36 :        return "12 X 36";
-                case DMAspectRatio.Symmetrical14x14 :        return "14 X 14";
-                case DMAspectRatio.Symmetrical16x16 :        return "16 X 16";
-                case DMAspectRatio.Symmetrical16x36 :        return "16 X 36";
-                case DMAspectRatio.Symmetrical16x48 :        return "16 X 48";
-                case DMAspectRatio.Symmetrical18x18 :        return "18 X 18";
-                case DMAspectRatio.Symmetrical20x20 :        return "20 X 20";
-                case DMAspectRatio.Symmetrical22x22 :        return "22 X 22";
-                case DMAspectRatio.Symmetrical24x24 :        return "24 X 24";
-                case DMAspectRatio.Symmetrical26x26 :        return "26 X 26";
-                case DMAspectRatio.Symmetrical32x32 :        return "32 X 32";
-                case DMAspectRatio.Symmetrical36x36 :        return "36 X 36";
-                case DMAspectRatio.Symmetrical40x40 :        return "40 X 40";
-                case DMAspectRatio.Symmetrical44x44 :        return "44 X 44";
-                case DMAspectRatio.Symmetrical48x48 :        return "48 X 48";
-                case DMAspectRatio.Symmetrical52x52 :        return "52 X 52";
-                case DMAspectRatio.Symmetrical64x64 :        return "64 X 64";
-                case DMAspectRatio.Symmetrical72x72 :        return "72 X 72";
-                case DMAspectRatio.Symmetrical80x80 :        return "80 X 80";
-                case DMAspectRatio.Symmetrical88x88 :        return "88 X 88";
-                case DMAspectRatio.Symmetrical96x96 :        return "96 X 96";
-                case DMAspectRatio.Symmetrical104x104 :      return "104 X 104";
-                case DMAspectRatio.Symmetrical120x120 :      return "120 X 120";
-                case DMAspectRatio.Symmetrical132x132 :      return "132 X 132";
-                case DMAspectRatio.Symmetrical144x144 :      return "144 X 144";
+                case DMAspectRatio.dm_12X36 :        return "12 X 36";
+                case DMAspectRatio.dm_14X14 :        return "14 X 14";
+                case DMAspectRatio.dm_16X16 :        return "16 X 16";
+                case DMAspectRatio.dm_16X36 :        return "16 X 36";
+                case DMAspectRatio.dm_16X48 :        return "16 X 48";
+                case DMAspectRatio.dm_18X18 :        return "18 X 18";
+                case DMAspectRatio.dm_20X20 :        return "20 X 20";
+                case DMAspectRatio.dm_22X22 :        return "22 X 22";
+                case DMAspectRatio.dm_24X24 :        return "24 X 24";
+                case DMAspectRatio.dm_26X26 :        return "26 X 26";
+                case DMAspectRatio.dm_32X32 :        return "32 X 32";
+                case DMAspectRatio.dm_36X36 :        return "36 X 36";
+                case DMAspectRatio.dm_40X40 :        return "40 X 40";
+                case DMAspectRatio.dm_44X44 :        return "44 X 44";
+                case DMAspectRatio.dm_48X48 :        return "48 X 48";
+                case DMAspectRatio.dm_52X52 :        return "52 X 52";
+                case DMAspectRatio.dm_64X64 :        return "64 X 64";
+                case DMAspectRatio.dm_72X72 :        return "72 X 72";
+                case DMAspectRatio.dm_80X80 :        return "80 X 80";
+                case DMAspectRatio.dm_88X88 :        return "88 X 88";
+                case DMAspectRatio.dm_96X96 :        return "96 X 96";
+                case DMAspectRatio.dm_104X104 :      return "104 X 104";
+                case DMAspectRatio.dm_120X120 :      return "120 X 120";
+                case DMAspectRatio.dm_132X132 :      return "132 X 132";
+                case DMAspectRatio.dm_144X144 :      return "144 X 144";
                 default :
                     return value.ToString();
             }
@@ -464,71 +464,71 @@ namespace CalriNo.MarkerLib.NET
 
             // Automatic is checked first and is also the fallback, so any unmatched text selects
             // it.
-            if ((string)value == GetDisplayString(DMAspectRatio.Automatic))
-                return DMAspectRatio.Automatic;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical8x18))
-                return DMAspectRatio.Symmetrical8x18;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical8x32))
-                return DMAspectRatio.Symmetrical8x32;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical10x10))
-                return DMAspectRatio.Symmetrical10x10;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical12x12))
-                return DMAspectRatio.Symmetrical12x12;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_Aspect_Automatic))
+                return DMAspectRatio.dm_Aspect_Automatic;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_8X18))
+                return DMAspectRatio.dm_8X18;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_8X32))
+                return DMAspectRatio.dm_8X32;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_10X10))
+                return DMAspectRatio.dm_10X10;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_12X12))
+                return DMAspectRatio.dm_12X12;
             if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical12x16))
                 return DMAspectRatio.Symmetrical12x16;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical12x36))
-                return DMAspectRatio.Symmetrical12x36;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical14x14))
-                return DMAspectRatio.Symmetrical14x14;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical16x16))
-                return DMAspectRatio.Symmetrical16x16;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical16x36))
-                return DMAspectRatio.Symmetrical16x36;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical16x48))
-                return DMAspectRatio.Symmetrical16x48;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical18x18))
-                return DMAspectRatio.Symmetrical18x18;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical20x20))
-                return DMAspectRatio.Symmetrical20x20;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical22x22))
-                return DMAspectRatio.Symmetrical22x22;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical24x24))
-                return DMAspectRatio.Symmetrical24x24;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical26x26))
-                return DMAspectRatio.Symmetrical26x26;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical32x32))
-                return DMAspectRatio.Symmetrical32x32;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical36x36))
-                return DMAspectRatio.Symmetrical36x36;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical40x40))
-                return DMAspectRatio.Symmetrical40x40;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical44x44))
-                return DMAspectRatio.Symmetrical44x44;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical48x48))
-                return DMAspectRatio.Symmetrical48x48;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical52x52))
-                return DMAspectRatio.Symmetrical52x52;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical64x64))
-                return DMAspectRatio.Symmetrical64x64;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical72x72))
-                return DMAspectRatio.Symmetrical72x72;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical80x80))
-                return DMAspectRatio.Symmetrical80x80;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical88x88))
-                return DMAspectRatio.Symmetrical88x88;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical96x96))
-                return DMAspectRatio.Symmetrical96x96;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical104x104))
-                return DMAspectRatio.Symmetrical104x104;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical120x120))
-                return DMAspectRatio.Symmetrical120x120;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical132x132))
-                return DMAspectRatio.Symmetrical132x132;
-            if ((string)value == GetDisplayString(DMAspectRatio.Symmetrical144x144))
-                return DMAspectRatio.Symmetrical144x144;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_12X36))
+                return DMAspectRatio.dm_12X36;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_14X14))
+                return DMAspectRatio.dm_14X14;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_16X16))
+                return DMAspectRatio.dm_16X16;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_16X36))
+                return DMAspectRatio.dm_16X36;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_16X48))
+                return DMAspectRatio.dm_16X48;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_18X18))
+                return DMAspectRatio.dm_18X18;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_20X20))
+                return DMAspectRatio.dm_20X20;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_22X22))
+                return DMAspectRatio.dm_22X22;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_24X24))
+                return DMAspectRatio.dm_24X24;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_26X26))
+                return DMAspectRatio.dm_26X26;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_32X32))
+                return DMAspectRatio.dm_32X32;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_36X36))
+                return DMAspectRatio.dm_36X36;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_40X40))
+                return DMAspectRatio.dm_40X40;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_44X44))
+                return DMAspectRatio.dm_44X44;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_48X48))
+                return DMAspectRatio.dm_48X48;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_52X52))
+                return DMAspectRatio.dm_52X52;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_64X64))
+                return DMAspectRatio.dm_64X64;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_72X72))
+                return DMAspectRatio.dm_72X72;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_80X80))
+                return DMAspectRatio.dm_80X80;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_88X88))
+                return DMAspectRatio.dm_88X88;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_96X96))
+                return DMAspectRatio.dm_96X96;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_104X104))
+                return DMAspectRatio.dm_104X104;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_120X120))
+                return DMAspectRatio.dm_120X120;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_132X132))
+                return DMAspectRatio.dm_132X132;
+            if ((string)value == GetDisplayString(DMAspectRatio.dm_144X144))
+                return DMAspectRatio.dm_144X144;
 
             // Unmatched text falls back to Automatic, not to a fixed size.
-            return DMAspectRatio.Automatic;
+            return DMAspectRatio.dm_Aspect_Automatic;
         }
     }
 

@@ -13,7 +13,7 @@ namespace CalriNo.MarkerLib.NET
 	internal sealed class MotionCommand
 	{
 		MoveMethod moveMethod = MoveMethod.TWO_AXIS;
-		MotionSequence moveSequence = MotionSequence.X_Y;
+		MotionSequence moveSequence = MotionSequence.XFirst;
 		double x;
 		double y;
 		double initialVelocity;
@@ -61,11 +61,11 @@ namespace CalriNo.MarkerLib.NET
 			// sequence leaves both at their default of zero.
 			switch (moveSequence)		// X or Y move
 			{
-				case MotionSequence.X_Y:
+				case MotionSequence.XFirst:
 					x = moveLinear;
 					y = 0;
 					break;
-				case MotionSequence.Y_X:
+				case MotionSequence.YFirst:
 					x = 0;
 					y = moveLinear;
 					break;

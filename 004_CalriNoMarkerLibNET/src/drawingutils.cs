@@ -579,32 +579,32 @@ namespace CalriNo.MarkerLib.NET
             {
                 switch ((WinLaseOpcodes)(int)pVectorList[i])
                 {
-                    case WinLaseOpcodes.SVG_OP_ASCENDER_BEGIN:
+                    case WinLaseOpcodes.Ascender_Begin:
                         charMetrics.ascender_begin.X = pVectorList[i + 1];
                         charMetrics.ascender_begin.Y = pVectorList[i + 2];
                         continue;
 
-                    case WinLaseOpcodes.SVG_OP_ASCENDER_END:
+                    case WinLaseOpcodes.Ascender_End:
                         charMetrics.ascender_end.X = pVectorList[i + 1];
                         charMetrics.ascender_end.Y = pVectorList[i + 2];
                         continue;
 
-                    case WinLaseOpcodes.SVG_OP_BASELINE_BEGIN:
+                    case WinLaseOpcodes.Baseline_Begin:
                         charMetrics.baseline_begin.X = pVectorList[i + 1];
                         charMetrics.baseline_begin.Y = pVectorList[i + 2];
                         continue;
 
-                    case WinLaseOpcodes.SVG_OP_BASELINE_END:
+                    case WinLaseOpcodes.Baseline_End:
                         charMetrics.baseline_end.X = pVectorList[i + 1];
                         charMetrics.baseline_end.Y = pVectorList[i + 2];
                         continue;
 
-                    case WinLaseOpcodes.SVG_OP_DESCENDER_BEGIN:
+                    case WinLaseOpcodes.Descender_Begin:
                         charMetrics.descender_begin.X = pVectorList[i + 1];
                         charMetrics.descender_begin.Y = pVectorList[i + 2];
                         continue;
 
-                    case WinLaseOpcodes.SVG_OP_DESCENDER_END:
+                    case WinLaseOpcodes.Descender_End:
                         charMetrics.descender_end.X = pVectorList[i + 1];
                         charMetrics.descender_end.Y = pVectorList[i + 2];
                         continue;

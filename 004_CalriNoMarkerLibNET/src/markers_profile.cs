@@ -79,31 +79,31 @@ namespace CalriNo.MarkerLib.NET
                     // ConvertFrom rebuilds the same strings, so the two must change together.
                     return LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(250);
 
-                case Justification.TopMiddle:
+                case Justification.TopCenter:
                     return LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(251);
 
                 case Justification.TopRight:
                     return LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(249);
 
-                case Justification.MiddleLeft:
+                case Justification.CenterLeft:
                     // MiddleLeft uses the single fragment 250 with no prefix, unlike the other
                     // middle entries, which start with 250. ConvertFrom tests this exact
                     // single-fragment text.
                     return LocStr.GetLocStr(250);
 
-                case Justification.MiddleMiddle:
+                case Justification.Center:
                     return LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(251);
 
-                case Justification.MiddleRight:
+                case Justification.CenterRight:
                     return LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(249);
 
-                case Justification.NoJustification:
+                case Justification.JustifyNone:
                     return LocStr.GetLocStr(1112);
 
                 case Justification.BottomLeft:
                     return LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(250);
 
-                case Justification.BottomMiddle:
+                case Justification.BottomCenter:
                     return LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(251);
 
                 case Justification.BottomRight:
@@ -143,34 +143,34 @@ namespace CalriNo.MarkerLib.NET
                 return CalriNo.LECDefinitions.Justification.TopLeft;           
 
             if ((string)value == LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.Justification.TopMiddle;
+                return CalriNo.LECDefinitions.Justification.TopCenter;
 
             if ((string)value == LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(249))
                 return CalriNo.LECDefinitions.Justification.TopRight;
 
             if ((string)value == LocStr.GetLocStr(250))
-                return CalriNo.LECDefinitions.Justification.MiddleLeft;
+                return CalriNo.LECDefinitions.Justification.CenterLeft;
 
             if ((string)value == LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.Justification.MiddleMiddle;
+                return CalriNo.LECDefinitions.Justification.Center;
 
             if ((string)value == LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(249))
-                return CalriNo.LECDefinitions.Justification.MiddleRight;
+                return CalriNo.LECDefinitions.Justification.CenterRight;
 
             if ((string)value == LocStr.GetLocStr(1112))
-                return CalriNo.LECDefinitions.Justification.NoJustification;
+                return CalriNo.LECDefinitions.Justification.JustifyNone;
 
             if ((string)value == LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(250))
                 return CalriNo.LECDefinitions.Justification.BottomLeft;
 
             if ((string)value == LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.Justification.BottomMiddle;
+                return CalriNo.LECDefinitions.Justification.BottomCenter;
 
             if ((string)value == LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(249))
                 return CalriNo.LECDefinitions.Justification.BottomRight;
 
             else
-                return CalriNo.LECDefinitions.Justification.NoJustification;
+                return CalriNo.LECDefinitions.Justification.JustifyNone;
         }
 
     }
@@ -218,13 +218,13 @@ namespace CalriNo.MarkerLib.NET
 
             switch (retrievedValue)
             {
-                case SimpleJustification.Left:
+                case SimpleJustification.s_JustifyLeft:
                     return LocStr.GetLocStr(250);
 
-                case SimpleJustification.Center:
+                case SimpleJustification.s_JustifyCenter:
                     return LocStr.GetLocStr(251);
 
-                case SimpleJustification.Right:
+                case SimpleJustification.s_JustifyRight:
                     return LocStr.GetLocStr(249);
 
                 default:
@@ -253,16 +253,16 @@ namespace CalriNo.MarkerLib.NET
             // current language of LocStr. A name saved under another language will not match and
             // falls to Center.
             if ((string)value == LocStr.GetLocStr(250))
-                return CalriNo.LECDefinitions.SimpleJustification.Left;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyLeft;
 
             if ((string)value == LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.SimpleJustification.Center;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyCenter;
 
             if ((string)value == LocStr.GetLocStr(249))
-                return CalriNo.LECDefinitions.SimpleJustification.Right;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyRight;
 
             else
-                return CalriNo.LECDefinitions.SimpleJustification.Center;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyCenter;
         }
 
     }
@@ -313,28 +313,28 @@ namespace CalriNo.MarkerLib.NET
                 case Justification.TopLeft:
                     return LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(250);
 
-                case Justification.TopMiddle:
+                case Justification.TopCenter:
                     return LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(251);
 
                 case Justification.TopRight:
                     return LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(249);
 
-                case Justification.MiddleLeft:
+                case Justification.CenterLeft:
                     return LocStr.GetLocStr(250);
 
-                case Justification.MiddleMiddle:
+                case Justification.Center:
                     return LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(251);
 
-                case Justification.MiddleRight:
+                case Justification.CenterRight:
                     return LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(249);
 
-                case Justification.NoJustification:
+                case Justification.JustifyNone:
                     return LocStr.GetLocStr(1112);
 
                 case Justification.BottomLeft:
                     return LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(250);
 
-                case Justification.BottomMiddle:
+                case Justification.BottomCenter:
                     return LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(251);
 
                 case Justification.BottomRight:
@@ -368,34 +368,34 @@ namespace CalriNo.MarkerLib.NET
                 return CalriNo.LECDefinitions.Justification.TopLeft;
 
             if ((string)value == LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.Justification.TopMiddle;
+                return CalriNo.LECDefinitions.Justification.TopCenter;
 
             if ((string)value == LocStr.GetLocStr(253) + " " + LocStr.GetLocStr(249))
                 return CalriNo.LECDefinitions.Justification.TopRight;
 
             if ((string)value == LocStr.GetLocStr(250))
-                return CalriNo.LECDefinitions.Justification.MiddleLeft;
+                return CalriNo.LECDefinitions.Justification.CenterLeft;
 
             if ((string)value == LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.Justification.MiddleMiddle;
+                return CalriNo.LECDefinitions.Justification.Center;
 
             if ((string)value == LocStr.GetLocStr(250) + " " + LocStr.GetLocStr(249))
-                return CalriNo.LECDefinitions.Justification.MiddleRight;
+                return CalriNo.LECDefinitions.Justification.CenterRight;
 
             if ((string)value == LocStr.GetLocStr(1112))
-                return CalriNo.LECDefinitions.Justification.NoJustification;
+                return CalriNo.LECDefinitions.Justification.JustifyNone;
 
             if ((string)value == LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(250))
                 return CalriNo.LECDefinitions.Justification.BottomLeft;
 
             if ((string)value == LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(251))
-                return CalriNo.LECDefinitions.Justification.BottomMiddle;
+                return CalriNo.LECDefinitions.Justification.BottomCenter;
 
             if ((string)value == LocStr.GetLocStr(252) + " " + LocStr.GetLocStr(249))
                 return CalriNo.LECDefinitions.Justification.BottomRight;
 
             else
-                return CalriNo.LECDefinitions.Justification.NoJustification;
+                return CalriNo.LECDefinitions.Justification.JustifyNone;
         }
     }
 
@@ -442,13 +442,13 @@ namespace CalriNo.MarkerLib.NET
 
             switch (retrievedValue)
             {
-                case SimpleJustification.Left:
+                case SimpleJustification.s_JustifyLeft:
                     return LocStr.GetLocStr(4125);
 
-                case SimpleJustification.Center:
+                case SimpleJustification.s_JustifyCenter:
                     return LocStr.GetLocStr(4124);
 
-                case SimpleJustification.Right:
+                case SimpleJustification.s_JustifyRight:
                     return LocStr.GetLocStr(4126);
 
                 default:
@@ -475,16 +475,16 @@ namespace CalriNo.MarkerLib.NET
             // These keys differ from the ones ParagraphJustifyConverter uses for the same enum.
             // This converter must only read back names that it produced itself.
             if ((string)value == LocStr.GetLocStr(4125))
-                return CalriNo.LECDefinitions.SimpleJustification.Left;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyLeft;
 
             if ((string)value == LocStr.GetLocStr(4124))
-                return CalriNo.LECDefinitions.SimpleJustification.Center;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyCenter;
 
             if ((string)value == LocStr.GetLocStr(4126))
-                return CalriNo.LECDefinitions.SimpleJustification.Right;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyRight;
 
             else
-                return CalriNo.LECDefinitions.SimpleJustification.Center;
+                return CalriNo.LECDefinitions.SimpleJustification.s_JustifyCenter;
         }
     }
 
@@ -723,67 +723,67 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (value)
             {
-                case CalriNo.LECDefinitions.UserInputPort.PORT_START_MARK:
+                case CalriNo.LECDefinitions.UserInputPort.uPortStartMark:
                     return "Start Mark";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_1:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn1:
                     return "User In 1";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_2:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn2:
                     return "User In 2";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_3:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn3:
                     return "User In 3";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_4:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn4:
                     return "User In 4";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_5:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn5:
                     return "User In 5";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_6:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn6:
                     return "User In 6";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_7:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn7:
                     return "User In 7";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_8:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn8:
                     return "User In 8";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_9:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn9:
                     return "User In 9";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_10:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn10:
                     return "User In 10";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_11:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn11:
                     return "User In 11";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_12:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn12:
                     return "User In 12";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_13:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn13:
                     return "User In 13";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_14:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn14:
                     return "User In 14";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_15:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn15:
                     return "User In 15";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_16:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn16:
                     return "User In 16";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_17:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn17:
                     return "User In 17";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_18:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn18:
                     return "User In 18";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_19:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn19:
                     return "User In 19";
 
-                case CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_20:
+                case CalriNo.LECDefinitions.UserInputPort.uPortUserIn20:
                     return "User In 20";
 
                 default:
@@ -845,72 +845,72 @@ namespace CalriNo.MarkerLib.NET
                 return base.ConvertFrom(context, culture, value);
 
             // The comparison is ordinal and case-sensitive, so "user in 1" does not match.
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_START_MARK)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_START_MARK;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortStartMark)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortStartMark;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_1)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_1;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn1)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn1;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_2)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_2;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn2)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn2;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_3)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_3;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn3)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn3;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_4)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_4;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn4)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn4;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_5)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_5;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn5)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn5;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_6)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_6;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn6)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn6;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_7)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_7;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn7)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn7;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_8)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_8;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn8)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn8;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_9)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_9;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn9)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn9;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_10)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_10;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn10)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn10;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_11)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_11;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn11)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn11;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_12)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_12;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn12)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn12;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_13)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_13;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn13)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn13;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_14)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_14;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn14)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn14;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_15)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_15;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn15)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn15;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_16)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_16;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn16)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn16;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_17)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_17;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn17)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn17;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_18)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_18;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn18)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn18;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_19)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_19;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn19)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn19;
 
-            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_20)))
-                return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_20;
+            if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn20)))
+                return CalriNo.LECDefinitions.UserInputPort.uPortUserIn20;
 
             // Unmatched text, including an empty string, is stored as PORT_USER_IN_1 rather than
             // failing. Note that this is not PORT_START_MARK.
-            return CalriNo.LECDefinitions.UserInputPort.PORT_USER_IN_1;
+            return CalriNo.LECDefinitions.UserInputPort.uPortUserIn1;
         }
     }
 }

@@ -742,21 +742,21 @@ namespace CalriNo.MarkerLib.NET
 
             switch (tPen)
             {
-                case WinLasePens.WINLASE_PEN_BLACK:
+                case WinLasePens.Black:
                     return Color.Black;
-                case WinLasePens.WINLASE_PEN_BLUE:
+                case WinLasePens.Blue:
                     return Color.Blue;
-                case WinLasePens.WINLASE_PEN_RED:
+                case WinLasePens.Red:
                     return Color.Red;
-                case WinLasePens.WINLASE_PEN_GREEN:
+                case WinLasePens.Green:
                     return Color.Green;
-                case WinLasePens.WINLASE_PEN_MAGENTA:
+                case WinLasePens.Magenta:
                     return Color.Magenta;
-                case WinLasePens.WINLASE_PEN_YELLOW:
+                case WinLasePens.Yellow:
                     return Color.Yellow;
-                case WinLasePens.WINLASE_PEN_CYAN:
+                case WinLasePens.Cyan:
                     return Color.Cyan;
-                case WinLasePens.WINLASE_PEN_BROWN:
+                case WinLasePens.Brown:
                     return Color.Brown;
                 default:
                     return currentColor;

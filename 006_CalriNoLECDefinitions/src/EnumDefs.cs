@@ -51,7 +51,6 @@ namespace CalriNo.LECDefinitions
         amsp_TopRight,  
         amsp_BottomRight,
         amsp_BottomLeft,
-        LowerLeft = 4, LowerRight = 5, UpperLeft = 6, UpperRight = 7,
     }
 
     public enum BarcodeFillMode
@@ -102,7 +101,7 @@ namespace CalriNo.LECDefinitions
         QRCode = 17,
         QRCODE = QRCode,
         CODE11 = 18, CODE39EXT = 19, CODE9OF5 = 20, CodeAuto = 21, HDIN_128 = 22,
-        INTERLEAVED_2_OF_5 = 23, ITF_14 = 24, ONEBARCODETYPE_CODE_GRID = 25, ONEBARCODETYPE_CODE_TEXT = 26, RSS14LIMITED = 27,
+        ITF_14 = 24, ONEBARCODETYPE_CODE_GRID = 25, ONEBARCODETYPE_CODE_TEXT = 26, RSS14LIMITED = 27,
         TWOBARCODETYPE_BASE = 28,
     };
 
@@ -157,7 +156,7 @@ namespace CalriNo.LECDefinitions
         c128_A,  
         c128_B,  
         c128_C,  
-        Code128Subset_A = 4, Code128Subset_B = 5, Code128Subset_C = 6, Code128Subset_None = 7,
+        Code128Subset_None = 7,
     }
 
     public enum Code128Type
@@ -172,7 +171,7 @@ namespace CalriNo.LECDefinitions
         c39_Normal,   
         c39_FullASCII,
         c39_HIBC,       
-        Code39Type_3of9 = 3, Code39Type_Full = 4, Code39Type_Usual = 5, EXTENDED = 6,
+        Code39Type_3of9 = 3,
     }
 
     /// <summary>
@@ -371,13 +370,8 @@ namespace CalriNo.LECDefinitions
         dm_120X120,
         dm_132X132,
         dm_144X144,
-        Automatic = 31, Symmetrical104x104 = 32, Symmetrical10x10 = 33, Symmetrical120x120 = 34, Symmetrical12x12 = 35,
-        Symmetrical12x16 = 36, Symmetrical12x36 = 37, Symmetrical132x132 = 38, Symmetrical144x144 = 39, Symmetrical14x14 = 40,
-        Symmetrical16x16 = 41, Symmetrical16x36 = 42, Symmetrical16x48 = 43, Symmetrical18x18 = 44, Symmetrical20x20 = 45,
-        Symmetrical22x22 = 46, Symmetrical24x24 = 47, Symmetrical26x26 = 48, Symmetrical32x32 = 49, Symmetrical36x36 = 50,
-        Symmetrical40x40 = 51, Symmetrical44x44 = 52, Symmetrical48x48 = 53, Symmetrical52x52 = 54, Symmetrical64x64 = 55,
-        Symmetrical72x72 = 56, Symmetrical80x80 = 57, Symmetrical88x88 = 58, Symmetrical8x18 = 59, Symmetrical8x32 = 60,
-        Symmetrical96x96 = 61, UNSPECIFIED = 62,
+        Symmetrical12x16 = 36,
+        UNSPECIFIED = 62,
     }
 
     public enum DMDataFormat
@@ -388,8 +382,7 @@ namespace CalriNo.LECDefinitions
         dm_Format4,
         dm_Format5,
         dm_Format6,
-        Mode1 = 7, Mode2 = 8, Mode3 = 9, Mode4 = 10, Mode5 = 11,
-        Mode6 = 12, UNSPECIFIED = 13,
+        UNSPECIFIED = 13,
     }
 
     public enum DMDataInterchange
@@ -410,8 +403,7 @@ namespace CalriNo.LECDefinitions
         dm_QUAL_100_OVHD_50 = 8,
         dm_QUAL_140_OVHD_75 = 12,
         dm_QUAL_200 = 26,
-        ECC000 = 27, ECC050 = 28, ECC080 = 29, ECC100 = 30, ECC140 = 31,
-        ECC200 = 32, MODBITS = 33,
+        MODBITS = 33,
     }
 
     public enum DateFormat

@@ -101,7 +101,6 @@ namespace CalriNo.LECDefinitions
     {
         im_None, im_X, im_Y,
         None = im_None,
-        MirrorNone = 3, MirrorX = 4, MirrorY = 5,
     }
 
     public enum ImageSource
@@ -137,10 +136,8 @@ namespace CalriNo.LECDefinitions
         JustifyNone = 0, TopLeft = 1, TopCenter = 2, TopRight = 4,
         CenterLeft = 8, Center = 16, CenterRight = 32, BottomLeft = 64,
         BottomCenter = 128, BottomRight = 256,
-        BottomMiddle = 257, CenterCenter = 258, JUSTIFY_BOTTOM_CENTER = 259, JUSTIFY_BOTTOM_LEFT = 260, JUSTIFY_BOTTOM_RIGHT = 261,
-        JUSTIFY_CENTER_CENTER = 262, JUSTIFY_MIDDLE_LEFT = 263, JUSTIFY_MIDDLE_RIGHT = 264, JUSTIFY_TOP_CENTER = 265, JUSTIFY_TOP_LEFT = 266,
-        JUSTIFY_TOP_RIGHT = 267, JUSTIFY_WHITE = 268, MiddleLeft = 269, MiddleMiddle = 270, MiddleRight = 271,
-        NoJustification = 272, TOP = 273, TopMiddle = 274,
+        JUSTIFY_WHITE = 268,
+        TOP = 273,
     }
 
     /// <summary>
@@ -471,11 +468,9 @@ namespace CalriNo.LECDefinitions
     {
         //Discrete Laser Timing
         lt_UltraHigh = 1, lt_High = 5, lt_Medium = 50, lt_Low = 500,
-        Fiftieth_Microsecond = 501, Fiftth_Microsecond = 502, FiveHundredth_Microsecond = 503, MICROS_PER_TICK_1 = 504, MICROS_PER_TICK_5 = 505,
-        MICROS_PER_TICK_50 = 506, MICROS_PER_TICK_500 = 507, Microsecond = 508,
     }
 
-    public enum LaserType { PWM, Discrete, Analog = 2, ContinuousWaveLaser = 3, Digital = 4, DigitalBits = 5, LaserDiscrete = 6, LaserPWM = 7, PULSE = 8, PulsedLaser = 9 }
+    public enum LaserType { PWM, Discrete, Analog = 2, ContinuousWaveLaser = 3, Digital = 4, DigitalBits = 5, PULSE = 8, PulsedLaser = 9 }
 
     /// <summary>
     /// Value 3 is kept as lst_Unused, so the focus-shifter codes from 4 up keep their numbers.
@@ -508,7 +503,7 @@ namespace CalriNo.LECDefinitions
         Center = lolcr_Center,
         lolcr_Right,
         Right = lolcr_Right,
-        Bottom = 3, Fraction = 4, LOC_1D_CENTER_CENTER = 5, LOC_1D_MIDDLE_LEFT = 6, LOC_1D_MIDDLE_RIGHT = 7,
+        Bottom = 3, Fraction = 4,
         Top = 8,
     }
 
@@ -520,12 +515,10 @@ namespace CalriNo.LECDefinitions
         BottomCenter = lo_BottomCenter,
         BottomRight = lo_BottomRight,
         TopRight = lo_TopRight,
-        Center = lo_Center, TopLeft = lo_TopLeft, BottomLeft = lo_BottomLeft, Bottom = 9, LOC_2D_BOTTOM_LEFT = 10,
-        LOC_2D_BOTTOM_MIDDLE = 11, LOC_2D_BOTTOM_RIGHT = 12, LOC_2D_CENTER_CENTER = 13, LOC_2D_MIDDLE_LEFT = 14, LOC_2D_MIDDLE_RIGHT = 15,
-        LOC_2D_TOP_LEFT = 16, LOC_2D_TOP_MIDDLE = 17, LOC_2D_TOP_RIGHT = 18, Left = 19, LeftBottom = 20,
-        LeftCenter = 21, LeftTop = 22, LowerLeft = 23, LowerRight = 24, MiddleLeft = 25,
-        MiddleRight = 26, ORIGIN_TOP_LEFT = 27, Right = 28, RightBottom = 29, RightCenter = 30,
-        RightTop = 31, Top = 32, UpperLeft = 33, UpperRight = 34, UserDefined = 35,
+        Center = lo_Center, TopLeft = lo_TopLeft, BottomLeft = lo_BottomLeft, Bottom = 9,
+        Left = 19,
+        Right = 28,
+        Top = 32, UserDefined = 35,
     }
 
     public enum LogicMode { LogicAND, LogicOR, ALL_HIGH = 2, LogicOFF = 3 }
@@ -552,7 +545,6 @@ namespace CalriNo.LECDefinitions
         mqr_M2 = 2,
         mqr_M3 = 3,
         mqr_M4 = 4,
-        MicroQRVersion_Automatic = 5, MicroQRVersion_M1 = 6, MicroQRVersion_M2 = 7, MicroQRVersion_M3 = 8, MicroQRVersion_M4 = 9,
     }
 
     public enum MissingCharOption { mco_UseDefaultChar, mco_UseSpaceChar, mco_NoChar }
@@ -576,8 +568,8 @@ namespace CalriNo.LECDefinitions
     {
         MotionDisabled = 0,
         XFirst = 1, YFirst, Simultaneous, StepAndRepeat, Rotation,
-        MS_XY = 6, Simul = 7, XAxis = X_Y, XYMove = 9, X_Y = 10,
-        YAxis = Y_X, YXMove = 12, Y_X = 13,
+        XAxis = XFirst,
+        YAxis = YFirst,
         NoSequence = MotionDisabled, XThenY = XFirst, YThenX = YFirst, SimultaneousXY = Simultaneous,
     }
     
@@ -752,7 +744,7 @@ namespace CalriNo.LECDefinitions
 
     public enum PolylineFillMode { pfm_Objects, pfm_Polygons, Fill = 2, Outline = 3 }
 
-    public enum PortAction { SetLow = 0, SetHigh = 1, Pulse = 2, SetWord = 3, ClearDWell = 4, NextClearDWell = 5, SetLevel = 6, UserOutPulse = 7, UserOutWord = 8, UserOutputOff = 9, UserOutputOn = 10, WaitForSet = 11 }
+    public enum PortAction { SetLow = 0, SetHigh = 1, Pulse = 2, SetWord = 3, ClearDWell = 4, NextClearDWell = 5, SetLevel = 6, WaitForSet = 11 }
 
     public enum PortDataAssignment { da_LaserPower, da_Supplemental, EncoderInput = 2, ModulationPortLSBsMSBs = 3, Normal = 4, TOUT2LSBsMSBs = 5 }
 
@@ -776,7 +768,6 @@ namespace CalriNo.LECDefinitions
         qr_ECC_M = 1,
         qr_ECC_Q = 2,
         qr_ECC_H = 3,
-        High = 4, Low = 5, Normal = 6, Quarter = 7,
     }
 
     public enum QRCodeEncodeMode
@@ -785,7 +776,7 @@ namespace CalriNo.LECDefinitions
         qr_Alphanumeric = 1,
         qr_Binary = 2,
         qr_Kanji = 3,
-        QRCodeEncodeMode_Auto = 4, QRCodeEncodeMode_Binary = 5, QRCodeEncodeMode_Kanji = 6, QRCodeEncodeMode_Numeric = 7, QR_AUTO_SELECT = 8,
+        QRCodeEncodeMode_Auto = 4, QR_AUTO_SELECT = 8,
     }
 
     /// <summary>
@@ -795,7 +786,7 @@ namespace CalriNo.LECDefinitions
     {
         qr_Model2 = 1,
         qr_MicroQR = 2,
-        QRCodeModel1 = 3, QRCodeModel2 = 4, QR_MICROMODEL = 5, QR_MODEL_1 = 6,
+        QRCodeModel1 = 3, QR_MODEL_1 = 6,
     }
 
     /// <summary>
@@ -813,15 +804,6 @@ namespace CalriNo.LECDefinitions
         qr_Version26, qr_Version27, qr_Version28, qr_Version29, qr_Version30, 
         qr_Version31, qr_Version32, qr_Version33, qr_Version34, qr_Version35, 
         qr_Version36, qr_Version37, qr_Version38, qr_Version39, qr_Version40,
-        QRCodeVersion_01 = 41, QRCodeVersion_02 = 42, QRCodeVersion_03 = 43, QRCodeVersion_04 = 44, QRCodeVersion_05 = 45,
-        QRCodeVersion_06 = 46, QRCodeVersion_07 = 47, QRCodeVersion_08 = 48, QRCodeVersion_09 = 49, QRCodeVersion_10 = 50,
-        QRCodeVersion_11 = 51, QRCodeVersion_12 = 52, QRCodeVersion_13 = 53, QRCodeVersion_14 = 54, QRCodeVersion_15 = 55,
-        QRCodeVersion_16 = 56, QRCodeVersion_17 = 57, QRCodeVersion_18 = 58, QRCodeVersion_19 = 59, QRCodeVersion_20 = 60,
-        QRCodeVersion_21 = 61, QRCodeVersion_22 = 62, QRCodeVersion_23 = 63, QRCodeVersion_24 = 64, QRCodeVersion_25 = 65,
-        QRCodeVersion_26 = 66, QRCodeVersion_27 = 67, QRCodeVersion_28 = 68, QRCodeVersion_29 = 69, QRCodeVersion_30 = 70,
-        QRCodeVersion_31 = 71, QRCodeVersion_32 = 72, QRCodeVersion_33 = 73, QRCodeVersion_34 = 74, QRCodeVersion_35 = 75,
-        QRCodeVersion_36 = 76, QRCodeVersion_37 = 77, QRCodeVersion_38 = 78, QRCodeVersion_39 = 79, QRCodeVersion_40 = 80,
-        QRCodeVersion_Automatic = 81,
     }
 
     public enum RasterMode { erm_SingleDirectionRaster, erm_BidirectionalRaster, erm_SyncMotionAxis, Bidirectional = 3, Not_Used = 4, Serpentine = 5, Single = 6, Unidirectional = 7 }
@@ -856,11 +838,11 @@ namespace CalriNo.LECDefinitions
     /// <summary>
     /// Values are the rotation in degrees, so a cast to int gives the angle directly.
     /// </summary>
-    public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, ZERO = RR_Zero, Degrees0 = 271, Degrees180 = 272, Degrees270 = 273, Degrees90 = 274, None = 275 }
+    public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, ZERO = RR_Zero, None = 275 }
 
     public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate, Normal = um_UpdateFirstThenMark }
 
-    public enum SC1PortAction { sc1_SetLow, sc1_SetHigh, UserOutputOff = 2, UserOutputOn = 3 }
+    public enum SC1PortAction { sc1_SetLow, sc1_SetHigh, }
 
     public enum SC1TriggerMode { SC1_StartMarkDisabled, SC1_Edge, ExternalEdge = 2, Immediate = 3, InternalEdge = 4, Normal = 5 }
 
@@ -868,7 +850,7 @@ namespace CalriNo.LECDefinitions
     /// sc1PortStartMark is 0 and the user inputs are 1 to 4.
     /// </summary>
     public enum SC1UserInputPort
-    { sc1PortStartMark = 0, sc1PortUserIn1, sc1PortUserIn2, sc1PortUserIn3, sc1PortUserIn4, START_MARK = 5, UIPort_Gate = 6, UIPort_Input = 7, UIPort_Port0 = 8, UIPort_xSync = 9, UIPort_ySync = 10, USER_INPUT_1 = 11, USER_INPUT_2 = 12, USER_INPUT_3 = 13, USER_INPUT_4 = 14 }
+    { sc1PortStartMark = 0, sc1PortUserIn1, sc1PortUserIn2, sc1PortUserIn3, sc1PortUserIn4, UIPort_Gate = 6, UIPort_Input = 7, UIPort_Port0 = 8, UIPort_xSync = 9, UIPort_ySync = 10, }
 
     /// <summary>
     /// Output ports start at 1, so 0 is not a member and default(SC1UserOutputPort) names no port.
@@ -876,8 +858,6 @@ namespace CalriNo.LECDefinitions
     public enum SC1UserOutputPort
     {
         sc1PortUserOut1 = 1, sc1PortUserOut2, sc1PortUserOut3, sc1PortUserOut4,
-        PORT_1 = 5, PORT_2 = 6, PORT_3 = 7, PORT_4 = 8, UserOutPort1 = 9,
-        UserOutPort2 = 10, UserOutPort3 = 11, UserOutPort4 = 12,
     }
 
     public enum SRLayerMode { srlm_IOSelect, srlm_Disabled, srlm_SequentialSelect }
@@ -1054,7 +1034,7 @@ namespace CalriNo.LECDefinitions
     /// <summary>
     /// Values 1, 2, 4 match the left/center/right bit positions. 0 is not a member.
     /// </summary>
-    public enum SimpleJustification { s_JustifyLeft = 1, s_JustifyCenter = 2, s_JustifyRight = 4, BOTTOM = 5, CENTER = 6, Center = 7, CenterJustify = 8, Left = 9, LeftJustify = 10, Right = 11, RightJustify = 12 }
+    public enum SimpleJustification { s_JustifyLeft = 1, s_JustifyCenter = 2, s_JustifyRight = 4, BOTTOM = 5, }
 
     /// <summary>
     /// Starts at 1, matching the non-disabled members of MoveMethod.
@@ -1101,8 +1081,8 @@ namespace CalriNo.LECDefinitions
         CurrentString, TextMerge, AutoDate, ProvideAtStart,
         ProvideEveryMark, Serialize, SerializeCustom, Buffer,
         Custom, Link,
-        STRING_SOURCE_AUTO_DATE = 10, STRING_SOURCE_AUTO_TIME = 11, STRING_SOURCE_CUSTOM = 12, STRING_SOURCE_FIXED = 13, STRING_SOURCE_LINKED_DATA = 14,
-        STRING_SOURCE_MERGE = 15, STRING_SOURCE_NEW = 16, STRING_SOURCE_SERIAL = 17, STRING_SOURCE_VARIABLE = 18, StringSource_Current_Date = 19,
+        STRING_SOURCE_AUTO_TIME = 11, STRING_SOURCE_FIXED = 13,
+        STRING_SOURCE_NEW = 16, STRING_SOURCE_VARIABLE = 18, StringSource_Current_Date = 19,
         StringSource_Date_Text1 = 20, StringSource_ID_Number = 21, StringSource_ID_Prefix = 22, StringSource_ID_Suffix = 23, StringSource_Mark_Pass = 24,
         StringSource_Operator_Text1 = 25, StringSource_QA_Text1 = 26, StringSource_Static_Text = 27, StringSource_SubString = 28, WinLaseVariableDate = 29,
         WinLaseVariableTime = 30,

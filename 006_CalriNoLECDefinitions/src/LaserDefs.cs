@@ -101,12 +101,9 @@ namespace CalriNo.LECDefinitions
         uPortUserIn18       = 0x1D,
         uPortUserIn19       = 0x1E,
         uPortUserIn20       = 0x1F,
-        INPUT_PORT_CB_INCREMENT = 32, PORT_START_MARK = 33, PORT_USER_IN_1 = 34, PORT_USER_IN_10 = 35, PORT_USER_IN_11 = 36,
-        PORT_USER_IN_12 = 37, PORT_USER_IN_13 = 38, PORT_USER_IN_14 = 39, PORT_USER_IN_15 = 40, PORT_USER_IN_16 = 41,
-        PORT_USER_IN_17 = 42, PORT_USER_IN_18 = 43, PORT_USER_IN_19 = 44, PORT_USER_IN_2 = 45, PORT_USER_IN_20 = 46,
-        PORT_USER_IN_3 = 47, PORT_USER_IN_4 = 48, PORT_USER_IN_5 = 49, PORT_USER_IN_6 = 50, PORT_USER_IN_7 = 51,
-        PORT_USER_IN_8 = 52, PORT_USER_IN_9 = 53, UIPort_Gate = 54, UIPort_Input = 55, UIPort_Port0 = 56,
-        UIPort_xSync = 57, UIPort_ySync = 58, USER1 = 59, USER2 = 60,
+        INPUT_PORT_CB_INCREMENT = 32,
+        UIPort_Gate = 54, UIPort_Input = 55, UIPort_Port0 = 56,
+        UIPort_xSync = 57, UIPort_ySync = 58,
     };
 
     /// <summary>
@@ -136,11 +133,6 @@ namespace CalriNo.LECDefinitions
         ui_Bit18            = 0x00020000,
         ui_Bit19            = 0x00040000,
         ui_Bit20            = 0x00080000,
-        INBIT1 = 1048576, INBIT10 = 2097152, INBIT11 = 4194304, INBIT12 = 8388608, INBIT13 = 16777216,
-        INBIT14 = 33554432, INBIT15 = 67108864, INBIT16 = 134217728, INBIT17 = 268435456, INBIT18 = 536870912,
-        INBIT19 = 1073741824, INBIT2 = 1073741825, INBIT20 = 1073741826, INBIT3 = 1073741827, INBIT4 = 1073741828,
-        INBIT5 = 1073741829, INBIT6 = 1073741830, INBIT7 = 1073741831, INBIT8 = 1073741832, INBIT9 = 1073741833,
-        W0 = 1073741834,
     };
 
     public enum UserOutputPort
@@ -169,11 +161,6 @@ namespace CalriNo.LECDefinitions
         uPortUserOut18       = 0x1D,
         uPortUserOut19       = 0x1E,
         uPortUserOut20       = 0x1F,
-        PORT_1 = 32, PORT_10 = 33, PORT_11 = 34, PORT_12 = 35, PORT_13 = 36,
-        PORT_14 = 37, PORT_15 = 38, PORT_16 = 39, PORT_17 = 40, PORT_18 = 41,
-        PORT_19 = 42, PORT_2 = 43, PORT_20 = 44, PORT_3 = 45, PORT_4 = 46,
-        PORT_5 = 47, PORT_6 = 48, PORT_7 = 49, PORT_8 = 50, PORT_9 = 51,
-        UserOutPort1 = 52, UserOutPort2 = 53, UserOutPort3 = 54, UserOutPort4 = 55,
     };
 
     /// <summary>
@@ -202,10 +189,6 @@ namespace CalriNo.LECDefinitions
         uo_Bit18             = 0x00020000,
         uo_Bit19             = 0x00040000,
         uo_Bit20             = 0x00080000,
-        OUTBIT1 = 1048576, OUTBIT10 = 2097152, OUTBIT11 = 4194304, OUTBIT12 = 8388608, OUTBIT13 = 16777216,
-        OUTBIT14 = 33554432, OUTBIT15 = 67108864, OUTBIT16 = 134217728, OUTBIT17 = 268435456, OUTBIT18 = 536870912,
-        OUTBIT19 = 1073741824, OUTBIT2 = 1073741825, OUTBIT20 = 1073741826, OUTBIT3 = 1073741827, OUTBIT4 = 1073741828,
-        OUTBIT5 = 1073741829, OUTBIT6 = 1073741830, OUTBIT7 = 1073741831, OUTBIT8 = 1073741832, OUTBIT9 = 1073741833,
     };
 
     public enum VectorPathOptimize
@@ -271,10 +254,7 @@ namespace CalriNo.LECDefinitions
         Yellow = 6,
         Cyan = 7,
         Brown = 8,
-        BASIC_WEIGHT_BLACK = 9, BASIC_WEIGHT_BLUE = 10, BASIC_WEIGHT_CYAN = 11, BASIC_WEIGHT_GREEN = 12, BASIC_WEIGHT_MAGENTA = 13,
-        BASIC_WEIGHT_RED = 14, BASIC_WEIGHT_YELLOW = 15, GRAY_1 = 16, Mustard = 17, Pen_1 = 18,
-        Pen_8 = 19, WINLASE_PEN_BLACK = 20, WINLASE_PEN_BLUE = 21, WINLASE_PEN_BROWN = 22, WINLASE_PEN_CYAN = 23,
-        WINLASE_PEN_GREEN = 24, WINLASE_PEN_MAGENTA = 25, WINLASE_PEN_RED = 26, WINLASE_PEN_YELLOW = 27,
+        GRAY_1 = 16, Mustard = 17,
     };
 
 
@@ -300,8 +280,7 @@ namespace CalriNo.LECDefinitions
         xyt_XFirst = 1,
         xyt_YFirst,
         xyt_Simultaneous,
-        PerpAndHatchSimultaneous = 4, PerpToHatch = 5, PerpToHatchSubContourParallel = 6, Simul = 7, XYMove = 8,
-        YXMove = 9,
+        PerpAndHatchSimultaneous = 4, PerpToHatch = 5, PerpToHatchSubContourParallel = 6,
     };
 
 }

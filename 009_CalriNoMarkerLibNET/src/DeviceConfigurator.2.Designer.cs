@@ -538,7 +538,7 @@ namespace CalriNo.MarkerLib.NET
                     return;
                 }
 
-				HostTypes directive = HostTypes.htNone;
+				HostTypes directive = HostTypes.HostNone;
 				String[] stringCollection = null;
 				String[] setStringCollection = null;
 

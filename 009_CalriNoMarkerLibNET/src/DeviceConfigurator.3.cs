@@ -101,7 +101,7 @@ namespace CalriNo.MarkerLib.NET
 					return;
 				}
 
-				LECCommonLib.HostTypes factoryProtocol = LECCommonLib.HostTypes.HT_NONE;
+				LECCommonLib.HostTypes factoryProtocol = LECCommonLib.HostTypes.HostNone;
 
 				// Get device protocol
 				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceFactoryProtocol(ref factoryProtocol);

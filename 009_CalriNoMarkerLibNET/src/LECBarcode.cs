@@ -127,7 +127,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				this.code39Encoding = value;
-				if(this.code39Encoding == Code39Type.EXTENDED)
+				if(this.code39Encoding == Code39Type.c39_FullASCII)
 				{ //automatically set the check charater for this type
 					this.addCheckCharacter = true;
 				}
@@ -826,7 +826,7 @@ namespace CalriNo.MarkerLib.NET
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QuietZone", true, ref base.instanceProperties);
 					// Hidden for EXTENDED, because the Code39Encoding setter forces the check
 					// character on for that encoding.
-					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("AddCheckCharacter", !(code39Encoding == Code39Type.EXTENDED), ref base.instanceProperties);
+					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("AddCheckCharacter", !(code39Encoding == Code39Type.c39_FullASCII), ref base.instanceProperties);
 
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("Code39Encoding", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("Code128Encoding", false, ref base.instanceProperties);
@@ -901,7 +901,7 @@ namespace CalriNo.MarkerLib.NET
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMECCType", false, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeECCType", false, ref base.instanceProperties);
 					break;
-				case BarcodeType.INTERLEAVED_2_OF_5:
+				case BarcodeType.Code25i:
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthReduction", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyDisplayName("WidthReduction", LocStr.GetLocStr(710), ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NarrowToWide", true, ref base.instanceProperties);
@@ -980,7 +980,7 @@ namespace CalriNo.MarkerLib.NET
 					// version, and QR_MICROMODEL shows the micro version. With any other model,
 					// neither version picker is shown.
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeVersionType", this.QRCodeModelType == QRCodeModel.QR_MODEL_1, ref base.instanceProperties);
-					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MicroQRVersionType", this.QRCodeModelType == QRCodeModel.QR_MICROMODEL, ref base.instanceProperties);
+					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MicroQRVersionType", this.QRCodeModelType == QRCodeModel.qr_MicroQR, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMInterchangeType", false, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMDataFormatType", false, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeEncodeModeType", true, ref base.instanceProperties);
@@ -1078,7 +1078,7 @@ namespace CalriNo.MarkerLib.NET
 				case CalriNo.LECDefinitions.BarcodeType.HDIN_128:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
-				case CalriNo.LECDefinitions.BarcodeType.INTERLEAVED_2_OF_5:
+				case CalriNo.LECDefinitions.BarcodeType.Code25i:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
 				case CalriNo.LECDefinitions.BarcodeType.ITF_14:

@@ -133,6 +133,6 @@ namespace CalriNo.MarkerLib.NET
 		UICulture = 6,
 		DockPermissions = 7,
 		ObjPreviewFlags = 8,
-		OPTIONS_TYPE_LASER = 9, OPTIONS_TYPE_LENS = 10, OPTIONS_TYPE_MOTION = 11, OPTIONS_TYPE_USER = 12,
+		OPTIONS_TYPE_LASER = DefaultLaser, OPTIONS_TYPE_LENS = DefaultDeflectionSystem, OPTIONS_TYPE_MOTION = DefaultMotionSystem, OPTIONS_TYPE_USER = DockPermissions,
 	}
 }

@@ -259,7 +259,7 @@ namespace CalriNo.MarkerLib.NET {
          }
       }
 
-      SimpleJustification paragraphStyle = SimpleJustification.CENTER;
+      SimpleJustification paragraphStyle = SimpleJustification.s_JustifyCenter;
       [TypeConverterAttribute(typeof(ParagraphJustifyConverter)),
       Editor(typeof(ParagraphJustifyEditor), typeof(UITypeEditor)),
       GlobalizedCategoryAttribute("CAT1,3206"),

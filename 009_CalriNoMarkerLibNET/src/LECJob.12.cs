@@ -98,7 +98,7 @@ namespace CalriNo.MarkerLib.NET
                                     yOffset = (transformData as ObjLocation).Y -
                                         markObj.ClipRectangle.Top;
                                     break;
-                                case LocationOrigin2D.MiddleLeft:
+                                case LocationOrigin2D.lo_CenterLeft:
                                     xOffset = (transformData as ObjLocation).X -
                                         markObj.ClipRectangle.Left;
                                     yOffset = (transformData as ObjLocation).Y -
@@ -124,7 +124,7 @@ namespace CalriNo.MarkerLib.NET
                                     yOffset = (transformData as ObjLocation).Y -
                                         markObj.ClipRectangle.Bottom;
                                     break;
-                                case LocationOrigin2D.MiddleRight:
+                                case LocationOrigin2D.lo_CenterRight:
                                     xOffset = (transformData as ObjLocation).X -
                                         markObj.ClipRectangle.Right;
                                     yOffset = (transformData as ObjLocation).Y -

@@ -279,7 +279,7 @@ namespace CalriNo.MarkerLib.NET
 
             if (centerFlag)
             {
-                (baseObj as LECMark).LocationOrigin = LECDefinitions.LocationOrigin2D.ORIGIN_TOP_LEFT;
+                (baseObj as LECMark).LocationOrigin = LECDefinitions.LocationOrigin2D.lo_TopLeft;
                 TransformObject(baseObj as LECMark, LECDefinitions.TransformMode.MOVE_SIZE, new ObjLocation(0.0, 0.0));
             }
 

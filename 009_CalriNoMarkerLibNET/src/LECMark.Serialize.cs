@@ -1817,7 +1817,7 @@ namespace CalriNo.MarkerLib.NET
 
 			WinLaseOpcodes outlineCommand;
 			PointF4D currentPoint = new PointF4D(0, 0, 0, 0);
-			WinLasePens pen = WinLasePens.Pen_1;
+			WinLasePens pen = WinLasePens.Black;
 			LECSegment currentSegment = null;
 			bool makeLeadIn = false;
 			bool makeLeadOut = false;
@@ -1853,23 +1853,23 @@ namespace CalriNo.MarkerLib.NET
 						break;
 					}
 
-					case WinLaseOpcodes.WINLASE_OPCODE_LEAD_IN_BEGIN:
+					case WinLaseOpcodes.Begin_Lead_In:
 						makeLeadIn = true;
 						break;
 
-					case WinLaseOpcodes.WINLASE_OPCODE_LEAD_OUT_BEGIN:
+					case WinLaseOpcodes.Begin_Lead_Out:
 						makeLeadOut = true;
 						break;
 
-					case WinLaseOpcodes.WINLASE_OPCODE_LEAD_CONTINUE:
+					case WinLaseOpcodes.Continue_Lead:
 						makeContinueLead = true;
 						break;
 
-					case WinLaseOpcodes.WINLASE_OPCODE_LEAD_IN_END:
+					case WinLaseOpcodes.End_Lead_In:
 						makeEndLeadIn = true;
 						break;
 
-					case WinLaseOpcodes.WINLASE_OPCODE_LEAD_OUT_END:
+					case WinLaseOpcodes.End_Lead_Out:
 						makeEndLeadOut = true;
 						break;
 
@@ -1908,14 +1908,14 @@ namespace CalriNo.MarkerLib.NET
 
 					case WinLaseOpcodes.WINLASE_OPCODE_SELECT_PEN:
 						//assume max of 8 pens for now
-						if (((int)OutlineList[count + 1]) >= (int)WinLasePens.Pen_1 && ((int)OutlineList[count + 1]) <= (int)WinLasePens.Pen_8)
+						if (((int)OutlineList[count + 1]) >= (int)WinLasePens.Black && ((int)OutlineList[count + 1]) <= (int)WinLasePens.Brown)
 						{
 							pen = (WinLasePens)(int)OutlineList[count + 1];
 						}
 						else
 						{
 							//they selected an out of range pen color.. set it to black
-							pen = WinLasePens.Pen_1;
+							pen = WinLasePens.Black;
 						}
 						break;
 

@@ -170,9 +170,9 @@ namespace CalriNo.MarkerLib.NET
 				{
 					case LocationOrigin2D.Center:
 						return LocationOrigin1D.Center;
-					case LocationOrigin2D.LeftBottom:
+					case LocationOrigin2D.lo_BottomLeft:
 						return LocationOrigin1D.Left;
-					case LocationOrigin2D.RightBottom:
+					case LocationOrigin2D.lo_BottomRight:
 						return LocationOrigin1D.Right;
 					default:
 						return LocationOrigin1D.Center;
@@ -183,13 +183,13 @@ namespace CalriNo.MarkerLib.NET
 				switch (value)
 				{
 					case LocationOrigin1D.Left:
-						locationOrigin = LocationOrigin2D.LeftBottom;
+						locationOrigin = LocationOrigin2D.lo_BottomLeft;
 						break;
 					case LocationOrigin1D.Center:
 						locationOrigin = LocationOrigin2D.Center;
 						break;
 					case LocationOrigin1D.Right:
-						locationOrigin = LocationOrigin2D.RightBottom;
+						locationOrigin = LocationOrigin2D.lo_BottomRight;
 						break;
 					default:
 						locationOrigin = LocationOrigin2D.Center;
@@ -219,15 +219,15 @@ namespace CalriNo.MarkerLib.NET
 						objectLocation.X = centerX;
 						objectLocation.Y = centerY;
 						break;
-					case LocationOrigin2D.LeftBottom:
+					case LocationOrigin2D.lo_BottomLeft:
 						objectLocation.X = clip.Left;
 						objectLocation.Y = clip.Top;
 						break;
-					case LocationOrigin2D.LeftCenter:
+					case LocationOrigin2D.lo_CenterLeft:
 						objectLocation.X = clip.Left;
 						objectLocation.Y = centerY;
 						break;
-					case LocationOrigin2D.LeftTop:
+					case LocationOrigin2D.lo_TopLeft:
 						objectLocation.X = clip.Left;
 						objectLocation.Y = clip.Bottom;
 						break;
@@ -235,15 +235,15 @@ namespace CalriNo.MarkerLib.NET
 						objectLocation.X = centerX;
 						objectLocation.Y = clip.Bottom;
 						break;
-					case LocationOrigin2D.RightTop:
+					case LocationOrigin2D.lo_TopRight:
 						objectLocation.X = clip.Right;
 						objectLocation.Y = clip.Bottom;
 						break;
-					case LocationOrigin2D.RightCenter:
+					case LocationOrigin2D.lo_CenterRight:
 						objectLocation.X = clip.Right;
 						objectLocation.Y = centerY;
 						break;
-					case LocationOrigin2D.RightBottom:
+					case LocationOrigin2D.lo_BottomRight:
 						objectLocation.X = clip.Right;
 						objectLocation.Y = clip.Top;
 						break;

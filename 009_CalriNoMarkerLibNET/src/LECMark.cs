@@ -31,7 +31,7 @@ namespace CalriNo.MarkerLib.NET
 		protected BoundingRectF drawingBoundingRect;
 		protected BoundingRectF boundingRectangle = new BoundingRectF();
 
-		private LocationOrigin2D locationOrigin = LocationOrigin2D.LeftBottom;
+		private LocationOrigin2D locationOrigin = LocationOrigin2D.lo_BottomLeft;
 		private ObjLocation objectLocation = new ObjLocation(0.0, 0.0);
 		private bool lockAspectRatio;
 		private ImageMirror objectMirror = ImageMirror.None;

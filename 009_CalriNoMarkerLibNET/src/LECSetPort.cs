@@ -18,7 +18,7 @@ namespace CalriNo.MarkerLib.NET {
 
 		#region CLASS VARIABLES
 		private PortAction lecPortAction;
-		private UserOutputPort portNum = UserOutputPort.UserOutPort1;
+		private UserOutputPort portNum = UserOutputPort.uPortUserOut1;
 		private UserOutputWord dataWord;
 		private int pulseDuration = 1000000;
 		#endregion CLASS VARIABLES
@@ -60,18 +60,18 @@ namespace CalriNo.MarkerLib.NET {
 				// Only on and off exist in the reduced set; any other action, such as pulse or
 				// word, shows as off.
 				switch(lecPortAction) {
-					case	PortAction.UserOutputOff	:	return SC1PortAction.UserOutputOff;
-					case	PortAction.UserOutputOn		:	return SC1PortAction.UserOutputOn;
-					default								:	return SC1PortAction.UserOutputOff;
+					case	PortAction.SetLow	:	return SC1PortAction.sc1_SetLow;
+					case	PortAction.SetHigh		:	return SC1PortAction.sc1_SetHigh;
+					default								:	return SC1PortAction.sc1_SetLow;
 				}
 			}
 			set {
 				switch(value) {
-					case	SC1PortAction.UserOutputOff	:	lecPortAction = PortAction.UserOutputOff;	break;
-					case	SC1PortAction.UserOutputOn	:	lecPortAction = PortAction.UserOutputOn;	break;
+					case	SC1PortAction.sc1_SetLow	:	lecPortAction = PortAction.SetLow;	break;
+					case	SC1PortAction.sc1_SetHigh	:	lecPortAction = PortAction.SetHigh;	break;
 					// Any value outside on/off falls back to off, so the stored action is always
 					// one the reduced set can show.
-					default								:	lecPortAction = PortAction.UserOutputOff;	break;
+					default								:	lecPortAction = PortAction.SetLow;	break;
 				}
 			}
 		}
@@ -98,20 +98,20 @@ namespace CalriNo.MarkerLib.NET {
 				// Ports outside 1 to 4 show as port 1 in the reduced view without changing the
 				// stored port until this setter is used.
 				switch(portNum) {
-					case UserOutputPort.UserOutPort1:	return SC1UserOutputPort.UserOutPort1;
-					case UserOutputPort.UserOutPort2:	return SC1UserOutputPort.UserOutPort2;
-					case UserOutputPort.UserOutPort3:	return SC1UserOutputPort.UserOutPort3;
-					case UserOutputPort.UserOutPort4:	return SC1UserOutputPort.UserOutPort4;
-					default							:	return SC1UserOutputPort.UserOutPort1;
+					case UserOutputPort.uPortUserOut1:	return SC1UserOutputPort.sc1PortUserOut1;
+					case UserOutputPort.uPortUserOut2:	return SC1UserOutputPort.sc1PortUserOut2;
+					case UserOutputPort.uPortUserOut3:	return SC1UserOutputPort.sc1PortUserOut3;
+					case UserOutputPort.uPortUserOut4:	return SC1UserOutputPort.sc1PortUserOut4;
+					default							:	return SC1UserOutputPort.sc1PortUserOut1;
 				}
 			}
 			set {
 				switch(value) {
-					case SC1UserOutputPort.UserOutPort1:	portNum = UserOutputPort.UserOutPort1;	break;
-					case SC1UserOutputPort.UserOutPort2:	portNum = UserOutputPort.UserOutPort2;	break;
-					case SC1UserOutputPort.UserOutPort3:	portNum = UserOutputPort.UserOutPort3;	break;
-					case SC1UserOutputPort.UserOutPort4:	portNum = UserOutputPort.UserOutPort4;	break;
-					default								:	portNum = UserOutputPort.UserOutPort1;	break;
+					case SC1UserOutputPort.sc1PortUserOut1:	portNum = UserOutputPort.uPortUserOut1;	break;
+					case SC1UserOutputPort.sc1PortUserOut2:	portNum = UserOutputPort.uPortUserOut2;	break;
+					case SC1UserOutputPort.sc1PortUserOut3:	portNum = UserOutputPort.uPortUserOut3;	break;
+					case SC1UserOutputPort.sc1PortUserOut4:	portNum = UserOutputPort.uPortUserOut4;	break;
+					default								:	portNum = UserOutputPort.uPortUserOut1;	break;
 				}
 			}
 		}
@@ -202,9 +202,9 @@ namespace CalriNo.MarkerLib.NET {
 		public override void ManageBrowsableProps(LECPropertyEventArgs e) {
 			// The display name gets the milliseconds suffix added to the localized label.
 			GlobalizedPropertyDescriptor.SetPropertyDisplayName("PulseDuration", LocStr.GetLocStr(236) + LECLibrary.DisplayMillisecondsString, ref instanceProperties);
-			GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PulseDuration", (LECPortAction == PortAction.UserOutPulse), ref instanceProperties);
+			GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PulseDuration", (LECPortAction == PortAction.Pulse), ref instanceProperties);
 
-			GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DataWord", (LECPortAction == PortAction.UserOutWord), ref instanceProperties);
+			GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DataWord", (LECPortAction == PortAction.SetWord), ref instanceProperties);
 			// Reduced-set models hide the full action, port, pulse and word settings, overriding
 			// the pulse and word choices made just above. The Belvevo and Max_Scan models change
 			// nothing, so only the pulse and word visibility set above applies.
@@ -230,7 +230,7 @@ namespace CalriNo.MarkerLib.NET {
 				case WinLaseProductCode.OCX_API_Demo:
 					// The port selector is hidden for word output, since a data word is written
 					// across the outputs rather than to one port.
-					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PortNum", (LECPortAction != PortAction.UserOutWord), ref instanceProperties);
+					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PortNum", (LECPortAction != PortAction.SetWord), ref instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SC1PortNum", false, ref instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PortActionSC1", false, ref instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LECPortAction", true, ref instanceProperties);

@@ -358,7 +358,7 @@ namespace CalriNo.MarkerLib.NET
         [Description("3080")]
         [Browsable(true)]
         [ReadOnly(false)]
-        [DefaultValue(MotionSequence.XYMove)]
+        [DefaultValue(MotionSequence.XFirst)]
         [TypeConverter(typeof(XYTableMotionSequenceConverter))]
         public XYTableMotionSequence MoveSequence
         {
@@ -367,31 +367,31 @@ namespace CalriNo.MarkerLib.NET
                 // Any sequence without a mapping reads and writes as XYMove.
                 switch (this.motorSettingsProfile.MoveSequence)
                 {                    
-                    case MotionSequence.XYMove:
-                        return XYTableMotionSequence.XYMove;
-                    case MotionSequence.YXMove:
-                        return XYTableMotionSequence.YXMove;
-                    case MotionSequence.Simul:
-                        return XYTableMotionSequence.Simul;
+                    case MotionSequence.XFirst:
+                        return XYTableMotionSequence.xyt_XFirst;
+                    case MotionSequence.YFirst:
+                        return XYTableMotionSequence.xyt_YFirst;
+                    case MotionSequence.Simultaneous:
+                        return XYTableMotionSequence.xyt_Simultaneous;
                     default:
-                        return XYTableMotionSequence.XYMove;
+                        return XYTableMotionSequence.xyt_XFirst;
                 }
             }
             set
             {
                 switch (value)
                 {
-                    case XYTableMotionSequence.XYMove:
-                        this.motorSettingsProfile.MoveSequence = MotionSequence.XYMove;
+                    case XYTableMotionSequence.xyt_XFirst:
+                        this.motorSettingsProfile.MoveSequence = MotionSequence.XFirst;
                         break;
-                    case XYTableMotionSequence.YXMove:
-                        this.motorSettingsProfile.MoveSequence = MotionSequence.YXMove;
+                    case XYTableMotionSequence.xyt_YFirst:
+                        this.motorSettingsProfile.MoveSequence = MotionSequence.YFirst;
                         break;
-                    case XYTableMotionSequence.Simul:
-                        this.motorSettingsProfile.MoveSequence = MotionSequence.Simul;
+                    case XYTableMotionSequence.xyt_Simultaneous:
+                        this.motorSettingsProfile.MoveSequence = MotionSequence.Simultaneous;
                         break;
                     default:
-                        this.motorSettingsProfile.MoveSequence = MotionSequence.XYMove;
+                        this.motorSettingsProfile.MoveSequence = MotionSequence.XFirst;
                         break;
                 }
             }

@@ -28,7 +28,7 @@ namespace CalriNo.MarkerLib.NET
         /// <summary>
         /// Holds the string's justification;
         /// </summary>
-        protected Justification stringJustify = Justification.CenterCenter;
+        protected Justification stringJustify = Justification.Center;
 
         /// <summary>
         /// Determines how the text behaves when reached by the data transfer cycle
@@ -900,18 +900,18 @@ namespace CalriNo.MarkerLib.NET
         public override void ManageBrowsableProps(LECPropertyEventArgs e)
         {
             // The serial counter settings apply only to serial and variable sources.
-            bool varOrSerial = (NextStringSource == StringSource.STRING_SOURCE_SERIAL ||
+            bool varOrSerial = (NextStringSource == StringSource.Serialize ||
                 NextStringSource == StringSource.STRING_SOURCE_VARIABLE);
 
             // Fixed and linked-data sources are not in this list, so UpdateWhenSkipped is hidden
             // for them.
-            bool notSkipUpdate = (NextStringSource == StringSource.STRING_SOURCE_SERIAL ||
+            bool notSkipUpdate = (NextStringSource == StringSource.Serialize ||
                 NextStringSource == StringSource.STRING_SOURCE_NEW ||
-                NextStringSource == StringSource.STRING_SOURCE_AUTO_DATE ||
+                NextStringSource == StringSource.AutoDate ||
                 NextStringSource == StringSource.STRING_SOURCE_AUTO_TIME ||
                 NextStringSource == StringSource.STRING_SOURCE_VARIABLE ||
-                NextStringSource == StringSource.STRING_SOURCE_CUSTOM ||
-                NextStringSource == StringSource.STRING_SOURCE_MERGE);
+                NextStringSource == StringSource.Custom ||
+                NextStringSource == StringSource.TextMerge);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("StringValue", true, ref instanceProperties);
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NextStringSource", true, ref instanceProperties);
@@ -938,18 +938,18 @@ namespace CalriNo.MarkerLib.NET
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SerializeResetTime",
                 (varOrSerial && SerializeReset == SerializeResetMode.SERIALIZE_RESET_TIME_TRIGGERED),
                 ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("AutoDateFormat", NextStringSource == StringSource.STRING_SOURCE_AUTO_DATE, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("AutoDateFormat", NextStringSource == StringSource.AutoDate, ref instanceProperties);
             // Work shifts matter only for an auto-date source using the WORKDAY format.
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WorkShiftColl",
-                (NextStringSource == StringSource.STRING_SOURCE_AUTO_DATE && this.AutoDateFormat == DateFormat.WORKDAY),
+                (NextStringSource == StringSource.AutoDate && this.AutoDateFormat == DateFormat.WORKDAY),
                 ref instanceProperties);
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MemBufferIndex", NextStringSource == StringSource.STRING_SOURCE_NEW, ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeSource", NextStringSource == StringSource.STRING_SOURCE_MERGE, ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeFileName", NextStringSource == StringSource.STRING_SOURCE_MERGE, ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeStartLine", NextStringSource == StringSource.STRING_SOURCE_MERGE, ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeGroupCount", NextStringSource == StringSource.STRING_SOURCE_MERGE, ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("CustomFormatSpecifier", NextStringSource == StringSource.STRING_SOURCE_CUSTOM, ref instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinkedObjName", NextStringSource == StringSource.STRING_SOURCE_LINKED_DATA, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeSource", NextStringSource == StringSource.TextMerge, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeFileName", NextStringSource == StringSource.TextMerge, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeStartLine", NextStringSource == StringSource.TextMerge, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MergeGroupCount", NextStringSource == StringSource.TextMerge, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("CustomFormatSpecifier", NextStringSource == StringSource.Custom, ref instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinkedObjName", NextStringSource == StringSource.Link, ref instanceProperties);
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RuntimeUpdateMode", 
                 NextStringSource != StringSource.STRING_SOURCE_FIXED, ref instanceProperties);
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RuntimeUIUpdate",

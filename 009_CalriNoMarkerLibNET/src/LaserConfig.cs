@@ -508,19 +508,19 @@ namespace CalriNo.MarkerLib.NET
 				{
 					// At 1 microsecond per tick the range is 0.0000125..25000. Each tenfold larger
 					// tick divides both ends by ten.
-					case LaserTiming.MICROS_PER_TICK_1:
+					case LaserTiming.lt_UltraHigh:
 						if ( value < 0.00001250f ) newValue = 0.00001250f;
 						else if ( value > 25000 ) newValue = 25000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_5:
+					case LaserTiming.lt_High:
 						if ( value < 0.2f ) newValue = 0.2f;
 						else if ( value > 5000 ) newValue = 5000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_50:
+					case LaserTiming.lt_Medium:
 						if ( value < 0.02f ) newValue = 0.02f;
 						else if ( value > 500 ) newValue = 500;
 						break;
-					case LaserTiming.MICROS_PER_TICK_500:
+					case LaserTiming.lt_Low:
 						if ( value < 0.002f ) newValue = 0.002f;
 						else if ( value > 50) newValue = 50;
 						break;
@@ -556,19 +556,19 @@ namespace CalriNo.MarkerLib.NET
 				float newValue = value;
 				switch ( this.LaserTick )
 				{
-					case LaserTiming.MICROS_PER_TICK_1:
+					case LaserTiming.lt_UltraHigh:
 						if ( value < 0.00001250f ) newValue = 0.00001250f;
 						else if ( value > 25000 ) newValue = 25000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_5:
+					case LaserTiming.lt_High:
 						if ( value < 0.2f ) newValue = 0.2f;
 						else if ( value > 5000 ) newValue = 5000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_50:
+					case LaserTiming.lt_Medium:
 						if ( value < 0.02f ) newValue = 0.02f;
 						else if ( value > 500 ) newValue = 500;
 						break;
-					case LaserTiming.MICROS_PER_TICK_500:
+					case LaserTiming.lt_Low:
 						if ( value < 0.002f ) newValue = 0.002f;
 						else if ( value > 50) newValue = 50;
 						break;
@@ -766,19 +766,19 @@ namespace CalriNo.MarkerLib.NET
 				float newValue = value;
 				switch ( this.LaserTick )
 				{
-					case LaserTiming.MICROS_PER_TICK_1:
+					case LaserTiming.lt_UltraHigh:
 						if ( value < 0.00001250f ) newValue = 0.00001250f;
 						else if ( value > 25000 ) newValue = 25000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_5:
+					case LaserTiming.lt_High:
 						if ( value < 0.2f ) newValue = 0.2f;
 						else if ( value > 5000 ) newValue = 5000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_50:
+					case LaserTiming.lt_Medium:
 						if ( value < 0.02f ) newValue = 0.02f;
 						else if ( value > 500 ) newValue = 500;
 						break;
-					case LaserTiming.MICROS_PER_TICK_500:
+					case LaserTiming.lt_Low:
 						if ( value < 0.002f ) newValue = 0.002f;
 						else if ( value > 50) newValue = 50;
 						break;
@@ -849,19 +849,19 @@ namespace CalriNo.MarkerLib.NET
 				float newValue = value;
 				switch ( this.LaserTick )
 				{
-					case LaserTiming.MICROS_PER_TICK_1:
+					case LaserTiming.lt_UltraHigh:
 						if ( value < 0.00001250f ) newValue = 0.00001250f;
 						else if ( value > 25000 ) newValue = 25000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_5:
+					case LaserTiming.lt_High:
 						if ( value < 0.2f ) newValue = 0.2f;
 						else if ( value > 5000 ) newValue = 5000;
 						break;
-					case LaserTiming.MICROS_PER_TICK_50:
+					case LaserTiming.lt_Medium:
 						if ( value < 0.02f ) newValue = 0.02f;
 						else if ( value > 500 ) newValue = 500;
 						break;
-					case LaserTiming.MICROS_PER_TICK_500:
+					case LaserTiming.lt_Low:
 						if ( value < 0.002f ) newValue = 0.002f;
 						else if ( value > 50) newValue = 50;
 						break;

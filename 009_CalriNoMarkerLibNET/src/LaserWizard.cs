@@ -711,11 +711,11 @@ namespace CalriNo.MarkerLib.NET
 	            nextTab = tabPageLaserPropertyGrid;
                 if (radioButton4_1.Checked)
                 {
-                    laserConfiguration.LaserPowerType = LaserType.LaserPWM;
+                    laserConfiguration.LaserPowerType = LaserType.PWM;
                 }
                 else
                 {
-                    laserConfiguration.LaserPowerType = LaserType.LaserDiscrete;
+                    laserConfiguration.LaserPowerType = LaserType.Discrete;
                 }
                 // The power type is set before the grid is bound and before ManageBrowsableProps
                 // runs, so the grid is built for the chosen PWM or discrete mode. Reversing these

@@ -91,9 +91,9 @@ namespace CalriNo.MarkerLib.NET
         private double pixelPitchMin = 10;
         private double scanRateMax = 10000;
         private double scanRateMin = 1;
-        private UserInputPort indexPortNum = UserInputPort.USER2;
+        private UserInputPort indexPortNum = UserInputPort.uPortUserIn2;
         private TriggerMode indexStartTriggerMode = TriggerMode.RISING_EDGE;
-        private UserInputPort sosPortNum = UserInputPort.USER1;
+        private UserInputPort sosPortNum = UserInputPort.uPortUserIn1;
         private TriggerMode sosStartTriggerMode = TriggerMode.RISING_EDGE;
         private double polygonGalvoJumpSpeed = 5000000;
         private int polygonGalvoJumpDelay = 100;

@@ -25,13 +25,13 @@ namespace CalriNo.MarkerLib.NET
             // Only the three listed origins have icons; any other value paints nothing.
             switch (lo)
             {
-                case LECDefinitions.LocationOrigin1D.LOC_1D_MIDDLE_LEFT:
+                case LECDefinitions.LocationOrigin1D.lolcr_Left:
                     bitmap = MarkerLib.NET.Properties.Resources.middleleft;
                     break;
-                case LECDefinitions.LocationOrigin1D.LOC_1D_CENTER_CENTER:
+                case LECDefinitions.LocationOrigin1D.lolcr_Center:
                     bitmap = MarkerLib.NET.Properties.Resources.centercenter;
                     break;
-                case LECDefinitions.LocationOrigin1D.LOC_1D_MIDDLE_RIGHT:
+                case LECDefinitions.LocationOrigin1D.lolcr_Right:
                     bitmap = MarkerLib.NET.Properties.Resources.middleright;
                     break;
             }

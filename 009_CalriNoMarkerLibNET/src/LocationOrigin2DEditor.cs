@@ -26,31 +26,31 @@ namespace CalriNo.MarkerLib.NET
             // null bitmap and paint nothing.
             switch (lo)
             {
-                case LECDefinitions.LocationOrigin2D.LOC_2D_CENTER_CENTER:
+                case LECDefinitions.LocationOrigin2D.lo_Center:
                     bitmap = MarkerLib.NET.Properties.Resources.centercenter;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_BOTTOM_LEFT:
+                case LECDefinitions.LocationOrigin2D.lo_BottomLeft:
                     bitmap = MarkerLib.NET.Properties.Resources.bottomleft;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_MIDDLE_LEFT:
+                case LECDefinitions.LocationOrigin2D.lo_CenterLeft:
                     bitmap = MarkerLib.NET.Properties.Resources.middleleft;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_TOP_LEFT:
+                case LECDefinitions.LocationOrigin2D.lo_TopLeft:
                     bitmap = MarkerLib.NET.Properties.Resources.topleft;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_TOP_MIDDLE:
+                case LECDefinitions.LocationOrigin2D.lo_TopCenter:
                     bitmap = MarkerLib.NET.Properties.Resources.topmiddle;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_TOP_RIGHT:
+                case LECDefinitions.LocationOrigin2D.lo_TopRight:
                     bitmap = MarkerLib.NET.Properties.Resources.topright;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_MIDDLE_RIGHT:
+                case LECDefinitions.LocationOrigin2D.lo_CenterRight:
                     bitmap = MarkerLib.NET.Properties.Resources.middleright;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_BOTTOM_RIGHT:
+                case LECDefinitions.LocationOrigin2D.lo_BottomRight:
                     bitmap = MarkerLib.NET.Properties.Resources.bottomright;
                     break;
-                case LECDefinitions.LocationOrigin2D.LOC_2D_BOTTOM_MIDDLE:
+                case LECDefinitions.LocationOrigin2D.lo_BottomCenter:
                     bitmap = MarkerLib.NET.Properties.Resources.bottommiddle;
                     break;
             }

@@ -134,7 +134,7 @@ namespace CalriNo.MarkerLib.NET
         bool invertDirection;
         MotorType axisType = MotorType.MOTYPE_HWMOTNOTPHYS;
         MoveMethod movingMethod = MoveMethod.MM_Sequential;
-        MotionSequence moveSequence = MotionSequence.MS_XY;
+        MotionSequence moveSequence = MotionSequence.XFirst;
         int moveDelay = 10; // ms
         string motionDeviceName = string.Empty;
 
@@ -281,7 +281,7 @@ namespace CalriNo.MarkerLib.NET
 
         [
         Browsable(true),
-        DefaultValue(MotionSequence.MS_XY),
+        DefaultValue(MotionSequence.XFirst),
         ReadOnly(false),
         GlobalizedCategory("CAT2,278"),
         DisplayName("3080"),

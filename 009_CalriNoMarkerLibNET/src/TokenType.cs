@@ -16,6 +16,6 @@ namespace CalriNo.MarkerLib.NET
 		Close = 8,
 		DSC_Comment = 9,
 		Comment = 10,
-		PSReference = 11, PdfReference = 12,
+		PSReference = Reference, PdfReference = Reference,
 	}
 }

@@ -308,19 +308,19 @@ namespace CalriNo.MarkerLib.NET {
 		void SetPartDirection(int direction) {
 			switch(direction) {
 				case 0: 
-					linearDirection  = RestrictedRotation.Degrees0;
+					linearDirection  = RestrictedRotation.RR_Zero;
 					break;
 				case 90: 
-					linearDirection  = RestrictedRotation.Degrees90;
+					linearDirection  = RestrictedRotation.RR_Ninety;
 					break;
 				case 180: 
-					linearDirection  = RestrictedRotation.Degrees180;
+					linearDirection  = RestrictedRotation.RR_OneEighty;
 					break;
 				case 270: 
-					linearDirection  = RestrictedRotation.Degrees270;
+					linearDirection  = RestrictedRotation.RR_TwoSeventy;
 					break;
 				default: 
-					linearDirection  = RestrictedRotation.Degrees0;
+					linearDirection  = RestrictedRotation.RR_Zero;
 					break;
 			}
 		}

@@ -29,7 +29,7 @@ namespace CalriNo.LECCommonLib
         HostProfinet                        =  17,
         HOST_PROFINET = HostProfinet,
         HostNone                            =  18, // Host type to disable COM port.
-        Client = 19, HOST_DISABLED = 20, HT_NONE = 21, eHostFactoryEssential = 22, eHostFactoryIO = 23,
-        eHostScriboss = 24, htNone = 25,
+        Client = 19, HOST_DISABLED = 20, eHostFactoryEssential = 22, eHostFactoryIO = 23,
+        eHostScriboss = 24,
     }
 }

@@ -8,6 +8,6 @@ namespace CalriNo.LECCommonLib
         lmo_Disable                        =   0,
         lmo_Enable                         =   1,
         lmo_FlushLogLists                  =   2,
-        MEMORY_FLUSH_MEMORY_LOGS = 3, MEMORY_STATS_DISABLE = 4, MEMORY_STATS_ENABLE = 5,
+        MEMORY_FLUSH_MEMORY_LOGS = lmo_FlushLogLists, MEMORY_STATS_DISABLE = lmo_Disable, MEMORY_STATS_ENABLE = lmo_Enable,
     }
 }

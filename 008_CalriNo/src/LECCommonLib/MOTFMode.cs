@@ -9,7 +9,7 @@ namespace CalriNo.LECCommonLib
         mm_Simulated_Linear         =  1,
         mm_Encoder_Circular         =  2,
         mm_Simulated_Circular       =  3,
-        CircularEncoder = 4, CircularSim = 5, LinearEncoder = 6, LinearSim = 7, MOTF_MODE_MECH_QUAD = 8,
+        CircularEncoder = mm_Encoder_Circular, CircularSim = mm_Simulated_Circular, LinearEncoder = mm_Encoder_Linear, LinearSim = mm_Simulated_Linear, MOTF_MODE_MECH_QUAD = 8,
         MOTF_OFF = 9, None = 10, RotaryEncoderOnly = 11, eSynchronize = 12,
     }
 }

@@ -10,6 +10,6 @@ namespace CalriNo.LECCommonLib
         LineNumber = tms_LineNumber,
         tms_Bookmark                        =   2,
         Bookmark = tms_Bookmark,
-        BeginningOfFile = 3,
+        BeginningOfFile = tms_FirstLine,
     }
 }

@@ -591,7 +591,7 @@ namespace CalriNo.MarkerLib.NET.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("LeftBottom")]
+        [global::System.Configuration.DefaultSettingValueAttribute("lo_BottomLeft")]
         public global::CalriNo.LECDefinitions.LocationOrigin2D LocationOrigin
         {
             get

@@ -278,9 +278,9 @@ namespace CalriNo.WinLase.Forms
 
             // As with bold and italics, fo is only read when the button is enabled, which
             // guarantees fo is non-null.
-            toolStripButtonLeftJustify.Checked = (toolStripButtonLeftJustify.Enabled) ? (fo.ParagraphStyle == SimpleJustification.Left) : false;
-            toolStripButtonCenterJustify.Checked = (toolStripButtonCenterJustify.Enabled) ? (fo.ParagraphStyle == SimpleJustification.Center) : false;
-            toolStripButtonRightJustify.Checked = (toolStripButtonRightJustify.Enabled) ? (fo.ParagraphStyle == SimpleJustification.Right) : false;
+            toolStripButtonLeftJustify.Checked = (toolStripButtonLeftJustify.Enabled) ? (fo.ParagraphStyle == SimpleJustification.s_JustifyLeft) : false;
+            toolStripButtonCenterJustify.Checked = (toolStripButtonCenterJustify.Enabled) ? (fo.ParagraphStyle == SimpleJustification.s_JustifyCenter) : false;
+            toolStripButtonRightJustify.Checked = (toolStripButtonRightJustify.Enabled) ? (fo.ParagraphStyle == SimpleJustification.s_JustifyRight) : false;
         }
 
         /// <summary>

@@ -256,11 +256,11 @@ namespace CalriNo.WinLase.Forms
             if (theJobForm == null) return;
 
             if (sender == toolStripButtonLeftJustify)
-                theJobForm.JobContainerControl.SetSelectedJustify(SimpleJustification.Left);
+                theJobForm.JobContainerControl.SetSelectedJustify(SimpleJustification.s_JustifyLeft);
             else if (sender == toolStripButtonCenterJustify)
-                theJobForm.JobContainerControl.SetSelectedJustify(SimpleJustification.Center);
+                theJobForm.JobContainerControl.SetSelectedJustify(SimpleJustification.s_JustifyCenter);
             else if (sender == toolStripButtonRightJustify)
-                theJobForm.JobContainerControl.SetSelectedJustify(SimpleJustification.Right);
+                theJobForm.JobContainerControl.SetSelectedJustify(SimpleJustification.s_JustifyRight);
         }
 
         #endregion
