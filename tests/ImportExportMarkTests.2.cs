@@ -157,8 +157,8 @@ namespace Program.Tests
 
             float[] vectors = ImportVectors(path, GraphicFileFormat.ILLUSTRATOR_FILE);
 
-            // Points of 1/72 inch in micrometres: the pen, a move, then the path's two lines.
-            Assert.Equal(new float[] { 7, 0, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, vectors, new Near());
+            // Points of 1/72 inch in micrometres: the black pen, a move, then the path's two lines.
+            Assert.Equal(new float[] { 7, 1, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, vectors, new Near());
         }
 
         private static object Call(object target, string name, params object[] args)

@@ -185,8 +185,8 @@ namespace Program.Tests
             float[] vectors;
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
 
-            // Points of 1/72 inch in millimetres at 1000 units each: a move, then the path's two lines.
-            Assert.Equal(new float[] { 7, 0, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, added.OutlineList, new Near());
+            // Points of 1/72 inch in millimetres at 1000 units each: the black pen, a move, then the path's two lines.
+            Assert.Equal(new float[] { 7, 1, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, added.OutlineList, new Near());
         }
 
         [Fact]

@@ -511,8 +511,6 @@ namespace CalriNo.MarkerLib.NET
             switch((LECDefinitions.LaserTiming)value)
             {
                 case LECDefinitions.LaserTiming.lt_UltraHigh:                return (LocStr.GetLocStr(4247));    // Pre.N.LT.Microsecond
-                // The member name is spelled Fiftth_Microsecond. It must be written that way
-                // wherever it is used.
                 case LECDefinitions.LaserTiming.lt_High:         return (LocStr.GetLocStr(2805));    // Pre.N.LT.5th Microsecond
                 case LECDefinitions.LaserTiming.lt_Medium:       return (LocStr.GetLocStr(2804));    // Pre.N.LT.50th Microsecond
                 case LECDefinitions.LaserTiming.lt_Low:  return (LocStr.GetLocStr(2532));    // Pre.N.LT.500th Microsecond
@@ -550,7 +548,7 @@ namespace CalriNo.MarkerLib.NET
             if (((string)value) == LocStr.GetLocStr(2804)) return (LECDefinitions.LaserTiming.lt_Medium);
             if (((string)value) == LocStr.GetLocStr(2532)) return (LECDefinitions.LaserTiming.lt_Low);
 
-            // Text that matches no label becomes Fiftth_Microsecond, not the first member listed.
+            // Text that matches no label becomes lt_High, not the first member listed.
             return (LECDefinitions.LaserTiming.lt_High);
         }
     }

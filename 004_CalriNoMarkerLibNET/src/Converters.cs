@@ -57,7 +57,7 @@ namespace CalriNo.MarkerLib.NET
 				case UserOutputPort.uPortUserOut18: return "User Out 18";
 				case UserOutputPort.uPortUserOut19: return "User Out 19";
 				case UserOutputPort.uPortUserOut20: return "User Out 20";
-				// A value outside PORT_1 to PORT_20, such as an undefined number cast to the enum,
+				// A value outside uPortUserOut1 to uPortUserOut20, such as an undefined number cast to the enum,
 				// shows as its enum text. ConvertFrom does not map that text back.
 				default: return value.ToString();
 			}
@@ -170,7 +170,7 @@ namespace CalriNo.MarkerLib.NET
 				return base.ConvertFrom(context, culture, value);
 
 			// Matching uses string.Equals, which is ordinal and case-sensitive. "user out 1", or a
-			// label with extra spaces, will not match and falls through to the PORT_1 default.
+			// label with extra spaces, will not match and falls through to the uPortUserOut1 default.
 			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut1)))
 				return UserOutputPort.uPortUserOut1;
 
@@ -231,7 +231,7 @@ namespace CalriNo.MarkerLib.NET
 			if (((string)value).Equals(GetDisplayString(UserOutputPort.uPortUserOut20)))
 				return UserOutputPort.uPortUserOut20;
 			
-			// Any unrecognised text becomes PORT_1 and no exception is raised. As a result, a
+			// Any unrecognised text becomes uPortUserOut1 and no exception is raised. As a result, a
 			// mistyped value silently selects port 1.
 			return UserOutputPort.uPortUserOut1;
 		}
@@ -273,7 +273,7 @@ namespace CalriNo.MarkerLib.NET
 				case SC1UserInputPort.sc1PortUserIn3: return "User In 3";
 				case SC1UserInputPort.sc1PortUserIn4: return "User In 4";
 				// An undefined value shows its enum text. ConvertFrom does not accept that text
-				// and would return USER_INPUT_1 instead.
+				// and would return sc1PortUserIn1 instead.
 				default: return value.ToString();
 			}
 		}
@@ -371,7 +371,7 @@ namespace CalriNo.MarkerLib.NET
 			if (value == null)
 				return base.ConvertFrom(context, culture, value);
 
-			// START_MARK is tested first, but every label is distinct, so the order of these tests
+			// sc1PortStartMark is tested first, but every label is distinct, so the order of these tests
 			// does not affect the result.
 			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortStartMark)))
 				return SC1UserInputPort.sc1PortStartMark;
@@ -388,7 +388,7 @@ namespace CalriNo.MarkerLib.NET
 			if (((string)value).Equals(GetDisplayString(SC1UserInputPort.sc1PortUserIn4)))
 				return SC1UserInputPort.sc1PortUserIn4;
 
-			// Unmatched text defaults to USER_INPUT_1, not to START_MARK, even though START_MARK
+			// Unmatched text defaults to sc1PortUserIn1, not to sc1PortStartMark, even though sc1PortStartMark
 			// is the first member this converter lists.
 			return SC1UserInputPort.sc1PortUserIn1;
 		}
@@ -429,7 +429,7 @@ namespace CalriNo.MarkerLib.NET
 				case SC1UserOutputPort.sc1PortUserOut2: return "User Out 2";
 				case SC1UserOutputPort.sc1PortUserOut3: return "User Out 3";
 				case SC1UserOutputPort.sc1PortUserOut4: return "User Out 4";
-				// Values other than PORT_1 to PORT_4 show their enum text and do not convert back.
+				// Values other than sc1PortUserOut1 to sc1PortUserOut4 show their enum text and do not convert back.
 				default: return value.ToString();
 			}
 		}
@@ -540,7 +540,7 @@ namespace CalriNo.MarkerLib.NET
 				return SC1UserOutputPort.sc1PortUserOut4;
 
 			// Unmatched text, including "User Out 5" and higher from the wider port enum, becomes
-			// PORT_1.
+			// sc1PortUserOut1.
 			return SC1UserOutputPort.sc1PortUserOut1;
 		}
 	}

@@ -4492,6 +4492,8 @@ namespace CalriNo.MarkerLib.NET
 
         internal void OptionsChangeEvent(object sender, LECOptionEventArgs e)
         {
+            if (OnOptionsChangeEvent != null)
+                OnOptionsChangeEvent(sender, e);
         }
 
         internal void CultureChangeEvent(object sender)

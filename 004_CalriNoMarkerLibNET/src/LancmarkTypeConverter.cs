@@ -418,7 +418,7 @@ namespace CalriNo.MarkerLib.NET
 
 		/// <summary>
 		/// Builds the text for a bit mask: 0 gives the localized "None", otherwise the numbers of
-		/// every member whose bits overlap the value, joined by ", ". With OUTBIT1 and OUTBIT3 set
+		/// every member whose bits overlap the value, joined by ", ". With uo_Bit1 and uo_Bit3 set
 		/// the result is "1, 3".
 		/// </summary>
 		public static string GetDisplayString(UserOutputWord value)

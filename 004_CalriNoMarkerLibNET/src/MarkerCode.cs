@@ -364,7 +364,7 @@ namespace CalriNo.MarkerLib.NET
             if ((string)value == GetDisplayString(DMECC.dm_QUAL_200))
                  return DMECC.dm_QUAL_200;
   
-            // Unmatched text falls back to ECC000.
+            // Unmatched text falls back to dm_QUAL_000_OVHD_00.
             return DMECC.dm_QUAL_000_OVHD_00;
         }
     }

@@ -789,7 +789,7 @@ namespace CalriNo.MarkerLib.NET
                 default:
                     // A value with no named case, such as a number cast to the enum, shows as its
                     // enum ToString text. ConvertFrom does not map that text back, so it becomes
-                    // PORT_USER_IN_1.
+                    // uPortUserIn1.
                     return value.ToString();
             }
         }
@@ -908,8 +908,8 @@ namespace CalriNo.MarkerLib.NET
             if (((string)value).Equals(UserInputPortConverter.GetDisplayString(CalriNo.LECDefinitions.UserInputPort.uPortUserIn20)))
                 return CalriNo.LECDefinitions.UserInputPort.uPortUserIn20;
 
-            // Unmatched text, including an empty string, is stored as PORT_USER_IN_1 rather than
-            // failing. Note that this is not PORT_START_MARK.
+            // Unmatched text, including an empty string, is stored as uPortUserIn1 rather than
+            // failing. Note that this is not uPortStartMark.
             return CalriNo.LECDefinitions.UserInputPort.uPortUserIn1;
         }
     }

@@ -364,7 +364,7 @@ namespace CalriNo.MarkerLib.NET
         {
             get
             {
-                // Any sequence without a mapping reads and writes as XYMove.
+                // Any sequence without a mapping reads and writes as XFirst.
                 switch (this.motorSettingsProfile.MoveSequence)
                 {                    
                     case MotionSequence.XFirst:

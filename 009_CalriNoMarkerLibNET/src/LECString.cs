@@ -474,7 +474,7 @@ namespace CalriNo.MarkerLib.NET
         }
         /// <summary>
         /// Format specifier for a text object being driven with a custom value.
-        /// Only applicable when nextStringSource = STRING_SOURCE_CUSTOM.
+        /// Only applicable when nextStringSource = Custom.
         /// Value: any
         /// </summary>
         [GlobalizedCategory("CAT3,3328")]
