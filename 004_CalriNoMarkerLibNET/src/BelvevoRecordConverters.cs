@@ -651,7 +651,7 @@ namespace CalriNo.MarkerLib.NET
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_TMS_JOB_LIST);
                 case CalriNo.LECDefinitions.TextMergeSource.FromLookupTable:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_TMS_LOOKUP);
-                case CalriNo.LECDefinitions.TextMergeSource.FromDatabase:
+                case CalriNo.LECDefinitions.TextMergeSource.tms_DataBase:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_TMS_DATABASE);
                 case CalriNo.LECDefinitions.TextMergeSource.FromFile:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_TMS_FILE);
@@ -693,8 +693,8 @@ namespace CalriNo.MarkerLib.NET
                 return CalriNo.LECDefinitions.TextMergeSource.FromJobList;
             if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.TextMergeSource.FromLookupTable)))
                 return CalriNo.LECDefinitions.TextMergeSource.FromLookupTable;
-            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.TextMergeSource.FromDatabase)))
-                return CalriNo.LECDefinitions.TextMergeSource.FromDatabase;
+            if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.TextMergeSource.tms_DataBase)))
+                return CalriNo.LECDefinitions.TextMergeSource.tms_DataBase;
             if (((string)value) == (GetDisplayString(CalriNo.LECDefinitions.TextMergeSource.FromFile)))
                 return CalriNo.LECDefinitions.TextMergeSource.FromFile;
 

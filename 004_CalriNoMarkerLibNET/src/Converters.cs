@@ -625,7 +625,7 @@ namespace CalriNo.MarkerLib.NET
 			{
 				case SerializeResetMode.DELETE:
 					return LocStr.GetLocStr(2456); // "Delete"
-				case SerializeResetMode.NO_RESET:
+				case SerializeResetMode.SerializeResetNone:
 					return LocStr.GetLocStr(1673); // "None"
 				case SerializeResetMode.RESET:
 					return LocStr.GetLocStr(2455); // "Reset"
@@ -661,7 +661,7 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="culture">A CultureInfo class. If null then the culture is
 		/// taken from the current thread.</param>
 		/// <param name="value">The value to convert to an SerializeResetMode enum.</param>
-		/// <returns>An enum for a valid input string, otherwise SerializeResetMode.NO_RESET.
+		/// <returns>An enum for a valid input string, otherwise SerializeResetMode.SerializeResetNone.
 		/// </returns>
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo
 			culture, object value)
@@ -676,7 +676,7 @@ namespace CalriNo.MarkerLib.NET
 				return SerializeResetMode.DELETE;
 
 			if ((string)value == LocStr.GetLocStr(1673)) // "None"
-				return SerializeResetMode.NO_RESET;
+				return SerializeResetMode.SerializeResetNone;
 
 			if ((string)value == LocStr.GetLocStr(2455)) // "Reset"
 				return SerializeResetMode.RESET;
@@ -686,7 +686,7 @@ namespace CalriNo.MarkerLib.NET
 
 			// Unmatched text becomes NO_RESET, so unknown input leaves the serial number without a
 			// reset instead of deleting or resetting it.
-			return SerializeResetMode.NO_RESET;
+			return SerializeResetMode.SerializeResetNone;
 		}
 	}
 

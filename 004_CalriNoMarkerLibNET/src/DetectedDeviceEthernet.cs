@@ -1018,7 +1018,7 @@ namespace CalriNo.MarkerLib.NET
             // The device understands the words "Autodetect" and "StaticIP". Every mode other than
             // eEnabled is sent as "StaticIP".
             string sendmode = "StaticIP";
-            if (mode == DHCPModeType.eEnabled)
+            if (mode == DHCPModeType.Automatic)
                 sendmode = "Autodetect";
 
             string sendcommand = Convert.ToString((int)APIEthernetCommands.SetDHCPMode) + "," + sendmode;
@@ -1063,9 +1063,9 @@ namespace CalriNo.MarkerLib.NET
             // The mode comes back as a word. Any other reply is treated as a numeric LEC code, and
             // if it is not numeric, FormatException is thrown.
             if (response.Equals("Autodetect"))
-                mode = DHCPModeType.eEnabled;
+                mode = DHCPModeType.Automatic;
             else if (response.Equals("StaticIP"))
-                mode = DHCPModeType.eDisabled;
+                mode = DHCPModeType.Static;
             else
                 return (LECResponse)Convert.ToInt32(response);
 
@@ -2602,11 +2602,11 @@ namespace CalriNo.MarkerLib.NET
         {
             // Outputs are defaulted first so every return path leaves them assigned: no mode and
             // 9600 baud.
-            com1Mode = LECCOMPortMode.eNone;
+            com1Mode = LECCOMPortMode.cpm_Unassigned;
             com1Baud = COMPortRecord.BaudRate.Baud9600;
-            com2Mode = LECCOMPortMode.eNone;
+            com2Mode = LECCOMPortMode.cpm_Unassigned;
             com2Baud = COMPortRecord.BaudRate.Baud9600;
-            com3Mode = LECCOMPortMode.eNone;
+            com3Mode = LECCOMPortMode.cpm_Unassigned;
             com3Baud = COMPortRecord.BaudRate.Baud9600;
 
             LECResponse ec = LECResponse.LECERROR_SUCCESS;
@@ -2645,9 +2645,9 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception)
             {
-                com1Mode = LECCOMPortMode.eNone;
-                com2Mode = LECCOMPortMode.eNone;
-                com3Mode = LECCOMPortMode.eNone;
+                com1Mode = LECCOMPortMode.cpm_Unassigned;
+                com2Mode = LECCOMPortMode.cpm_Unassigned;
+                com3Mode = LECCOMPortMode.cpm_Unassigned;
             }
 
             // Get COM port Baud Rates

@@ -530,10 +530,10 @@ namespace CalriNo.MarkerLib.NET
 
             switch (retrievedValue)
             {
-                case CalriNo.LECDefinitions.ImageSource.ImageSource_Built_In:
+                case CalriNo.LECDefinitions.ImageSource.CurrentImage:
                     return LocStr.GetLocStr(3326);
 
-                case CalriNo.LECDefinitions.ImageSource.ImageSource_File:
+                case CalriNo.LECDefinitions.ImageSource.SourceFile:
                     return LocStr.GetLocStr(3327);                
 
                 default:
@@ -562,13 +562,13 @@ namespace CalriNo.MarkerLib.NET
             // Unmatched text, including an empty string, falls back to the built-in source, the
             // same member as the first check.
             if ((string)value == LocStr.GetLocStr(3326))
-                return CalriNo.LECDefinitions.ImageSource.ImageSource_Built_In;
+                return CalriNo.LECDefinitions.ImageSource.CurrentImage;
 
             if ((string)value == LocStr.GetLocStr(3327))
-                return CalriNo.LECDefinitions.ImageSource.ImageSource_File;
+                return CalriNo.LECDefinitions.ImageSource.SourceFile;
 
             else
-                return CalriNo.LECDefinitions.ImageSource.ImageSource_Built_In;
+                return CalriNo.LECDefinitions.ImageSource.CurrentImage;
         }
     }
 

@@ -334,7 +334,6 @@ namespace CalriNo.LECDefinitions
         Static = 0,
         Automatic,
         DNS,
-        HDM_DISABLED = 3, HDM_ENABLED = 4, eDisabled = 5, eEnabled = 6,
     }
 
     public enum DMAspectRatio
@@ -448,8 +447,8 @@ namespace CalriNo.LECDefinitions
         RotaryMotion = dmt_RotaryMotion,
         dmt_XYTable,          
         XYTable = dmt_XYTable,
-        AIR = 3, BiPolarStepper = 4, DC = 5, Linear = 6, PIEZZO = 7,
-        Rotary = 8, UnipolarStepper = 9, WORM = 10,
+        AIR = 3, BiPolarStepper = 4, DC = 5, PIEZZO = 7,
+        UnipolarStepper = 9, WORM = 10,
     }
 
     public enum DigitalRasterModeSignal

@@ -106,7 +106,7 @@ namespace CalriNo.LECDefinitions
     public enum ImageSource
     {
         CurrentImage, SourceFile,
-        EXTERNAL = 2, ImageSource_Built_In = 3, ImageSource_File = 4,
+        EXTERNAL = 2,
     }
 
     public enum ImageType
@@ -485,11 +485,11 @@ namespace CalriNo.LECDefinitions
         lst_Scanlab_FocusShifter = 4,
         lst_Optotune_FocusShifter = 5,
         lst_FARO_FocusShifter = 6,
-        AfterObjective = 7, FSX = 8, FieldLensdeflectionHead = 9, Focal = 10, HorizMotorF_ThetaScanner = 11,
+        FSX = 8, FieldLensdeflectionHead = 9, Focal = 10, HorizMotorF_ThetaScanner = 11,
         HorizMotorFlatField = 12, HorizVertMotorF_Theta = 13, HorizVertMotorFlat = 14, HorizVertMotorRotatingF_Theta = 15, Hybrid = 16,
         IFSX = 17, IMC = 18, IMCLITE = 19, Iris = 20, LensSystem2D = 21,
-        LensSystem2DWithZ_Dynamic = 22, LensSystem2DWithZ_OnlyFocusShift = 23, LensSystem2DWithZ_ZTrack = 24, LensSystemFTheta = 25, LensSystemFTheta_Faro = 26,
-        LensSystemFTheta_Optotune = 27, LensSystemFTheta_Raylase = 28, LensSystemFTheta_Scanlab = 29, LensSystemPST_FTheta = 30, MLDUX = 31,
+        LensSystem2DWithZ_Dynamic = 22, LensSystem2DWithZ_OnlyFocusShift = 23, LensSystem2DWithZ_ZTrack = 24,
+        MLDUX = 31,
         OpticalConfiguration = 32, Other = 33, SphericalHurryScurry = 34, Standard = 35, ThreeAxis = 36,
     }
 
@@ -609,7 +609,7 @@ namespace CalriNo.LECDefinitions
         RotaryMotion = 1,
         XYTable = 2,
         AIR = 3, MOTYPE_HWMOTNOTPHYS = 4, MOTYPE_X = 5, None = 6, PIEZZO = 7,
-        Rotary = 8, SingleAxisLinear = 9, SingleAxisRotational = 10, TwoAxisXY = 11, WORM = 12,
+        WORM = 12,
         XAxis = 13,
         XY = XYTable,
     }
@@ -904,7 +904,7 @@ namespace CalriNo.LECDefinitions
         sc_GB501 = 10
     }
 
-    public enum SerializeResetMode { SerializeResetNone, Threshold, IOPort, Time, SERIALIZE_RESET_NONE = SerializeResetNone, DELETE = 4, INLINE = 5, NO_RESET = 6, RESET = 7, SERIALIZE_RESET_CB_TRIGGERED = 8, SERIALIZE_RESET_LIMIT_REACHED = 9, SERIALIZE_RESET_TIME_TRIGGERED = 10 }
+    public enum SerializeResetMode { SerializeResetNone, Threshold, IOPort, Time, SERIALIZE_RESET_NONE = SerializeResetNone, DELETE = 4, INLINE = 5, RESET = 7, SERIALIZE_RESET_CB_TRIGGERED = 8, SERIALIZE_RESET_LIMIT_REACHED = 9, SERIALIZE_RESET_TIME_TRIGGERED = 10 }
 
     /// <summary>
     /// The value 14 is unassigned between Cycle_Progress and Fix_Data_Processed.
@@ -1100,7 +1100,7 @@ namespace CalriNo.LECDefinitions
 
     public enum TextFillMode { tfm_Objects, tfm_Characters, Fill = 2, Outline = 3 }
 
-    public enum TextMergeSource { tms_TXTFile, tms_CSVFile, tms_XLSFile, tms_DataBase, FromDatabase = 4, FromFile = 5, FromJobList = 6, FromLookupTable = 7 }
+    public enum TextMergeSource { tms_TXTFile, tms_CSVFile, tms_XLSFile, tms_DataBase, FromFile = 5, FromJobList = 6, FromLookupTable = 7 }
 
     public enum TextPosition { TextPosBottom, TextPosTop, TextPosLeft, TextPosRight }
 

@@ -421,15 +421,15 @@ namespace CalriNo.MarkerLib.NET
                 switch (motionType)
                 {
                     case MotorType.None:
-                        return DeviceMotorType.Linear;
+                        return DeviceMotorType.dmt_LinearMotion;
                     case MotorType.XYTable:
                         return DeviceMotorType.XYTable;
-                    case MotorType.Rotary:
-                        return DeviceMotorType.Rotary;
+                    case MotorType.RotaryMotion:
+                        return DeviceMotorType.dmt_RotaryMotion;
                     case MotorType.XAxis:
-                        return DeviceMotorType.Linear;
+                        return DeviceMotorType.dmt_LinearMotion;
                     default:
-                        return DeviceMotorType.Linear;
+                        return DeviceMotorType.dmt_LinearMotion;
                 }
             }
             set 
@@ -441,10 +441,10 @@ namespace CalriNo.MarkerLib.NET
                     case DeviceMotorType.XYTable:
                         motionType = MotorType.XYTable;
                         break;
-                    case DeviceMotorType.Rotary:
-                        motionType = MotorType.Rotary;
+                    case DeviceMotorType.dmt_RotaryMotion:
+                        motionType = MotorType.RotaryMotion;
                         break;
-                    case DeviceMotorType.Linear:
+                    case DeviceMotorType.dmt_LinearMotion:
                         motionType = MotorType.XAxis;
                         break;
                     default:
@@ -2801,10 +2801,10 @@ namespace CalriNo.MarkerLib.NET
 
             // Physical X limits are hidden when limit detection is None or the device is rotary.
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MinXPositionPhysical",
-                (LimitDetection != LimitDetect.None && !(MotionType == DeviceMotorType.Rotary)), ref instanceProperties);//to hide if rotary type
+                (LimitDetection != LimitDetect.None && !(MotionType == DeviceMotorType.dmt_RotaryMotion)), ref instanceProperties);//to hide if rotary type
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MaxXPositionPhysical",
-                (LimitDetection != LimitDetect.None && !(MotionType == DeviceMotorType.Rotary)), ref instanceProperties);//to hide if rotary type
+                (LimitDetection != LimitDetect.None && !(MotionType == DeviceMotorType.dmt_RotaryMotion)), ref instanceProperties);//to hide if rotary type
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MinYPositionPhysical",
                 (LimitDetection != LimitDetect.None && MotionType == DeviceMotorType.XYTable), ref instanceProperties);

@@ -53,7 +53,7 @@ namespace CalriNo.MarkerLib.NET
 				string deviceGateway = string.Empty;
 				// Starts as enabled; the value is overwritten by GetDeviceDHCPMode before it is
 				// used, because a failed read returns early.
-				LECDefinitions.DHCPModeType deviceDHCPMode = LECDefinitions.DHCPModeType.HDM_ENABLED;
+				LECDefinitions.DHCPModeType deviceDHCPMode = LECDefinitions.DHCPModeType.Automatic;
 
 				// Get device dhcp status
 				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceDHCPMode(ref deviceDHCPMode);
@@ -124,7 +124,7 @@ namespace CalriNo.MarkerLib.NET
 						// Only LDS_NORMAL and LDS_NO_SHARED_PATHS_EXIST build a record; a
 						// controller with no shared paths still loads its network settings, with
 						// an empty share collection.
-						this.currentRecord = new ConnectivityRecord(dc.Device, dc.Device.FriendlyName, (deviceDHCPMode == LECDefinitions.DHCPModeType.HDM_ENABLED), deviceIP, deviceNetMask, deviceGateway, factoryProtocol, deviceShares);
+						this.currentRecord = new ConnectivityRecord(dc.Device, dc.Device.FriendlyName, (deviceDHCPMode == LECDefinitions.DHCPModeType.Automatic), deviceIP, deviceNetMask, deviceGateway, factoryProtocol, deviceShares);
 						// The original is a clone, so later edits to the current record can be
 						// compared against it in OnPropertyChange to decide whether anything must
 						// be written.
@@ -249,9 +249,9 @@ namespace CalriNo.MarkerLib.NET
 				{
 					this.UpdateOutputWindow(false, LocalizedStrings.LocStr.GetLocStr(3472) + "...", Color.Black, true);
 					if (this.CurrentRecord.DeviceDHCPEnabled)
-						lecr = dc.Device.SetDeviceDHCPMode(LECDefinitions.DHCPModeType.HDM_ENABLED);
+						lecr = dc.Device.SetDeviceDHCPMode(LECDefinitions.DHCPModeType.Automatic);
 					else
-						lecr = dc.Device.SetDeviceDHCPMode(LECDefinitions.DHCPModeType.HDM_DISABLED);
+						lecr = dc.Device.SetDeviceDHCPMode(LECDefinitions.DHCPModeType.Static);
 					if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 					{
 						dc.DisconnectDevice();

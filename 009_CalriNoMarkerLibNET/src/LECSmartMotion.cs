@@ -37,11 +37,11 @@ namespace CalriNo.MarkerLib.NET
                 // An axis type without a case gets an empty image key.
                 switch(this.motorSettingsProfile.AxisType)
                 {
-                    case MotorType.SingleAxisLinear:
+                    case MotorType.LinearMotion:
                         return "linearmotionimage";
-                    case MotorType.SingleAxisRotational:
+                    case MotorType.RotaryMotion:
                         return "rotarymotionimage";
-                    case MotorType.TwoAxisXY:
+                    case MotorType.XYTable:
                         return "xymotionimage";
                     default:
                         return string.Empty;
@@ -1253,7 +1253,7 @@ namespace CalriNo.MarkerLib.NET
         public override void ManageBrowsableProps(LECPropertyEventArgs e)
         {
             //Changing units label
-            if (this.AxisType == MotorType.TwoAxisXY)
+            if (this.AxisType == MotorType.XYTable)
             {
                 GlobalizedPropertyDescriptor.SetPropertyDisplayName("MoveX",
                     LocStr.GetLocStr(2768) + LECLibrary.DisplayUnitsString, ref this.instanceProperties);
@@ -1376,7 +1376,7 @@ namespace CalriNo.MarkerLib.NET
                 // With a device assigned, each setting is shown only when it applies to the
                 // current axis type and to the chosen move or reset method; the base class runs
                 // after these rules.
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PartRadius", this.AxisType == MotorType.SingleAxisRotational, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PartRadius", this.AxisType == MotorType.RotaryMotion, ref this.instanceProperties);
 
                 // Absolute and AbsoluteAlign are the only move methods that show a target
                 // position, delay and direction setting; relative and cycle methods hide them.
@@ -1388,14 +1388,14 @@ namespace CalriNo.MarkerLib.NET
                 bool getPositionOrResetProperties = this.MotorSettingsProfile.MovingMethod != MoveMethod.Align &&
                                                     this.MotorSettingsProfile.MovingMethod != MoveMethod.CycleAlign;
 
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinearAxisMoveMethod", this.AxisType == MotorType.SingleAxisLinear, ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RotaryAxisMoveMethod", this.AxisType == MotorType.SingleAxisRotational, ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XYTableMoveMethod", this.AxisType == MotorType.TwoAxisXY, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinearAxisMoveMethod", this.AxisType == MotorType.LinearMotion, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RotaryAxisMoveMethod", this.AxisType == MotorType.RotaryMotion, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XYTableMoveMethod", this.AxisType == MotorType.XYTable, ref this.instanceProperties);
 
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveX", _positionOrReset, ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveXDegrees", _positionOrReset && this.AxisType == MotorType.SingleAxisRotational, ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveY", (_positionOrReset && this.AxisType == MotorType.TwoAxisXY), ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveSequence", (_positionOrReset && this.AxisType == MotorType.TwoAxisXY), ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveXDegrees", _positionOrReset && this.AxisType == MotorType.RotaryMotion, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveY", (_positionOrReset && this.AxisType == MotorType.XYTable), ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveSequence", (_positionOrReset && this.AxisType == MotorType.XYTable), ref this.instanceProperties);
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveDelay", _positionOrReset, ref this.instanceProperties);
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("IVelocity", getPositionOrResetProperties, ref this.instanceProperties);
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SVelocity", getPositionOrResetProperties, ref this.instanceProperties);
@@ -1411,9 +1411,9 @@ namespace CalriNo.MarkerLib.NET
                 bool resetPositionOrResetProperties = this.MotorSettingsProfile.MotionResetMethod != MoveMethod.Align && 
                                                       this.MotorSettingsProfile.MotionResetMethod != MoveMethod.CycleAlign;
 
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinearAxisResetMethod", this.AxisType == MotorType.SingleAxisLinear, ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RotaryAxisResetMethod", this.AxisType == MotorType.SingleAxisRotational, ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XYTableResetMethod", this.AxisType == MotorType.TwoAxisXY, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinearAxisResetMethod", this.AxisType == MotorType.LinearMotion, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RotaryAxisResetMethod", this.AxisType == MotorType.RotaryMotion, ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XYTableResetMethod", this.AxisType == MotorType.XYTable, ref this.instanceProperties);
 
                 // CycleReset is shown for every reset method except NoReset, including the
                 // absolute ones.
@@ -1422,8 +1422,8 @@ namespace CalriNo.MarkerLib.NET
                 // Unlike ResetX and ResetY, this one does not check for NoReset. When
                 // MotionResetMethod is NoReset, _resetPositionOrReset is already false, so the
                 // result is the same.
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ResetXDegrees", _resetPositionOrReset && (this.AxisType == MotorType.SingleAxisRotational), ref this.instanceProperties);
-                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ResetY", _resetPositionOrReset && (this.MotorSettingsProfile.MotionResetMethod != MoveMethod.NoReset) && (this.AxisType == MotorType.TwoAxisXY), ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ResetXDegrees", _resetPositionOrReset && (this.AxisType == MotorType.RotaryMotion), ref this.instanceProperties);
+                GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ResetY", _resetPositionOrReset && (this.MotorSettingsProfile.MotionResetMethod != MoveMethod.NoReset) && (this.AxisType == MotorType.XYTable), ref this.instanceProperties);
 
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ResetIVelocity", resetPositionOrResetProperties && this.MotorSettingsProfile.MotionResetMethod != MoveMethod.NoReset, ref this.instanceProperties);
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ResetSVelocity", resetPositionOrResetProperties && this.MotorSettingsProfile.MotionResetMethod != MoveMethod.NoReset, ref this.instanceProperties);

@@ -262,17 +262,17 @@ namespace CalriNo.MarkerLib.NET
 				page = tabPageLensPropertyGrid;
 				//read focus
 				if (radioButton4_1.Checked)
-					lensConfiguration.LensFocusType = LensSystemType.LensSystemFTheta;
+					lensConfiguration.LensFocusType = LensSystemType.lst_fTheta;
 				else if (radioButton4_6.Checked)
-					lensConfiguration.LensFocusType = LensSystemType.LensSystemFTheta_Faro;
+					lensConfiguration.LensFocusType = LensSystemType.lst_FARO_FocusShifter;
 				else if (radioButton4_2.Checked)
-					lensConfiguration.LensFocusType = LensSystemType.LensSystemFTheta_Raylase;
+					lensConfiguration.LensFocusType = LensSystemType.lst_Raylase_FocusShifter;
 				else if (radioButton4_5.Checked)
-					lensConfiguration.LensFocusType = LensSystemType.LensSystemFTheta_Scanlab;
+					lensConfiguration.LensFocusType = LensSystemType.lst_Scanlab_FocusShifter;
 				else if (radioButton4_3.Checked)
-					lensConfiguration.LensFocusType = LensSystemType.LensSystemFTheta_Optotune;
+					lensConfiguration.LensFocusType = LensSystemType.lst_Optotune_FocusShifter;
 				else if (radioButton4_4.Checked)
-					lensConfiguration.LensFocusType = LensSystemType.LensSystemPST_FTheta;
+					lensConfiguration.LensFocusType = LensSystemType.lst_PostObjective;
 				// The type is set before the object is attached, so ManageBrowsableProps can show
 				// the properties that match the chosen focus type.
 				propertyGridLens.SelectedObject = lensConfiguration;

@@ -1174,7 +1174,7 @@ namespace CalriNo.MarkerLib.NET
             bool focalLens = ParentObject.ParentJob.CurrentLens.LensFocusType == LensSystemType.Focal ||  
                              ParentObject.ParentJob.CurrentLens.LensFocusType == LensSystemType.FieldLensdeflectionHead ||
                              ParentObject.ParentJob.CurrentLens.LensFocusType == LensSystemType.OpticalConfiguration ||
-                             ParentObject.ParentJob.CurrentLens.LensFocusType == LensSystemType.AfterObjective; 
+                             ParentObject.ParentJob.CurrentLens.LensFocusType == LensSystemType.lst_PostObjective; 
 
             bool evrariaZAxisEnabled = LECLibrary.Instance.IPGZAxisEnabled;
             // Each display name is built as the localised text plus a unit suffix, for example the

@@ -326,7 +326,7 @@ namespace CalriNo.MarkerLib.NET
 
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("PartRadius", 
-                (this.ownerDevice.MotionType == DeviceMotorType.Rotary), ref instanceProperties);
+                (this.ownerDevice.MotionType == DeviceMotorType.dmt_RotaryMotion), ref instanceProperties);
 
             // Only precision and search moves take a distance; home and ready moves hide it.
             bool linearMotion = axisMoveMethod == SingleAxisMoveMethod.PrecisionMove ||
@@ -336,16 +336,16 @@ namespace CalriNo.MarkerLib.NET
                 axisMoveMethod != SingleAxisMoveMethod.ReadyMove;
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LinearAxisMoveMethod",
-                !(this.ownerDevice.MotionType == DeviceMotorType.Rotary), ref instanceProperties);
+                !(this.ownerDevice.MotionType == DeviceMotorType.dmt_RotaryMotion), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("RotaryAxisMoveMethod", 
-                (this.ownerDevice.MotionType == DeviceMotorType.Rotary), ref instanceProperties);
+                (this.ownerDevice.MotionType == DeviceMotorType.dmt_RotaryMotion), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveLinear",
                 linearMotion, ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MoveAngular", linearMotion
-                && this.ownerDevice.MotionType == DeviceMotorType.Rotary, ref instanceProperties);
+                && this.ownerDevice.MotionType == DeviceMotorType.dmt_RotaryMotion, ref instanceProperties);
             
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("IVelocity", rampedMotion, ref instanceProperties);
 

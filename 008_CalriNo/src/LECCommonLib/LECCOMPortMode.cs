@@ -10,6 +10,6 @@ namespace CalriNo.LECCommonLib
         cpm_API                             =   2,
         cpm_Pendant                         =   3,
         Disabled = cpm_Unassigned, Host = 5, LECCOMPortModeNetwork = 6, LECCOMPortModeSerial = 7, LECCOMPortModeSerialV2 = 8,
-        LECCOMPortModeUSB = 9, MarkerMotion = 10, None = cpm_Unassigned, eNone = 12,
+        LECCOMPortModeUSB = 9, MarkerMotion = 10, None = cpm_Unassigned,
     }
 }
