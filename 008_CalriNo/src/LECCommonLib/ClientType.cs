@@ -21,7 +21,7 @@ namespace CalriNo.LECCommonLib
         TextFile = ds_TextFile,
         ds_DeviceEVRARIA                        =   10,
         ds_DeviceObreRen                  =   11,
-        Loopback = 12, MarkerTCPIPClient = ds_DeviceLAN, None = ds_Default, _evrariaSC1 = ds_DeviceEVRARIA, clientPCIe = ds_DevicePCIe,
+        Loopback = 12, MarkerTCPIPClient = 13, None = ds_Default, _evrariaSC1 = ds_DeviceEVRARIA, clientPCIe = ds_DevicePCIe,
         eclientTypeBinaryFile = ds_BinaryFile,
     }
 }
