@@ -497,5 +497,12 @@ namespace Program.Tests
                 Assert.DoesNotContain(LECLibrary.Instance.FontCollection.Cast<InstalledFont>(), f => f.Name == "TestLaser");
             }
         }
+
+        private static int EngineObjectCount(LECJob job)
+        {
+            object[] args = { job, 0 };
+            Call(LECLibrary.Instance, "GetObjectCount", args);
+            return (int)args[1];
+        }
     }
 }
