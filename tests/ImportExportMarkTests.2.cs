@@ -65,7 +65,8 @@ namespace Program.Tests
             object[] add = { job, NativeObjID.LEC_ID_VECTOR, dedup[1], null };
             Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
             job.AddObject((LECMark)add[3]);
-            return Assert.IsType<LECVector>(add[3]).OutlineList;
+            // the vectors behind the extents and frame corners the engine puts first
+            return Assert.IsType<LECVector>(add[3]).OutlineList.Skip(24).ToArray();
         }
 
         private class Near : System.Collections.Generic.IEqualityComparer<float>

@@ -93,11 +93,17 @@ namespace Program.Tests
         /// <summary>
         /// LECLibrary.AddLECObject, the call that adds imported vectors to the job behind the licence check.
         /// </summary>
-        private LECMark AddVectors(float[] vectors)
+        private LECMark AddVectors(float[] vectors, NativeObjID id = NativeObjID.LEC_ID_VECTOR)
         {
-            object[] add = { container.CurrentJob, NativeObjID.LEC_ID_VECTOR, vectors, null };
+            object[] add = { container.CurrentJob, id, vectors, null };
             Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
             return (LECMark)add[3];
+        }
+
+        /// <summary>The vectors of a mark's outline, behind the extents and frame corners the engine puts first.</summary>
+        private static float[] Vectors(LECMark mark)
+        {
+            return mark.OutlineList.Skip(24).ToArray();
         }
 
         private static void Pairs(StringBuilder dxf, params object[] pairs)
@@ -126,7 +132,7 @@ namespace Program.Tests
 
             float[] vectors;
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, true));
-            float[] outline = added.OutlineList;
+            float[] outline = Vectors(added);
             Assert.Equal(vectors, outline);
 
             // Millimetres at 1000 units each. The line: its pen, a jump to its start and one mark.
@@ -149,7 +155,7 @@ namespace Program.Tests
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
 
             // The pen, then the pen-down path as one polyline from its pen-up start.
-            Assert.Equal(new float[] { 7, 1, 0, 0, 100, 200, 4, 300, 200, 5, 300, 400, 6, 100, 400 }, added.OutlineList);
+            Assert.Equal(new float[] { 7, 1, 0, 0, 100, 200, 4, 300, 200, 5, 300, 400, 6, 100, 400 }, Vectors(added));
         }
 
         /// <summary>
@@ -186,7 +192,7 @@ namespace Program.Tests
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
 
             // Points of 1/72 inch in millimetres at 1000 units each: a move, then the path's two lines.
-            Assert.Equal(new float[] { 7, 0, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, added.OutlineList, new Near());
+            Assert.Equal(new float[] { 7, 0, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, Vectors(added), new Near());
         }
 
         [Fact]
@@ -199,7 +205,7 @@ namespace Program.Tests
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
 
             // Each hole in micrometres: a jump to it and a dot.
-            Assert.Equal(new float[] { 0, 1500, 2000, 1, 0, 0, 0, 10000, 2000, 1, 0, 0 }, added.OutlineList);
+            Assert.Equal(new float[] { 0, 1500, 2000, 1, 0, 0, 0, 10000, 2000, 1, 0, 0 }, Vectors(added));
         }
 
         [Fact]
@@ -259,7 +265,29 @@ namespace Program.Tests
 
             float[] vectors;
             LECVector imported = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
-            Assert.Equal(Square, imported.OutlineList);
+            Assert.Equal(Square, Vectors(imported));
+        }
+
+        [Fact]
+        public void Export_SelectedRectangle_ReadBackWithItsOutline()
+        {
+            LECJob job = container.CurrentJob;
+            LECRect rectangle = Assert.IsType<LECRect>(AddVectors(null, NativeObjID.eoRectangle));
+            job.AddObject(rectangle);
+            // Its outline: the jump to a corner and the four sides the engine built.
+            Assert.Equal(new float[] { 1088, 5000, -5000, 1095, 5000, 5000, 1095, -5000, 5000, 1095, -5000, -5000, 1094, 5000, -5000 },
+                Vectors(rectangle));
+
+            // File > Export as LECJob.Export goes on behind the licence: the selection's outline to the filter.
+            string path = Path.Combine(dir, "box.wlo");
+            string error;
+            Assert.Equal(LECResponse.NOT_LICENSED, job.Export(path, FileMeasurementUnits.Millimeters, GraphicFileFormat.MarkLib, out error));
+            object[] export = { path, GraphicFileFormat.MarkLib, FileMeasurementUnits.Millimeters, rectangle.OutlineList, null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethod("ExportFile", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, export));
+
+            float[] vectors;
+            LECVector imported = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
+            Assert.Equal(rectangle.OutlineList, imported.OutlineList);
         }
 
         /// <summary>

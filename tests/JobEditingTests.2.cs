@@ -169,9 +169,6 @@ namespace Program.Tests
             {
                 app.NewJob();
                 LECMark rectangle = (LECMark)AddBehindLicence(app.Job, NativeObjID.eoRectangle);
-                // The engine stand-in gives a new object no passes: one is added as the outline
-                // pass collection editor adds it.
-                rectangle.OutlinePassColl.Add(new OutlinePass(rectangle));
                 app.Click("toolStripMenuItemQuickProperties_Click", "toolStripMenuItemQuickProperties");
                 Form window = (Form)Get(app.Main, "MarkPassWindow");
                 Assert.True(window.Visible);
@@ -181,10 +178,10 @@ namespace Program.Tests
             }
         }
 
-        // Job 18: the transformation window shows the selection's transforms; "Apply To Duplicate"
-        // adds a transformed copy beside the original.
+        // Job 18: the transformation window shows the selection's transforms; Apply gives the
+        // rectangle its new size and location, "Apply To Duplicate" adds a moved copy of that size.
         [Fact]
-        public void TransformationWindow_ApplyToDuplicateAddsACopy()
+        public void TransformationWindow_ResizesMovesAndDuplicates()
         {
             using (WinLase app = new WinLase())
             {
@@ -201,18 +198,33 @@ namespace Program.Tests
                 Button duplicate = (Button)Get(tool, "buttonApplyToDuplicate");
                 Assert.True(apply.Enabled);
 
-                Transforms transforms = (Transforms)Get(tool, "currentTransforms");
-                Assert.Same(rectangle, Assert.Single((System.Collections.IList)Get(transforms, "ParentObjectList")));
-                transforms.ObjectLocation = new ObjLocation(10, 20);
+                // The window shows the selection's transforms afresh for each mode and after each apply.
+                Func<Transforms> transforms = () => (Transforms)Get(tool, "currentTransforms");
+                Assert.Same(rectangle, Assert.Single((System.Collections.IList)Get(transforms(), "ParentObjectList")));
+                ((ToolStripButton)Get(tool, "toolStripButtonSize")).PerformClick();
+                transforms().ObjectSize = new ObjSize(transforms().ObjectSize) { Width = 40000, Height = 20000 };
+                apply.PerformClick();
+                ((ToolStripButton)Get(tool, "toolStripButtonLocation")).PerformClick();
+                transforms().ObjectLocation = new ObjLocation(5000, -7500);
+                apply.PerformClick();
+                transforms().ObjectLocation = new ObjLocation(-20000, 15000);
                 duplicate.PerformClick();
                 Application.DoEvents();
+
                 Assert.Equal(2, job.ObjectList.Count);
-                LECBase copy = job.ObjectList[1];
-                Assert.IsType<LECRect>(copy);
+                LECRect copy = Assert.IsType<LECRect>(job.ObjectList[1]);
+                foreach (LECMark mark in new[] { (LECMark)rectangle, copy })
+                {
+                    Assert.Equal(40000, mark.ObjectSize.Width, 1);
+                    Assert.Equal(20000, mark.ObjectSize.Height, 1);
+                }
+                Assert.Equal(new ObjLocation(5000, -7500), ((LECMark)rectangle).ObjectLocation);
+                Assert.Equal(new ObjLocation(-20000, 15000), copy.ObjectLocation);
             }
         }
 
-        // Job 21: Arrange > Center Selection moves the selection to the centre of the field.
+        // Job 21: Arrange > Center Selection moves each selected object, wherever it is, to the
+        // centre of the field.
         [Fact]
         public void ArrangeMenu_CentersTheSelection_GroupAndConvertAreRefusedByTheLicence()
         {
@@ -222,12 +234,16 @@ namespace Program.Tests
                 LECJob job = app.Job;
                 LECMark line = (LECMark)AddBehindLicence(job, NativeObjID.eoLine);
                 LECMark rectangle = (LECMark)AddBehindLicence(job, NativeObjID.eoRectangle);
-                rectangle.ObjectLocation = new ObjLocation(30, 40);
+                rectangle.LocationOrigin = LocationOrigin2D.Center;
+                line.LocationOrigin = LocationOrigin2D.Center;
+                rectangle.ObjectLocation = new ObjLocation(30000, 40000);
+                line.ObjectLocation = new ObjLocation(-20000, 10000);
+                Assert.Equal(new ObjLocation(30000, 40000), rectangle.ObjectLocation);
 
-                Select(job, rectangle);
+                Select(job, line, rectangle);
                 app.Click("centerSelection_Click", null);
-                Assert.Equal(0, rectangle.ObjectLocation.X, 3);
-                Assert.Equal(0, rectangle.ObjectLocation.Y, 3);
+                Assert.Equal(new ObjLocation(0, 0), rectangle.ObjectLocation);
+                Assert.Equal(new ObjLocation(0, 0), line.ObjectLocation);
 
                 // Group and Convert To Polyline are refused while the licence refuses grouping
                 // and node editing: the objects stay as they were.

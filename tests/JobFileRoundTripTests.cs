@@ -162,5 +162,55 @@ namespace Program.Tests
                 form.Dispose();
             }
         }
+
+        // A point (given its single pulse on the outline pass the engine starts it with, as
+        // LECJob.AddObject does) and each automation step of the Automation menu are added; the job
+        // saved, closed and opened again holds each as the kind it was added as.
+        [Fact]
+        public void Job_WithAPointAndEachAutomationStep_SavedAndOpened_KeepsThem()
+        {
+            Form form = new Form();
+            JobContainer container = new JobContainer();
+            container.Dock = DockStyle.Fill;
+            form.Controls.Add(container);
+            form.CreateControl();
+            string path = Path.Combine(fixture.DataDir, "Steps.job");
+            try
+            {
+                Assert.Equal(LECResponse.LEC_OK, container.NewJob("Steps.job"));
+                LECJob job = container.CurrentJob;
+                NativeObjID[] ids =
+                {
+                    NativeObjID.eoPoint, NativeObjID.eoLoopControl, NativeObjID.eoPLOWaitForInput, NativeObjID.eoPLOSetOutput,
+                    NativeObjID.eoPLOTimeDelay, NativeObjID.eoPLOShowMessage, NativeObjID.eoPLOSerialComm,
+                    NativeObjID.eoPLORunApplication, NativeObjID.eoPLOAlignmentTool, NativeObjID.eoPLOLaserControl,
+                    NativeObjID.eoPLOSetLinearMotion, NativeObjID.eoPLOSetRotaryMotion, NativeObjID.eoPLOSetGantryMotion,
+                };
+                LECBase[] saved = ids.Select((id, i) => Add(job, id, "Step" + i, id.ToString(),
+                    o => { if (o is LECDrill) ((LECDrill)o).OutlinePassColl[0].MarkingParameters.PulseCount = 1; })).ToArray();
+                Assert.Equal(1, ((LECDrill)saved[0]).OutlinePassColl.Count);
+                Assert.IsType<LECUI>(saved[5]);
+                Assert.IsType<LECWinCEShell>(saved[7]);
+                Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(path));
+                Assert.Equal(LECResponse.LEC_OK, container.CloseJob());
+
+                Cancelling(() => container.LoadJobFromFile(path));
+                LECJob reopened = container.CurrentJob;
+                for (int i = 0; i < saved.Length; i++)
+                {
+                    object[] args = { reopened, i, null };
+                    Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "GetLECObjectProps", args));
+                    LECBase loaded = (LECBase)args[2];
+                    Assert.IsType(saved[i].GetType(), loaded);
+                    Assert.Equal(saved[i].ObjectName, loaded.ObjectName);
+                }
+            }
+            finally
+            {
+                if (container.CurrentJob != null)
+                    container.CloseJob();
+                form.Dispose();
+            }
+        }
     }
 }

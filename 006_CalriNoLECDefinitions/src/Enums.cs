@@ -522,10 +522,12 @@ namespace CalriNo.LECDefinitions
         TopRight = lo_TopRight,
         Center = lo_Center, TopLeft = lo_TopLeft, BottomLeft = lo_BottomLeft, Bottom = 9, LOC_2D_BOTTOM_LEFT = 10,
         LOC_2D_BOTTOM_MIDDLE = 11, LOC_2D_BOTTOM_RIGHT = 12, LOC_2D_CENTER_CENTER = 13, LOC_2D_MIDDLE_LEFT = 14, LOC_2D_MIDDLE_RIGHT = 15,
-        LOC_2D_TOP_LEFT = 16, LOC_2D_TOP_MIDDLE = 17, LOC_2D_TOP_RIGHT = 18, Left = 19, LeftBottom = 20,
-        LeftCenter = 21, LeftTop = 22, LowerLeft = 23, LowerRight = 24, MiddleLeft = 25,
-        MiddleRight = 26, ORIGIN_TOP_LEFT = 27, Right = 28, RightBottom = 29, RightCenter = 30,
-        RightTop = 31, Top = 32, UpperLeft = 33, UpperRight = 34, UserDefined = 35,
+        // LECMark.ObjectLocation names the corners in world Y-up (LeftBottom reads the clip's Top, the
+        // lower Y); LECJob.TransformObject names them as the clip Rectangle does (TopLeft moves its Top).
+        LOC_2D_TOP_LEFT = 16, LOC_2D_TOP_MIDDLE = 17, LOC_2D_TOP_RIGHT = 18, Left = 19, LeftBottom = lo_TopLeft,
+        LeftCenter = lo_CenterLeft, LeftTop = lo_BottomLeft, LowerLeft = 23, LowerRight = 24, MiddleLeft = lo_CenterLeft,
+        MiddleRight = lo_CenterRight, ORIGIN_TOP_LEFT = 27, Right = 28, RightBottom = lo_TopRight, RightCenter = lo_CenterRight,
+        RightTop = lo_BottomRight, Top = 32, UpperLeft = 33, UpperRight = 34, UserDefined = 35,
     }
 
     public enum LogicMode { LogicAND, LogicOR, ALL_HIGH = 2, LogicOFF = 3 }
@@ -1145,15 +1147,15 @@ namespace CalriNo.LECDefinitions
         DragVertexNode = NodeOffset, PanOnFullViewport = PanTransform,
         ScalingNorthWest = ScaleLeftTop, LINE_STRING_SCALE_TOP_LEFT = ScaleLeftTop, ScalingNorthEast = ScaleRightTop, LINE_STRING_SCALE_TOP_RIGHT = ScaleRightTop,
         ScalingSouthEast = ScaleRightBottom, LINE_STRING_SCALE_BOTTOM_RIGHT = ScaleRightBottom,
-        ArbitraryTransform = 30, CenterAcrossJob = 31, CenterMoveTo = 32, Characters = 33, DragSegment = 35,
+        ArbitraryTransform = 30, CenterAcrossJob = 31, CenterMoveTo = CenterAcrossJob, Characters = 33, DragSegment = 35,
         DragSegmentAndSplit = 36, GRAPHIC_SCALE = 37, GrabTransformResizeBottom = 38,
         GrabTransformResizeLeftRight = 39, GrabTransformResizeRight = 40, GrabTransformResizeTopBottom = 41,
         GrabTransformRotateBottomMiddle = 42, GrabTransformRotateLeftMiddle = 43,
         GrabTransformRotateRightMiddle = 44, GrabTransformRotateTopMiddle = 45,
         GrabTransformSheerBottomLeft = 46, Grid = 47, Invalid = 48, LineDensity = 53, LineJumpSpeed = 54,
-        LineSpeed = 55, LineWeight = 56, LocationMoveTo = 57, MOVE_SIZE = 58, Matrix = 59,
+        LineSpeed = 55, LineWeight = 56, LocationMoveTo = SetLocation, MOVE_SIZE = 58, Matrix = 59,
         NewZoomWindow = 60, PreviewMode = 61, Redundant = 62, Reset = 63, RightMouseDrag = 64, Scale = 65,
-        Scaling = 66, ScalingWidth = 67, Transform = 68, Undo = 69, XF_APPLYFORMATTING = 70,
+        Scaling = SetSize, ScalingWidth = SetLength, Transform = 68, Undo = 69, XF_APPLYFORMATTING = 70,
         XF_CANONICAL = 71, XF_SKEWHORIZONTAL = 77, XF_SKEWVERTICAL = 78, XF_SKEWXOMEGAB = 79,
         XF_SKEWXOMEGAC = 80, XF_SKEWXOMEGAF = 81, XF_TRANSLATEXY = 82, ZoomToFit = 83,
     }

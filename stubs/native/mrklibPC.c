@@ -11,7 +11,16 @@
  *    008 LECJobFileHeader.cs), so LECJob/LECBase/BaseConfiguration.FromBytes apply their defaults;
  *  - it saves a job to the file SaveJobToFile names and loads it back (its own container, see
  *    job_save), steps Undo/Redo through the states the managed side set with SetJobProps;
- *  - it regenerates no geometry: the vectors set are the vectors (and display list) returned;
+ *  - it builds the outline of the marks whose outline follows from their properties: a line, a box
+ *    (its corners rounded as RadiusPercent or CornerRadiusRWU set), a polygon, ellipse or arc
+ *    (NumSides, StartAngle, EndAngle), a spiral and a point, each SHAPE_SIZE across about the origin
+ *    and then moved by the matrices TransformLECObject sent; vector objects (and polylines) keep the
+ *    vectors they were given, moved by those matrices. It hands back their extents, frame corners
+ *    and vectors (the outline list LECMark reads), the vectors in display opcodes (the display
+ *    list) and a shape's matrix in its record (see mark_outline, obj_record); texts, barcodes and
+ *    bitmaps get no geometry: the vectors set are the vectors returned. It has no fonts or symbol
+ *    tables. A new mark starts with one outline pass; Show Message and Run Application come back
+ *    as the UI and shell objects (LECUI, LECWinCEShell);
  *  - it checks barcode strings against the character sets and lengths LECLibrary.GetBarcodeErrorText
  *    states for each code type, and takes any string for the types those messages leave open;
  *  - it reports one simulated controller to detection, accepts connect, device props and execution,
@@ -31,6 +40,7 @@
 #include <arpa/inet.h>
 #include <dirent.h>
 #include <ifaddrs.h>
+#include <math.h>
 #include <netdb.h>
 #include <netinet/in.h>
 #include <poll.h>
@@ -2542,6 +2552,249 @@ STUB_EXPORT void UIExecutionArmed(uint64_t jobRef, uint8_t armed)
     UNLOCK();
 }
 
+/* ---- the outline the engine builds for a mark (see the header) ---- */
+
+#define OBJ_ID_BITMAP 3          /* NativeObjID.ot_Bitmap (OID_BITMAP) */
+#define OBJ_ID_POLYLINE 0        /* NativeObjID.ot_Polyline */
+#define OBJ_ID_VECTOR 4          /* ot_Vector */
+#define OBJ_ID_DRILL 5           /* ot_Drill (MO_NEWPOINT) */
+#define OBJ_ID_LINE 6            /* ot_Line */
+#define OBJ_ID_POLYGON 7         /* ot_Polygon: polygon, ellipse or arc */
+#define OBJ_ID_RECT 8            /* ot_Rect */
+#define OBJ_ID_ROUNDEDRECT 9     /* ot_RoundedRect */
+#define OBJ_ID_SPIRAL 10         /* ot_Spiral */
+#define OBJ_ID_UI 103            /* ot_UI: LECUI, the Show Message step */
+#define OBJ_ID_WINCESHELL 104    /* ot_WinCEShell: LECWinCEShell, the Run Application step */
+#define MO_NEWRUNAPPLICATION 121
+#define MO_NEWSHOWMESSAGE 122
+#define SHAPE_SIZE 10000.0       /* a shape's extent before its transformation, in world units (1000 a mm) */
+
+/* WinLaseOpcodes (008 WinLaseOpcodes.cs) of the vectors given and of the lists handed back */
+#define OP_JUMP_ABS 0
+#define OP_LASER_ON 1
+#define OP_LONG_DELAY 2
+#define OP_POLC_ABS 6            /* Mark_Abs 3 to Polc_Abs 6: marks */
+#define OP_SET_PEN 7
+#define OP_BOUNDING_BOX 1055     /* SVG_OP_BOUNDING_BOX.._3: the corners drawingutils.GetBoundingRectF reads */
+#define OP_JUMP_TO 1088          /* WINLASE_OPCODE_JUMP_TO */
+#define OP_LINE_TO_14BIT 1094    /* a line that ends a vector (LECMark.RenderPolySegmentList) */
+#define OP_LINE_TO_20BIT 1095
+#define OP_LINE_TO_Z 1097
+#define OP_LSW_RECT 1098         /* the frame corners: LSW_RECT left top, LSW_RECT_RIGHT right top, */
+#define OP_LSW_RECT_RIGHT 1099   /* RECT left bottom, RECT_RIGHT right bottom (GetBoundingSegments) */
+#define OP_POLYGON_CENTER 1101
+#define OP_RECT 1102
+#define OP_RECT_RIGHT 1103
+#define OP_SELECT_PEN 1104
+#define OP_TARGET_REACHED 1109
+
+typedef struct {
+    float *f;
+    int n, cap;
+} FList;
+
+static void fl_add(FList *l, int op, double x, double y)
+{
+    if (l->n + 3 > l->cap) {
+        int cap = l->cap ? l->cap * 2 : 96;
+        float *f = realloc(l->f, sizeof(float) * (size_t)cap);
+        if (!f)
+            return;
+        l->f = f;
+        l->cap = cap;
+    }
+    l->f[l->n++] = (float)op;
+    l->f[l->n++] = (float)x;
+    l->f[l->n++] = (float)y;
+}
+
+static int op_has_point(int op)
+{
+    return (op >= OP_JUMP_ABS && op <= OP_POLC_ABS && op != OP_LASER_ON && op != OP_LONG_DELAY) || op == OP_JUMP_TO ||
+           (op >= OP_LINE_TO_14BIT && op <= OP_LINE_TO_Z) || op == OP_POLYGON_CENTER || op == OP_TARGET_REACHED;
+}
+
+/* the extents and frame the engine puts before the vectors it hands back */
+static int op_is_frame(int op)
+{
+    return (op >= OP_BOUNDING_BOX && op <= OP_BOUNDING_BOX + 3) || op == OP_LSW_RECT || op == OP_LSW_RECT_RIGHT ||
+           op == OP_RECT || op == OP_RECT_RIGHT;
+}
+
+static int obj_is_shape(int32_t objID)
+{
+    return objID >= OBJ_ID_DRILL && objID <= OBJ_ID_SPIRAL;
+}
+
+/* A number the managed class writes for the object itself ('i' int, 'f' float, 'd' double), or def. */
+static double prop_num(const RecProp *p, int n, const char *name, char kind, double def)
+{
+    for (int i = 0; i < n; i++) {
+        if (p[i].structName[0] || strcmp(p[i].propName, name) || p[i].size < (kind == 'd' ? 8 : 4))
+            continue;
+        int32_t iv;
+        float fv;
+        double dv;
+        memcpy(kind == 'i' ? (void *)&iv : kind == 'f' ? (void *)&fv : (void *)&dv, p[i].data, kind == 'd' ? 8 : 4);
+        return kind == 'i' ? iv : kind == 'f' ? fv : dv;
+    }
+    return def;
+}
+
+/* The shape's points about the origin from its properties (with the managed classes' defaults):
+ * a line, a box with its corners rounded (RadiusPercent of the half side, or CornerRadiusRWU), a
+ * polygon of NumSides on a circle (an arc from StartAngle to EndAngle when they differ), a spiral,
+ * a point. A path starts with a jump and ends with a line that closes the vector. */
+static void shape_points(const Obj *o, FList *l)
+{
+    char type[101];
+    RecProp *p = NULL;
+    int n = rec_parse(o->props, o->propsSize, type, &p), first = l->n;
+    double h = SHAPE_SIZE / 2, r, a;
+    if (n < 0)
+        n = 0;
+    switch (o->objID) {
+    case OBJ_ID_DRILL:
+        fl_add(l, OP_TARGET_REACHED, 0, 0);
+        free(p);
+        return;
+    case OBJ_ID_LINE:
+        fl_add(l, 0, -h, 0);
+        fl_add(l, 0, h, 0);
+        break;
+    case OBJ_ID_RECT:
+    case OBJ_ID_ROUNDEDRECT: {
+        int segs = (int)prop_num(p, n, "SegmentCount", 'i', 5);
+        r = o->objID == OBJ_ID_RECT ? h * prop_num(p, n, "RadiusPercent", 'i', 0) / 100
+                                    : prop_num(p, n, "CornerRadiusRWU", 'f', 2500);
+        r = r > h ? h : r;
+        if (r <= 0)
+            segs = 0;
+        for (int c = 0; c <= 4; c++)     /* corners from the right bottom, counter-clockwise, and back */
+            for (int k = 0; k <= (c < 4 ? segs : 0); k++) {
+                a = (90.0 * (c % 4) - 90 + (segs ? 90.0 * k / segs : 0)) * M_PI / 180;
+                fl_add(l, 0, (c % 4 < 2 ? h - r : r - h) + r * cos(a), (c % 4 == 1 || c % 4 == 2 ? h - r : r - h) + r * sin(a));
+            }
+        break;
+    }
+    case OBJ_ID_POLYGON: {
+        int sides = (int)prop_num(p, n, "NumSides", 'i', 100);
+        double from = prop_num(p, n, "StartAngle", 'i', 0), to = prop_num(p, n, "EndAngle", 'i', 0);
+        double span = from < to ? to - from : 360;
+        for (int k = 0; k <= sides; k++) {
+            a = (from + span * k / (sides > 0 ? sides : 1)) * M_PI / 180;
+            fl_add(l, 0, h * cos(a), h * sin(a));
+        }
+        break;
+    }
+    case OBJ_ID_SPIRAL: {
+        int segs = (int)prop_num(p, n, "SegmentsPerRev", 'i', 10);
+        int total = (int)(prop_num(p, n, "NumRotations", 'd', 4) * segs);
+        for (int k = 0; k <= total; k++) {
+            a = 2 * M_PI * k / (segs > 0 ? segs : 1);
+            fl_add(l, 0, h * k / (total > 0 ? total : 1) * cos(a), h * k / (total > 0 ? total : 1) * sin(a));
+        }
+        break;
+    }
+    }
+    for (int i = first; i < l->n; i += 3)
+        l->f[i] = i == first ? OP_JUMP_TO : i + 3 == l->n ? OP_LINE_TO_14BIT : OP_LINE_TO_20BIT;
+    free(p);
+}
+
+/* The outline list (extents, frame corners, then the vectors) and the display list of a mark whose
+ * outline the engine builds; 0 for the other kinds. Vector objects keep the vectors given (their
+ * transformations are applied to them), so their extents are their points' and their display list
+ * the vectors in display opcodes; a shape's points and the corners of its extents take its matrix. */
+static int mark_outline(const Obj *o, FList *list, FList *display)
+{
+    FList body = {0};
+    const double *m = o->matrix;
+    if (o->objID == OBJ_ID_POLYLINE || o->objID == OBJ_ID_VECTOR) {
+        for (int32_t i = 0; i + 12 <= o->vectorsSize; i += 12) {
+            float t[3];
+            memcpy(t, o->vectors + i, 12);
+            if (!op_is_frame((int)t[0]))
+                fl_add(&body, (int)t[0], t[1], t[2]);
+        }
+    } else if (obj_is_shape(o->objID)) {
+        shape_points(o, &body);
+    }
+    if (!body.n) {
+        free(body.f);
+        return 0;
+    }
+    double x0 = 0, y0 = 0, x1 = 0, y1 = 0, cx = 0, cy = 0;
+    int any = 0;
+    for (int i = 0; i < body.n; i += 3)
+        if (op_has_point((int)body.f[i])) {
+            float x = body.f[i + 1], y = body.f[i + 2];
+            x0 = any && x0 < x ? x0 : x;
+            x1 = any && x1 > x ? x1 : x;
+            y0 = any && y0 < y ? y0 : y;
+            y1 = any && y1 > y ? y1 : y;
+            any = 1;
+            body.f[i + 1] = (float)(m[0] * x + m[1] * y + m[4]);
+            body.f[i + 2] = (float)(m[2] * x + m[3] * y + m[5]);
+        }
+    const double corner[4][2] = {{x0, y0}, {x0, y1}, {x1, y1}, {x1, y0}};   /* LB, LT, RT, RB */
+    const int frame[4] = {OP_RECT, OP_LSW_RECT, OP_LSW_RECT_RIGHT, OP_RECT_RIGHT};
+    for (int pass = 0; pass < 2; pass++)
+        for (int c = 0; c < 4; c++)
+            fl_add(list, pass ? frame[c] : OP_BOUNDING_BOX + c, m[0] * corner[c][0] + m[1] * corner[c][1] + m[4],
+                   m[2] * corner[c][0] + m[3] * corner[c][1] + m[5]);
+    for (int i = 0; i < body.n; i += 3) {
+        int op = (int)body.f[i];
+        fl_add(list, op, body.f[i + 1], body.f[i + 2]);
+        if (op == OP_LASER_ON)           /* a dot where the last point is */
+            fl_add(display, OP_TARGET_REACHED, cx, cy);
+        else
+            fl_add(display, op == OP_JUMP_ABS ? OP_JUMP_TO : op == OP_SET_PEN ? OP_SELECT_PEN : op < OP_SET_PEN && op > OP_LONG_DELAY ? OP_LINE_TO_20BIT : op,
+                   body.f[i + 1], body.f[i + 2]);
+        if (op_has_point(op)) {
+            cx = body.f[i + 1];
+            cy = body.f[i + 2];
+        }
+    }
+    free(body.f);
+    return 1;
+}
+
+/* The record GetLECObjectProps hands back: the properties set (or, never set, a record with none)
+ * and, for a shape, its transformation as AffineTransformArray (A, B, C, D, Xo, Yo), which LECMark
+ * reads and SetLECObjectProps takes back, so a clone made from the record lands on its source. */
+static uint8_t *obj_record(const Obj *o, int32_t *size)
+{
+    char type[101] = "CalriNo.MarkerLib.NET.LECBase";
+    RecProp *p = NULL, *q;
+    int n = o->propsSize ? rec_parse(o->props, o->propsSize, type, &p) : 0;
+    if (n < 0 || (o->propsSize && !obj_is_shape(o->objID))) {
+        free(p);
+        *size = o->propsSize;
+        return mem_dup(o->props, (size_t)o->propsSize);
+    }
+    int extra = obj_is_shape(o->objID);
+    if (!(q = realloc(p, sizeof *q * (size_t)(n + 1)))) {
+        free(p);
+        return NULL;
+    }
+    memset(&q[n], 0, sizeof *q);
+    strcpy(q[n].propName, "AffineTransformArray");
+    q[n].data = (uint8_t *)o->matrix;
+    q[n].size = sizeof o->matrix;
+    uint8_t *r = rec_build(type, q, n + extra, size);
+    free(q);
+    return r;
+}
+
+/* A new mark's properties: one outline pass (the managed side gives it its default settings). */
+static uint8_t *new_mark_record(int32_t *size)
+{
+    int32_t one = 1;
+    RecProp pass = {"OutlinePass", "Repetitions", 0, (uint8_t *)&one, 4};
+    return rec_build("CalriNo.MarkerLib.NET.LECBase", &pass, 1, size);
+}
+
 /* ---- objects ---- */
 
 STUB_EXPORT int32_t AddLECObject(uint64_t jobRef, int32_t objID, const uint8_t *vectors, int32_t size, uint64_t *objRef,
@@ -2560,9 +2813,11 @@ STUB_EXPORT int32_t AddLECObject(uint64_t jobRef, int32_t objID, const uint8_t *
         UNLOCK();
         return R_OUT_OF_MEMORY;
     }
-    o->objID = objID;
+    o->objID = objID == MO_NEWSHOWMESSAGE ? OBJ_ID_UI : objID == MO_NEWRUNAPPLICATION ? OBJ_ID_WINCESHELL : objID;
     o->vectors = mem_dup(vectors, (size_t)size);
     o->vectorsSize = o->vectors ? size : 0;
+    if (objID <= OBJ_ID_SPIRAL && objID != OBJ_ID_BITMAP)
+        o->props = new_mark_record(&o->propsSize);
     if (objRef)
         *objRef = o->ref;
     if (objIndex)
@@ -2570,8 +2825,6 @@ STUB_EXPORT int32_t AddLECObject(uint64_t jobRef, int32_t objID, const uint8_t *
     UNLOCK();
     return R_SUCCESS;
 }
-
-#define OBJ_ID_BITMAP 3          /* NativeObjID.ot_Bitmap (OID_BITMAP) */
 
 STUB_EXPORT int32_t AddLECBitmapObject(uint64_t jobRef, const uint8_t *pixels, int32_t pixelSize, const uint8_t *frame,
                                        int32_t frameSize, int32_t height, int32_t width, int32_t stride, int32_t xdpi,
@@ -2624,7 +2877,18 @@ STUB_EXPORT int32_t TransformLECObject(uint64_t jobRef, uint64_t objRef, const u
     LOCK();
     Job *j = job_find(jobRef);
     Obj *o = j ? obj_find(j, objRef) : NULL;
-    if (o) {                      /* acc = m * acc; (A, B, C, D, Xo, Yo) as WLMatrix stores them */
+    if (o && (o->objID == OBJ_ID_POLYLINE || o->objID == OBJ_ID_VECTOR)) {   /* vectors keep the points moved */
+        for (int32_t i = 0; i + 12 <= o->vectorsSize; i += 12) {
+            float t[3];
+            memcpy(t, o->vectors + i, 12);
+            if (op_has_point((int)t[0]) || op_is_frame((int)t[0])) {
+                float x = t[1];
+                t[1] = (float)(m[0] * x + m[1] * t[2] + m[4]);
+                t[2] = (float)(m[2] * x + m[3] * t[2] + m[5]);
+                memcpy(o->vectors + i, t, 12);
+            }
+        }
+    } else if (o) {               /* acc = m * acc; (A, B, C, D, Xo, Yo) as WLMatrix stores them */
         double *a = o->matrix, n[6];
         n[0] = m[0] * a[0] + m[1] * a[2];
         n[1] = m[0] * a[1] + m[1] * a[3];
@@ -2679,7 +2943,20 @@ STUB_EXPORT int32_t SetLECObjectProps(uint64_t jobRef, uint64_t objRef, const ui
         UNLOCK();
         return j ? R_NO_OBJECT : R_NO_JOB;
     }
-    uint8_t *p = mem_dup(bytes, (size_t)size);
+    char type[101];
+    RecProp *rp = NULL;
+    int n = rec_parse(bytes, size, type, &rp), k = n;
+    while (--k >= 0 && (rp[k].size != sizeof o->matrix || strcmp(rp[k].propName, "AffineTransformArray")))
+        ;
+    uint8_t *p;
+    if (k >= 0) {                 /* a record from GetLECObjectProps: its transformation is taken back */
+        memcpy(o->matrix, rp[k].data, sizeof o->matrix);
+        memmove(&rp[k], &rp[k + 1], sizeof *rp * (size_t)(n - k - 1));
+        p = rec_build(type, rp, n - 1, &size);
+    } else {
+        p = mem_dup(bytes, (size_t)size);
+    }
+    free(rp);
     if (size && !p) {
         UNLOCK();
         return R_OUT_OF_MEMORY;
@@ -2708,17 +2985,13 @@ STUB_EXPORT int32_t GetLECObjectProps(uint64_t jobRef, int32_t index, uint64_t *
         *objRef = o->ref;
     if (objID)
         *objID = o->objID;
-    if (o->propsSize) {
-        copy_out(o->props, o->propsSize, bytes, size);
-    } else {                      /* never set: an object record with no properties */
-        int32_t n = 0;
-        uint8_t *rec = rec_build("CalriNo.MarkerLib.NET.LECBase", NULL, 0, &n);
-        if (rec)
-            copy_out(rec, n, bytes, size);
-        else
-            *size = 0;
-        free(rec);
-    }
+    int32_t n = 0;
+    uint8_t *rec = obj_record(o, &n);
+    if (rec)
+        copy_out(rec, n, bytes, size);
+    else
+        *size = 0;
+    free(rec);
     UNLOCK();
     return R_SUCCESS;
 }
@@ -2767,8 +3040,8 @@ STUB_EXPORT int32_t SetLECObjectVectors(uint64_t jobRef, uint64_t objRef, int32_
     return R_SUCCESS;
 }
 
-/* The lists set for listType, or else the vectors the object was added with: no geometry is
- * generated here, so the vectors set are also the display list. */
+/* The lists set for listType; else, for the outline of a mark whose outline the engine builds, that
+ * outline and its display list (mark_outline); else the vectors the object was added with. */
 STUB_EXPORT int32_t GetLECObjectVectors(uint64_t jobRef, uint64_t objRef, int32_t listType, uint8_t *list, int32_t *listSize,
                                         uint8_t *display, int32_t *displaySize)
 {
@@ -2782,16 +3055,26 @@ STUB_EXPORT int32_t GetLECObjectVectors(uint64_t jobRef, uint64_t objRef, int32_
         return j ? R_NO_OBJECT : R_NO_JOB;
     }
     const uint8_t *a = o->vectors, *b = NULL;
-    int32_t an = o->vectorsSize, bn = 0;
+    int32_t an = o->vectorsSize, bn = 0, set = 0;
     for (int i = 0; i < o->nlists; i++)
         if (o->lists[i].type == listType) {
             a = o->lists[i].outline;
             an = o->lists[i].outlineSize;
             b = o->lists[i].fill;
             bn = o->lists[i].fillSize;
+            set = 1;
         }
+    FList l = {0}, d = {0};
+    if (!set && listType == 0 && mark_outline(o, &l, &d)) {    /* VectorlistType.Outline */
+        a = (const uint8_t *)l.f;
+        an = l.n * 4;
+        b = (const uint8_t *)d.f;
+        bn = d.n * 4;
+    }
     copy_out(a, an, list, listSize);
     copy_out(b, bn, display, displaySize);
+    free(l.f);
+    free(d.f);
     UNLOCK();
     return R_SUCCESS;
 }
