@@ -170,9 +170,9 @@ namespace CalriNo.MarkerLib.NET
 				{
 					case LocationOrigin2D.Center:
 						return LocationOrigin1D.Center;
-					case LocationOrigin2D.lo_BottomLeft:
+					case LocationOrigin2D.lo_TopLeft:
 						return LocationOrigin1D.Left;
-					case LocationOrigin2D.lo_BottomRight:
+					case LocationOrigin2D.lo_TopRight:
 						return LocationOrigin1D.Right;
 					default:
 						return LocationOrigin1D.Center;
@@ -183,13 +183,13 @@ namespace CalriNo.MarkerLib.NET
 				switch (value)
 				{
 					case LocationOrigin1D.Left:
-						locationOrigin = LocationOrigin2D.lo_BottomLeft;
+						locationOrigin = LocationOrigin2D.lo_TopLeft;
 						break;
 					case LocationOrigin1D.Center:
 						locationOrigin = LocationOrigin2D.Center;
 						break;
 					case LocationOrigin1D.Right:
-						locationOrigin = LocationOrigin2D.lo_BottomRight;
+						locationOrigin = LocationOrigin2D.lo_TopRight;
 						break;
 					default:
 						locationOrigin = LocationOrigin2D.Center;
@@ -206,8 +206,8 @@ namespace CalriNo.MarkerLib.NET
 		[GlobalizedCategory("CAT4,3154")]
 		public ObjLocation ObjectLocation
 		{
-			// The location is taken from the clip rectangle for the chosen origin. Clip Top is the
-			// lower world Y, so the bottom origins read Top.
+			// The location is taken from the clip rectangle for the chosen origin, named as the clip
+			// rectangle names it (as LECJob.TransformObject moves it): Top is the lower world Y.
 			get
 			{
 				var clip = ClipRectangle;
@@ -219,7 +219,7 @@ namespace CalriNo.MarkerLib.NET
 						objectLocation.X = centerX;
 						objectLocation.Y = centerY;
 						break;
-					case LocationOrigin2D.lo_BottomLeft:
+					case LocationOrigin2D.lo_TopLeft:
 						objectLocation.X = clip.Left;
 						objectLocation.Y = clip.Top;
 						break;
@@ -227,15 +227,15 @@ namespace CalriNo.MarkerLib.NET
 						objectLocation.X = clip.Left;
 						objectLocation.Y = centerY;
 						break;
-					case LocationOrigin2D.lo_TopLeft:
+					case LocationOrigin2D.lo_BottomLeft:
 						objectLocation.X = clip.Left;
 						objectLocation.Y = clip.Bottom;
 						break;
-					case LocationOrigin2D.TopCenter:
+					case LocationOrigin2D.BottomCenter:
 						objectLocation.X = centerX;
 						objectLocation.Y = clip.Bottom;
 						break;
-					case LocationOrigin2D.lo_TopRight:
+					case LocationOrigin2D.lo_BottomRight:
 						objectLocation.X = clip.Right;
 						objectLocation.Y = clip.Bottom;
 						break;
@@ -243,11 +243,11 @@ namespace CalriNo.MarkerLib.NET
 						objectLocation.X = clip.Right;
 						objectLocation.Y = centerY;
 						break;
-					case LocationOrigin2D.lo_BottomRight:
+					case LocationOrigin2D.lo_TopRight:
 						objectLocation.X = clip.Right;
 						objectLocation.Y = clip.Top;
 						break;
-					case LocationOrigin2D.BottomCenter:
+					case LocationOrigin2D.TopCenter:
 						objectLocation.X = centerX;
 						objectLocation.Y = clip.Top;
 						break;
