@@ -169,5 +169,30 @@ namespace Program.Tests
                 Assert.Same(job, tree.Nodes.Cast<TreeNode>().Single(n => n.NodeFont != null && n.NodeFont.Bold).Tag);
             });
         }
+
+        // The main window with a job open is resized, maximized and restored: the docked windows and
+        // toolbars follow its size and the dock panel fills its client area.
+        [Fact]
+        public void MainWindow_Resized_AndMaximized_WithAJobOpen_LaysOut()
+        {
+            List<string> dialogs = new List<string>();
+            WithMainForm(dialogs, main =>
+            {
+                Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+                WeifenLuo.WinFormsUI.Docking.DockPanel dock = (WeifenLuo.WinFormsUI.Docking.DockPanel)Field(main, "dockPanel");
+
+                main.Size = new System.Drawing.Size(1100, 760);
+                Application.DoEvents();
+                Assert.True(dock.Height > main.ClientSize.Height / 2 && dock.Width > main.ClientSize.Width / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
+
+                main.WindowState = FormWindowState.Maximized;
+                Application.DoEvents();
+                main.WindowState = FormWindowState.Normal;
+                Application.DoEvents();
+                Assert.True(main.Visible);
+                Assert.True(dock.Height > main.ClientSize.Height / 2 && dock.Width > main.ClientSize.Width / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
+                Assert.Empty(dialogs);
+            });
+        }
     }
 }

@@ -9,7 +9,9 @@ namespace CalriNo.WinLase.Forms
     /// itself to its toolbar rows in its own layout, but as an auto-sized top-docked panel its container
     /// asks it for a preferred size that counts every toolbar item, hidden ones too, and gives the top
     /// panel most of the window, leaving the dock panel a strip. There the top panel keeps the height of
-    /// its rows.
+    /// its rows. A vertical toolbar with no available item (the Toolbox, all its tools gated by the
+    /// licence) prefers its own width plus its padding, so each layout of its row widens it by its
+    /// padding and raises another, without end: there the Toolbox has no padding.
     /// DockPanelSuite follows the active pane, content and document through a Windows hook on focus
     /// messages, which it leaves out under Mono: a click on another job tab changes the pane's active
     /// content but never DockPanel.ActiveDocument, so ActiveDocumentChanged (JobForm's ActivateJob) and
@@ -29,6 +31,7 @@ namespace CalriNo.WinLase.Forms
             if (Type.GetType("Mono.Runtime") != null)
             {
                 toolStripContainer.TopToolStripPanel.AutoSize = false;
+                toolStripToolbox.Padding = Padding.Empty;
                 toolStripContainer.PerformLayout();
             }
         }
