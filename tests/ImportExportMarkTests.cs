@@ -202,6 +202,39 @@ namespace Program.Tests
             Assert.Equal(new float[] { 0, 1500, 2000, 1, 0, 0, 0, 10000, 2000, 1, 0, 0 }, added.OutlineList);
         }
 
+        /// <summary>
+        /// File › Import of a picture: JobContainer.Import hands it to LECJob.ImportBitmap, which the
+        /// licence stops. Behind that check the import goes on as ImportBitmap goes: the filter, an
+        /// 8 bit copy at the file's resolution and the bitmap object added to the job, whose pixels
+        /// (of the given size) are returned.
+        /// </summary>
+        private byte[] ImportBitmap(string path, Size size, float dpi)
+        {
+            string error;
+            Assert.Equal(LECResponse.NOT_LICENSED, container.Import(path, out error));
+            LECJob job = container.CurrentJob;
+
+            Bitmap read = null;
+            object[] import = { path, read, null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+                .Single(m => m.Name == "ImportFile" && m.GetParameters().Length == 3).Invoke(null, import));
+            Type utils = typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.objutils");
+            using (Bitmap grey = (Bitmap)utils.GetMethod("To8bpp", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { import[1] }))
+            {
+                Assert.Equal(dpi, grey.HorizontalResolution, 0);
+                Assert.Equal(dpi, grey.VerticalResolution, 0);
+                object[] add = { job, grey, null };
+                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECBitmapObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
+                LECBitmap added = Assert.IsType<LECBitmap>(add[2]);
+
+                object[] get = { job, added, null, Size.Empty };
+                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("GetLECObjectPixels", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(LECLibrary.Instance, get));
+                Assert.Equal(size, (Size)get[3]);
+                return (byte[])get[2];
+            }
+        }
+
         [Fact]
         public void Import_Bitmap_PixelsArriveInTheJob()
         {
@@ -215,30 +248,25 @@ namespace Program.Tests
                 b.Save(path, ImageFormat.Png);
             }
 
-            string error;
-            Assert.Equal(LECResponse.NOT_LICENSED, container.Import(path, out error));
-            LECJob job = container.CurrentJob;
+            // The diagonal is white (254 in the grey copy), the rest black, row by row from the top.
+            Assert.Equal(new byte[] { 254, 0, 0, 0, 254, 0, 0, 0, 254 }, ImportBitmap(path, new Size(3, 3), 96));
+        }
 
-            // Behind the licence check, as LECJob.ImportBitmap goes on: the filter, an 8 bit copy and
-            // the bitmap object added to the job.
-            Bitmap read = null;
-            object[] import = { path, read, null };
-            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
-                .Single(m => m.Name == "ImportFile" && m.GetParameters().Length == 3).Invoke(null, import));
-            Type utils = typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.objutils");
-            using (Bitmap grey = (Bitmap)utils.GetMethod("To8bpp", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { import[1] }))
+        // A BMP imports at the resolution its header gives (Mono's reader gives every BMP none).
+        [Fact]
+        public void Import_Bmp_AtItsHeadersResolution()
+        {
+            string path = Path.Combine(dir, "dots.bmp");
+            using (BinaryWriter bmp = new BinaryWriter(File.Create(path)))
             {
-                object[] add = { job, grey, null };
-                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECBitmapObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
-                LECBitmap added = Assert.IsType<LECBitmap>(add[2]);
-
-                object[] get = { job, added, null, Size.Empty };
-                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("GetLECObjectPixels", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(LECLibrary.Instance, get));
-                Assert.Equal(new Size(3, 3), (Size)get[3]);
-                // The diagonal is white (254 in the grey copy), the rest black, row by row from the top.
-                Assert.Equal(new byte[] { 254, 0, 0, 0, 254, 0, 0, 0, 254 }, (byte[])get[2]);
+                // File header, then a 3x1 24 bit info header with 2835 pixels per metre (72 dpi).
+                bmp.Write((short)0x4D42); bmp.Write(66); bmp.Write(0); bmp.Write(54);
+                bmp.Write(40); bmp.Write(3); bmp.Write(1); bmp.Write((short)1); bmp.Write((short)24);
+                bmp.Write(0); bmp.Write(12); bmp.Write(2835); bmp.Write(2835); bmp.Write(0); bmp.Write(0);
+                bmp.Write(new byte[] { 0, 0, 0, 255, 255, 255, 0, 0, 0, 0, 0, 0 }); // black, white, black
             }
+
+            Assert.Equal(new byte[] { 0, 254, 0 }, ImportBitmap(path, new Size(3, 1), 72));
         }
 
         [Theory]

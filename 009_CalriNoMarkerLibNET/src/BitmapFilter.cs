@@ -76,6 +76,16 @@ namespace CalriNo.MarkerLib.NET
 			if (b == null)
 				return LECResponse.FileDataTypeNotSupported;
 
+			// libgdiplus (Mono) reads every BMP at 0 dpi, which no resolution can be set from; the
+			// resolution Windows reads is the header's pixels per metre, or 96 dpi where it has none.
+			if (b.HorizontalResolution == 0 && b.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Bmp))
+				using (BinaryReader header = new BinaryReader(File.OpenRead(fileName)))
+				{
+					header.BaseStream.Position = 38;
+					int x = header.ReadInt32(), y = header.ReadInt32();
+					b.SetResolution(x > 0 ? x * 0.0254f : 96, y > 0 ? y * 0.0254f : 96);
+				}
+
 			return LECResponse.Ok;
 		}
 
