@@ -1217,10 +1217,13 @@ static int aborted(void)
     return a;
 }
 
+/* The whole pause, even when a signal (the runtime's garbage collector stops every thread it knows
+   with one) cuts the sleep short: a cycle takes its time whatever the host does meanwhile. */
 static void pause_ms(int ms)
 {
     struct timespec ts = {ms / 1000, (long)(ms % 1000) * 1000000L};
-    nanosleep(&ts, NULL);
+    while (nanosleep(&ts, &ts) == -1 && errno == EINTR)
+        ;
 }
 
 static void *run_main(void *arg)
