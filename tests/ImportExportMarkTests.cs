@@ -372,6 +372,59 @@ namespace Program.Tests
             }
         }
 
+        // Mark › Run with repeat as MainForm.ShowMarkDialog opens it behind its licence check
+        // (MarkForm, Initialize, ShowDialog), with the Output window open logging every device
+        // event: the dialog keeps answering (its timer ticks, the cycles count on) and Stop ends it.
+        [Fact]
+        public void RepeatedRun_WithTheOutputWindowOpen_StaysResponsive_AndStopEndsIt()
+        {
+            container.CurrentJob.AddObject(AddVectors(Square));
+            Assembly winLase = Assembly.Load("CalriNo.WinLase");
+            BindingFlags members = BindingFlags.Instance | BindingFlags.NonPublic;
+            using (Form output = (Form)Activator.CreateInstance(winLase.GetType("CalriNo.WinLase.Forms.OutputForm"), members, null, new object[] { null }, null))
+            using (Form dialog = (Form)Activator.CreateInstance(winLase.GetType("CalriNo.WinLase.Forms.MarkForm"), true))
+            using (Timer timer = new Timer())
+            {
+                output.Show();
+                object log = output.GetType().GetField("outputLog", members).GetValue(output);
+                RichTextBox text = (RichTextBox)log.GetType().GetField("richTextBox", members).GetValue(log);
+                // A longer session's log so far: under Mono each append costs more as the log grows.
+                text.AppendText(string.Concat(Enumerable.Repeat("MarkExecution.device_EventNotification: EndJobEvent" + Environment.NewLine, 3000)));
+                dialog.GetType().GetMethod("Initialize", members).Invoke(dialog, new object[] { container, MarkExecution.MarkDialogType.Run });
+                MarkExecution mark = (MarkExecution)dialog.GetType().GetField("markExecution", members).GetValue(dialog);
+                Button stop = Field<Button>(mark, "buttonStop");
+                Label status = Field<Label>(mark, "labelProcessStatus");
+                string aborted = CalriNo.LocalizedStrings.LocStr.GetLocStr(292);
+
+                int ticks = 0;
+                DateTime stopAt = DateTime.MaxValue;
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    ticks++;
+                    if (DateTime.Now > stopAt && stop.Enabled)
+                        stop.PerformClick();
+                    else if (!stop.Enabled && status.Text == aborted)
+                        dialog.Close();
+                };
+                dialog.Shown += delegate
+                {
+                    Field<CheckBox>(mark, "checkBoxRepeat").Checked = true;
+                    Field<Button>(mark, "buttonMark").PerformClick();
+                    stopAt = DateTime.Now.AddSeconds(6);
+                    timer.Start();
+                };
+                dialog.ShowDialog();
+
+                // About 10 cycles and 10 ticks a second on the simulated controller.
+                Assert.True(ticks >= 40, ticks + " ticks");
+                Assert.True(int.Parse(Field<ToolStripLabel>(mark, "toolStripLabelCycleCount").Text) >= 40);
+                Assert.Equal(aborted, status.Text);
+                Assert.True(Field<Button>(mark, "buttonMark").Enabled);
+                Assert.Contains("BeginJobEvent", text.Text);
+            }
+        }
+
         [Fact]
         public void PreviewMark_TracesUntilStopped()
         {

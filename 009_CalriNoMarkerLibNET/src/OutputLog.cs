@@ -190,6 +190,7 @@ namespace CalriNo.MarkerLib.NET
         private LoggingFlag logFlags;
         private int maxFileSize;
         private bool newLogAtBoot;
+        private readonly List<string> queuedLines = new List<string>();
         #endregion
         #region constructor
 		private List<string> logStringList = new List<string>();
@@ -342,6 +343,13 @@ namespace CalriNo.MarkerLib.NET
                 return;
            if ( !this.ParentForm.IsHandleCreated )
                return;
+            // A line logged while an update is queued goes with that update.
+            lock (queuedLines)
+            {
+                queuedLines.Add(s);
+                if (queuedLines.Count > 1)
+                    return;
+            }
             if (this.ParentForm.InvokeRequired)
             {
                 object[] args = new object[2] { sender, s };
@@ -353,12 +361,21 @@ namespace CalriNo.MarkerLib.NET
         }
         private void UpdateOutputWindow(object sender, string s)
         {
+            // Every line queued until the update runs is appended at once, and the log, just added
+            // to, is not read back: under Mono each append to the RichTextBox and each read of its
+            // Text cost more as the log grows, so one update per line of a repeated run's events
+            // fell ever further behind and left the window no time for input.
+            lock (queuedLines)
+            {
+                s = string.Join(Environment.NewLine, queuedLines.ToArray());
+                queuedLines.Clear();
+            }
             // ScrollToCaret after the append keeps the newest line in view.
             this.richTextBox.AppendText(s + Environment.NewLine);
             this.richTextBox.ScrollToCaret();
-            this.toolStripButtonSaveToFile.Enabled = this.richTextBox.Text.Length > 0;
-            this.toolStripButtonCopyToClipboard.Enabled = this.richTextBox.Text.Length > 0;
-            this.toolStripButtonClearAll.Enabled = this.richTextBox.Text.Length > 0;
+            this.toolStripButtonSaveToFile.Enabled = true;
+            this.toolStripButtonCopyToClipboard.Enabled = true;
+            this.toolStripButtonClearAll.Enabled = true;
         }
         private void richTextBox_MouseDown(object sender, MouseEventArgs e)
         {
