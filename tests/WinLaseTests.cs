@@ -170,8 +170,8 @@ namespace Program.Tests
             });
         }
 
-        // The main window with a job open is resized, maximized and restored: the docked windows and
-        // toolbars follow its size and the dock panel fills its client area.
+        // The main window with a job open is resized, maximized and restored: the toolbars and the
+        // docked windows follow its size, the dock panel filling the client area they leave.
         [Fact]
         public void MainWindow_Resized_AndMaximized_WithAJobOpen_LaysOut()
         {
@@ -179,18 +179,21 @@ namespace Program.Tests
             WithMainForm(dialogs, main =>
             {
                 Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+                ToolStripContainer toolbars = (ToolStripContainer)Field(main, "toolStripContainer");
                 WeifenLuo.WinFormsUI.Docking.DockPanel dock = (WeifenLuo.WinFormsUI.Docking.DockPanel)Field(main, "dockPanel");
-
-                main.Size = new System.Drawing.Size(1100, 760);
-                Application.DoEvents();
-                Assert.True(dock.Height > main.ClientSize.Height / 2 && dock.Width > main.ClientSize.Width / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
-
-                main.WindowState = FormWindowState.Maximized;
-                Application.DoEvents();
-                main.WindowState = FormWindowState.Normal;
-                Application.DoEvents();
-                Assert.True(main.Visible);
-                Assert.True(dock.Height > main.ClientSize.Height / 2 && dock.Width > main.ClientSize.Width / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
+                foreach (Action resize in new Action[] {
+                    () => main.Size = new System.Drawing.Size(1100, 760),
+                    () => main.WindowState = FormWindowState.Maximized,
+                    () => main.WindowState = FormWindowState.Normal })
+                {
+                    resize();
+                    Application.DoEvents();
+                    Assert.True(main.Visible);
+                    Assert.Equal(main.ClientSize.Width, toolbars.Width);
+                    Assert.Equal(toolbars.ContentPanel.ClientSize, dock.Size);
+                    Assert.True(dock.Height > main.ClientSize.Height / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
+                }
+                Assert.Equal(new System.Drawing.Size(1100, 760), main.Size);
                 Assert.Empty(dialogs);
             });
         }
