@@ -208,6 +208,39 @@ namespace Program.Tests
             Assert.Equal(new float[] { 0, 1500, 2000, 1, 0, 0, 0, 10000, 2000, 1, 0, 0 }, Vectors(added));
         }
 
+        /// <summary>
+        /// File › Import of a picture: JobContainer.Import hands it to LECJob.ImportBitmap, which the
+        /// licence stops. Behind that check the import goes on as ImportBitmap goes: the filter, an
+        /// 8 bit copy at the file's resolution and the bitmap object added to the job, whose pixels
+        /// (of the given size) are returned.
+        /// </summary>
+        private byte[] ImportBitmap(string path, Size size, float dpi)
+        {
+            string error;
+            Assert.Equal(LECResponse.NOT_LICENSED, container.Import(path, out error));
+            LECJob job = container.CurrentJob;
+
+            Bitmap read = null;
+            object[] import = { path, read, null };
+            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
+                .Single(m => m.Name == "ImportFile" && m.GetParameters().Length == 3).Invoke(null, import));
+            Type utils = typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.objutils");
+            using (Bitmap grey = (Bitmap)utils.GetMethod("To8bpp", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { import[1] }))
+            {
+                Assert.Equal(dpi, grey.HorizontalResolution, 0);
+                Assert.Equal(dpi, grey.VerticalResolution, 0);
+                object[] add = { job, grey, null };
+                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECBitmapObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
+                LECBitmap added = Assert.IsType<LECBitmap>(add[2]);
+
+                object[] get = { job, added, null, Size.Empty };
+                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("GetLECObjectPixels", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(LECLibrary.Instance, get));
+                Assert.Equal(size, (Size)get[3]);
+                return (byte[])get[2];
+            }
+        }
+
         [Fact]
         public void Import_Bitmap_PixelsArriveInTheJob()
         {
@@ -221,30 +254,25 @@ namespace Program.Tests
                 b.Save(path, ImageFormat.Png);
             }
 
-            string error;
-            Assert.Equal(LECResponse.NOT_LICENSED, container.Import(path, out error));
-            LECJob job = container.CurrentJob;
+            // The diagonal is white (254 in the grey copy), the rest black, row by row from the top.
+            Assert.Equal(new byte[] { 254, 0, 0, 0, 254, 0, 0, 0, 254 }, ImportBitmap(path, new Size(3, 3), 96));
+        }
 
-            // Behind the licence check, as LECJob.ImportBitmap goes on: the filter, an 8 bit copy and
-            // the bitmap object added to the job.
-            Bitmap read = null;
-            object[] import = { path, read, null };
-            Assert.Equal(LECResponse.OK, (LECResponse)Filters.GetMethods(BindingFlags.Static | BindingFlags.NonPublic)
-                .Single(m => m.Name == "ImportFile" && m.GetParameters().Length == 3).Invoke(null, import));
-            Type utils = typeof(LECJob).Assembly.GetType("CalriNo.MarkerLib.NET.objutils");
-            using (Bitmap grey = (Bitmap)utils.GetMethod("To8bpp", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { import[1] }))
+        // A BMP imports at the resolution its header gives (Mono's reader gives every BMP none).
+        [Fact]
+        public void Import_Bmp_AtItsHeadersResolution()
+        {
+            string path = Path.Combine(dir, "dots.bmp");
+            using (BinaryWriter bmp = new BinaryWriter(File.Create(path)))
             {
-                object[] add = { job, grey, null };
-                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("AddLECBitmapObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(LECLibrary.Instance, add));
-                LECBitmap added = Assert.IsType<LECBitmap>(add[2]);
-
-                object[] get = { job, added, null, Size.Empty };
-                Assert.Equal(LECResponse.OK, (LECResponse)typeof(LECLibrary).GetMethod("GetLECObjectPixels", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(LECLibrary.Instance, get));
-                Assert.Equal(new Size(3, 3), (Size)get[3]);
-                // The diagonal is white (254 in the grey copy), the rest black, row by row from the top.
-                Assert.Equal(new byte[] { 254, 0, 0, 0, 254, 0, 0, 0, 254 }, (byte[])get[2]);
+                // File header, then a 3x1 24 bit info header with 2835 pixels per metre (72 dpi).
+                bmp.Write((short)0x4D42); bmp.Write(66); bmp.Write(0); bmp.Write(54);
+                bmp.Write(40); bmp.Write(3); bmp.Write(1); bmp.Write((short)1); bmp.Write((short)24);
+                bmp.Write(0); bmp.Write(12); bmp.Write(2835); bmp.Write(2835); bmp.Write(0); bmp.Write(0);
+                bmp.Write(new byte[] { 0, 0, 0, 255, 255, 255, 0, 0, 0, 0, 0, 0 }); // black, white, black
             }
+
+            Assert.Equal(new byte[] { 0, 254, 0 }, ImportBitmap(path, new Size(3, 1), 72));
         }
 
         [Theory]
@@ -369,6 +397,59 @@ namespace Program.Tests
                 Assert.False(stop.Enabled);
                 Assert.True(Field<Button>(mark, "buttonMark").Enabled);
                 Field<Button>(mark, "buttonClose").PerformClick();
+            }
+        }
+
+        // Mark › Run with repeat as MainForm.ShowMarkDialog opens it behind its licence check
+        // (MarkForm, Initialize, ShowDialog), with the Output window open logging every device
+        // event: the dialog keeps answering (its timer ticks, the cycles count on) and Stop ends it.
+        [Fact]
+        public void RepeatedRun_WithTheOutputWindowOpen_StaysResponsive_AndStopEndsIt()
+        {
+            container.CurrentJob.AddObject(AddVectors(Square));
+            Assembly winLase = Assembly.Load("CalriNo.WinLase");
+            BindingFlags members = BindingFlags.Instance | BindingFlags.NonPublic;
+            using (Form output = (Form)Activator.CreateInstance(winLase.GetType("CalriNo.WinLase.Forms.OutputForm"), members, null, new object[] { null }, null))
+            using (Form dialog = (Form)Activator.CreateInstance(winLase.GetType("CalriNo.WinLase.Forms.MarkForm"), true))
+            using (Timer timer = new Timer())
+            {
+                output.Show();
+                object log = output.GetType().GetField("outputLog", members).GetValue(output);
+                RichTextBox text = (RichTextBox)log.GetType().GetField("richTextBox", members).GetValue(log);
+                // A longer session's log so far: under Mono each append costs more as the log grows.
+                text.AppendText(string.Concat(Enumerable.Repeat("MarkExecution.device_EventNotification: EndJobEvent" + Environment.NewLine, 3000)));
+                dialog.GetType().GetMethod("Initialize", members).Invoke(dialog, new object[] { container, MarkExecution.MarkDialogType.Run });
+                MarkExecution mark = (MarkExecution)dialog.GetType().GetField("markExecution", members).GetValue(dialog);
+                Button stop = Field<Button>(mark, "buttonStop");
+                Label status = Field<Label>(mark, "labelProcessStatus");
+                string aborted = CalriNo.LocalizedStrings.LocStr.GetLocStr(292);
+
+                int ticks = 0;
+                DateTime stopAt = DateTime.MaxValue;
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    ticks++;
+                    if (DateTime.Now > stopAt && stop.Enabled)
+                        stop.PerformClick();
+                    else if (!stop.Enabled && status.Text == aborted)
+                        dialog.Close();
+                };
+                dialog.Shown += delegate
+                {
+                    Field<CheckBox>(mark, "checkBoxRepeat").Checked = true;
+                    Field<Button>(mark, "buttonMark").PerformClick();
+                    stopAt = DateTime.Now.AddSeconds(6);
+                    timer.Start();
+                };
+                dialog.ShowDialog();
+
+                // About 10 cycles and 10 ticks a second on the simulated controller.
+                Assert.True(ticks >= 40, ticks + " ticks");
+                Assert.True(int.Parse(Field<ToolStripLabel>(mark, "toolStripLabelCycleCount").Text) >= 40);
+                Assert.Equal(aborted, status.Text);
+                Assert.True(Field<Button>(mark, "buttonMark").Enabled);
+                Assert.Contains("BeginJobEvent", text.Text);
             }
         }
 

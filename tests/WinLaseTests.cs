@@ -169,5 +169,33 @@ namespace Program.Tests
                 Assert.Same(job, tree.Nodes.Cast<TreeNode>().Single(n => n.NodeFont != null && n.NodeFont.Bold).Tag);
             });
         }
+
+        // The main window with a job open is resized, maximized and restored: the toolbars and the
+        // docked windows follow its size, the dock panel filling the client area they leave.
+        [Fact]
+        public void MainWindow_Resized_AndMaximized_WithAJobOpen_LaysOut()
+        {
+            List<string> dialogs = new List<string>();
+            WithMainForm(dialogs, main =>
+            {
+                Assert.Equal(LECResponse.LEC_OK, Call(main, "CreateNewJob"));
+                ToolStripContainer toolbars = (ToolStripContainer)Field(main, "toolStripContainer");
+                WeifenLuo.WinFormsUI.Docking.DockPanel dock = (WeifenLuo.WinFormsUI.Docking.DockPanel)Field(main, "dockPanel");
+                foreach (Action resize in new Action[] {
+                    () => main.Size = new System.Drawing.Size(1100, 760),
+                    () => main.WindowState = FormWindowState.Maximized,
+                    () => main.WindowState = FormWindowState.Normal })
+                {
+                    resize();
+                    Application.DoEvents();
+                    Assert.True(main.Visible);
+                    Assert.Equal(main.ClientSize.Width, toolbars.Width);
+                    Assert.Equal(toolbars.ContentPanel.ClientSize, dock.Size);
+                    Assert.True(dock.Height > main.ClientSize.Height / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
+                }
+                Assert.Equal(new System.Drawing.Size(1100, 760), main.Size);
+                Assert.Empty(dialogs);
+            });
+        }
     }
 }
