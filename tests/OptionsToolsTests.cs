@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -230,95 +231,100 @@ namespace Program.Tests
             }
         }
 
-        [Fact]
-        public void RemoteHostOpensAJobAndLocksTheService()
-        {
-            // A job file for the host to name, saved from a job window.
-            Form form;
-            JobContainer container = NewJobContainer(out form);
-            form.Show(); // the job window takes the host's events through its window, as in the program
-            string jobFile = Path.Combine(dir, "remote.job");
-            Assert.Equal(LECResponse.LEC_OK, container.NewJob("remote.job"));
-            Assert.Equal(LECResponse.LEC_OK, container.SaveJobToFile(jobFile));
-            Assert.Equal(LECResponse.LEC_OK, container.CloseJob());
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
 
+        // Remote control behind the refused licence: no setting opens the service's port, and the
+        // program handles what the service raises after its check (through the library's callback).
+        [Fact]
+        public void RemoteAPI_PortStaysClosedUnlicensed_AndTheProgramFollowsTheServiceEvents()
+        {
             int port;
             TcpListener probe = new TcpListener(System.Net.IPAddress.Loopback, 0);
             probe.Start();
             port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_SERVICE_PORT", port.ToString());
-            StartRemoteAPIService();
-
-            var events = new System.Collections.Concurrent.BlockingCollection<object[]>();
-            LECLibrary.RemoteAPIEventNotification handler = (job, obj, ev, s) => events.Add(new object[] { job, ev, s });
-            LECLibrary.Instance.OnRemoteAPIEvent += handler;
             try
             {
-                using (TcpClient host = new TcpClient("127.0.0.1", port))
-                using (StreamReader reader = new StreamReader(host.GetStream()))
-                using (StreamWriter writer = new StreamWriter(host.GetStream()) { AutoFlush = true })
-                {
-                    Func<string, string> send = line => { writer.Write(line + "\r\n"); return reader.ReadLine(); };
-                    object[] e;
-                    Assert.True(events.TryTake(out e, 5000));
-                    Assert.Equal(RemoteAPIEvent.SERVICE_STARTED, e[1]);
-
-                    Assert.Equal("0", send("2"));
-                    Assert.True(events.TryTake(out e, 5000));
-                    Assert.Equal(RemoteAPIEvent.SERVICE_LOCKED, e[1]);
-
-                    Assert.Equal("0", send("222," + jobFile));
-                    Assert.True(events.TryTake(out e, 5000));
-                    Assert.Equal(RemoteAPIEvent.NEW_FILE_WITH_PATH, e[1]);
-                    Assert.Equal(jobFile, e[2]);
-
-                    // The job window takes the engine's job (MainForm's call), then follows the host's save of it.
-                    Assert.Equal(LECResponse.LEC_OK, container.RemoteAPIAssignJob((ulong)e[0], (string)e[2]));
-                    Assert.Equal(jobFile, container.CurrentJob.FilePath);
-                    ulong opened = (ulong)e[0];
-                    string savedFile = Path.Combine(dir, "saved.job");
-                    Assert.Equal("0", send("223," + savedFile));
-                    Assert.True(events.TryTake(out e, 5000));
-                    Assert.Equal(RemoteAPIEvent.api_job_save, e[1]);
-                    for (int i = 0; i < 100 && container.CurrentJob.FilePath != savedFile; i++) // the job window takes the engine event through its message loop
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(50);
-                    }
-                    Assert.Equal(savedFile, container.CurrentJob.FilePath);
-                    Assert.Equal("saved.job", container.CurrentJob.Name);
-                    Assert.True(File.Exists(savedFile));
-
-                    Assert.Equal("0", send("225,Remote 2"));
-                    Assert.True(events.TryTake(out e, 5000));
-                    Assert.Equal(RemoteAPIEvent.NEW_FILE_WITH_BUFFER, e[1]);
-                    Assert.Equal("Remote 2", e[2]);
-                    Assert.NotEqual(opened, (ulong)e[0]);
-
-                    Assert.Equal("0", send("202," + jobFile));
-                    Assert.True(events.TryTake(out e, 5000));
-                    Assert.Equal(RemoteAPIEvent.REMOVE_FILE, e[1]);
-                    Assert.Equal(((int)LECResponse.NoJob).ToString(), send("201," + jobFile));
-                }
+                InitializeEngineAgain();
+                Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port).Close());
             }
             finally
             {
-                LECLibrary.Instance.OnRemoteAPIEvent -= handler;
-                if (container.CurrentJob != null)
-                    container.CloseJob();
-                form.Dispose();
                 Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_SERVICE_PORT", null);
+            }
+
+            Type pinvoke = typeof(LECLibrary).Assembly.GetType("CalriNo.MarkerLib.NET.MarkerLibPInvoke");
+            Delegate engine = (Delegate)LECLibraryFixture.EngineCallbacks["remoteAPIEventDelegate"];
+            Action<ulong, RemoteAPIEvent, string> raise = (job, ev, s) => { engine.DynamicInvoke(job, 0UL, ev, s); Application.DoEvents(); };
+            string jobFile = Path.Combine(dir, "remote.job"), savedFile = Path.Combine(dir, "saved.job");
+            object[] args = { "remote.job", 0UL };
+            Assert.Equal(LECResponse.LEC_OK, Call(pinvoke, "NewJob", args));
+            Assert.Equal(LECResponse.LEC_OK, Call(pinvoke, "SaveJobToFile", args[1], jobFile, LECFolderLocation.ExecutingFolder));
+
+            dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
+            Form main = (Form)Activator.CreateInstance(WinLase.GetType("CalriNo.WinLase.Forms.MainForm"), true);
+            try
+            {
+                AnsweringCancel(() => main.Show());
+                Application.DoEvents();
+                Func<LECJob> active = () => (LECJob)Call(main, "GetActiveJob");
+                Func<int> tabs = () => ((Array)Call(main, "GetJobFormArray") ?? new object[0]).Length;
+                int before = tabs();
+
+                raise(0, RemoteAPIEvent.SERVICE_STARTED, "");
+                Assert.NotEqual(string.Empty, Field<ToolStripStatusLabel>(main, "toolStripStatusLabelRemoteAPIStatus").Text);
+                raise(0, RemoteAPIEvent.SERVICE_LOCKED, "");
+                Assert.False(main.Enabled);
+                raise(0, RemoteAPIEvent.SERVICE_UNLOCKED, "");
+                Assert.True(main.Enabled);
+
+                // LoadNetworkJob: the engine loads the file, and the program opens a job tab on it.
+                args = new object[] { jobFile, 0UL };
+                Assert.Equal(LECResponse.LEC_OK, Call(pinvoke, "LoadJobFromFile", args));
+                ulong opened = (ulong)args[1];
+                raise(opened, RemoteAPIEvent.NEW_FILE_WITH_PATH, jobFile);
+                Assert.Equal(before + 1, tabs());
+                Assert.Equal(jobFile, active().FilePath);
+
+                // SaveNetworkJob: the engine saves the job, and its tab follows the new file.
+                Assert.Equal(LECResponse.LEC_OK, Call(pinvoke, "SaveJobToFile", opened, savedFile, LECFolderLocation.ExecutingFolder));
+                raise(opened, RemoteAPIEvent.api_job_save, savedFile);
+                Assert.Equal(savedFile, active().FilePath);
+                Assert.Equal("saved.job", active().Name);
+
+                // NewJob, then MakeJobActive of the saved job brings its tab to the front.
+                args = new object[] { "Remote 2", 0UL };
+                Assert.Equal(LECResponse.LEC_OK, Call(pinvoke, "NewJob", args));
+                raise((ulong)args[1], RemoteAPIEvent.NEW_FILE_WITH_BUFFER, "Remote 2");
+                Assert.Equal(before + 2, tabs());
+                Assert.NotEqual(savedFile, active().FilePath);
+                raise(opened, RemoteAPIEvent.OPEN_FILE, savedFile);
+                Assert.Equal(savedFile, active().FilePath);
+
+                // An unknown job and an unknown command change nothing; RemoveJob closes the job's tab.
+                raise(0, RemoteAPIEvent.OPEN_FILE, Path.Combine(dir, "unknown.job"));
+                raise(0, RemoteAPIEvent.REMOVE_FILE, Path.Combine(dir, "unknown.job"));
+                raise(opened, (RemoteAPIEvent)99, savedFile);
+                Assert.Equal(before + 2, tabs());
+                Assert.Equal(savedFile, active().FilePath);
+                raise(opened, RemoteAPIEvent.REMOVE_FILE, savedFile);
+                Assert.Equal(before + 1, tabs());
+                Assert.NotEqual(savedFile, active().FilePath);
+            }
+            finally
+            {
+                main.Dispose();
             }
         }
 
         /// <summary>
-        /// The engine starts its remote API service when it is initialised with the service port set.
-        /// The library here was initialised before this test set it: the callbacks the first
-        /// InitializeLibrary passed (kept alive by the fixture) are handed to the engine once more,
-        /// which then starts the service.
+        /// The engine starts its remote API service when it is initialised. The library here was
+        /// initialised before this test set the port: the callbacks the first InitializeLibrary
+        /// passed (kept alive by the fixture) are handed to the engine once more.
         /// </summary>
-        private static void StartRemoteAPIService()
+        private static void InitializeEngineAgain()
         {
             Type pinvoke = typeof(LECLibrary).Assembly.GetType("CalriNo.MarkerLib.NET.MarkerLibPInvoke");
             MethodInfo initialize = pinvoke.GetMethod("markerlib_Initialize", BindingFlags.Static | BindingFlags.NonPublic);
@@ -329,14 +335,19 @@ namespace Program.Tests
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)initialize.Invoke(null, callbacks));
         }
 
-        private static JobContainer NewJobContainer(out Form form)
+        /// <summary>Runs an action, answering each modal dialog it shows with Cancel.</summary>
+        private static void AnsweringCancel(Action action)
         {
-            form = new Form();
-            JobContainer container = new JobContainer();
-            container.Dock = DockStyle.Fill;
-            form.Controls.Add(container);
-            form.CreateControl();
-            return container;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                        f.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                action();
+            }
         }
     }
 }

@@ -3079,7 +3079,8 @@ STUB_EXPORT int32_t GetPreviewTransform(uint8_t *bytes, int32_t *size)
 /*
  * The engine raises OnRemoteAPIEvent (004 LECLibrary.cs, handled by 010 MainForm.5.cs and 009
  * JobContainer.cs) from what a host sends it. The stand-in listens on 127.0.0.1, on the port in
- * $MRKLIB_REMOTE_API_SERVICE_PORT (no service when it is unset), one host at a time. A host sends the
+ * $MRKLIB_REMOTE_API_SERVICE_PORT (no service when it is unset or the licence lacks lf_REMOTEAPI_PC, as
+ * it always does here), one host at a time. A host sends the
  * remote-API lines the controller takes ("<APICommands number>[,<argument>]", 008 APICommands.cs) and
  * gets one line back per line: the LECResponse number of the result. What each line raises:
  *   host connects / disconnects        SERVICE_STARTED / SERVICE_STOPPED
@@ -3269,7 +3270,8 @@ static void svc_start(void)
 {
     const char *p = getenv("MRKLIB_REMOTE_API_SERVICE_PORT");
     int port = p ? atoi(p) : 0;
-    if (port <= 0 || svc.running)
+    uint64_t licence = 0; /* lf_REMOTEAPI_PC (008 LECLicenseFlag.cs): unlicensed, the port stays closed */
+    if (port <= 0 || svc.running || GetLicenseCode(&licence) != R_SUCCESS || !(licence & (1ULL << 23)))
         return;
     int fd = socket(AF_INET, SOCK_STREAM, 0);
     int yes = 1;
