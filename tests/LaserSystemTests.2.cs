@@ -189,6 +189,47 @@ namespace Program.Tests
                 api.Stop();
             }
         }
+        // Configure: every category of the dialog reads what the controller holds (its active laser
+        // and lens among them) and opens; none takes the settings thread down.
+        [Fact]
+        public void Configure_EveryCategoryOpens_WithTheControllersSettings()
+        {
+            BaseDetectedDevice device = Simulator();
+            string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
+            string store = Path.Combine(fixture.DataDir, "lsys2_configure");
+            Directory.CreateDirectory(store);
+            LECDeviceStandIn.Seed.DefaultFiles(store);
+            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(store);
+            int port = FreePort();
+            LECDeviceStandIn.ApiStandIn api = new LECDeviceStandIn.ApiStandIn(store, port);
+            api.Start();
+            Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", port.ToString());
+            DeviceConfiguratorForm form = new DeviceConfiguratorForm();
+            try
+            {
+                form.Show();
+                form.SetDevice(device);
+                DeviceConfigurator configurator = Field<DeviceConfigurator>(form, "deviceConfigurator");
+                TreeView categories = Field<TreeView>(configurator, "treeViewCategories");
+                Assert.True(WaitFor(() => categories.Nodes.Count > 0 && categories.Nodes[0].Tag != null));
+                foreach (TreeNode category in categories.Nodes)
+                {
+                    ClickNode(categories, category);
+                    PropertyInfo initialized = category.Tag.GetType().GetProperty("Initialized", Private | BindingFlags.Public);
+                    Assert.True(WaitFor(() => (bool)initialized.GetValue(category.Tag, null)), category.Text + ": " + Field<Label>(configurator, "labelError").Text);
+                }
+                Assert.Contains(((int)APICommands.GetActiveLaser).ToString(), api.Received);
+                Assert.Contains(((int)APICommands.GetActiveLens).ToString(), api.Received);
+            }
+            finally
+            {
+                form.Close();
+                Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", before);
+                api.Stop();
+                ftp.Stop();
+            }
+        }
+
             /// <summary>The controller's file store: the device stand-in's FTP server on a free port.</summary>
         private static LECDeviceStandIn.FtpStandIn StartDeviceFtp(string root)
         {

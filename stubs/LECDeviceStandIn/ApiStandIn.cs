@@ -2,7 +2,9 @@
 // reply line each); not part of the product. A line is "<command number>[,<arguments>]" with the
 // numbers of 008's APICommands. The stand-in keeps what each Set command is sent and answers its
 // Get partner (same name after Set/Get) with what it holds: in the device configuration block
-// 500-521 the reply is the value itself (MarkerLib.NET reads it unparsed), elsewhere "0,<value>".
+// 500-521 and for the COM port modes and speeds the reply is the value itself (MarkerLib.NET reads
+// it unparsed or as the three ports' values), elsewhere "0,<value>". It starts with the settings a
+// controller always holds (Seed.DefaultSettings).
 // GetAvailableDiskSpace answers the free space of the file store; every other line answers "0".
 using System;
 using System.Collections.Generic;
@@ -32,6 +34,7 @@ namespace LECDeviceStandIn
         {
             RootFolder = rootFolder;
             this.port = port;
+            Seed.DefaultSettings(this);
         }
 
         /// <summary>The lines received, in order.</summary>
@@ -129,7 +132,8 @@ namespace LECDeviceStandIn
                     string value = this[name.Substring(3)];
                     if (value == null)
                         continue;
-                    if ((int)command >= (int)APICommands.SetAdminPIN && (int)command <= (int)APICommands.GetTimeZone)
+                    if ((int)command >= (int)APICommands.SetAdminPIN && (int)command <= (int)APICommands.GetTimeZone
+                        || command == APICommands.GetCOMPortMode || command == APICommands.GetCOMPortSpeedEx)
                         return value;
                     return "0," + value;
                 }

@@ -22,6 +22,25 @@ namespace LECDeviceStandIn
             WriteIfMissing(Path.Combine(jobs, "LECGlobalConfig.xml"), new PerformanceMatrixData().ToXML());
         }
 
+        /// <summary>
+        /// The settings a controller always holds and the configurator reads (the names of the
+        /// remote API's Get commands): its network, its active laser and lens, its COM ports (mode
+        /// and speed of ports 1-3) and factory protocol.
+        /// </summary>
+        public static void DefaultSettings(ApiStandIn api)
+        {
+            api["NodeFriendlyName"] = "LECStandIn";
+            api["DHCPMode"] = "StaticIP";
+            api["LocalIP"] = "127.0.0.1";
+            api["SubnetMask"] = "255.0.0.0";
+            api["LocalGateway"] = "127.0.0.1";
+            api["ActiveLaser"] = "LaserConfig.xml";
+            api["ActiveLens"] = "LensConfig.xml";
+            api["COMPortMode"] = "0,0,0";
+            api["COMPortSpeedEx"] = "9600,9600,9600";
+            api["FactoryProtocol"] = "0";
+        }
+
         private static void WriteIfMissing(string path, string text)
         {
             if (!File.Exists(path))

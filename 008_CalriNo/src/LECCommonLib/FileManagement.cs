@@ -70,7 +70,7 @@ namespace CalriNo.LECCommonLib
         /// </summary>
         public static string GetPath(LECFolderLocation location)
         {
-            if (location == LECFolderLocation.LEC_CFL_CONFIG) return "config";
+            if (location == LECFolderLocation.LEC_CFL_CONFIG || location == LECFolderLocation.LECFOLDER_DEVICE) return "config"; // the controller's configuration files (LECControlConfig.xml, lasers, lenses)
             if (location == LECFolderLocation.FlashJob) return "jobs";
             if (location == LECFolderLocation.USBJob) return "usb/jobs";
             if (location == LECFolderLocation.FlashFont) return "fonts";
