@@ -154,6 +154,29 @@ namespace Program.Tests
             }
         }
 
+        // A logged-in node advertises its session with this computer's address: the live list takes
+        // the new state of the entry it holds and the node reads as connected until the logout.
+        [Fact]
+        public void NodeReadsConnectedWhileTheSessionIsOpen()
+        {
+            APIInterfaceManager api = APIInterfaceManager.Instance;
+            Assert.True(WaitFor(() => api.LECNodeCount > 0 && api.GetNodeIndexByIP("127.0.0.1") >= 0, 5000));
+            int index = api.GetNodeIndexByIP("127.0.0.1");
+            Assert.False(api.IsNodeConnected(index));
+            Assert.Equal(LECResponse.LEC_OK, api.BelvevoLogin(index, "127.0.0.1"));
+            try
+            {
+                Assert.True(api.IsNodeConnected(index));
+                Thread.Sleep(2500); // the node's next advertisements tell the same
+                Assert.True(api.IsNodeConnected(index));
+            }
+            finally
+            {
+                api.BelvevoLogout(index);
+            }
+            Assert.False(api.IsNodeConnected(index));
+        }
+
         [Fact]
         public void CorrectionTableIsBuiltAndReadBack()
         {

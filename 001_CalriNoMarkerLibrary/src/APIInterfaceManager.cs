@@ -1717,11 +1717,12 @@ namespace CalriNo.MarkerLibrary
             }
 
             // The node is marked connected once the session is open: LoginSession refuses or
-            // skips a node whose broadcast state is anything but available.
+            // skips a node whose broadcast state is anything but available. The mark is not
+            // persisted, so the node's own advertisements (and the logout's mark) replace it.
             //
             // tell server the local IP address list for mic connection
             //
-            lanStatus = Broadcast.Instance.UpdateBroadcastItemInList(localIP, ConnectionType.CONNECTION_TYPE_CONNECTED, true);
+            lanStatus = Broadcast.Instance.UpdateBroadcastItemInList(localIP, ConnectionType.CONNECTION_TYPE_CONNECTED, false);
             if (lanStatus == LECResponse.LEC_OK)
             {
                 CallEvent(EventCallback, (int)TevtKeys.TevtNotifyBroadcast, 0, 0, nodeIndex);

@@ -360,8 +360,8 @@ namespace CalriNo.LECBroadcast
                     return LECResponse.LEC_OK;
                 }
 
-                // A persisted state is stored as the enum's name in client data, for example
-                // "InUse". The SysInfo record is not touched.
+                // A persisted state is stored as the enum's number in client data, which every
+                // read then gives over the advertised state. The SysInfo record is not touched.
                 if(pbPersistState)
                     BroadcastPacketList.Instance.SetClientData(iListIndex, ((uint)penumStatus).ToString());
                 else

@@ -1,7 +1,8 @@
 // Stand-in for the LEC controller that CalriNo.MarkerLibrary (001) talks to over the network; not
 // part of the product. Everything listens on and sends to 127.0.0.1 only:
 //  - it advertises itself as 002's ListenThread expects: a "LECs" ServerAdPacket holding its
-//    SysInfoData, sent once a second to 127.0.0.1:AdvertisePort (11000);
+//    SysInfoData, sent once a second to 127.0.0.1:AdvertisePort (11000); while a session's data
+//    channel is open its state is SESSION_CLIENT_CONNECTED and its connected address the client's;
 //  - the session channels 001's Session opens: data on SessionPort, priority on +1, events on +2,
 //    keep-alive on +3. Packets are 008 TransmitPackets; each one received on the data and priority
 //    channels is recorded in order (Received). Every keep-alive gets a 4-byte reply;
@@ -51,6 +52,8 @@ namespace LECDeviceStandIn
         private volatile bool advertising;
         private Thread advertiseThread;
         private FtpStandIn ftp;
+        /// <summary>The address of the client whose session (data channel) is open, else null.</summary>
+        private volatile IPAddress sessionClient;
         /// <summary>The remote API: what the controller holds of the settings it is sent.</summary>
         public ApiStandIn Api;
 
@@ -108,7 +111,9 @@ namespace LECDeviceStandIn
             info.Address = Address;
             info.NodeMACAddress = MacAddress;
             info.PlatformVersion = PlatformVersion;
-            info.StateCode = State;
+            IPAddress client = sessionClient;
+            info.StateCode = client != null ? ConnectionStatus.SESSION_CLIENT_CONNECTED : State;
+            info.ConnectedAddress = client;
             info.TCPPortNumber = (ulong)SessionPort;
             info.NetMask = IPAddress.Parse("255.0.0.0");
 
@@ -163,6 +168,8 @@ namespace LECDeviceStandIn
             try
             {
                 NetworkStream stream = client.GetStream();
+                if (channel == "data") // a client on this computer is known by the address 001 finds for it (IPAddressEx)
+                    sessionClient = IPAddress.IsLoopback(((IPEndPoint)client.Client.RemoteEndPoint).Address) ? IPAddressEx.CurrentAddress : ((IPEndPoint)client.Client.RemoteEndPoint).Address;
                 if (channel == "api")
                 {
                     ServeApi(stream);
@@ -200,6 +207,8 @@ namespace LECDeviceStandIn
             }
             finally
             {
+                if (channel == "data")
+                    sessionClient = null;
                 client.Close();
             }
         }
