@@ -177,6 +177,28 @@ namespace Program.Tests
             Assert.False(api.IsNodeConnected(index));
         }
 
+        // Motion axes: the axis list SaveConfigFile writes loads back.
+        [Fact]
+        public void MotionAxisListSavedLoadsBack()
+        {
+            string file = Path.Combine(fixture.Root, "motion.xml");
+            MotionManager manager = new MotionManager(null, "127.0.0.1", "127.0.0.1", "motion.xml", "");
+            Assert.Equal(LECResponse.MOTIONDATA_FILE_MISSING, manager.LoadConfigFile(file));
+            manager.DisplayName = "Rotary";
+            LECBaseMotionAxis axis = manager.GetNewMotionObject(manager.Driver_IMSMDrivePlus);
+            axis.Name = "R";
+            axis.XCalibrationFactor = 2.5;
+            manager.AddNewMotionObject(axis);
+            Assert.Equal(LECResponse.RESPONSE_SUCCESS, manager.SaveConfigFile(file));
+
+            MotionManager loaded = new MotionManager(null, "127.0.0.1", "127.0.0.1", "motion.xml", "");
+            Assert.Equal(LECResponse.RESPONSE_SUCCESS, loaded.LoadConfigFile(file));
+            Assert.Equal("Rotary", loaded.DisplayName);
+            Assert.Equal(1, loaded.AxisCount);
+            Assert.Equal(0, loaded.IndexOf("R"));
+            Assert.Equal(2.5, loaded.GetMotionObject(0).XCalibrationFactor);
+        }
+
         [Fact]
         public void CorrectionTableIsBuiltAndReadBack()
         {

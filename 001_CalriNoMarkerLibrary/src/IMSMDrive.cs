@@ -70,6 +70,7 @@ namespace CalriNo.MarkerLibrary
             MaxTotalAxes = 32;
 
             EncoderCapable = true;
+            ControllerType = DeviceModelName; // the name its saved axis block is read back by
         }
 
         /* Read only properties */
