@@ -1,4 +1,5 @@
-// Runs the LEC controller stand-in (see LECDevice.cs) until Enter is pressed; not part of the
+// Runs the LEC controller stand-in (see LECDevice.cs) until it is stopped (Ctrl+C, kill); it reads
+// nothing from its standard input, so it runs on in the background or from a script; not part of the
 // product. Arguments: [root folder of its file store] [FTP port]; the file store is seeded with
 // the controller configuration 001 reads at login when it is missing. What it receives is
 // reported on the console.
@@ -19,9 +20,8 @@ namespace LECDeviceStandIn
             device.Log = TextWriter.Synchronized(Console.Out);
             device.Start();
             Console.WriteLine("LEC stand-in \"" + device.Name + "\" on 127.0.0.1: session " + device.SessionPort + "-" + (device.SessionPort + 3)
-                + ", remote API " + device.RemoteApiPort + ", FTP " + device.FtpPort + ", store " + root + ". Enter stops it.");
-            Console.ReadLine();
-            device.Dispose();
+                + ", remote API " + device.RemoteApiPort + ", FTP " + device.FtpPort + ", store " + root + ". Ctrl+C or kill stops it.");
+            System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             return 0;
         }
     }
