@@ -51,8 +51,9 @@ namespace Program.Tests
             public WinLase()
             {
                 Main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
-                Answering("OK", () => Main.Show());
+                Answering("Cancel", () => Main.Show()); // the activation wizard the start offers
                 Application.DoEvents();
+                Dialogs.Clear();
             }
 
             public object Call(string name, params object[] args)

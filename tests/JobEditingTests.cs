@@ -81,9 +81,11 @@ namespace Program.Tests
             public WinLase()
             {
                 Main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
-                Answering("OK", () => Main.Show());
+                // a start with no product active offers the activation wizard: the user cancels it
+                Answering("Cancel", () => Main.Show());
                 Application.DoEvents();
-                Assert.Empty(Dialogs);
+                Assert.StartsWith(CalriNo.LocalizedStrings.LocStr.GetLocStr(3770) + ": ", Assert.Single(Dialogs));
+                Dialogs.Clear();
             }
 
             public object Call(string name, params object[] args)

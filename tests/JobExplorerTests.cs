@@ -43,9 +43,18 @@ namespace Program.Tests
         public void RestoredExplorer_ShowsNewJob()
         {
             Form main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+            System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer { Interval = 100 };
+            cancel.Tick += delegate
+            {
+                // the activation wizard the start offers: the user cancels it
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                    f.DialogResult = DialogResult.Cancel;
+            };
             try
             {
+                cancel.Start();
                 main.Show();
+                cancel.Dispose();
                 Application.DoEvents();
                 object explorerForm = Get(main, "JobExplorerWindow");
                 Assert.NotNull(explorerForm);

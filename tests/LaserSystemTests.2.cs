@@ -349,7 +349,7 @@ namespace Program.Tests
         {
             dlopen(Path.Combine(fixture.Output, "libUserMsgUs.so"), 2 | 0x100);
             Form main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
-            Answering(() => main.Show(), null);
+            Answering(() => main.Show(), null, "buttonCancel"); // the activation wizard the start offers
             Application.DoEvents();
             return main;
         }

@@ -73,6 +73,9 @@ namespace Program.Tests
                 main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
                 main.Show();
                 Application.DoEvents();
+                // with no product active, the start offers the activation wizard (answered with Cancel)
+                Assert.StartsWith(CalriNo.LocalizedStrings.LocStr.GetLocStr(3770) + ": ", dialogs[0]);
+                dialogs.RemoveAt(0);
                 test(main);
             }
             finally
@@ -110,6 +113,72 @@ namespace Program.Tests
                 Assert.Contains("OutputForm", docked);
                 Assert.True(dock.Height > main.ClientSize.Height / 2, "dock panel " + dock.Bounds + " in " + main.ClientSize);
             });
+        }
+
+        // First start: with no product active, MainForm_Load offers the activation wizard. A licence
+        // file given to its import is refused as the licence stand-ins refuse (the error is shown and
+        // the wizard stays on its page), and Cancel closes it; the program stays UNLICENSED.
+        [Fact]
+        public void FirstStart_OffersTheActivationWizard_ItsImportIsRefused_AndCancelClosesIt()
+        {
+            string licenceFile = Path.Combine(fixture.DataDir, "PC.WibuCmRaU");
+            File.WriteAllText(licenceFile, "update");
+            List<string> errors = new List<string>();
+            string pageAfterImport = null;
+            bool driving = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Form wizardForm = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "FirstRunWizardForm");
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f != wizardForm).ToArray())
+                {
+                    errors.Add(f.Text);
+                    f.AcceptButton.PerformClick(); // the error's OK
+                }
+                if (wizardForm == null || driving)
+                    return;
+                driving = true;
+                // the user's steps run from the wizard's message loop, so the error they raise is answered here
+                wizardForm.BeginInvoke(new MethodInvoker(() =>
+                {
+                    object wizard = Field(wizardForm, "firstRunWizard");
+                    Button next = (Button)Field(wizard, "buttonNext");
+                    try
+                    {
+                        next.PerformClick(); // home: which computer
+                        next.PerformClick(); // this computer: how to activate
+                        ((RadioButton)Field(wizard, "radioButton8_2")).Checked = true;
+                        next.PerformClick(); // import a licence file
+                        ((TextBox)Field(wizard, "textBox11_1")).Text = licenceFile;
+                        next.PerformClick(); // the import is refused
+                        object pages = Field(wizard, "wizardTabControl");
+                        pageAfterImport = ((TabPage)pages.GetType().GetProperty("CurrentPage", Members).GetValue(pages, null)).Name;
+                    }
+                    finally
+                    {
+                        ((Button)Field(wizard, "buttonCancel")).PerformClick();
+                    }
+                }));
+            };
+            timer.Start();
+            Form main = null;
+            try
+            {
+                main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+                main.Show();
+                Application.DoEvents();
+                Assert.True(driving);
+                Assert.Equal(new[] { CalriNo.LocalizedStrings.LocStr.GetLocStr(3785) }, errors);
+                Assert.Equal("tabPageImportFile", pageAfterImport);
+                Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f.GetType().Name == "FirstRunWizardForm");
+                Assert.EndsWith("UNLICENSED", main.Text);
+            }
+            finally
+            {
+                if (main != null)
+                    main.Dispose();
+                timer.Dispose();
+            }
         }
 
         // Job 2: a job file named on the command line. MainForm_Load runs every argument, the program's

@@ -1866,6 +1866,14 @@ namespace CalriNo.MarkerLib.NET
 
         public void ShowRunFirstTimeWizard()
         {
+            // The activation wizard, at a start with no active product (the title's UNLICENSED).
+            if (ProductCode == WinLaseProductCode.NOPRODUCT)
+            {
+                using (FirstRunWizardForm form = new FirstRunWizardForm())
+                {
+                    form.ShowDialog();
+                }
+            }
         }
 
         /// <summary>
