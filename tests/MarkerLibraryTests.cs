@@ -154,6 +154,51 @@ namespace Program.Tests
             }
         }
 
+        // A logged-in node advertises its session with this computer's address: the live list takes
+        // the new state of the entry it holds and the node reads as connected until the logout.
+        [Fact]
+        public void NodeReadsConnectedWhileTheSessionIsOpen()
+        {
+            APIInterfaceManager api = APIInterfaceManager.Instance;
+            Assert.True(WaitFor(() => api.LECNodeCount > 0 && api.GetNodeIndexByIP("127.0.0.1") >= 0, 5000));
+            int index = api.GetNodeIndexByIP("127.0.0.1");
+            Assert.False(api.IsNodeConnected(index));
+            Assert.Equal(LECResponse.LEC_OK, api.BelvevoLogin(index, "127.0.0.1"));
+            try
+            {
+                Assert.True(api.IsNodeConnected(index));
+                Thread.Sleep(2500); // the node's next advertisements tell the same
+                Assert.True(api.IsNodeConnected(index));
+            }
+            finally
+            {
+                api.BelvevoLogout(index);
+            }
+            Assert.False(api.IsNodeConnected(index));
+        }
+
+        // Motion axes: the axis list SaveConfigFile writes loads back.
+        [Fact]
+        public void MotionAxisListSavedLoadsBack()
+        {
+            string file = Path.Combine(fixture.Root, "motion.xml");
+            MotionManager manager = new MotionManager(null, "127.0.0.1", "127.0.0.1", "motion.xml", "");
+            Assert.Equal(LECResponse.MOTIONDATA_FILE_MISSING, manager.LoadConfigFile(file));
+            manager.DisplayName = "Rotary";
+            LECBaseMotionAxis axis = manager.GetNewMotionObject(manager.Driver_IMSMDrivePlus);
+            axis.Name = "R";
+            axis.XCalibrationFactor = 2.5;
+            manager.AddNewMotionObject(axis);
+            Assert.Equal(LECResponse.RESPONSE_SUCCESS, manager.SaveConfigFile(file));
+
+            MotionManager loaded = new MotionManager(null, "127.0.0.1", "127.0.0.1", "motion.xml", "");
+            Assert.Equal(LECResponse.RESPONSE_SUCCESS, loaded.LoadConfigFile(file));
+            Assert.Equal("Rotary", loaded.DisplayName);
+            Assert.Equal(1, loaded.AxisCount);
+            Assert.Equal(0, loaded.IndexOf("R"));
+            Assert.Equal(2.5, loaded.GetMotionObject(0).XCalibrationFactor);
+        }
+
         [Fact]
         public void CorrectionTableIsBuiltAndReadBack()
         {
