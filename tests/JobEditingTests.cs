@@ -73,7 +73,7 @@ namespace Program.Tests
         /// MainForm_Load on Show). Disposed, not closed: closing releases the library the other
         /// tests of the collection share.
         /// </summary>
-        private sealed class WinLase : IDisposable
+        internal sealed class WinLase : IDisposable
         {
             public readonly Form Main;
             public readonly List<string> Dialogs = new List<string>();
@@ -186,7 +186,7 @@ namespace Program.Tests
         }
 
         /// <summary>A job tab (JobForm) as the user sees it.</summary>
-        private sealed class DockContentView
+        internal sealed class DockContentView
         {
             public readonly Form Form;
 

@@ -44,12 +44,10 @@ namespace Program.Tests
             Call(LECLibrary.Instance, "GetInstalledConfigCollection", ConfigurationFileType.CFG_LASER);
 
             LaserConfig before = LECLibrary.Instance.DefaultLaser;
-            Form main = (Form)Activator.CreateInstance(Type.GetType("CalriNo.WinLase.Forms.MainForm, CalriNo.WinLase", true), true);
+            Form main = new WinLase().Main;
             Form dialog = null;
             try
             {
-                main.Show();
-                Application.DoEvents();
                 ToolStripItem label = (ToolStripItem)Get(main, "toolStripLabelDefaultLaser");
                 Assert.NotEqual("Fibre 30 W", label.Text);
 
