@@ -70,7 +70,7 @@ namespace Program.Tests
             return rectangle;
         }
 
-        // Job 31: the mark run LECJob.ExecuteAll starts (as MarkExecution's Run does) on the simulated
+        // The mark run LECJob.ExecuteAll starts (as MarkExecution's Run does) on the simulated
         // controller the engine reports, ending with the device's end-of-job event MarkExecution
         // completes on.
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Job 27 for the CorelDRAW and Illustrator filters, and job 29: the 3D model viewer. The licence
+    /// File › Import through the CorelDRAW and Illustrator filters, and the 3D model viewer. The licence
     /// refuses, so each test starts where the code goes on behind the licence check.
     /// </summary>
     [Collection("LECLibrary")]

@@ -14,7 +14,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Jobs 27-31: File › Import into a job, export of the selected vectors and reading them back, and
+    /// File › Import into a job, export of the selected vectors and reading them back, and
     /// preview / mark runs on the simulated controller. The licence refuses, so each test starts where
     /// the code goes on behind the licence check.
     /// </summary>

@@ -126,7 +126,7 @@ namespace Program.Tests
             Call(job, "SelectObjects", new object[] { objects.Cast<object>().ToArray() });
         }
 
-        // Job 12: View > Job Explorer lists the open jobs with their objects; its context menu's
+        // View > Job Explorer lists the open jobs with their objects; its context menu's
         // Transforms opens the transformation window.
         [Fact]
         public void JobExplorer_ListsJobsAndObjects_AndItsMenuOpensTransforms()
@@ -162,7 +162,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 17: View > Mark Parameters shows the passes of the selected object.
+        // View > Mark Parameters shows the passes of the selected object.
         [Fact]
         public void MarkParametersWindow_ShowsTheSelectedObjectsPasses()
         {
@@ -179,7 +179,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 18: the transformation window shows the selection's transforms; Apply gives the
+        // The transformation window shows the selection's transforms; Apply gives the
         // rectangle its new size and location, "Apply To Duplicate" adds a moved copy of that size.
         [Fact]
         public void TransformationWindow_ResizesMovesAndDuplicates()
@@ -224,7 +224,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 21: Arrange > Center Selection moves each selected object, wherever it is, to the
+        // Arrange > Center Selection moves each selected object, wherever it is, to the
         // centre of the field.
         [Fact]
         public void ArrangeMenu_CentersTheSelection_GroupAndConvertAreRefusedByTheLicence()
@@ -258,7 +258,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 22: Layout > Node Edit is refused while the licence refuses node editing (the job
+        // Layout > Node Edit is refused while the licence refuses node editing (the job
         // stays in pointer mode).
         [Fact]
         public void NodeEditButton_IsRefusedByTheLicence()
@@ -274,7 +274,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 23: the Formatting toolbar's Bold, Italic and justify buttons change the selected text.
+        // The Formatting toolbar's Bold, Italic and justify buttons change the selected text.
         [Fact]
         public void FormattingToolbar_SetsBoldItalicAndJustifyOfTheText()
         {
@@ -294,7 +294,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 24: View > units and rulers, and zoom from the Layout toolbar.
+        // View > units and rulers, and zoom from the Layout toolbar.
         [Fact]
         public void ViewMenu_ChangesUnitsAndRulers()
         {
@@ -317,7 +317,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 24: the Layout toolbar's Pan and Zoom In set the job view's mouse mode; Zoom Out
+        // The Layout toolbar's Pan and Zoom In set the job view's mouse mode; Zoom Out
         // shrinks the view's zoom.
         [Fact]
         public void LayoutToolbar_PanAndZoomChangeTheJobView()
@@ -335,7 +335,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 20: Edit > Cut and Paste move the object; Select All then selects every object and
+        // Edit > Cut and Paste move the object; Select All then selects every object and
         // Delete leaves none in the job or the engine.
         [Fact]
         public void CutPasteSelectAllAndDelete_LeaveNoObject()
@@ -361,7 +361,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 24: after Pan and Zoom In the Layout toolbar checks the mode's button, and Pointer
+        // After Pan and Zoom In the Layout toolbar checks the mode's button, and Pointer
         // returns the job to selection.
         [Fact]
         public void LayoutToolbar_PanThenPointer_ReturnsToSelection()
@@ -387,7 +387,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 25: a profile imported into the library folder is listed in the profile library.
+        // A profile imported into the library folder is listed in the profile library.
         [Fact]
         public void ProfileLibrary_ImportedProfileIsListed()
         {
@@ -435,7 +435,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 13, barcode check: a string with a character the code type does not allow is refused
+        // Barcode check: a string with a character the code type does not allow is refused
         // with a message naming it, and the barcode keeps its text and its type.
         [Fact]
         public void BarcodeString_WithACharacterTheCodeRefuses_IsNotTaken()
@@ -460,7 +460,7 @@ namespace Program.Tests
             }
         }
     
-        // Job 25: the profile library's New, Rename and Delete make, rename and remove the .prb
+        // The profile library's New, Rename and Delete make, rename and remove the .prb
         // file in the profile library folder.
         [Fact]
         public void ProfileLibrary_NewRenameAndDeleteAProfileFile()
@@ -488,7 +488,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 26: a laser font installed into the library (what Add does with the chosen .fnt) is
+        // A laser font installed into the library (what Add does with the chosen .fnt) is
         // listed in the font library; Delete removes it again.
         [Fact]
         public void FontLibrary_InstalledFontIsListed_AndDeleteRemovesIt()

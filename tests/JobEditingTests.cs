@@ -248,7 +248,7 @@ namespace Program.Tests
             return path;
         }
 
-        // Job 5: File > New Job (CreateNewJob, behind the licence's OpenJobEnabled gate).
+        // File > New Job (CreateNewJob, behind the licence's OpenJobEnabled gate).
         [Fact]
         public void NewJob_OpensAnEmptyUntitledJobTab()
         {
@@ -267,7 +267,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 6: a job file dropped on the main window (DragEnter, DragDrop, OpenJobFromFileArray).
+        // A job file dropped on the main window (DragEnter, DragDrop, OpenJobFromFileArray).
         [Fact]
         public void DroppedJobFile_OpensInATab_AndGoesOnTheRecentList()
         {
@@ -290,7 +290,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 7: File > Save refuses while the licence does; behind that gate SaveJob saves through
+        // File > Save refuses while the licence does; behind that gate SaveJob saves through
         // the tab's JobContainer and the tab loses its "*".
         [Fact]
         public void Save_IsRefusedByTheLicence_AndBehindItTheJobIsWrittenAndTheTabMarkedClean()
@@ -313,7 +313,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 8: File > Close All But This Job, Close Job and Close All Jobs.
+        // File > Close All But This Job, Close Job and Close All Jobs.
         [Fact]
         public void CloseHandlers_CloseTheOtherTabsThisTabAndAllTabs()
         {
@@ -337,7 +337,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 9: job tab > Revert To Saved drops the unsaved change and reopens the file.
+        // Job tab > Revert To Saved drops the unsaved change and reopens the file.
         [Fact]
         public void RevertToSaved_ReopensTheFileWithoutTheUnsavedObject()
         {
@@ -360,7 +360,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 13: Job > Add and the Toolbox. Each add button's object type is refused by the licence, so
+        // Job > Add and the Toolbox. Each add button's object type is refused by the licence, so
         // the job stays empty; behind that check each type comes back as its own object.
         [Fact]
         public void AddObjectButtons_AreRefusedByTheLicence_AndBehindItEachTypeIsItsOwnObject()
@@ -386,7 +386,7 @@ namespace Program.Tests
             }
         }
 
-        // Jobs 14 and 15: the automation and motion steps of Job > Add, behind the licence.
+        // The automation and motion steps of Job > Add, behind the licence.
         [Fact]
         public void AutomationAndMotionSteps_BehindTheLicence_AreTheirOwnObjects()
         {
@@ -408,7 +408,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 19: Edit > Undo takes the added object away, Edit > Redo brings it back to the engine's
+        // Edit > Undo takes the added object away, Edit > Redo brings it back to the engine's
         // job (where the refused licence then asks to remove it: cancelled here), Undo again takes it away.
         [Fact]
         public void UndoAndRedo_TakeTheAddedObjectAwayAndBack()
@@ -441,7 +441,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 20: Edit > Copy and Paste double the selection, Delete removes it, Select All selects all.
+        // Edit > Copy and Paste double the selection, Delete removes it, Select All selects all.
         [Fact]
         public void CopyPasteDeleteAndSelectAll_ChangeTheJobsObjects()
         {
@@ -464,7 +464,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 16: View > Properties Window (and Properties in the job's context menu) shows the
+        // View > Properties Window (and Properties in the job's context menu) shows the
         // properties of the object just added.
         [Fact]
         public void PropertiesWindow_ShowsTheSelectedObject()

@@ -16,10 +16,9 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Laser systems, continued: configuring the simulated controller (job 37) over its remote API,
+    /// Laser systems, continued: configuring the simulated controller over its remote API,
     /// which the device stand-in serves on a free port the engine is pointed at
-    /// (MRKLIB_REMOTE_API_PORT); opening a job from and saving a job to the controller (jobs 10 and
-    /// 11) and renaming a file on it, over the stand-in's FTP store.
+    /// (MRKLIB_REMOTE_API_PORT); opening a job from and saving a job to the controller and renaming a file on it, over the stand-in's FTP store.
     /// </summary>
     [Collection("LECLibrary")]
     public class LaserSystem2Tests
@@ -383,7 +382,7 @@ namespace Program.Tests
             return job;
         }
 
-        // Job 11: File > Save Job To Laser System...
+        // File > Save Job To Laser System...
         [Fact]
         public void SaveJobToLaserSystem_PutsTheActiveJobInTheControllersJobsFolder()
         {
@@ -415,7 +414,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 10: File > Open Job From Laser System...
+        // File > Open Job From Laser System...
         [Fact]
         public void OpenJobFromLaserSystem_OpensThePickedControllerJobInATab()
         {

@@ -16,7 +16,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// Laser systems on the simulated controller of the engine stand-in, through MarkerLib.NET's
-    /// controls the program's tool windows host: the laser system explorer (job 34), connect and
+    /// controls the program's tool windows host: the laser system explorer, connect and
     /// release (35), files on the controller by FTP (36), the watch windows (39), the motion manager
     /// (40) and the output window (41).
     /// </summary>

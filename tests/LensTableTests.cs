@@ -7,7 +7,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Lens correction tables of the vendor formats (job 44), loaded as JobContainer does for the table the lens
+    /// Lens correction tables of the vendor formats, loaded as JobContainer does for the table the lens
     /// table wizard chose: GetTableInstance(extension), then FromVendorTableFile(path). GSI and Scanlab are in
     /// OptionsToolsTests and MarkerLibTests.
     /// </summary>

@@ -18,7 +18,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 003 melmefen.LaserControl: F-theta correction grid and correction table files (jobs 68, 69).
+    /// 003 melmefen.LaserControl: F-theta correction grid and correction table files.
     /// </summary>
     public class CorrectionCollectionTests : IDisposable
     {
@@ -109,7 +109,7 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// 002 CalriNo.LECBroadcast with 008's packets: the live device list fed by advertisements (jobs 65, 66).
+    /// 002 CalriNo.LECBroadcast with 008's packets: the live device list fed by advertisements.
     /// </summary>
     [Collection("LEC advertisement port")]
     public class LECBroadcastTests

@@ -12,7 +12,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// 012 CalriNo.LocalizedStrings: property-grid metadata by string id, string tables per culture
-    /// (jobs 46 and the property grid of every object).
+    /// (the language option and the property grid of every object).
     /// </summary>
     public class LocalizedStringsTests : IDisposable
     {

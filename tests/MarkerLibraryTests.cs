@@ -51,7 +51,7 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// 001 CalriNo.MarkerLibrary against the controller stand-in (jobs 55, 56, 61).
+    /// 001 CalriNo.MarkerLibrary against the controller stand-in.
     /// </summary>
     [Collection("LEC advertisement port")]
     public class MarkerLibraryTests : IClassFixture<LECDeviceFixture>

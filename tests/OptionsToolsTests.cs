@@ -17,7 +17,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Options, configuration libraries, tools, help, activation and remote control (jobs 42-52).
+    /// Options, configuration libraries, tools, help, activation and remote control.
     /// </summary>
     [Collection("LECLibrary")]
     public class OptionsToolsTests : IDisposable

@@ -86,7 +86,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 1: the start path. The saved layout brings the docked windows (the laser system viewer
+        // The start path. The saved layout brings the docked windows (the laser system viewer
         // builds the computer's firewall rows, which this system has none of), the dock panel takes the
         // permissions Mono's DockPanelSuite allows, the title tells the refused licence and the menus
         // it gates are hidden.
@@ -181,7 +181,7 @@ namespace Program.Tests
             }
         }
 
-        // Job 2: a job file named on the command line. MainForm_Load runs every argument, the program's
+        // A job file named on the command line. MainForm_Load runs every argument, the program's
         // own path included, through validatePath (.job, .dat or .wlj, as written) and opens those it
         // keeps with OpenJobFromFileArray: here with such a command line, the saved (and closed) job
         // opens in one job tab, a legacy .wlj under the .job name ConvertLegacyJobName gives it.
