@@ -904,7 +904,7 @@ namespace CalriNo.LECDefinitions
         sc_GB501 = 10
     }
 
-    public enum SerializeResetMode { SerializeResetNone, Threshold, IOPort, Time, SERIALIZE_RESET_NONE = SerializeResetNone, DELETE = 4, INLINE = 5, RESET = 7, SERIALIZE_RESET_CB_TRIGGERED = 8, SERIALIZE_RESET_LIMIT_REACHED = 9, SERIALIZE_RESET_TIME_TRIGGERED = 10 }
+    public enum SerializeResetMode { SerializeResetNone, Threshold, IOPort, Time, DELETE = 4, INLINE = 5, RESET = 7, SERIALIZE_RESET_CB_TRIGGERED = 8, SERIALIZE_RESET_LIMIT_REACHED = 9, SERIALIZE_RESET_TIME_TRIGGERED = 10 }
 
     /// <summary>
     /// The value 14 is unassigned between Cycle_Progress and Fix_Data_Processed.

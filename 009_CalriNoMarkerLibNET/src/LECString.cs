@@ -930,7 +930,7 @@ namespace CalriNo.MarkerLib.NET
                 ref instanceProperties);
             // The reset-to value is needed for every reset mode except none.
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SerializeResetTo",
-                (varOrSerial && SerializeReset != SerializeResetMode.SERIALIZE_RESET_NONE),
+                (varOrSerial && SerializeReset != SerializeResetMode.SerializeResetNone),
                 ref instanceProperties);
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SerializeResetPort",
                 (varOrSerial && SerializeReset == SerializeResetMode.SERIALIZE_RESET_CB_TRIGGERED),
