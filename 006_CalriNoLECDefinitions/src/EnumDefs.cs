@@ -133,9 +133,7 @@ namespace CalriNo.LECDefinitions
         /// Numbering starts at 1, so a zero value is not a defined orientation.
         /// </summary>
         co_Horizontal = 1,     
-        HORIZONTAL = co_Horizontal,
         co_Vertical,           
-        VERTICAL = co_Vertical,
         co_Circumferential,    
         co_Radial_CW,          
         co_Radial_CCW,          

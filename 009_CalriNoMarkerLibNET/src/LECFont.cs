@@ -51,7 +51,7 @@ namespace CalriNo.MarkerLib.NET {
             // Line breaks are stripped only when the orientation is not straight horizontal. A
             // vertical or arc string is therefore always a single line, and IsParagraph is false
             // for it.
-            if(Orientation != CharacterOrientation.HORIZONTAL) {
+            if(Orientation != CharacterOrientation.co_Horizontal) {
                newValue = newValue.Replace("\r", "");
                newValue = newValue.Replace("\n", "");
             }
@@ -187,9 +187,9 @@ namespace CalriNo.MarkerLib.NET {
                   return CharacterOrientation.ARC_TOP_IN;
                else if((textMarkOrientation & TextConfig.BOTTOM_UP) > 0)
                   return CharacterOrientation.ARC_TOP_OUT;
-               else return CharacterOrientation.HORIZONTAL;
-            if((textMarkOrientation & TextConfig.VERTICAL) > 0) return CharacterOrientation.VERTICAL;
-            return CharacterOrientation.HORIZONTAL;
+               else return CharacterOrientation.co_Horizontal;
+            if((textMarkOrientation & TextConfig.VERTICAL) > 0) return CharacterOrientation.co_Vertical;
+            return CharacterOrientation.co_Horizontal;
          }
          set {
             CharacterOrientation newOrientation = value;
@@ -197,14 +197,14 @@ namespace CalriNo.MarkerLib.NET {
             // bits, so the getter maps the result back to the value set. Any unknown value is
             // treated as HORIZONTAL.
             switch(newOrientation) {
-            case CharacterOrientation.HORIZONTAL:
+            case CharacterOrientation.co_Horizontal:
                textMarkOrientation |= TextConfig.HORIZONTAL;
                textMarkOrientation &= ~TextConfig.VERTICAL;
                textMarkOrientation &= ~TextConfig.RIGHT_TO_LEFT;
                textMarkOrientation &= ~TextConfig.BOTTOM_UP;
                textMarkOrientation &= ~TextConfig.TOP_DOWN;
                break;
-            case CharacterOrientation.VERTICAL:
+            case CharacterOrientation.co_Vertical:
                textMarkOrientation &= ~TextConfig.HORIZONTAL;
                textMarkOrientation |= TextConfig.VERTICAL;
                textMarkOrientation &= ~TextConfig.RIGHT_TO_LEFT;
@@ -739,7 +739,7 @@ namespace CalriNo.MarkerLib.NET {
          GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LineLeading", isParagraph, ref instanceProperties);
          // Horizontal justification is offered only for single-line horizontal text, the same rule
          // as CanShowObjectJustify.
-         GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("StringJustify", !isParagraph && Orientation == CharacterOrientation.HORIZONTAL, ref instanceProperties);
+         GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("StringJustify", !isParagraph && Orientation == CharacterOrientation.co_Horizontal, ref instanceProperties);
          GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthConstraint", false, ref instanceProperties);
          GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("HeightConstraint", false, ref instanceProperties);
          GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("Orientation",!isParagraph, ref instanceProperties);
@@ -996,7 +996,7 @@ namespace CalriNo.MarkerLib.NET {
       }
       internal override bool CanShowObjectJustify() {
          switch(Orientation) {
-         case CharacterOrientation.HORIZONTAL:
+         case CharacterOrientation.co_Horizontal:
             return !IsParagraph();
          default:
             return false;
