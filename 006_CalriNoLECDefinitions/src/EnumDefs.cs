@@ -440,11 +440,8 @@ namespace CalriNo.LECDefinitions
     public enum DeviceMotorType
     {
         dmt_LinearMotion,    
-        LinearMotion = dmt_LinearMotion,
         dmt_RotaryMotion,    
-        RotaryMotion = dmt_RotaryMotion,
         dmt_XYTable,          
-        XYTable = dmt_XYTable,
         AIR = 3, BiPolarStepper = 4, DC = 5, PIEZZO = 7,
         UnipolarStepper = 9, WORM = 10,
     }

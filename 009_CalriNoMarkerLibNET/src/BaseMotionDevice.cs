@@ -423,7 +423,7 @@ namespace CalriNo.MarkerLib.NET
                     case MotorType.None:
                         return DeviceMotorType.dmt_LinearMotion;
                     case MotorType.XYTable:
-                        return DeviceMotorType.XYTable;
+                        return DeviceMotorType.dmt_XYTable;
                     case MotorType.RotaryMotion:
                         return DeviceMotorType.dmt_RotaryMotion;
                     case MotorType.XAxis:
@@ -438,7 +438,7 @@ namespace CalriNo.MarkerLib.NET
                 // value also ends up as XAxis.
                 switch (value)
                 {
-                    case DeviceMotorType.XYTable:
+                    case DeviceMotorType.dmt_XYTable:
                         motionType = MotorType.XYTable;
                         break;
                     case DeviceMotorType.dmt_RotaryMotion:
@@ -2570,7 +2570,7 @@ namespace CalriNo.MarkerLib.NET
             // Display names get unit suffixes, and an XY table gets per-axis wording. Only the
             // X-axis names are replaced for any other motion type, since the Y fields are hidden
             // there.
-            if (this.MotionType == DeviceMotorType.XYTable)//XY table
+            if (this.MotionType == DeviceMotorType.dmt_XYTable)//XY table
             {
                 GlobalizedPropertyDescriptor.SetPropertyDisplayName("XAxisAddressName",
                     LocStr.GetLocStr(4376), ref instanceProperties);
@@ -2754,19 +2754,19 @@ namespace CalriNo.MarkerLib.NET
 
             // The Y address needs both a local-style port and an XY table.
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YAxisAddressName",
-                ((CommPort == CommPort.USBDMC) || (CommPort == CommPort.Local)) && (MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                ((CommPort == CommPort.USBDMC) || (CommPort == CommPort.Local)) && (MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YMicrostepResolution",
-                (MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YCalibrationFactor",
-                (MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YHoldCurrent",
-                (MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YRunCurrent",
-                (MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             // Uses the capability flag, not EncoderEnable, so the option is hidden on hardware
             // without an encoder loop.
@@ -2779,25 +2779,25 @@ namespace CalriNo.MarkerLib.NET
                 (EncoderEnable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YDeadband",
-                (EncoderEnable && MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (EncoderEnable && MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XStallFactor",
                 (EncoderEnable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YStallFactor",
-                (EncoderEnable && MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (EncoderEnable && MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XPositionMaintain",
                 (EncoderEnable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YPositionMaintain",
-                (EncoderEnable && MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (EncoderEnable && MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XStopOnStall",
                 (EncoderEnable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("YStopOnStall",
-                (EncoderEnable && MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (EncoderEnable && MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             // Physical X limits are hidden when limit detection is None or the device is rotary.
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MinXPositionPhysical",
@@ -2807,10 +2807,10 @@ namespace CalriNo.MarkerLib.NET
                 (LimitDetection != LimitDetect.None && !(MotionType == DeviceMotorType.dmt_RotaryMotion)), ref instanceProperties);//to hide if rotary type
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MinYPositionPhysical",
-                (LimitDetection != LimitDetect.None && MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (LimitDetection != LimitDetect.None && MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("MaxYPositionPhysical",
-                (LimitDetection != LimitDetect.None && MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (LimitDetection != LimitDetect.None && MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
 
             // Limit input settings only matter when some limit detection is active.
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("LimitInputMode",
@@ -2823,7 +2823,7 @@ namespace CalriNo.MarkerLib.NET
                 (LimitDetection != LimitDetect.None), ref instanceProperties);
 
             GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("HomeYPosition",
-                (MotionType == DeviceMotorType.XYTable), ref instanceProperties);
+                (MotionType == DeviceMotorType.dmt_XYTable), ref instanceProperties);
        
             
             // Makes property grids query the descriptors again so the new names and visibility

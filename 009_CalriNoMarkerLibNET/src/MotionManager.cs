@@ -705,7 +705,7 @@ namespace CalriNo.MarkerLib.NET
 
                 // Only XYTable devices get a Y axis node. Every other motor type shows the X axis
                 // alone.
-                if (motionDevice.MotionType == DeviceMotorType.XYTable)
+                if (motionDevice.MotionType == DeviceMotorType.dmt_XYTable)
                 {
                     axisNodeY = new TreeNode("Y (" + motionDevice.YAxisAddressName + ")",
                         GetRootNodeImageIndex(NodeImageType.AxisOnly),
@@ -807,21 +807,21 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (motorType)
             {
-                case DeviceMotorType.LinearMotion:
+                case DeviceMotorType.dmt_LinearMotion:
                     if (treeView.ImageList.Images.IndexOfKey("linearmotion") == -1)
                     {
                         imageListSystem.Images.Add("linearmotion", Properties.Resources.linearmotionobj);
                     }
                     return treeView.ImageList.Images.IndexOfKey("linearmotion");
 
-                case DeviceMotorType.RotaryMotion:
+                case DeviceMotorType.dmt_RotaryMotion:
                     if (treeView.ImageList.Images.IndexOfKey("rotarymotion") == -1)
                     {
                         imageListSystem.Images.Add("rotarymotion", Properties.Resources.rotarymotionobj);
                     }
                     return treeView.ImageList.Images.IndexOfKey("rotarymotion");
 
-                case DeviceMotorType.XYTable:
+                case DeviceMotorType.dmt_XYTable:
                     if (treeView.ImageList.Images.IndexOfKey("xytable") == -1)
                     {
                         imageListSystem.Images.Add("xytable", Properties.Resources.xymotionobj);
