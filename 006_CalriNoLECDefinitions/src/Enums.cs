@@ -79,9 +79,6 @@ namespace CalriNo.LECDefinitions
     public enum EVRARIAPathElement
     {
         evraria_Vectors, evraria_Points, evraria_Circles, evraria_Spirals,
-        Vector = evraria_Vectors,
-        Circles = evraria_Circles,
-        Spiral = evraria_Spirals,
         Arc = 4, Linear = 5, Mesh = 6, Outline = 7, Spot = 8,
     };
 

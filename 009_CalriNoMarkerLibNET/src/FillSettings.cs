@@ -105,7 +105,7 @@ namespace CalriNo.MarkerLib.NET
                     case PathElement.Arc:
                         return EVRARIAPathElement.Arc;
                     case PathElement.Vector2:
-                        return EVRARIAPathElement.Vector;
+                        return EVRARIAPathElement.evraria_Vectors;
                     case PathElement.Spot:
                         return EVRARIAPathElement.Spot;
                     // NonMarking has no EVRARIA equivalent and is shown as Linear. Reading this
@@ -126,7 +126,7 @@ namespace CalriNo.MarkerLib.NET
                     case EVRARIAPathElement.Arc:
                         objFillType = PathElement.Arc;
                         break;
-                    case EVRARIAPathElement.Vector:
+                    case EVRARIAPathElement.evraria_Vectors:
                         objFillType = PathElement.Vector2;
                         break;
                     case EVRARIAPathElement.Spot:

@@ -84,9 +84,9 @@ namespace CalriNo.MarkerLib.NET
 					case PathElement.Mesh:
 						return EVRARIAPathElement.Mesh;
 					case PathElement.Circles:
-						return EVRARIAPathElement.Circles;
+						return EVRARIAPathElement.evraria_Circles;
 					case PathElement.Spiral:
-						return EVRARIAPathElement.Spiral;
+						return EVRARIAPathElement.evraria_Spirals;
 					default:
 						return EVRARIAPathElement.Outline;
 				}
@@ -102,10 +102,10 @@ namespace CalriNo.MarkerLib.NET
 					case EVRARIAPathElement.Mesh:
 						objOutlineType = PathElement.Mesh;
 						break;
-					case EVRARIAPathElement.Circles:
+					case EVRARIAPathElement.evraria_Circles:
 						objOutlineType = PathElement.Circles;
 						break;
-					case EVRARIAPathElement.Spiral:
+					case EVRARIAPathElement.evraria_Spirals:
 						objOutlineType = PathElement.Spiral;
 						break;
 					default:
