@@ -411,7 +411,7 @@ namespace CalriNo.MarkerLibrary
                 }
 
                 // Set the various switch maps
-                if (HomeDetection == HomeDetect.B_Contact)
+                if (HomeDetection == HomeDetect.HomeLowActive)
                 {
                     if (HomeInputMode == InputMode.Logic)
                     {
@@ -426,7 +426,7 @@ namespace CalriNo.MarkerLibrary
                         return rVal;
                     }
                 }
-                else if (HomeDetection == HomeDetect.A_Contact)
+                else if (HomeDetection == HomeDetect.HomeHighActive)
                 {
                     if (HomeInputMode == InputMode.Logic)
                     {
@@ -1625,7 +1625,7 @@ namespace CalriNo.MarkerLibrary
                 default:
                     if (this.HomingMethod == HomeMethod.InwardCW)
                     {
-                        if (this.HomeDetection == HomeDetect.Index)
+                        if (this.HomeDetection == HomeDetect.HomeToIndex)
                         {
                             sendLine = "HI 2";
                             if (bInvert)
@@ -1644,7 +1644,7 @@ namespace CalriNo.MarkerLibrary
                     }
                     else if (this.HomingMethod == HomeMethod.OutwardCW)
                     {
-                        if (this.HomeDetection == HomeDetect.Index)
+                        if (this.HomeDetection == HomeDetect.HomeToIndex)
                         {
                             sendLine = "HI 1";
                             if (bInvert)
@@ -1663,7 +1663,7 @@ namespace CalriNo.MarkerLibrary
                     }
                     else if (this.HomingMethod == HomeMethod.InwardCCW)
                     {
-                        if (this.HomeDetection == HomeDetect.Index)
+                        if (this.HomeDetection == HomeDetect.HomeToIndex)
                         {
                             sendLine = "HI 3";
                             if (bInvert)
@@ -1682,7 +1682,7 @@ namespace CalriNo.MarkerLibrary
                     }
                     else if (this.HomingMethod == HomeMethod.OutwardCCW)
                     {
-                        if (this.HomeDetection == HomeDetect.Index)
+                        if (this.HomeDetection == HomeDetect.HomeToIndex)
                         {
                             sendLine = "HI 4";
                             if (bInvert)

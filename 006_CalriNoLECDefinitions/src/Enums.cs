@@ -43,7 +43,7 @@ namespace CalriNo.LECDefinitions
         HomeLowActive = 1,
         HomeToIndex = 2,
         BothSwitches = 3, NegativeSwitch = 4, PositiveSwitch = 5,
-        A_Contact = HomeHighActive, B_Contact = HomeLowActive, Index = HomeToIndex, HomeSwitch = 6,
+ HomeSwitch = 6,
     }
 
     /// <summary>
