@@ -97,7 +97,6 @@ namespace CalriNo.LECDefinitions
     public enum ImageMirror
     {
         im_None, im_X, im_Y,
-        None = im_None,
     }
 
     public enum ImageSource

@@ -34,7 +34,7 @@ namespace CalriNo.MarkerLib.NET
 		private LocationOrigin2D locationOrigin = LocationOrigin2D.lo_TopLeft;
 		private ObjLocation objectLocation = new ObjLocation(0.0, 0.0);
 		private bool lockAspectRatio;
-		private ImageMirror objectMirror = ImageMirror.None;
+		private ImageMirror objectMirror = ImageMirror.im_None;
 		private bool markOutline = true;
 		private bool usePens;
 		private MarkParametersCollection penParametersCollection;
