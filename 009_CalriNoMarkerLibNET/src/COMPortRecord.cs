@@ -46,9 +46,9 @@ namespace CalriNo.MarkerLib.NET
 
 				private HardwareModel model = HardwareModel.Unknown;
 				private LECLicenseVersion license = LECLicenseVersion.Full;
-				private LECCOMPortMode com1Mode = LECCOMPortMode.Disabled;
-				private LECCOMPortMode com2Mode = LECCOMPortMode.Disabled;
-				private LECCOMPortMode com3Mode = LECCOMPortMode.Disabled;
+				private LECCOMPortMode com1Mode = LECCOMPortMode.cpm_Unassigned;
+				private LECCOMPortMode com2Mode = LECCOMPortMode.cpm_Unassigned;
+				private LECCOMPortMode com3Mode = LECCOMPortMode.cpm_Unassigned;
 				private BaudRate com1Baud = BaudRate.Baud9600;
 				private BaudRate com2Baud = BaudRate.Baud9600;
 				private BaudRate com3Baud = BaudRate.Baud9600;
@@ -186,9 +186,9 @@ namespace CalriNo.MarkerLib.NET
 								{ 
 									// Only the first port found in MarkerMotion is disabled; the
 									// else chain stops there.
-									if ( this.com1Mode == LECCOMPortMode.MarkerMotion) this.COM1Mode = LECCOMPortMode.Disabled;
-									else if ( this.com2Mode == LECCOMPortMode.MarkerMotion) this.COM2Mode = LECCOMPortMode.Disabled;
-									else if ( this.com3Mode == LECCOMPortMode.MarkerMotion) this.COM3Mode = LECCOMPortMode.Disabled;
+									if ( this.com1Mode == LECCOMPortMode.MarkerMotion) this.COM1Mode = LECCOMPortMode.cpm_Unassigned;
+									else if ( this.com2Mode == LECCOMPortMode.MarkerMotion) this.COM2Mode = LECCOMPortMode.cpm_Unassigned;
+									else if ( this.com3Mode == LECCOMPortMode.MarkerMotion) this.COM3Mode = LECCOMPortMode.cpm_Unassigned;
 									break;
 								}
 								case FullCOMPorts.COM1: 
@@ -246,9 +246,9 @@ namespace CalriNo.MarkerLib.NET
 								{ 
 									// Disabling still searches all three ports, so motion on COM2
 									// or COM3 set through the full view can be turned off here.
-									if ( this.com1Mode == LECCOMPortMode.MarkerMotion) this.COM1Mode = LECCOMPortMode.Disabled;
-									else if ( this.com2Mode == LECCOMPortMode.MarkerMotion) this.COM2Mode = LECCOMPortMode.Disabled;
-									else if ( this.com3Mode == LECCOMPortMode.MarkerMotion) this.COM3Mode = LECCOMPortMode.Disabled;
+									if ( this.com1Mode == LECCOMPortMode.MarkerMotion) this.COM1Mode = LECCOMPortMode.cpm_Unassigned;
+									else if ( this.com2Mode == LECCOMPortMode.MarkerMotion) this.COM2Mode = LECCOMPortMode.cpm_Unassigned;
+									else if ( this.com3Mode == LECCOMPortMode.MarkerMotion) this.COM3Mode = LECCOMPortMode.cpm_Unassigned;
 									break;
 								}
 								case LimitedCOMPorts.COM1: 
@@ -323,12 +323,12 @@ namespace CalriNo.MarkerLib.NET
 							// turn off any other port if we turn on this one
 							if ( this.com2Mode == this.com1Mode  ) 
 							{
-								this.com2Mode = LECCOMPortMode.Disabled;
+								this.com2Mode = LECCOMPortMode.cpm_Unassigned;
 								this.com2ModeInvalid = (this.com2Mode!=this.originalCOM2Mode);
 							}
 							if ( this.com3Mode == this.com1Mode)
 							{
-								this.com3Mode = LECCOMPortMode.Disabled;
+								this.com3Mode = LECCOMPortMode.cpm_Unassigned;
 								this.com3ModeInvalid = (this.com3Mode!=this.originalCOM3Mode);
 							}
 
@@ -375,12 +375,12 @@ namespace CalriNo.MarkerLib.NET
 							// turn off any other port if we turn on this one
 							if ( this.com1Mode == this.com2Mode  ) 
 							{
-								this.com1Mode = LECCOMPortMode.Disabled;
+								this.com1Mode = LECCOMPortMode.cpm_Unassigned;
 								this.com1ModeInvalid = (this.com1Mode!=this.originalCOM1Mode);
 							}
 							if ( this.com3Mode == this.com2Mode ) 
 							{
-								this.com3Mode = LECCOMPortMode.Disabled;
+								this.com3Mode = LECCOMPortMode.cpm_Unassigned;
 								this.com3ModeInvalid = (this.com3Mode!=this.originalCOM3Mode);
 							}
 
@@ -427,12 +427,12 @@ namespace CalriNo.MarkerLib.NET
 							// turn off any other port if we turn on this one
 							if ( this.com1Mode == this.com3Mode) 
 							{
-								this.com1Mode = LECCOMPortMode.Disabled;
+								this.com1Mode = LECCOMPortMode.cpm_Unassigned;
 								this.com1ModeInvalid = (this.com1Mode!=this.originalCOM1Mode);
 							}
 							if ( this.com2Mode == this.com3Mode ) 
 							{
-								this.com2Mode = LECCOMPortMode.Disabled;
+								this.com2Mode = LECCOMPortMode.cpm_Unassigned;
 								this.com2ModeInvalid = (this.com2Mode!=this.originalCOM2Mode);
 							}
 

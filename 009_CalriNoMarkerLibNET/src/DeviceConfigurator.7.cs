@@ -619,12 +619,12 @@ namespace CalriNo.MarkerLib.NET
           return;
         }
 
-        LECCOMPortMode com1Mode = LECCOMPortMode.None;
+        LECCOMPortMode com1Mode = LECCOMPortMode.cpm_Unassigned;
         // Baud9600 and None are only placeholder defaults; the out call below replaces them.
         COMPortRecord.BaudRate com1Baud = COMPortRecord.BaudRate.Baud9600;
-        LECCOMPortMode com2Mode = LECCOMPortMode.None;
+        LECCOMPortMode com2Mode = LECCOMPortMode.cpm_Unassigned;
         COMPortRecord.BaudRate com2Baud = COMPortRecord.BaudRate.Baud9600;
-        LECCOMPortMode com3Mode = LECCOMPortMode.None;
+        LECCOMPortMode com3Mode = LECCOMPortMode.cpm_Unassigned;
         COMPortRecord.BaudRate com3Baud = COMPortRecord.BaudRate.Baud9600;
 
         // Get COM port device settings

@@ -9,7 +9,7 @@ namespace CalriNo.LECCommonLib
         cpm_Motion                          =   1,
         cpm_API                             =   2,
         cpm_Pendant                         =   3,
-        Disabled = cpm_Unassigned, Host = 5, LECCOMPortModeNetwork = 6, LECCOMPortModeSerial = 7, LECCOMPortModeSerialV2 = 8,
-        LECCOMPortModeUSB = 9, MarkerMotion = 10, None = cpm_Unassigned,
+ Host = 5, LECCOMPortModeNetwork = 6, LECCOMPortModeSerial = 7, LECCOMPortModeSerialV2 = 8,
+        LECCOMPortModeUSB = 9, MarkerMotion = 10,
     }
 }
