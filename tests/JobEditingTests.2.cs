@@ -287,7 +287,7 @@ namespace Program.Tests
                 app.Click("toolStripButtonStyle_Click", "toolStripButtonBold");
                 Assert.Equal(styles ^ LECFontStyle.Bold, text.FontStyles);
                 app.Click("toolStripButtonStyle_Click", "toolStripButtonItalics");
-                Assert.Equal(styles ^ LECFontStyle.Bold ^ LECFontStyle.Italic, text.FontStyles);
+                Assert.Equal(styles ^ LECFontStyle.Bold ^ LECFontStyle.Italics, text.FontStyles);
 
                 app.Click("toolStripButtonJustify_Click", "toolStripButtonRightJustify");
                 Assert.Equal(SimpleJustification.s_JustifyRight, text.ParagraphStyle);

@@ -911,8 +911,8 @@ namespace CalriNo.MarkerLib.NET
 			switch (value)
 			{
 				case LECFontStyle.Bold: return LocStr.GetLocStr(97);
-				case LECFontStyle.Italic: return LocStr.GetLocStr(98);
-				case LECFontStyle.None: return LocStr.GetLocStr(3331);
+				case LECFontStyle.Italics: return LocStr.GetLocStr(98);
+				case LECFontStyle.Regular: return LocStr.GetLocStr(3331);
 			}
 			return value.ToString();
 		}

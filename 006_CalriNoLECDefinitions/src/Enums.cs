@@ -197,9 +197,6 @@ namespace CalriNo.LECDefinitions
     public enum LECFontStyle
     {
         Regular = 0, Bold = 1, Italics = 2,
-        Italic = Italics,
-        Italix = Italics, None = Regular,
-        ssBold = Bold, ssItalics = Italics,
     }
 
     /// <summary>

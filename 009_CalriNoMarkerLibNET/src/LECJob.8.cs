@@ -774,7 +774,7 @@ namespace CalriNo.MarkerLib.NET
 				return;
 			}
 			//toggle selection option
-			textObj.FontStyles ^= (LECFontStyle.Italix);
+			textObj.FontStyles ^= (LECFontStyle.Italics);
 			OnObjectPropertyChange(
 				new LECPropertyEventArgs(
 				selectedObjectList.ToArray(),

@@ -268,8 +268,8 @@ namespace CalriNo.WinLase.Forms
             toolStripButtonItalics.Enabled = (fo != null) ? fo.IsWindowsFont() : false;
             // The checked state is read from fo only when the button is enabled, and enabled
             // implies fo is non-null, so this does not dereference null.
-            toolStripButtonBold.Checked = (toolStripButtonBold.Enabled) ? ((fo.FontStyles & StringStyles.ssBold) == StringStyles.ssBold) : false;
-            toolStripButtonItalics.Checked = (toolStripButtonItalics.Enabled) ? ((fo.FontStyles & StringStyles.ssItalics) == StringStyles.ssItalics) : false;
+            toolStripButtonBold.Checked = (toolStripButtonBold.Enabled) ? ((fo.FontStyles & StringStyles.Bold) == StringStyles.Bold) : false;
+            toolStripButtonItalics.Checked = (toolStripButtonItalics.Enabled) ? ((fo.FontStyles & StringStyles.Italics) == StringStyles.Italics) : false;
 
             // Justification applies only to paragraph text that is not rotated.
             toolStripButtonLeftJustify.Enabled = ((fo != null) && fo.IsParagraph() && (fo.Orientation == CharacterOrientation.coRotate0));
