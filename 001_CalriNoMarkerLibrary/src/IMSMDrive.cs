@@ -445,7 +445,7 @@ namespace CalriNo.MarkerLibrary
                 // S2 and S3 are the two limit inputs and always get the same polarity and mode.
                 // Dont_Care writes 0,0,0 to both. Any other LimitDetection value leaves them
                 // unchanged.
-                if (LimitDetection == LimitDetect.B_Contact)
+                if (LimitDetection == LimitDetect.LimitsLowActive)
                 {
                     if (LimitInputMode == InputMode.Logic)
                     {
@@ -473,7 +473,7 @@ namespace CalriNo.MarkerLibrary
                         return rVal;
                     }
                 }
-                else if (LimitDetection == LimitDetect.A_Contact)
+                else if (LimitDetection == LimitDetect.LimitsHighActive)
                 {
                     if (LimitInputMode == InputMode.Logic)
                     {
@@ -501,7 +501,7 @@ namespace CalriNo.MarkerLibrary
                         return rVal;
                     }
                 }
-                else if (LimitDetection == LimitDetect.Dont_Care)
+                else if (LimitDetection == LimitDetect.LimitsIgnore)
                 {
                     rVal = COMWriteLine(LF + currentAxis + "S2=0,0,0" + LF, readTimeout);
                     if (rVal != LECResponse.NoError)

@@ -486,7 +486,7 @@ namespace CalriNo.LECDefinitions
         OpticalConfiguration = 32, Other = 33, SphericalHurryScurry = 34, Standard = 35, ThreeAxis = 36,
     }
 
-    public enum LimitDetect { LimitsIgnore, LimitsHighActive, LimitsLowActive, Both = 3, HighPin = 4, LowPin = 5, None = 6, A_Contact = LimitsHighActive, B_Contact = LimitsLowActive, Dont_Care = LimitsIgnore, LimitOnlyOnAtPowerUp = 7 }
+    public enum LimitDetect { LimitsIgnore, LimitsHighActive, LimitsLowActive, Both = 3, HighPin = 4, LowPin = 5, None = 6, LimitOnlyOnAtPowerUp = 7 }
 
     public enum LocationOrigin1D
     {
