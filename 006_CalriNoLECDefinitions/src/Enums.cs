@@ -491,11 +491,8 @@ namespace CalriNo.LECDefinitions
     public enum LocationOrigin1D
     {
         lolcr_Left,
-        Left = lolcr_Left,
         lolcr_Center,
-        Center = lolcr_Center,
         lolcr_Right,
-        Right = lolcr_Right,
         Bottom = 3, Fraction = 4,
         Top = 8,
     }

@@ -169,26 +169,26 @@ namespace CalriNo.MarkerLib.NET
 				switch (locationOrigin)
 				{
 					case LocationOrigin2D.Center:
-						return LocationOrigin1D.Center;
+						return LocationOrigin1D.lolcr_Center;
 					case LocationOrigin2D.lo_TopLeft:
-						return LocationOrigin1D.Left;
+						return LocationOrigin1D.lolcr_Left;
 					case LocationOrigin2D.lo_TopRight:
-						return LocationOrigin1D.Right;
+						return LocationOrigin1D.lolcr_Right;
 					default:
-						return LocationOrigin1D.Center;
+						return LocationOrigin1D.lolcr_Center;
 				}
 			}
 			set
 			{
 				switch (value)
 				{
-					case LocationOrigin1D.Left:
+					case LocationOrigin1D.lolcr_Left:
 						locationOrigin = LocationOrigin2D.lo_TopLeft;
 						break;
-					case LocationOrigin1D.Center:
+					case LocationOrigin1D.lolcr_Center:
 						locationOrigin = LocationOrigin2D.Center;
 						break;
-					case LocationOrigin1D.Right:
+					case LocationOrigin1D.lolcr_Right:
 						locationOrigin = LocationOrigin2D.lo_TopRight;
 						break;
 					default:
