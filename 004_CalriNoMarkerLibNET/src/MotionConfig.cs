@@ -275,18 +275,18 @@ namespace CalriNo.MarkerLib.NET
                     // for that axis.
                     switch (p.ControllerType)
                     {
-                        case MotionControllerType.IMSM:
+                        case MotionControllerType.mct_IMSMDrivePlus:
                             writer.WriteElementString("ControllerType", IMSMDrive.ModelName);
                             break;
-                        case MotionControllerType.LEC:
+                        case MotionControllerType.mct_LECDrive:
                             writer.WriteElementString("ControllerType", LECDrive.ModelName);
                             break;
 
-                        case MotionControllerType.MAXNET:
+                        case MotionControllerType.mct_MAXnet:
                             writer.WriteElementString("ControllerType", MAXnet.ModelName);
                             break;
 
-                        case MotionControllerType.CUSTOM:
+                        case MotionControllerType.mct_CustomMotion:
                             writer.WriteElementString("ControllerType", CustomMotion.ModelName);
                             break;
                         default:
@@ -466,16 +466,16 @@ namespace CalriNo.MarkerLib.NET
         {
             switch (type)
             {
-                case MotionControllerType.IMSM:
+                case MotionControllerType.mct_IMSMDrivePlus:
                     return IMSMDrive.ModelName;
 
-                case MotionControllerType.LEC:
+                case MotionControllerType.mct_LECDrive:
                     return LECDrive.ModelName;
 
-                case MotionControllerType.MAXNET:
+                case MotionControllerType.mct_MAXnet:
                     return MAXnet.ModelName;
 
-                case MotionControllerType.CUSTOM:
+                case MotionControllerType.mct_CustomMotion:
                     return CustomMotion.ModelName;
                 default:
                     return string.Empty;

@@ -26,12 +26,12 @@ namespace CalriNo.MarkerLib.NET
 			{
 				// The fixed drives use each driver class's ModelName rather than a localized
 				// string, so these names are the same in every language.
-				case MotionControllerType.IMSMDrive: return IMSMDrive.ModelName;
-				case MotionControllerType.EasyDrivePlus: return LECDrive.ModelName;
-				case MotionControllerType.MAXnet: return MAXnet.ModelName;
+				case MotionControllerType.mct_IMSMDrivePlus: return IMSMDrive.ModelName;
+				case MotionControllerType.mct_LECDrive: return LECDrive.ModelName;
+				case MotionControllerType.mct_MAXnet: return MAXnet.ModelName;
 				// The Custom name is read from the library instance at each call, so changing it
 				// changes both display and parsing.
-				case MotionControllerType.Custom: return LECLibrary.Instance.CustomMotionControllerName;
+				case MotionControllerType.mct_CustomMotion: return LECLibrary.Instance.CustomMotionControllerName;
 				default: return value.ToString();
 			}
 		}
@@ -66,14 +66,14 @@ namespace CalriNo.MarkerLib.NET
 			if(value == null) return base.ConvertFrom(context, culture, value);
 
 			// Convert from string
-			if((string)value == GetDisplayString(MotionControllerType.IMSMDrive)) {return MotionControllerType.IMSMDrive;}
-			if((string)value == GetDisplayString(MotionControllerType.EasyDrivePlus)) {return MotionControllerType.EasyDrivePlus;}
-			if((string)value == GetDisplayString(MotionControllerType.MAXnet)) {return MotionControllerType.MAXnet;}
+			if((string)value == GetDisplayString(MotionControllerType.mct_IMSMDrivePlus)) {return MotionControllerType.mct_IMSMDrivePlus;}
+			if((string)value == GetDisplayString(MotionControllerType.mct_LECDrive)) {return MotionControllerType.mct_LECDrive;}
+			if((string)value == GetDisplayString(MotionControllerType.mct_MAXnet)) {return MotionControllerType.mct_MAXnet;}
 			// Custom is checked against the name at parse time, so it must match the text the grid
 			// showed.
-			if((string)value == GetDisplayString(MotionControllerType.Custom)) {return MotionControllerType.Custom;}
+			if((string)value == GetDisplayString(MotionControllerType.mct_CustomMotion)) {return MotionControllerType.mct_CustomMotion;}
 			// Unmatched text becomes IMSMDrive.
-			return MotionControllerType.IMSMDrive;
+			return MotionControllerType.mct_IMSMDrivePlus;
 		}
 	}
 

@@ -544,10 +544,7 @@ namespace CalriNo.LECDefinitions
         mct_IMSMDrivePlus,
         mct_LECDrive,
         mct_MAXnet,
-        MAXNET = mct_MAXnet, MAXnet = mct_MAXnet,
         mct_CustomMotion,
-        CUSTOM = mct_CustomMotion, Custom = mct_CustomMotion, EasyDrivePlus = mct_LECDrive, IMSM = mct_IMSMDrivePlus, IMSMDrive = mct_IMSMDrivePlus,
-        LEC = mct_LECDrive,
     }
 
     /// <summary>
