@@ -236,7 +236,7 @@ namespace CalriNo.MarkerLib.NET
             fillSettings.ManageBrowsableProps(e);
 
             // Check the element type of the Filling Settings
-            if (fillSettings.Element == PathElement.Vector)
+            if (fillSettings.Element == PathElement.ft_Vectors)
             {
                 markParameters.ViewMode = ParametersViewMode.Expert;
             }

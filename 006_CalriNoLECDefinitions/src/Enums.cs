@@ -727,7 +727,7 @@ namespace CalriNo.LECDefinitions
         FivePass, SixPass, SevenPass, EightPass
     }
 
-    public enum PathElement { ft_Vectors, ft_Points, ft_Circles, ft_Spirals, ft_CustomPath, Circles = ft_Circles, Spiral = ft_Spirals, Vector = ft_Vectors, Arc = 5, Linear = 6, Mesh = 7, NonMarking = 8, Outline = 9, Raster = 10, Spot = 11, Vector2 = 12, ePathComponentPolyline = 13 }
+    public enum PathElement { ft_Vectors, ft_Points, ft_Circles, ft_Spirals, ft_CustomPath, Arc = 5, Linear = 6, Mesh = 7, NonMarking = 8, Outline = 9, Raster = 10, Spot = 11, Vector2 = 12, ePathComponentPolyline = 13 }
 
     public enum PolylineFillMode { pfm_Objects, pfm_Polygons, Fill = 2, Outline = 3 }
 

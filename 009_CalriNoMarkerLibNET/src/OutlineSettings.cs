@@ -83,9 +83,9 @@ namespace CalriNo.MarkerLib.NET
 						return EVRARIAPathElement.Outline;
 					case PathElement.Mesh:
 						return EVRARIAPathElement.Mesh;
-					case PathElement.Circles:
+					case PathElement.ft_Circles:
 						return EVRARIAPathElement.evraria_Circles;
-					case PathElement.Spiral:
+					case PathElement.ft_Spirals:
 						return EVRARIAPathElement.evraria_Spirals;
 					default:
 						return EVRARIAPathElement.Outline;
@@ -103,10 +103,10 @@ namespace CalriNo.MarkerLib.NET
 						objOutlineType = PathElement.Mesh;
 						break;
 					case EVRARIAPathElement.evraria_Circles:
-						objOutlineType = PathElement.Circles;
+						objOutlineType = PathElement.ft_Circles;
 						break;
 					case EVRARIAPathElement.evraria_Spirals:
-						objOutlineType = PathElement.Spiral;
+						objOutlineType = PathElement.ft_Spirals;
 						break;
 					default:
 						// We should never get here
@@ -337,9 +337,9 @@ namespace CalriNo.MarkerLib.NET
 					case PathElement.Outline:
 					case PathElement.Mesh:
 						return 0.0f;
-					case PathElement.Circles:
+					case PathElement.ft_Circles:
 						return this.CircleDiameter / 2.0f;
-					case PathElement.Spiral:
+					case PathElement.ft_Spirals:
 						return objutils.GetSpiralRadius(new PointF(0, 0), this.SpiralNumRotations, this.SpiralGrowthRate);
 					default:
 						return 0.0f;
@@ -523,7 +523,7 @@ namespace CalriNo.MarkerLib.NET
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SpiralGrowthRate", false, ref instanceProperties);
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SpiralMarkFromCenter", false, ref instanceProperties);
 						break;
-					case PathElement.Circles:
+					case PathElement.ft_Circles:
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("Element", true, ref instanceProperties);
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ElementSpacing", true, ref instanceProperties);
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("CircleNumSides", true, ref instanceProperties);
@@ -532,7 +532,7 @@ namespace CalriNo.MarkerLib.NET
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SpiralGrowthRate", false, ref instanceProperties);
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("SpiralMarkFromCenter", false, ref instanceProperties);
 						break;
-					case PathElement.Spiral:
+					case PathElement.ft_Spirals:
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("Element", true, ref instanceProperties);
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ElementSpacing", true, ref instanceProperties);
 						GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("CircleNumSides", false, ref instanceProperties);
