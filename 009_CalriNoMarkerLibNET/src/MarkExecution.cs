@@ -1290,7 +1290,7 @@ namespace CalriNo.MarkerLib.NET
                break;
             }
 
-            case PreviewMode.Extents:
+            case PreviewMode.pm_Extents:
             {
                this.radioButtonExtents.Checked = true;
                break;
@@ -1320,7 +1320,7 @@ namespace CalriNo.MarkerLib.NET
          // to Extents whenever the selection cannot support the stored mode.
          if (numSelectedObjects == 0)  //Selecton is extents only.
          {
-            Settings.Default.PreviewModeState = PreviewMode.Extents;
+            Settings.Default.PreviewModeState = PreviewMode.pm_Extents;
             this.radioButtonExtents.Checked = true;
             this.radioButtonExtents.Enabled = false;
             this.radioButtonBounds.Enabled = false;
@@ -1336,7 +1336,7 @@ namespace CalriNo.MarkerLib.NET
          }
          else //Selection only supports extents and bounds.
          {
-            Settings.Default.PreviewModeState = PreviewMode.Extents;
+            Settings.Default.PreviewModeState = PreviewMode.pm_Extents;
             this.radioButtonExtents.Checked = true;
             this.radioButtonExtents.Enabled = true;
             this.radioButtonBounds.Enabled = false;
@@ -3300,7 +3300,7 @@ namespace CalriNo.MarkerLib.NET
       {
          if (sender == this.radioButtonExtents)
          {
-            Settings.Default.PreviewModeState = PreviewMode.Extents;
+            Settings.Default.PreviewModeState = PreviewMode.pm_Extents;
             if (previewingNow)
             {
                TransformPreview();

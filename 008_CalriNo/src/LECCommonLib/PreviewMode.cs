@@ -7,7 +7,6 @@ namespace CalriNo.LECCommonLib
         /// </summary>
         pm_SourceImage                      =   0,
         pm_Extents                          =   1,
-        Extents = pm_Extents,
         pm_BoundingBox                      =   2,
         pm_ConcaveHull                      =   3,
         BoundingRectangle = 4, Bounds = 5, ClipRectangle = 6, Enhanced = 7, Extended = 8,

@@ -367,7 +367,7 @@ namespace CalriNo.MarkerLib.NET.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Extents")]
+        [global::System.Configuration.DefaultSettingValueAttribute("pm_Extents")]
         public global::CalriNo.LECCommonLib.PreviewMode PreviewModeState
         {
             get
