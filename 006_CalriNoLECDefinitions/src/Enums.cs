@@ -825,7 +825,7 @@ namespace CalriNo.LECDefinitions
     /// <summary>
     /// Values are the rotation in degrees, so a cast to int gives the angle directly.
     /// </summary>
-    public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, ZERO = RR_Zero, None = 275 }
+    public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, None = 275 }
 
     public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate, Normal = um_UpdateFirstThenMark }
 

@@ -1048,7 +1048,7 @@ namespace CalriNo.MarkerLib.NET
                 else
                 {
 
-                    return RestrictedRotation.ZERO;
+                    return RestrictedRotation.RR_Zero;
                 }
             }
             // Whatever value is chosen, the 3D setter ignores it and resets the shared rotation
@@ -1075,7 +1075,7 @@ namespace CalriNo.MarkerLib.NET
                 else
                 {
 
-                    return RestrictedRotation.ZERO;
+                    return RestrictedRotation.RR_Zero;
                 }
             }
             set { table2Rotation = 0.0; }
@@ -1100,7 +1100,7 @@ namespace CalriNo.MarkerLib.NET
                 else
                 {
 
-                    return RestrictedRotation.ZERO;
+                    return RestrictedRotation.RR_Zero;
                 }
             }
             set { table3Rotation = 0.0; }
@@ -1126,7 +1126,7 @@ namespace CalriNo.MarkerLib.NET
                 else
                 {
 
-                    return RestrictedRotation.ZERO;
+                    return RestrictedRotation.RR_Zero;
                 }
             }
             set { table4Rotation = 0.0; }
