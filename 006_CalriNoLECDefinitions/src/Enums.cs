@@ -827,7 +827,7 @@ namespace CalriNo.LECDefinitions
     /// </summary>
     public enum RestrictedRotation { RR_Zero = 0, RR_Ninety = 90, RR_OneEighty = 180, RR_TwoSeventy = 270, None = 275 }
 
-    public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate, Normal = um_UpdateFirstThenMark }
+    public enum RuntimeUpdateMode { um_UpdateFirstThenMark, um_MarkFirstThenUpdate,}
 
     public enum SC1PortAction { sc1_SetLow, sc1_SetHigh, }
 

@@ -54,7 +54,7 @@ namespace CalriNo.MarkerLib.NET
 		private float motfCharacterSpacing;
 		private int motfCharResetJumpDelay = 100;
 		private MotorProfile motorSettingsProfile;
-		protected RuntimeUpdateMode runtimeUpdateMode = RuntimeUpdateMode.Normal;
+		protected RuntimeUpdateMode runtimeUpdateMode = RuntimeUpdateMode.um_UpdateFirstThenMark;
 		protected bool runtimeUIUpdate = false;
 		private bool hasFrame = false;
 
