@@ -258,9 +258,9 @@ namespace Program.Tests
 
                 // the user sets an absolute move to 2000 (2 in display units) in the axis' property grid
                 object move = axisX.Tag;
-                move.GetType().GetField("axisMoveMethod", Private).SetValue(move, SingleAxisMoveMethod.Absolute);
+                move.GetType().GetField("axisMoveMethod", Private).SetValue(move, SingleAxisMoveMethod.sa_Absolute);
                 move.GetType().GetProperty("MoveLinear", Private | BindingFlags.Public).SetValue(move, 2000.0, null);
-                manager.GetType().GetMethod("ManageGoButtons", Private).Invoke(manager, new object[] { SingleAxisMoveMethod.Absolute });
+                manager.GetType().GetMethod("ManageGoButtons", Private).Invoke(manager, new object[] { SingleAxisMoveMethod.sa_Absolute });
                 ToolStripButton go = Field<ToolStripButton>(manager, "toolStripButtonGo");
                 Assert.True(WaitFor(() => go.Enabled));
                 go.PerformClick();

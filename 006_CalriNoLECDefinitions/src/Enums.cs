@@ -1029,7 +1029,6 @@ namespace CalriNo.LECDefinitions
     public enum SingleAxisMoveMethod
     {
         sa_Absolute = 1,
-        Absolute = sa_Absolute,
         sa_Relative,
         sa_Home,
         sa_Stop,

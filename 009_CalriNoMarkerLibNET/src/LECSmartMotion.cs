@@ -168,7 +168,7 @@ namespace CalriNo.MarkerLib.NET
                 switch(this.motorSettingsProfile.MovingMethod)
                 {
                     case MoveMethod.Absolute:
-                        return SingleAxisMoveMethod.Absolute;
+                        return SingleAxisMoveMethod.sa_Absolute;
                     case MoveMethod.AbsoluteAlign:
                         return SingleAxisMoveMethod.AbsoluteAlign;
                     case MoveMethod.RelativePositive:
@@ -180,7 +180,7 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.CycleAlign:
                         return SingleAxisMoveMethod.CycleAlign;
                     default:
-                        return SingleAxisMoveMethod.Absolute;
+                        return SingleAxisMoveMethod.sa_Absolute;
                 }
             }
             set
@@ -189,7 +189,7 @@ namespace CalriNo.MarkerLib.NET
                 // single-axis subset through this setter.
                 switch(value)
                 {
-                    case SingleAxisMoveMethod.Absolute:
+                    case SingleAxisMoveMethod.sa_Absolute:
                         this.motorSettingsProfile.MovingMethod = MoveMethod.Absolute;
                         break;
                     case SingleAxisMoveMethod.AbsoluteAlign:
@@ -233,7 +233,7 @@ namespace CalriNo.MarkerLib.NET
                 switch(this.motorSettingsProfile.MovingMethod)
                 {
                     case MoveMethod.Absolute:
-                        return SingleAxisMoveMethod.Absolute;
+                        return SingleAxisMoveMethod.sa_Absolute;
                     case MoveMethod.AbsoluteAlign:
                         return SingleAxisMoveMethod.AbsoluteAlign;
                     case MoveMethod.RelativePositive:
@@ -245,14 +245,14 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.CycleAlign:
                         return SingleAxisMoveMethod.CycleAlign;
                     default:
-                        return SingleAxisMoveMethod.Absolute;
+                        return SingleAxisMoveMethod.sa_Absolute;
                 }
             }
             set
             {
                 switch (value)
                 {
-                    case SingleAxisMoveMethod.Absolute:
+                    case SingleAxisMoveMethod.sa_Absolute:
                         this.motorSettingsProfile.MovingMethod = MoveMethod.Absolute;
                         break;
                     case SingleAxisMoveMethod.AbsoluteAlign:
