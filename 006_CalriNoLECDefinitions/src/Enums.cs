@@ -1049,7 +1049,6 @@ namespace CalriNo.LECDefinitions
     {
         sar_MoveDisabled,
         sar_Absolute,
-        Absolute = sar_Absolute,
         sar_Relative,
         sar_Home,
         sar_Stop,

@@ -769,7 +769,7 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.NoReset:
                         return SingleAxisResetMoveMethod.NoReset;
                     case MoveMethod.Absolute:
-                        return SingleAxisResetMoveMethod.Absolute;
+                        return SingleAxisResetMoveMethod.sar_Absolute;
                     case MoveMethod.AbsoluteAlign:
                         return SingleAxisResetMoveMethod.AbsoluteAlign;
                     case MoveMethod.RelativePositive:
@@ -781,7 +781,7 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.CycleAlign:
                         return SingleAxisResetMoveMethod.CycleAlign;
                     default:
-                        return SingleAxisResetMoveMethod.Absolute;
+                        return SingleAxisResetMoveMethod.sar_Absolute;
                 }
             }
             set
@@ -791,7 +791,7 @@ namespace CalriNo.MarkerLib.NET
                     case SingleAxisResetMoveMethod.NoReset:
                         this.motorSettingsProfile.MotionResetMethod = MoveMethod.NoReset;
                         break;
-                    case SingleAxisResetMoveMethod.Absolute:
+                    case SingleAxisResetMoveMethod.sar_Absolute:
                         this.motorSettingsProfile.MotionResetMethod = MoveMethod.Absolute;
                         break;
                     case SingleAxisResetMoveMethod.AbsoluteAlign:
@@ -835,7 +835,7 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.NoReset:
                         return SingleAxisResetMoveMethod.NoReset;
                     case MoveMethod.Absolute:
-                        return SingleAxisResetMoveMethod.Absolute;
+                        return SingleAxisResetMoveMethod.sar_Absolute;
                     case MoveMethod.AbsoluteAlign:
                         return SingleAxisResetMoveMethod.AbsoluteAlign;
                     case MoveMethod.RelativePositive:
@@ -847,7 +847,7 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.CycleAlign:
                         return SingleAxisResetMoveMethod.CycleAlign;
                     default:
-                        return SingleAxisResetMoveMethod.Absolute;
+                        return SingleAxisResetMoveMethod.sar_Absolute;
                 }
             }
             set
@@ -857,7 +857,7 @@ namespace CalriNo.MarkerLib.NET
                     case SingleAxisResetMoveMethod.NoReset:
                         this.motorSettingsProfile.MotionResetMethod = MoveMethod.NoReset;
                         break;
-                    case SingleAxisResetMoveMethod.Absolute:
+                    case SingleAxisResetMoveMethod.sar_Absolute:
                         this.motorSettingsProfile.MotionResetMethod = MoveMethod.Absolute;
                         break;
                     case SingleAxisResetMoveMethod.AbsoluteAlign:
