@@ -1139,7 +1139,6 @@ namespace CalriNo.LECDefinitions
     public enum TwoAxisMoveMethod
     {
         ta_Absolute = 1,
-        Absolute = ta_Absolute,
         ta_Relative,
         ta_Home,
         ta_Stop,

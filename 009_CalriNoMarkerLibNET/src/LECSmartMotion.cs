@@ -296,7 +296,7 @@ namespace CalriNo.MarkerLib.NET
                 switch (this.motorSettingsProfile.MovingMethod)
                 {
                     case MoveMethod.Absolute:
-                        return TwoAxisMoveMethod.Absolute;
+                        return TwoAxisMoveMethod.ta_Absolute;
                     case MoveMethod.Align:
                         return TwoAxisMoveMethod.Align;
                     case MoveMethod.RelativePositive:
@@ -312,14 +312,14 @@ namespace CalriNo.MarkerLib.NET
                     case MoveMethod.OverscanRelativeUp:
                         return TwoAxisMoveMethod.OverscanRelativeUp;
                     default:
-                        return TwoAxisMoveMethod.Absolute;
+                        return TwoAxisMoveMethod.ta_Absolute;
                 }
             }
             set
             {
                 switch (value)
                 {
-                    case TwoAxisMoveMethod.Absolute:
+                    case TwoAxisMoveMethod.ta_Absolute:
                         this.motorSettingsProfile.MovingMethod = MoveMethod.Absolute;
                         break;
                     case TwoAxisMoveMethod.Align:
