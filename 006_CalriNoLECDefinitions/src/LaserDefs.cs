@@ -205,8 +205,6 @@ namespace CalriNo.LECDefinitions
         vpm_PolarWrapping,
         vpm_CylindricalProjection,
         // The job's names (ProjectionModel) and the model viewer's (the projection control's modes).
-        XY = vpm_ZProjection, DIRECT = vpm_ZProjection, YZ = vpm_PolarWrapping, POLAR = vpm_PolarWrapping,
-        Rotational = vpm_CylindricalProjection, CYLINDER = vpm_CylindricalProjection,
     };
 
     public enum VectorlistType

@@ -452,13 +452,13 @@ namespace CalriNo.MarkerLib.NET {
 				);
 
 			switch (pm.ProjectionMode) {
-				case LECDefinitions.VectorProjectionMode.DIRECT:
+				case LECDefinitions.VectorProjectionMode.vpm_ZProjection:
 					LPC.ProjectionMode = LaserProjectionControl.ProjectionModes.PMODE_DIRECT;
 					break;
-				case LECDefinitions.VectorProjectionMode.CYLINDER:
+				case LECDefinitions.VectorProjectionMode.vpm_CylindricalProjection:
 					LPC.ProjectionMode = LaserProjectionControl.ProjectionModes.PMODE_CYLINDER;
 					break;
-				case LECDefinitions.VectorProjectionMode.POLAR:
+				case LECDefinitions.VectorProjectionMode.vpm_PolarWrapping:
 				default:
 					LPC.ProjectionMode = LaserProjectionControl.ProjectionModes.PMODE_POLAR;
 					break;

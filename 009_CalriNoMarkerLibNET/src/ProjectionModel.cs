@@ -164,16 +164,16 @@ namespace CalriNo.MarkerLib.NET
                 switch (this.lpcProjectionMode)
                 {    
                     case LECDefinitions.LPCProjectionModes.XY:
-                        return LECDefinitions.VectorProjectionMode.XY;
+                        return LECDefinitions.VectorProjectionMode.vpm_ZProjection;
 
                     case LECDefinitions.LPCProjectionModes.YZ:
-                        return LECDefinitions.VectorProjectionMode.YZ;
+                        return LECDefinitions.VectorProjectionMode.vpm_PolarWrapping;
 
                     case LECDefinitions.LPCProjectionModes.Rotational:
-                        return LECDefinitions.VectorProjectionMode.Rotational;
+                        return LECDefinitions.VectorProjectionMode.vpm_CylindricalProjection;
 
                     default:
-                        return LECDefinitions.VectorProjectionMode.XY;
+                        return LECDefinitions.VectorProjectionMode.vpm_ZProjection;
                 
                 }
             }
@@ -184,15 +184,15 @@ namespace CalriNo.MarkerLib.NET
             {
                 switch(value)
                 {
-                    case LECDefinitions.VectorProjectionMode.XY:
+                    case LECDefinitions.VectorProjectionMode.vpm_ZProjection:
                         this.lpcProjectionMode = LECDefinitions.LPCProjectionModes.XY;
                         break;
 
-                    case LECDefinitions.VectorProjectionMode.YZ:
+                    case LECDefinitions.VectorProjectionMode.vpm_PolarWrapping:
                         this.lpcProjectionMode = LECDefinitions.LPCProjectionModes.YZ;
                         break;
 
-                    case LECDefinitions.VectorProjectionMode.Rotational:
+                    case LECDefinitions.VectorProjectionMode.vpm_CylindricalProjection:
                         this.lpcProjectionMode = LECDefinitions.LPCProjectionModes.Rotational;
                         break;
                 }
