@@ -259,7 +259,6 @@ namespace CalriNo.LECDefinitions
     public enum WobblePattern
     {
         wp_Disabled,
-        None = wp_Disabled,
         wp_Sine,
         wp_Circle,
         wp_Infinity,

@@ -1490,17 +1490,17 @@ namespace CalriNo.MarkerLib.NET
                 // Direction, second amplitude and frequency are shown for every pattern except
                 // None.
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WobbleDirection",
-                                                                    WobblePattern != WobblePattern.None, ref instanceProperties);
+                                                                    WobblePattern != WobblePattern.wp_Disabled, ref instanceProperties);
                 // The first amplitude is also hidden for TripleSineWidth, which uses only
                 // WobbleAmplitude2 of the two amplitudes.
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WobbleAmplitude",
-                                                                    WobblePattern != WobblePattern.None && WobblePattern != WobblePattern.TripleSineWidth, ref instanceProperties);
+                                                                    WobblePattern != WobblePattern.wp_Disabled && WobblePattern != WobblePattern.TripleSineWidth, ref instanceProperties);
 
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WobbleAmplitude2",
-                                                                    WobblePattern != WobblePattern.None, ref instanceProperties);
+                                                                    WobblePattern != WobblePattern.wp_Disabled, ref instanceProperties);
 
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WobbleFrequency",
-                                                                    WobblePattern != WobblePattern.None, ref instanceProperties);
+                                                                    WobblePattern != WobblePattern.wp_Disabled, ref instanceProperties);
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("TAxisPosition",
                                                                     focalLens, ref instanceProperties);
                 GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ThreeDAxisPosition",
