@@ -444,17 +444,17 @@ namespace Program.Tests
             {
                 app.NewJob();
                 LECBarcode barcode = (LECBarcode)AddBehindLicence(app.Job, NativeObjID.eoBarcode);
-                barcode.CodeType = BarcodeType.CODE39;
+                barcode.CodeType = BarcodeType.Code39;
                 app.Answering("OK", () => barcode.StringValue = "AB-12");
                 Assert.Empty(app.Dialogs);
                 app.Answering("OK", () => barcode.StringValue = "AB#12");
                 Assert.Equal("AB-12", barcode.StringValue);
                 Assert.StartsWith("String error", Assert.Single(app.Dialogs));
                 app.Answering("OK", () => barcode.CodeType = BarcodeType.CODE9OF5);
-                Assert.Equal(BarcodeType.CODE39, barcode.CodeType);
+                Assert.Equal(BarcodeType.Code39, barcode.CodeType);
 
                 // The text that message box shows names the character.
-                object[] args = { BarcodeType.CODE39, barcode.QRCodeEncodeModeType, barcode.Code39Encoding, barcode.Code128SubsetType, "AB#12", null };
+                object[] args = { BarcodeType.Code39, barcode.QRCodeEncodeModeType, barcode.Code39Encoding, barcode.Code128SubsetType, "AB#12", null };
                 Assert.Equal(LECResponse.LEC_BAD_CHARSET, Call(LECLibrary.Instance, "ValidateBarcodeString", args));
                 Assert.Contains(": #\r\n", (string)args[5]);
             }

@@ -4196,12 +4196,12 @@ namespace CalriNo.MarkerLib.NET
                 case LECResponse.LEC_BAD_MIN:
                     switch (type)
                     {
-                        case BarcodeType.CODE39:
-                        case BarcodeType.CODABAR:
-                        case BarcodeType.CODE93:
+                        case BarcodeType.Code39:
+                        case BarcodeType.Codabar:
+                        case BarcodeType.Code93:
                         case BarcodeType.CODE9OF5:
                             return LocStr.GetLocStr(4420) + "\r\n" + LocStr.GetLocStr(4421) + ": 1 - 100";
-                        case BarcodeType.CODE128:
+                        case BarcodeType.Code128:
                             return LocStr.GetLocStr(4420) + "\r\n" + LocStr.GetLocStr(4421) + ": " + LocStr.GetLocStr(4417);
                         case BarcodeType.RSS14LIMITED:
                             return LocStr.GetLocStr(4420) + "\r\n" + LocStr.GetLocStr(4421) + ": 7, 8, 12, 13";
@@ -4222,15 +4222,15 @@ namespace CalriNo.MarkerLib.NET
                 case LECResponse.LEC_BAD_CHARSET:
                     switch (type)
                     {
-                        case BarcodeType.CODE39:
+                        case BarcodeType.Code39:
                             return LocStr.GetLocStr(4414) + "\r\n" + LocStr.GetLocStr(3881) + ": " + illegalCharacter + "\r\n" + LocStr.GetLocStr(4415) + ": 1234567890ABCDEFGHIJKLMNOPQRSTUVWXYZ-.*$/+%";
-                        case BarcodeType.CODE93:
+                        case BarcodeType.Code93:
                             return LocStr.GetLocStr(4414) + "\r\n" + LocStr.GetLocStr(3881) + ": " + illegalCharacter + "\r\n" + LocStr.GetLocStr(4415) + ": ASCII 32 - ASCII 127";
-                        case BarcodeType.CODE128:
+                        case BarcodeType.Code128:
                             return LocStr.GetLocStr(4414) + "\r\n" + LocStr.GetLocStr(3881) + ": " + illegalCharacter + "\r\n" + LocStr.GetLocStr(4415) + ": " + LocStr.GetLocStr(4417);
                         case BarcodeType.CODE9OF5:
                             return LocStr.GetLocStr(4414) + "\r\n" + LocStr.GetLocStr(3881) + ": " + illegalCharacter + "\r\n" + LocStr.GetLocStr(4415) + ": 0123456789";
-                        case BarcodeType.CODABAR:
+                        case BarcodeType.Codabar:
                             return LocStr.GetLocStr(4414) + "\r\n" + LocStr.GetLocStr(3881) + ": " + illegalCharacter + "\r\n" + LocStr.GetLocStr(4415) + ": 0123456789-$:/.+ABDC\r\n" + LocStr.GetLocStr(4416);
                         case BarcodeType.RSS14LIMITED:
                             return LocStr.GetLocStr(4414) + "\r\n" + LocStr.GetLocStr(3881) + ": " + illegalCharacter + "\r\n" + LocStr.GetLocStr(4415) + ": 0123456789\r\n" + LocStr.GetLocStr(4423);

@@ -73,19 +73,15 @@ namespace CalriNo.LECDefinitions
         /// </summary>
         [System.ComponentModel.Description("Code 39, Extended Code 39, HIBC")]
         Code39 = 8,
-        CODE39 = Code39, CODE_39 = Code39,
 
         [System.ComponentModel.Description("Codabar")]
         Codabar = 9,
-        CODABAR = Codabar,
 
         [System.ComponentModel.Description("Code 93")]
         Code93 = 10,
-        CODE93 = Code93, CODE_93 = Code93,
 
         [System.ComponentModel.Description("Code 128, GS1-128")]
         Code128 = 11,
-        CODE128 = Code128, CODE_128 = Code128,
 
         [System.ComponentModel.Description("Interleaved 2 of 5 (ITF)")]
         Code25i = 12,
@@ -95,11 +91,9 @@ namespace CalriNo.LECDefinitions
 
         [System.ComponentModel.Description("Data Matrix")]
         DataMatrix = 16,
-        DATAMATRIX = DataMatrix,
 
         [System.ComponentModel.Description("QR code")]
         QRCode = 17,
-        QRCODE = QRCode,
         CODE11 = 18, CODE39EXT = 19, CODE9OF5 = 20, CodeAuto = 21, HDIN_128 = 22,
         ITF_14 = 24, ONEBARCODETYPE_CODE_GRID = 25, ONEBARCODETYPE_CODE_TEXT = 26, RSS14LIMITED = 27,
         TWOBARCODETYPE_BASE = 28,

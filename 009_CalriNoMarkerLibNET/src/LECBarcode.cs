@@ -577,23 +577,23 @@ namespace CalriNo.MarkerLib.NET
 			ACount++; //NarrowToWide
 			ACount++; //QuietZone
 			ACount++; //AddCheckCharacter
-			if(this.CodeType == BarcodeType.CODE_39)
+			if(this.CodeType == BarcodeType.Code39)
 			{ //Code39Encoding
 				ACount++;
 			}
-			if(this.CodeType == BarcodeType.CODE_128)
+			if(this.CodeType == BarcodeType.Code128)
 			{ //Code128Encoding
 				ACount++;
 				ACount++; //code128SubsetType
 			}
-			if(this.CodeType == BarcodeType.DATAMATRIX)
+			if(this.CodeType == BarcodeType.DataMatrix)
 			{ //4 DataMatrix properties
 				ACount++; //DMInterchangeType
 				ACount++; //DMDataFormatType
 				ACount++; //DMECCType
 				ACount++; //DMAspect
 			}
-			if(this.CodeType == BarcodeType.QRCODE)
+			if(this.CodeType == BarcodeType.QRCode)
 			{ //5 QRCode properties
 				ACount++; //QRCodeModelType
 				ACount++; //QRCodeEncodeModeType
@@ -771,19 +771,19 @@ namespace CalriNo.MarkerLib.NET
 			objutils.GetPropertyHeaders(ref byteArray, "", "QuietZone", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 			data = BitConverter.GetBytes(AddCheckCharacter);
 			objutils.GetPropertyHeaders(ref byteArray, "", "AddCheckCharacter", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
-			if(this.CodeType == BarcodeType.CODE_39)
+			if(this.CodeType == BarcodeType.Code39)
 			{ //Code39Encoding
 				data = BitConverter.GetBytes((int)Code39Encoding);
 				objutils.GetPropertyHeaders(ref byteArray, "", "Code39Encoding", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 			}
-			if(this.CodeType == BarcodeType.CODE_128)
+			if(this.CodeType == BarcodeType.Code128)
 			{ //Code128Encoding
 				data = BitConverter.GetBytes((int)Code128Encoding);
 				objutils.GetPropertyHeaders(ref byteArray, "", "Code128Encoding", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 				data = BitConverter.GetBytes((int)Code128SubsetType);
 				objutils.GetPropertyHeaders(ref byteArray, "", "Code128SubsetType", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 			}
-			if(this.CodeType == BarcodeType.DATAMATRIX)
+			if(this.CodeType == BarcodeType.DataMatrix)
 			{
 				data = BitConverter.GetBytes((int)DMInterchangeType);
 				objutils.GetPropertyHeaders(ref byteArray, "", "DMInterchangeType", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);				
@@ -794,7 +794,7 @@ namespace CalriNo.MarkerLib.NET
 				data = BitConverter.GetBytes((int)DMAspect);
 				objutils.GetPropertyHeaders(ref byteArray, "", "DMAspect", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 			}
-			if(this.CodeType == BarcodeType.QRCODE)
+			if(this.CodeType == BarcodeType.QRCode)
 			{ //5 QRCode properties
 				data = BitConverter.GetBytes((int)QRCodeModelType);
 				objutils.GetPropertyHeaders(ref byteArray, "", "QRCodeModelType", ref data, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
@@ -819,7 +819,7 @@ namespace CalriNo.MarkerLib.NET
 		{ //need to handle this here based on the code type since the user can change the type
 			switch(this.CodeType)
 			{
-				case BarcodeType.CODE_39:
+				case BarcodeType.Code39:
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthReduction", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyDisplayName("WidthReduction", LocStr.GetLocStr(710), ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NarrowToWide", true, ref base.instanceProperties);
@@ -841,7 +841,7 @@ namespace CalriNo.MarkerLib.NET
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMECCType", false, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeECCType", false, ref base.instanceProperties);
 					break;
-				case BarcodeType.CODE_93:
+				case BarcodeType.Code93:
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthReduction", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyDisplayName("WidthReduction", LocStr.GetLocStr(710), ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NarrowToWide", false, ref base.instanceProperties);
@@ -861,7 +861,7 @@ namespace CalriNo.MarkerLib.NET
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMECCType", false, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeECCType", false, ref base.instanceProperties);
 				break;
-				case BarcodeType.CODE_128:
+				case BarcodeType.Code128:
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthReduction", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyDisplayName("WidthReduction", LocStr.GetLocStr(710), ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NarrowToWide", false, ref base.instanceProperties);
@@ -943,7 +943,7 @@ namespace CalriNo.MarkerLib.NET
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMECCType", false, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeECCType", false, ref base.instanceProperties);
 				break;
-				case BarcodeType.DATAMATRIX:
+				case BarcodeType.DataMatrix:
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthReduction", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyDisplayName("WidthReduction", LocStr.GetLocStr(1796), ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NarrowToWide", false, ref base.instanceProperties);
@@ -965,7 +965,7 @@ namespace CalriNo.MarkerLib.NET
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DMECCType", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("QRCodeECCType", false, ref base.instanceProperties);
 				break;
-				case BarcodeType.QRCODE:
+				case BarcodeType.QRCode:
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("WidthReduction", true, ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyDisplayName("WidthReduction", LocStr.GetLocStr(1796), ref base.instanceProperties);
 					GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("NarrowToWide", false, ref base.instanceProperties);
@@ -1066,13 +1066,13 @@ namespace CalriNo.MarkerLib.NET
 			WLMatrix mat = new WLMatrix();
 			switch(CodeType)
 			{
-				case CalriNo.LECDefinitions.BarcodeType.CODE_39:
+				case CalriNo.LECDefinitions.BarcodeType.Code39:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
-				case CalriNo.LECDefinitions.BarcodeType.CODE_93:
+				case CalriNo.LECDefinitions.BarcodeType.Code93:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
-				case CalriNo.LECDefinitions.BarcodeType.CODE_128:
+				case CalriNo.LECDefinitions.BarcodeType.Code128:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
 				case CalriNo.LECDefinitions.BarcodeType.HDIN_128:
@@ -1084,10 +1084,10 @@ namespace CalriNo.MarkerLib.NET
 				case CalriNo.LECDefinitions.BarcodeType.ITF_14:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
-				case CalriNo.LECDefinitions.BarcodeType.DATAMATRIX:
+				case CalriNo.LECDefinitions.BarcodeType.DataMatrix:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
-				case CalriNo.LECDefinitions.BarcodeType.QRCODE:
+				case CalriNo.LECDefinitions.BarcodeType.QRCode:
 					mat.SetMatrix(8, 0, 0, 8, 0, 0);
 					break;
 				default://MW1
@@ -1101,7 +1101,7 @@ namespace CalriNo.MarkerLib.NET
 		/// New barcodes start as DATAMATRIX, so NumProperties and PropertiesToBytes include the
 		/// four DataMatrix records unless the type is changed.
 		/// </summary>
-		private BarcodeType codeType = BarcodeType.DATAMATRIX;
+		private BarcodeType codeType = BarcodeType.DataMatrix;
 		private Code39Type code39Encoding;
 		private Code128Type code128Encoding;
 		private Code128Subset code128SubsetType;

@@ -608,7 +608,7 @@ namespace CalriNo.MarkerLib.NET
 					if (baseObj is LECBarcode)
 					{
 						barcodeEditForm.EditingMode = BaseStringEditorForm.EditMode.Barcode;
-						barcodeEditForm.CodeType = LECDefinitions.BarcodeType.CODE128;
+						barcodeEditForm.CodeType = LECDefinitions.BarcodeType.Code128;
 					}
 					else
 					{
