@@ -1796,18 +1796,18 @@ namespace CalriNo.MarkerLibrary
             {
                 // NoSequence sends nothing. XThenY commands only X, and YThenX only Y. Only
                 // SimultaneousXY commands both axes, with X first.
-                case MotionSequence.NoSequence:
+                case MotionSequence.MotionDisabled:
                     return LECResponse.NoError;
 
-                case MotionSequence.XThenY:
+                case MotionSequence.XFirst:
                     return MoveAbsolute(this.XAxisAddressName, numXSteps, initialVelocity,
                         slewVelocity, accelRate, decelRate, motorSettlingDelay, waitForCompletion);
 
-                case MotionSequence.YThenX:
+                case MotionSequence.YFirst:
                     return MoveAbsolute(this.YAxisAddressName, numYSteps, initialVelocity,
                         slewVelocity, accelRate, decelRate, motorSettlingDelay, waitForCompletion);
 
-                case MotionSequence.SimultaneousXY:
+                case MotionSequence.Simultaneous:
                     rVal = GetStatus(ref xPosition, ref yPosition, ref xStatus,
                         ref yStatus, ref xIOState, ref yIOState);
                     if (rVal != LECResponse.NoError)
@@ -1845,18 +1845,18 @@ namespace CalriNo.MarkerLibrary
             LECResponse rVal;
             switch (moveSequence)
             {
-                case MotionSequence.NoSequence:
+                case MotionSequence.MotionDisabled:
                     return LECResponse.NoError;
 
-                case MotionSequence.XThenY:
+                case MotionSequence.XFirst:
                     return MoveRelative(this.XAxisAddressName, numXSteps, initialVelocity, slewVelocity,
                         accelRate, decelRate, motorSettlingDelay, waitForCompletion);
 
-                case MotionSequence.YThenX:
+                case MotionSequence.YFirst:
                     return MoveRelative(this.YAxisAddressName, numYSteps, initialVelocity, slewVelocity,
                         accelRate, decelRate, motorSettlingDelay, waitForCompletion);
 
-                case MotionSequence.SimultaneousXY:
+                case MotionSequence.Simultaneous:
                     rVal = MoveRelative(this.XAxisAddressName, numXSteps, initialVelocity, slewVelocity,
                         accelRate, decelRate, motorSettlingDelay, waitForCompletion);
                     if (rVal != LECResponse.NoError)
@@ -1896,7 +1896,7 @@ namespace CalriNo.MarkerLibrary
             // inverted slew.
             switch (moveSequence)
             {
-                case MotionSequence.SimultaneousXY:
+                case MotionSequence.Simultaneous:
                     switch (moveMethod)
                     {
                         case MoveMethod.ContinuousXMinusYMinus:
@@ -1940,7 +1940,7 @@ namespace CalriNo.MarkerLibrary
                     // to success with nothing sent.
                     break;
 
-                case MotionSequence.XThenY:
+                case MotionSequence.XFirst:
                     switch (moveMethod)
                     {
                         case MoveMethod.ContinuousXMinusYMinus:
@@ -1958,7 +1958,7 @@ namespace CalriNo.MarkerLibrary
                     }
                     break;
 
-                case MotionSequence.YThenX:
+                case MotionSequence.YFirst:
                     switch (moveMethod)
                     {
                         case MoveMethod.ContinuousXMinusYMinus:
@@ -1984,18 +1984,18 @@ namespace CalriNo.MarkerLibrary
             LECResponse rVal;
             switch (moveSequence)
             {
-                case MotionSequence.NoSequence:
+                case MotionSequence.MotionDisabled:
                     return LECResponse.NoError;
 
-                case MotionSequence.XThenY:
+                case MotionSequence.XFirst:
                     return MoveHome(this.XAxisAddressName, Axis.X);
 
-                case MotionSequence.YThenX:
+                case MotionSequence.YFirst:
                     return MoveHome(this.YAxisAddressName, Axis.Y);
 
                 // Homing starts X and then Y without waiting, so both axes home together. If X
                 // fails to start, Y is not started.
-                case MotionSequence.SimultaneousXY:
+                case MotionSequence.Simultaneous:
                     rVal = MoveHome(this.XAxisAddressName, Axis.X);
                     if (rVal != LECResponse.NoError)
                     {

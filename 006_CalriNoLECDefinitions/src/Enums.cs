@@ -555,9 +555,6 @@ namespace CalriNo.LECDefinitions
     {
         MotionDisabled = 0,
         XFirst = 1, YFirst, Simultaneous, StepAndRepeat, Rotation,
-        XAxis = XFirst,
-        YAxis = YFirst,
-        NoSequence = MotionDisabled, XThenY = XFirst, YThenX = YFirst, SimultaneousXY = Simultaneous,
     }
     
     public enum MotionSystemType { mt_Discrete, mt_VirtualCanvas, NO_MOTION_SYSTEM = 2, Polygon = 3, USE_DEFAULT_SYSTEM = 4, X4_SYSTEM = 5, _idle = 6, _optics = 7 }

@@ -364,8 +364,8 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         internal byte[] ToBytes()
         {
-            MotionSequence ms = MotionSequence.XAxis;
-            if (this.targetAxis == MotorAxes.Y) ms = MotionSequence.YAxis;
+            MotionSequence ms = MotionSequence.XFirst;
+            if (this.targetAxis == MotorAxes.Y) ms = MotionSequence.YFirst;
             MotionCommand mcmd = new MotionCommand(axisMoveMethod, ms, 
                  this.moveLinear, this.iVelocity, this.sVelocity,
                 this.accelRamp, this.decelRamp);
