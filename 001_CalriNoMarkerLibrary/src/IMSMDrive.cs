@@ -344,7 +344,7 @@ namespace CalriNo.MarkerLibrary
                 {
                     return rVal;
                 }
-                if (MotionType != MotorType.XY)
+                if (MotionType != MotorType.XYTable)
                 {
                     break;
                 }
@@ -365,7 +365,7 @@ namespace CalriNo.MarkerLibrary
                 {
                     // For stand alone LECs will start off with i == 0
                     // which will handle XAxis, skip YAxis for stand alone LECs
-                    if (MotionType != MotorType.XY)
+                    if (MotionType != MotorType.XYTable)
                     {
                         break;
                     }
@@ -728,7 +728,7 @@ namespace CalriNo.MarkerLibrary
         {
             // With both axes invalid on an XY machine, or X invalid on any machine, the drive is
             // left alone instead of being reset.
-            if ((MotionType == MotorType.XY) && XInitInvalid && YInitInvalid)
+            if ((MotionType == MotorType.XYTable) && XInitInvalid && YInitInvalid)
             {
                 // Doing nothing is okay because we're unloading and another IMSmDrive
                 // object instance should either no longer exist or be loading.
@@ -746,7 +746,7 @@ namespace CalriNo.MarkerLibrary
         //Disables the motors
         public override void Abort()
         {
-            if ((MotionType == MotorType.XY) && XInitInvalid && YInitInvalid)
+            if ((MotionType == MotorType.XYTable) && XInitInvalid && YInitInvalid)
             {
                 // Doing nothing is okay because we're unloading and another IMSmDrive
                 // object instance should either no longer exist or be loading.
@@ -762,7 +762,7 @@ namespace CalriNo.MarkerLibrary
             // the drive gets the escape reset.
             if (EnableSoftAbort)
             {
-                if (MotionType == MotorType.XY)
+                if (MotionType == MotorType.XYTable)
                 {
                     StopXYMove(this.HomeDecelerationSteps);
                 }
@@ -800,7 +800,7 @@ namespace CalriNo.MarkerLibrary
                     xMovingFlag = true;
                 }
 
-                if (MotionType == MotorType.XY)
+                if (MotionType == MotorType.XYTable)
                 {
                     rVal = COMWriteLineReadResult(LF + YAxisAddressName + " PR MV" + LF,
                         readTimeout, out movingFlag);
@@ -865,7 +865,7 @@ namespace CalriNo.MarkerLibrary
                     }
                 }
 
-                if (this.MotionType == MotorType.XY)
+                if (this.MotionType == MotorType.XYTable)
                 {
                     rVal = COMWriteLineReadResult(LF + YAxisAddressName + " PR ER" + LF,
                         readTimeout, out sExtendedError);
@@ -930,7 +930,7 @@ namespace CalriNo.MarkerLibrary
                     }
                 }
 
-                if (this.MotionType == MotorType.XY)
+                if (this.MotionType == MotorType.XYTable)
                 {
                     //Real Position
                     rVal = COMWriteLineReadResult(LF + YAxisAddressName + " PR P" + LF,
@@ -987,7 +987,7 @@ namespace CalriNo.MarkerLibrary
                     }
                 }
 
-                if (this.MotionType == MotorType.XY)
+                if (this.MotionType == MotorType.XYTable)
                 {
                     //IO Statuses
                     rVal = COMWriteLineReadResult(LF + YAxisAddressName + " PR IL" + LF,
@@ -1038,7 +1038,7 @@ namespace CalriNo.MarkerLibrary
                     xStatus |= 0x0001;
                 }
 
-                if (this.MotionType == MotorType.XY)
+                if (this.MotionType == MotorType.XYTable)
                 {
                     //Moving flag
                     rVal = COMWriteLineReadResult(LF + YAxisAddressName + " PR MV" + LF,
@@ -1108,7 +1108,7 @@ namespace CalriNo.MarkerLibrary
                         }
                     }
                 }
-                if (MotionType != MotorType.XY)
+                if (MotionType != MotorType.XYTable)
                 {
                     break;
                 }
@@ -1122,7 +1122,7 @@ namespace CalriNo.MarkerLibrary
         {
             // The flags report whether each axis finished InitializeHardware. A stand-alone
             // machine always reports Y as initialized.
-            if (MotionType == MotorType.XY)
+            if (MotionType == MotorType.XYTable)
             {
                 xFlag = !this.XInitInvalid;
                 yFlag = !this.YInitInvalid;
@@ -1263,7 +1263,7 @@ namespace CalriNo.MarkerLibrary
                 tmpNumYSteps = -numYSteps;
             }
 
-            if (MotionType == MotorType.XY)
+            if (MotionType == MotorType.XYTable)
             {
                 switch (moveMethod)
                 {
@@ -1368,7 +1368,7 @@ namespace CalriNo.MarkerLibrary
                     break;
             }
 
-            if (MotionType == MotorType.XY)
+            if (MotionType == MotorType.XYTable)
             {
                 switch (motorAxis)
                 {
@@ -2160,7 +2160,7 @@ namespace CalriNo.MarkerLibrary
                 // A Y lookup only counts on an XY machine. A stand-alone axis asking about Y is
                 // treated as not homed.
                 homedOnce = (currentAxis == MotorAxes.XAxis && xHomedOnce) ||
-                    (MotionType == MotorType.XY && currentAxis == MotorAxes.YAxis && yHomedOnce);
+                    (MotionType == MotorType.XYTable && currentAxis == MotorAxes.YAxis && yHomedOnce);
             }
 
             // Limits the current move is expected to run into

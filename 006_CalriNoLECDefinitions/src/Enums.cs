@@ -595,7 +595,6 @@ namespace CalriNo.LECDefinitions
         AIR = 3, MOTYPE_HWMOTNOTPHYS = 4, MOTYPE_X = 5, None = 6, PIEZZO = 7,
         WORM = 12,
         XAxis = 13,
-        XY = XYTable,
     }
     
     public enum MouseMode
