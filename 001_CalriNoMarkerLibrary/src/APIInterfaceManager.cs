@@ -779,7 +779,7 @@ namespace CalriNo.MarkerLibrary
             catch (Exception ex)
             {
                 String strLog = "APIInterfaceManager:GetTerminateState at position " + Convert.ToString(iStep) + ": ";
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, strLog + ex.Message);
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, strLog + ex.Message);
                 return null;
             }
         }
@@ -1488,7 +1488,7 @@ namespace CalriNo.MarkerLibrary
             catch (Exception ex)
             {
                 String strLog = "APIInterfaceManager:GetTerminateState at position " + Convert.ToString(iStep) + ": ";
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, strLog + ex.Message);
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, strLog + ex.Message);
                 return false;
             }
         }
@@ -1520,7 +1520,7 @@ namespace CalriNo.MarkerLibrary
             catch (Exception ex)
             {
                 String strLog = "APIInterfaceManager:GetSessionStatus at position " + Convert.ToString(iStep) + ": ";
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, strLog + ex.Message);
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, strLog + ex.Message);
                 return LECResponse.LEC_CONNECTION_ERROR;
             }
         }
@@ -1973,7 +1973,7 @@ namespace CalriNo.MarkerLibrary
             {
                 if (pstrPathFile.Length == 0)
                 {
-                    Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForLaserFile bad filename");
+                    Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForLaserFile bad filename");
                     return LECResponse.LEC_LENS_EMPTY_FILE;
                 }
 
@@ -2019,10 +2019,10 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception ex)
             {
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForLaserFile Exception " + ex.ToString());
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForLaserFile Exception " + ex.ToString());
                 return LECResponse.LEC_LENS_EMPTY_FILE;
             }
-            Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForLaserFile failed");
+            Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForLaserFile failed");
             return LECResponse.LEC_LENS_EMPTY_FILE;
         }
 
@@ -2128,7 +2128,7 @@ namespace CalriNo.MarkerLibrary
             {
                 if (pstrPathFile.Length == 0)
                 {
-                    Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForLensFile badfilename");
+                    Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForLensFile badfilename");
                     return LECResponse.LEC_LENS_EMPTY_FILE;
                 }
 
@@ -2151,12 +2151,12 @@ namespace CalriNo.MarkerLibrary
                 // note that we cannot test for the unqiue id because the lens data
                 // only does this for UCAL and UMIC files in SeltanorVer5
                 //
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForLensFile failed");
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForLensFile failed");
                 return LECResponse.LEC_LENS_EMPTY_FILE;
             }
             catch (Exception ex)
             {
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForLensFile Exception " + ex.ToString());
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForLensFile Exception " + ex.ToString());
                 return LECResponse.LEC_CONNECTION_ERROR;
             }
         }
@@ -2267,7 +2267,7 @@ namespace CalriNo.MarkerLibrary
                 if (pstrPathFile.Length == 0)
                 {
                     filesMatch = false;
-                    Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForCorrectionTableFile badfilename");
+                    Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForCorrectionTableFile badfilename");
                     return LECResponse.LEC_LENS_EMPTY_FILE;
                 }
 
@@ -2289,13 +2289,13 @@ namespace CalriNo.MarkerLibrary
                 // note that we cannot test for the unqiue id because the lens data
                 // only does this for UCAL and UMIC files in SeltanorVer5
                 //
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForCorrectionTableFile failed");
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForCorrectionTableFile failed");
                 return LECResponse.LEC_LENS_EMPTY_FILE;
             }
             catch (Exception ex)
             {
                 filesMatch = false;
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::SearchForCorrectionTableFile Exception " + ex.ToString());
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::SearchForCorrectionTableFile Exception " + ex.ToString());
                 return LECResponse.LEC_LENS_EMPTY_FILE;
             }
         }
@@ -2389,10 +2389,10 @@ namespace CalriNo.MarkerLibrary
         //
         public void SetTerminateState(int piLanIndex, bool AState)
         {
-            Logging.Instance.Log(LoggingFlag.LOG_GENERAL, "APIInterfaceManager::SetTerminateState - Start - " + AState.ToString());
+            Logging.Instance.Log(LoggingFlag.Normal, "APIInterfaceManager::SetTerminateState - Start - " + AState.ToString());
             if (LECNodeCount == 0 || piLanIndex >= LECNodeCount || piLanIndex == -1)
             {
-                Logging.Instance.Log(LoggingFlag.LOG_GENERAL, "APIInterfaceManager::SetTerminateState - No device");
+                Logging.Instance.Log(LoggingFlag.Normal, "APIInterfaceManager::SetTerminateState - No device");
                 return; // anticipated case of user/test harness using API without LAN connection
             }
 
@@ -2425,10 +2425,10 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager.SetTerminateState - EXCEPTION - " + e.ToString());
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager.SetTerminateState - EXCEPTION - " + e.ToString());
                 return;
             }
-            Logging.Instance.Log(LoggingFlag.LOG_GENERAL, "APIInterfaceManager::SetTerminateState - Complete");
+            Logging.Instance.Log(LoggingFlag.Normal, "APIInterfaceManager::SetTerminateState - Complete");
         }
         #endregion
 
@@ -2728,7 +2728,7 @@ namespace CalriNo.MarkerLibrary
             }
             if (!File.Exists(fileToCopy))
             {
-                Logging.Instance.Log(LoggingFlag.EXCEPTION_MSG, "APIInterfaceManager::CopyFileToNode not found" + fileToCopy);
+                Logging.Instance.Log(LoggingFlag.EXCEPTION, "APIInterfaceManager::CopyFileToNode not found" + fileToCopy);
                 return LECResponse.LEC_LENS_EMPTY_FILE;
             }
 

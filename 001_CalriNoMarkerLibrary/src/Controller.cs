@@ -443,7 +443,7 @@ namespace CalriNo.MarkerLibrary
             if (!File.Exists(fileName))
             {
                 // A missing file is reported as FILE_OPEN and leaves every setting unchanged.
-                Logging.Instance.Log(LoggingFlag.WRN_FLAG, "Controller::FromXML " + fileName + "missing");
+                Logging.Instance.Log(LoggingFlag.Misc, "Controller::FromXML " + fileName + "missing");
                 return LECResponse.FILE_OPEN;
             }
 
@@ -453,7 +453,7 @@ namespace CalriNo.MarkerLibrary
             // make sure the file was opened successfully
             if (theFile == null)
             {
-                Logging.Instance.Log(LoggingFlag.WRN_FLAG, "Controller::FromXML " + fileName + "streamreader");
+                Logging.Instance.Log(LoggingFlag.Misc, "Controller::FromXML " + fileName + "streamreader");
                 return LECResponse.FILE_OPEN;
             }
 

@@ -91,14 +91,14 @@ namespace CalriNo.MarkerLibrary
 			if (this.tcpAliveStream != null)
 			{
 				this.tcpAliveStream.Close();
-				Logging.Instance.Log(LoggingFlag.ForConnection, "LECAliveThread::Dispose - AliveStreamClose");
+				Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECAliveThread::Dispose - AliveStreamClose");
 				this.tcpAliveStream = null;
 			}
 
 			if (this.tcpAliveChannel != null)
 			{
 				this.tcpAliveChannel.Close();
-				Logging.Instance.Log(LoggingFlag.ForConnection, "LECAliveThread::Dispose - AliveChannelClose");
+				Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECAliveThread::Dispose - AliveChannelClose");
 				this.tcpAliveChannel = null;
 			}
 		}
@@ -124,20 +124,20 @@ namespace CalriNo.MarkerLibrary
 				LingerOption lo = new LingerOption(false, 1);
 				this.tcpAliveChannel.LingerState = lo;
 
-				Logging.Instance.Log(LoggingFlag.ForConnection, "LECAliveThread::InitializeWorkThread - AliveChannelConnect");
+				Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECAliveThread::InitializeWorkThread - AliveChannelConnect");
 
 				this.aliveData = new AtAlive();
 				this.transmitData = new TransmitPacket();
 
 				this.tcpAliveStream = this.tcpAliveChannel.GetStream();
-				Logging.Instance.Log(LoggingFlag.ForConnection, "LECAliveThread::InitializeWorkThread - AliveStreamGet");
+				Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECAliveThread::InitializeWorkThread - AliveStreamGet");
 
 				// Subscribers are told the connection is up only after the stream is obtained.
 				h(this.remoteIPAddress, true);
 			}
 			catch (Exception e)
 			{
-				Logging.Instance.Log(LoggingFlag.ForError, "LECAliveThread::InitializeWorkThread - EXCEPTION - " + e.Message);
+				Logging.Instance.Log(LoggingFlag.lf_Always, "LECAliveThread::InitializeWorkThread - EXCEPTION - " + e.Message);
 				// Releases any partly opened socket, so a failed start leaves nothing open.
 				this.Dispose();
 				return false;
@@ -159,7 +159,7 @@ namespace CalriNo.MarkerLibrary
 
 				if (this.tcpAliveStream == null)
 				{
-					Logging.Instance.Log(LoggingFlag.ForError, "LECAliveThread:ExecuteWorkThread - tcpAliveStream == null");
+					Logging.Instance.Log(LoggingFlag.lf_Always, "LECAliveThread:ExecuteWorkThread - tcpAliveStream == null");
 					return false;
 				}
 
@@ -207,13 +207,13 @@ namespace CalriNo.MarkerLibrary
 				}
 				else
 				{
-					Logging.Instance.Log(LoggingFlag.ForError, "LECAliveThread:ExecuteWorkThread - tcpAliveStream.CanWrite == false");
+					Logging.Instance.Log(LoggingFlag.lf_Always, "LECAliveThread:ExecuteWorkThread - tcpAliveStream.CanWrite == false");
 					return false;
 				}
 
 				if (this.tcpAliveStream.CanRead == false)
 				{
-					Logging.Instance.Log(LoggingFlag.ForError, "LECAliveThread:ExecuteWorkThread - tcpAliveStream.CanRead == false");
+					Logging.Instance.Log(LoggingFlag.lf_Always, "LECAliveThread:ExecuteWorkThread - tcpAliveStream.CanRead == false");
 					return false;
 				}
 
@@ -235,7 +235,7 @@ namespace CalriNo.MarkerLibrary
 					// Returning false ends the work loop, which leads to the disconnect notice.
 					if (canceledTimeTick >= this.HeartbeatTimeout)
 					{
-						Logging.Instance.Log(LoggingFlag.ForError, "LECAliveThread:ExecuteWorkThread - tcpAliveStream TIMEOUT!");
+						Logging.Instance.Log(LoggingFlag.lf_Always, "LECAliveThread:ExecuteWorkThread - tcpAliveStream TIMEOUT!");
 						return false;
 					}
 
@@ -252,7 +252,7 @@ namespace CalriNo.MarkerLibrary
 			catch (Exception e)
 			{
 				String strMsg = "LECAliveThread:ExecuteWorkThread- EXCEPTION - : ";
-				Logging.Instance.Log(LoggingFlag.ForError, strMsg + e.Message);
+				Logging.Instance.Log(LoggingFlag.lf_Always, strMsg + e.Message);
 				return false;
 			}
 		}

@@ -375,7 +375,7 @@ namespace CalriNo.MarkerLibrary
         /// </summary>
         private LECResponse SendJobData()
         {
-            Logging.Instance.Log (LoggingFlag.LOGGING_DEBUG_DETAIL3, "LECNode::SendJobData - Start");
+            Logging.Instance.Log (LoggingFlag.LogFlag_Detail, "LECNode::SendJobData - Start");
             int j = 0;
             LECResponse res;
             try
@@ -384,12 +384,12 @@ namespace CalriNo.MarkerLibrary
                 // cycle through each cached command buffer and send it to the board
                 foreach (byte[] arCmdsBuffer in m_lstJobCache)
                 {
-                    Logging.Instance.Log (LoggingFlag.LOGGING_DEBUG_DETAIL3,
+                    Logging.Instance.Log (LoggingFlag.LogFlag_Detail,
                         "LECNode::SendJobData bytes to stream: " + arCmdsBuffer.Length);
                     res = MarkSession.sendStreamData(arCmdsBuffer);
                     if (res != LECResponse.WL_NO_ERROR)
                     {
-                        Logging.Instance.Log (LoggingFlag.LOGGING_DEBUG_DETAIL3,
+                        Logging.Instance.Log (LoggingFlag.LogFlag_Detail,
                             "LECNode::SendJobData - Break with code: " + res);
                         break;  // error
                     }
@@ -404,14 +404,14 @@ namespace CalriNo.MarkerLibrary
             
                 j = 2;
                 m_lstJobCache.Clear();
-                Logging.Instance.Log (LoggingFlag.LOGGING_DEBUG_DETAIL3,
+                Logging.Instance.Log (LoggingFlag.LogFlag_Detail,
                     "LECNode::SendJobData - Complete with code: " + res);
                 return res;
             }
             catch(System.Exception e)
             {
             string strException = "LECNode:SendJobData at position " + Convert.ToString(j) + ": ";
-                Logging.Instance.Log(LoggingFlag.LOGGING_ERROR, strException + e.Message);
+                Logging.Instance.Log(LoggingFlag.lf_Always, strException + e.Message);
             return LECResponse.WL_SERVER_INTERNAL_ERROR;
             }
         }
@@ -556,7 +556,7 @@ namespace CalriNo.MarkerLibrary
             catch(System.Exception e)
             {
                 string strException = "LECNode:AddObjToJobCache at position " + Convert.ToString(i) + ": ";
-                Logging.Instance.Log(LoggingFlag.LOGGING_ERROR, strException + e.Message);
+                Logging.Instance.Log(LoggingFlag.lf_Always, strException + e.Message);
                 return LECResponse.WL_SERVER_INTERNAL_ERROR;
             }
         }
@@ -584,14 +584,14 @@ namespace CalriNo.MarkerLibrary
         /// </summary>
         public bool TerminateJob()
         {
-            Logging.Instance.Log (LoggingFlag.LOGGING_DEBUG_DETAIL3, "LECNode::TerminateJob - Start");
+            Logging.Instance.Log (LoggingFlag.LogFlag_Detail, "LECNode::TerminateJob - Start");
             JobStarted = false;
 
             AtAbort abt = new AtAbort();
             abt.Reason = AbortReason.USER_ABORT;
 
             MarkSession.sendPriorityData(abt);
-            Logging.Instance.Log (LoggingFlag.LOGGING_DEBUG_DETAIL3, "LECNode::TerminateJob - Complete");
+            Logging.Instance.Log (LoggingFlag.LogFlag_Detail, "LECNode::TerminateJob - Complete");
             return true;
         }
 

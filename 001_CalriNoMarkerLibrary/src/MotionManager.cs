@@ -171,7 +171,7 @@ namespace CalriNo.MarkerLibrary
             // unchanged.
             if (!File.Exists(fileName))
             {
-                Logging.Instance.Log(LoggingFlag.LOGGING_3, "Motion Manager::FromXML " + fileName + "missing");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Detail, "Motion Manager::FromXML " + fileName + "missing");
                 return LECResponse.MOTIONDATA_FILE_MISSING;
             }
             // From here the old axes are dropped. A later wrong-type or bad-controller return
@@ -180,7 +180,7 @@ namespace CalriNo.MarkerLibrary
             StreamReader reader = new StreamReader(fileName);
             if (reader == null)
             {
-                Logging.Instance.Log(LoggingFlag.LOGGING_3, "Motion Manager::FromXML " + fileName + "filestream");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Detail, "Motion Manager::FromXML " + fileName + "filestream");
                 return LECResponse.MOTIONDATA_FILE_MISSING;
             }
             // The reader starts positioned before the first node. The loop's first pass sees no

@@ -149,25 +149,25 @@ namespace CalriNo.MarkerLibrary
             if (tcpDataStream != null)
             {
                 tcpDataStream.Close();
-                Logging.Instance.Log(LoggingFlag.ALL, "LECSession::Dispose - DataStreamClose");
+                Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::Dispose - DataStreamClose");
                 this.tcpDataStream = null;
             }
             if (tcpDataChannel != null)
             {
                 tcpDataChannel.Close();
-                Logging.Instance.Log(LoggingFlag.ALL, "LECSession::Dispose - DataChannelClose");
+                Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::Dispose - DataChannelClose");
                 this.tcpDataChannel = null;
             }
             if (tcpPriorityStream != null)
             {
                 tcpPriorityStream.Close();
-                Logging.Instance.Log(LoggingFlag.ALL, "LECSession::Dispose - PriorityStreamClose");
+                Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::Dispose - PriorityStreamClose");
                 this.tcpPriorityStream = null;
             }
             if (tcpPriorityChannel != null)
             {
                 tcpPriorityChannel.Close();
-                Logging.Instance.Log(LoggingFlag.ALL, "LECSession::Dispose - PriorityChannelClose");
+                Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::Dispose - PriorityChannelClose");
                 this.tcpPriorityChannel = null;
             }
             if (m_oEventThread != null)
@@ -563,7 +563,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::LoginSession - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::LoginSession - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -581,7 +581,7 @@ namespace CalriNo.MarkerLibrary
                 }
 
                 WaitingFor9001FromDevice = false;
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::InternalLoginSession - WaitingFor9001FromDevice set to false");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::InternalLoginSession - WaitingFor9001FromDevice set to false");
 
                 // An empty remoteAddress or a port of 0 falls back to the stored properties. A
                 // null remoteAddress throws and ends up as INTERNAL_ERROR.
@@ -645,7 +645,7 @@ namespace CalriNo.MarkerLibrary
 
                 if ((cIP.Length == 0) || (cPort == 0))
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession.InternalLoginSession() Incomplete BCast");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession.InternalLoginSession() Incomplete BCast");
                     return LECResponse.INVALID_PARAMETERS;
                 }
 
@@ -673,11 +673,11 @@ namespace CalriNo.MarkerLibrary
                         LingerOption opt = new System.Net.Sockets.LingerOption(false, 1);
                         tcpPriorityChannel.LingerState = opt;
 
-                        Logging.Instance.Log(LoggingFlag.ALL, "LECSession::InternalLoginSession - PriorityChannelConnect");
+                        Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::InternalLoginSession - PriorityChannelConnect");
                     }
                     catch (Exception e)
                     {
-                        Logging.Instance.Log(LoggingFlag.LOG, "LECSession::InternalLoginSession1 - EXCEPTION - " + e.Message);
+                        Logging.Instance.Log(LoggingFlag.Normal, "LECSession::InternalLoginSession1 - EXCEPTION - " + e.Message);
                         this.Dispose();
                         return LECResponse.CONNECTION_FAILED;
                     }
@@ -688,11 +688,11 @@ namespace CalriNo.MarkerLibrary
                     try
                     {
                         tcpPriorityStream = tcpPriorityChannel.GetStream();
-                        Logging.Instance.Log(LoggingFlag.ALL, "LECSession::InternalLoginSession - PriorityStreamGet");
+                        Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::InternalLoginSession - PriorityStreamGet");
                     }
                     catch (Exception e)
                     {
-                        Logging.Instance.Log(LoggingFlag.LOG, "LECSession::InternalLoginSession2 - EXCEPTION - " + e.Message);
+                        Logging.Instance.Log(LoggingFlag.Normal, "LECSession::InternalLoginSession2 - EXCEPTION - " + e.Message);
                         this.Dispose();
                         return LECResponse.CONNECTION_FAILED;
                     }
@@ -725,11 +725,11 @@ namespace CalriNo.MarkerLibrary
                         LingerOption opt = new System.Net.Sockets.LingerOption(false, 1);
                         tcpDataChannel.LingerState = opt;
 
-                        Logging.Instance.Log(LoggingFlag.ALL, "LECSession::InternalLoginSession - DataChannelConnect");
+                        Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::InternalLoginSession - DataChannelConnect");
                     }
                     catch (Exception e)
                     {
-                        Logging.Instance.Log(LoggingFlag.LOG, "LECSession::InternalLoginSession3 - EXCEPTION - " + e.Message);
+                        Logging.Instance.Log(LoggingFlag.Normal, "LECSession::InternalLoginSession3 - EXCEPTION - " + e.Message);
                         logoutSession(puiTimeout);
                         this.Dispose();
                         return LECResponse.CONNECTION_FAILED;
@@ -741,11 +741,11 @@ namespace CalriNo.MarkerLibrary
                     try
                     {
                         tcpDataStream = tcpDataChannel.GetStream();
-                        Logging.Instance.Log(LoggingFlag.ALL, "LECSession::InternalLoginSession - DataStreamGet");
+                        Logging.Instance.Log(LoggingFlag.lf_Always, "LECSession::InternalLoginSession - DataStreamGet");
                     }
                     catch (Exception e)
                     {
-                        Logging.Instance.Log(LoggingFlag.LOG, "LECSession::InternalLoginSession4 - EXCEPTION - " + e.Message);
+                        Logging.Instance.Log(LoggingFlag.Normal, "LECSession::InternalLoginSession4 - EXCEPTION - " + e.Message);
                         logoutSession(puiTimeout);
                         this.Dispose();
                         return LECResponse.CONNECTION_FAILED;
@@ -763,7 +763,7 @@ namespace CalriNo.MarkerLibrary
                         m_oEventThread = null;
                         logoutSession(puiTimeout);
                         this.Dispose();
-                        Logging.Instance.Log(LoggingFlag.LOG, "LECSession::EventThread Start Failed");
+                        Logging.Instance.Log(LoggingFlag.Normal, "LECSession::EventThread Start Failed");
                         return LECResponse.INTERNAL_ERROR;
                     }
                 }
@@ -799,7 +799,7 @@ namespace CalriNo.MarkerLibrary
                             m_oAliveThread = null;
                             logoutSession(puiTimeout);
                             this.Dispose();
-                            Logging.Instance.Log(LoggingFlag.LOG, "LECSession Alive Thread Start failed");
+                            Logging.Instance.Log(LoggingFlag.Normal, "LECSession Alive Thread Start failed");
                             return LECResponse.INTERNAL_ERROR;
                         }
                     }
@@ -812,7 +812,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::InternalLoginSession7 - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::InternalLoginSession7 - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -830,7 +830,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::logoutSession - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::logoutSession - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -846,7 +846,7 @@ namespace CalriNo.MarkerLibrary
                 }
 
                 WaitingFor9001FromDevice = false;
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalLogoutSession - WaitingFor9001FromDevice set to false");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalLogoutSession - WaitingFor9001FromDevice set to false");
 
                 // A LOGOUT abort is sent on the priority channel, when it is open, before the
                 // sockets are closed.
@@ -867,7 +867,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::internalLogoutSession - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::internalLogoutSession - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -981,7 +981,7 @@ namespace CalriNo.MarkerLibrary
                 StreamWriter oFile = File.CreateText(fullLocalPath);
                 if (oFile == null)
                 {
-                    Logging.Instance.Log(LoggingFlag.LOG, "LECSession::internalSendFixedData create localfile failed" + fullLocalPath);
+                    Logging.Instance.Log(LoggingFlag.Normal, "LECSession::internalSendFixedData create localfile failed" + fullLocalPath);
                     return LECResponse.ERROR_CREATING_FILE;
                 }
                 oFile.Write(pstrData);
@@ -1007,7 +1007,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::internalSendFixedData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::internalSendFixedData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1023,7 +1023,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::saveJobData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::saveJobData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1105,7 +1105,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::internalSendBinaryData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::internalSendBinaryData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1169,7 +1169,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::requestFileNameList - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::requestFileNameList - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1234,7 +1234,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::requestFileCount - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::requestFileCount - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1309,7 +1309,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::requestFileItemByIndex - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::requestFileItemByIndex - EXCEPTION - " + e.Message);
                 return null;
             }
         }
@@ -1332,7 +1332,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::manageFileData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::manageFileData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1357,7 +1357,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::internalManageFileData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::internalManageFileData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1478,7 +1478,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::requestFixedData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::requestFixedData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1498,7 +1498,7 @@ namespace CalriNo.MarkerLibrary
         {
             if (WaitingFor9001FromDevice)
             {
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendStreamData - WaitingFor9001FromDevice");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendStreamData - WaitingFor9001FromDevice");
                 return LECResponse.CONTROLLER_BUSY;
             }
 
@@ -1523,7 +1523,7 @@ namespace CalriNo.MarkerLibrary
         {
             if (WaitingFor9001FromDevice)
             {
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendStreamData - WaitingFor9001FromDevice");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendStreamData - WaitingFor9001FromDevice");
                 return LECResponse.CONTROLLER_BUSY;
             }
 
@@ -1543,7 +1543,7 @@ namespace CalriNo.MarkerLibrary
         {
             if (WaitingFor9001FromDevice)
             {
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendStreamData - WaitingFor9001FromDevice");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendStreamData - WaitingFor9001FromDevice");
                 return LECResponse.CONTROLLER_BUSY;
             }
             return sendStreamData(pbyteData, this.StreamDataTimeout);
@@ -1563,7 +1563,7 @@ namespace CalriNo.MarkerLibrary
             {
                 if (WaitingFor9001FromDevice)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendStreamData - WaitingFor9001FromDevice");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendStreamData - WaitingFor9001FromDevice");
                     return LECResponse.CONTROLLER_BUSY;
                 }
 
@@ -1641,7 +1641,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::sendStreamData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::sendStreamData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -1657,7 +1657,7 @@ namespace CalriNo.MarkerLibrary
         {
             if (WaitingFor9001FromDevice)
             {
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendStreamData - WaitingFor9001FromDevice");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendStreamData - WaitingFor9001FromDevice");
                 return LECResponse.CONTROLLER_BUSY;
             }
 
@@ -1708,7 +1708,7 @@ namespace CalriNo.MarkerLibrary
                 // here, never incremented.
                 if (SendStreamRefCount > 5)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendStreamData - StreamBufferFull");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendStreamData - StreamBufferFull");
                     return LECResponse.STREAM_BUFFER_FULL;
                 }
                 threadCnt++;
@@ -1719,7 +1719,7 @@ namespace CalriNo.MarkerLibrary
             {
                 string strException = "LECSession:sendStreamData - EXCEPTION - ";
 
-                Logging.Instance.Log(LoggingFlag.LOG, strException + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, strException + e.Message);
             }
             return LECResponse.INTERNAL_ERROR;
         }
@@ -1746,7 +1746,7 @@ namespace CalriNo.MarkerLibrary
                     // Only a RECONFIGURE abort starts the wait for the device's response. Every
                     // other priority payload below clears that wait instead.
                     WaitingFor9001FromDevice = true;
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
                 }
                 return internalSendPriorityData(pstrAtData, TransmitTimeout);
             }
@@ -1759,15 +1759,15 @@ namespace CalriNo.MarkerLibrary
         /// <returns>LECResponse value</returns>
         public LECResponse sendPriorityData(AtAbort poData)
         {
-            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - Start");
+            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - Start");
             byte[] pstrData = poData.ToBytes();
             if (poData.Reason == AbortReason.RECONFIGURE)
             {
                 WaitingFor9001FromDevice = true;
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
             }
             LECResponse retVal = internalSendPriorityData(pstrData, TransmitTimeout);
-            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - Complete");
+            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - Complete");
             return retVal;
         }
 
@@ -1823,7 +1823,7 @@ namespace CalriNo.MarkerLibrary
                             if (oAbort.Reason == AbortReason.RECONFIGURE)
                             {
                                 WaitingFor9001FromDevice = true;
-                                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
+                                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
                             }
                         }
                         break;
@@ -1837,7 +1837,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oSuspend.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
                         }
                         break;
                     case PayloadType.RESUME:            // 1117
@@ -1850,7 +1850,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oResume.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
                         }
                         break;
                     case PayloadType.REQUEST_REGISTER:  // 1118
@@ -1863,7 +1863,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oRegisters.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
                         }
                         break;
                     case PayloadType.INTERLOCKS:        // 1119
@@ -1876,7 +1876,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oInterlocks.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
                         }
                         break;
                     case PayloadType.OFFSETS:           // 1120
@@ -1889,7 +1889,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oOffsets.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
                         }
                         break;
                     case PayloadType.TRANSFORMS:        // 1121
@@ -1902,7 +1902,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oTransform.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
                         }
                         break;
                     case PayloadType.RESTART:           // 1122
@@ -1915,7 +1915,7 @@ namespace CalriNo.MarkerLibrary
                             }
                             pstrAtData = oReset.ToBytes();
                             WaitingFor9001FromDevice = false;
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to false");
 
                             // A restart reports the device as disconnected to subscribers before
                             // the restart command is sent.
@@ -1933,7 +1933,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::sendPriorityData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::sendPriorityData - EXCEPTION - " + e.Message);
                 retVal = LECResponse.INTERNAL_ERROR;
             }
             return retVal;
@@ -1951,7 +1951,7 @@ namespace CalriNo.MarkerLibrary
             if (poData.Reason == AbortReason.RECONFIGURE)
             {
                 WaitingFor9001FromDevice = true;
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendPriorityData - WaitingFor9001FromDevice set to true");
             }
             return internalSendPriorityData(pstrData, puiTimeout);
         }
@@ -1966,24 +1966,24 @@ namespace CalriNo.MarkerLibrary
         {
             try
             {
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - Start");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - Start");
                 // Empty payloads count as success without touching the socket.
                 if ((pbyteData == null) || (pbyteData.Length == 0))
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - No data");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - No data");
                     return LECResponse.OK;
                 }
 
                 ActionData oAct = new ActionData();
                 oAct.ActionContent = pbyteData;
 
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - sendData");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - sendData");
                 LECResponse uiResult = sendData(this.tcpPriorityChannel, this.tcpPriorityStream, (uint)AtType.ACTION_DATA, oAct.ToBytes(), puiTimeout);
                 // An IO error on the priority channel stops the keep-alive thread and drops it. It
                 // is not restarted by this class until the next login creates a new one.
                 if (uiResult == LECResponse.COMMAND_IO_ERROR)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - SocketException");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - SocketException");
                     if (m_oAliveThread != null)
                     {
                         m_oAliveThread.StopThread();
@@ -1992,12 +1992,12 @@ namespace CalriNo.MarkerLibrary
                 }
                 if (uiResult == LECResponse.NOT_AVAILABLE)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - NotAvailable");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - NotAvailable");
                     // Reconnects to port + 1, the same offset that login uses for the priority
                     // channel, then retries the send once.
                     if (TryConnect(ref this.tcpPriorityChannel, ref this.tcpPriorityStream, this.LocalIPAddress, this.RemoteIPAddress, this.RemoteIPPort + 1))
                     {
-                        Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - sendData retry");
+                        Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - sendData retry");
                         uiResult = sendData(this.tcpPriorityChannel, this.tcpPriorityStream, (uint)AtType.ACTION_DATA, oAct.ToBytes(), puiTimeout);
                     }
                 }
@@ -2006,9 +2006,9 @@ namespace CalriNo.MarkerLibrary
                 // the socket.
                 if ((uiResult == LECResponse.OK) && WaitingFor9001FromDevice)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - Waiting for ACK");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - Waiting for ACK");
                     uiResult = receiveAck(this.tcpPriorityChannel, this.tcpPriorityStream, puiTimeout);
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - ACK received");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - ACK received");
                 }
                 // On a reconfigure abort the same action bytes are sent a second time on the data
                 // channel, after the priority channel has been acknowledged. The retry happens
@@ -2016,14 +2016,14 @@ namespace CalriNo.MarkerLibrary
                 // is resent. The result of this send does not change uiResult.
                 if ((uiResult == LECResponse.OK) && WaitingFor9001FromDevice)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - Send EndOfData marker");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - Send EndOfData marker");
                     LECResponse uiEndOfDataResult = sendData(this.tcpDataChannel, this.tcpDataStream, (uint)AtType.ACTION_DATA, oAct.ToBytes(), puiTimeout);
                     if ((uiEndOfDataResult == LECResponse.COMMAND_IO_ERROR) || (uiEndOfDataResult == LECResponse.NOT_AVAILABLE))
                     {
-                        Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - SocketException/NotAvailable");
+                        Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - SocketException/NotAvailable");
                         if (TryConnect(ref this.tcpDataChannel, ref this.tcpDataStream, this.LocalIPAddress, this.RemoteIPAddress, this.RemoteIPPort) && (uiEndOfDataResult == LECResponse.NOT_AVAILABLE))
                         {
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::internalSendPriorityData - Send EndOfData marker retry");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::internalSendPriorityData - Send EndOfData marker retry");
                             uiEndOfDataResult = sendData(this.tcpDataChannel, this.tcpDataStream, (uint)AtType.ACTION_DATA, oAct.ToBytes(), puiTimeout);
                         }
                     }
@@ -2049,7 +2049,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::internalSendPriorityData - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::internalSendPriorityData - EXCEPTION - " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
         }
@@ -2067,14 +2067,14 @@ namespace CalriNo.MarkerLibrary
         {
             try
             {
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Start");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Start");
 
                 // This variable is not read by the send logic.
                 int threadCnt = m_threadCnt - 1;    // used for debugging small num of threads
 
                 if ((pbytePacketData == null) || (pbytePacketData.Length == 0))
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - No data to send");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - No data to send");
                     return LECResponse.OK;
                 }
 
@@ -2082,13 +2082,13 @@ namespace CalriNo.MarkerLibrary
                 // instances share it. Priority writes never take it.
                 if (poNet == this.tcpDataStream)
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Waiting for MUTEX");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Waiting for MUTEX");
                     // The wait gives up after 10 s but its result is ignored, so the write goes
                     // ahead without the mutex. The release calls below then run on a mutex this
                     // thread may not own, which throws; the outer catch would run its own release
                     // again.
                     dataChannelMutex.WaitOne(10000);
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Got MUTEX");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Got MUTEX");
                 }
 
                 TransmitPacket transmitPacket = new TransmitPacket();
@@ -2139,11 +2139,11 @@ namespace CalriNo.MarkerLibrary
                             }
                             else
                             {
-                                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData1 - poNet.CanWrite == false");
+                                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData1 - poNet.CanWrite == false");
                                 if (poNet == this.tcpDataStream)
                                 {
                                     dataChannelMutex.ReleaseMutex();
-                                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Released MUTEX");
+                                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Released MUTEX");
                                 }
                                 return LECResponse.NOT_AVAILABLE;
                             }
@@ -2156,22 +2156,22 @@ namespace CalriNo.MarkerLibrary
                     {
                         string strDebug = ex.Message + threadCnt.ToString();
 
-                        Logging.Instance.Log(LoggingFlag.LOG, "LECSession::sendData - EXCEPTION - " + ex.Message);
+                        Logging.Instance.Log(LoggingFlag.Normal, "LECSession::sendData - EXCEPTION - " + ex.Message);
                         if (poNet == this.tcpDataStream)
                         {
                             dataChannelMutex.ReleaseMutex();
-                            Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Released MUTEX");
+                            Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Released MUTEX");
                         }
                         return LECResponse.COMMAND_IO_ERROR;
                     }
                 }
                 else
                 {
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - No connection on client side");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - No connection on client side");
                     if (poNet == this.tcpDataStream)
                     {
                         dataChannelMutex.ReleaseMutex();
-                        Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Released MUTEX");
+                        Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Released MUTEX");
                     }
                     return LECResponse.NOT_AVAILABLE;
                 }
@@ -2179,9 +2179,9 @@ namespace CalriNo.MarkerLibrary
                 if (poNet == this.tcpDataStream)
                 {
                     dataChannelMutex.ReleaseMutex();
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Released MUTEX");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Released MUTEX");
                 }
-                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Complete");
+                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Complete");
                 return LECResponse.OK;
             }
             catch (Exception e)
@@ -2189,9 +2189,9 @@ namespace CalriNo.MarkerLibrary
                 if (poNet == this.tcpDataStream)
                 {
                     dataChannelMutex.ReleaseMutex();
-                    Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::sendData - Released MUTEX");
+                    Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::sendData - Released MUTEX");
                 }
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession:sendData2 - Exception : " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession:sendData2 - Exception : " + e.Message);
                 return LECResponse.INTERNAL_ERROR;
             }
 
@@ -2218,7 +2218,7 @@ namespace CalriNo.MarkerLibrary
                 }
                 catch (Exception e)
                 {
-                    Logging.Instance.Log(LoggingFlag.LOG, "LECSession::receiveAck - EXCEPTION - " + e.Message);
+                    Logging.Instance.Log(LoggingFlag.Normal, "LECSession::receiveAck - EXCEPTION - " + e.Message);
                     return LECResponse.COMMAND_IO_ERROR;
                 }
             }
@@ -2274,7 +2274,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::TryConnect1 - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::TryConnect1 - EXCEPTION - " + e.Message);
                 return false;
             }
 
@@ -2284,7 +2284,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::TryConnect2 - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::TryConnect2 - EXCEPTION - " + e.Message);
                 poTcp.Close();
                 poTcp = null;
                 return false;
@@ -2339,7 +2339,7 @@ namespace CalriNo.MarkerLibrary
                                 // itself is cleared there, not here, even though the log text says
                                 // otherwise.
                                 this.deviceSent9001 = true;
-                                Logging.Instance.Log(LoggingFlag.BROADCAST, "LECSession::EventHandler_OnEventNotify - WaitingFor9001FromDevice set to false");
+                                Logging.Instance.Log(LoggingFlag.LogFlag_Protocol, "LECSession::EventHandler_OnEventNotify - WaitingFor9001FromDevice set to false");
                             }
                         }
                     }
@@ -2352,7 +2352,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::EventHandler_OnEventNotify - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::EventHandler_OnEventNotify - EXCEPTION - " + e.Message);
                 string dbgstr = (e.StackTrace).ToString();
             }
         }
@@ -2368,7 +2368,7 @@ namespace CalriNo.MarkerLibrary
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.LOG, "LECSession::EventHandler_OnDataNotify - EXCEPTION - " + e.Message);
+                Logging.Instance.Log(LoggingFlag.Normal, "LECSession::EventHandler_OnDataNotify - EXCEPTION - " + e.Message);
                 string dbgstr = (e.StackTrace).ToString();
             }
         }

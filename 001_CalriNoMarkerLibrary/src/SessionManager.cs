@@ -130,7 +130,7 @@ namespace CalriNo.MarkerLibrary
 			}
 			else
 			{
-				CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""
+				CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.DEBUG,""
 					+"ConnectionSession::Connect - CopyFileFromDeviceByFTP1" 
 					+ " FAILED - " + controllerFileName + "  Error code: " + iResult.ToString( ) );
 				return iResult;
@@ -157,7 +157,7 @@ namespace CalriNo.MarkerLibrary
 			}
 			else
 			{
-				CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""
+				CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.DEBUG,""
 					+"ConnectionSession::Connect - CopyFileFromDeviceByFTP2" 
 					+ " FAILED - " + motionFileName + "  Error code: " + iResult.ToString( ) );
 			}
@@ -563,7 +563,7 @@ namespace CalriNo.MarkerLibrary
 					break;
 
 				default:
-					CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.FLTrace,""+"SessionManager::SaveDefaultConfigurationToFile failed"  );
+					CalriNo.SolbeLia.Logging.Instance.Log( CalriNo.LECCommonLib.LoggingFlag.DEBUG,""+"SessionManager::SaveDefaultConfigurationToFile failed"  );
 				break;
 			}
 			return iResult;

@@ -158,7 +158,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 		    catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.ReadFile - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.ReadFile - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - " + ex.Message;
 				return CalriNo.LECDefinitions.LECResponse.INVALID_FILE_CONTENT_415;
 			}
@@ -200,7 +200,7 @@ namespace CalriNo.MarkerLib.NET
 			    }
 			    catch (System.Exception ex)
 			    {
-			        LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.loadFile - EXCEPTION -" + ex.Message);
+			        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.loadFile - EXCEPTION -" + ex.Message);
 			        lastError = LocStr.GetLocStr(808) + " - " + ex.Message;
 			        return CalriNo.LECDefinitions.LECResponse.INVALID_FILE_CONTENT_415;
 			    }
@@ -567,7 +567,7 @@ namespace CalriNo.MarkerLib.NET
 				}
 				catch (Exception ex)
 				{
-					LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.getColorSpace - EXCEPTION -" + ex.Message);
+					LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.getColorSpace - EXCEPTION -" + ex.Message);
 					foundColorSpace = PdfColorSpaces.DeviceGray;
 				}
 
@@ -631,7 +631,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.color_space - EXCEPTION -" + ex.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.color_space - EXCEPTION -" + ex.Message);
                 currentColorSpace = getColorSpace(cs);
             }
         }
@@ -867,7 +867,7 @@ namespace CalriNo.MarkerLib.NET
 				}
                 catch (Exception ex)
 				{
-					LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.append_sub_path - EXCEPTION -" + ex.Message);
+					LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.append_sub_path - EXCEPTION -" + ex.Message);
 					lastError = LocStr.GetLocStr(812) + " - append_sub_path: " + ex.Message;
 					throw;
 				}
@@ -891,7 +891,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.moveto - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.moveto - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - moveto: " + ex.Message;
 				throw;
 			}
@@ -911,7 +911,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.lineto - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.lineto - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - lineto: " + ex.Message;
 				throw;
 			}
@@ -933,7 +933,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.curveto - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.curveto - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - curveto: " + ex.Message;
 				throw;
 			}
@@ -954,7 +954,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.curveto_v - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.curveto_v - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - curveto_v: " + ex.Message;
 				throw;
 			}
@@ -975,7 +975,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 		    catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.curveto_y - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.curveto_y - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - curveto_y: " + ex.Message;
 				throw;
 			}
@@ -1014,7 +1014,7 @@ namespace CalriNo.MarkerLib.NET
 			}
             catch (Exception ex)
 			{
-				LECLibrary.Instance.Log(LoggingFlag.NONE, "AIFilter.rect - EXCEPTION -" + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "AIFilter.rect - EXCEPTION -" + ex.Message);
 				lastError = LocStr.GetLocStr(812) + " - rect: " + ex.Message;
 				throw;
 			}

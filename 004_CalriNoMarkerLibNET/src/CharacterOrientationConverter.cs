@@ -173,13 +173,13 @@ namespace CalriNo.MarkerLib.NET
             switch (value)
             {
             case LECCommonLib.LoggingFlag.LogFlag_Normal:   return (LocStr.GetLocStr(3133));        // Setup.Diag.Logging.Normal
-            case LECCommonLib.LoggingFlag.LogFlag_Error:    return (LocStr.GetLocStr(3134));        // Setup.Diag.Logging.Error
+            case LECCommonLib.LoggingFlag.lf_Always:    return (LocStr.GetLocStr(3134));        // Setup.Diag.Logging.Error
             case LECCommonLib.LoggingFlag.LogFlag_ErrorCode:return (LocStr.GetLocStr(3135));        // Setup.Diag.Logging.ErrorCode
             case LECCommonLib.LoggingFlag.LogFlag_File:     return (LocStr.GetLocStr(3136));        // Setup.Diag.Logging.File
             case LECCommonLib.LoggingFlag.LogFlag_Protocol: return (LocStr.GetLocStr(3137));        // Setup.Diag.Logging.Protocol
             case LECCommonLib.LoggingFlag.LogFlag_Detail:   return (LocStr.GetLocStr(3138));        // Setup.Diag.Logging.Detail
             case LECCommonLib.LoggingFlag.LogFlag_Debug:    return (LocStr.GetLocStr(3139));        // Setup.Diag.Logging.Debug
-            case LECCommonLib.LoggingFlag.LogFlag_Config:   return (LocStr.GetLocStr(3142));        // Setup.Diag.Logging.Config
+            case LECCommonLib.LoggingFlag.lf_ConfigChange:   return (LocStr.GetLocStr(3142));        // Setup.Diag.Logging.Config
             case LECCommonLib.LoggingFlag.LogFlag_Event:    return (LocStr.GetLocStr(3140));        // Setup.Diag.Logging.Event
             case LECCommonLib.LoggingFlag.LogFlag_Schedule: return (LocStr.GetLocStr(3141));        // Setup.Diag.Logging.Schedule
             case LECCommonLib.LoggingFlag.LogFlag_RTCReal:  return (LocStr.GetLocStr(3660));        // Setup.Diag.Logging.RTCReal

@@ -654,7 +654,7 @@ namespace CalriNo.MarkerLib.NET
 			// First check to see if it exists
 			if (!File.Exists(fileName))
 			{
-				Logging.Instance.Log(LoggingFlag.Error, "CcontrollerConfig " + fileName + "missing");
+				Logging.Instance.Log(LoggingFlag.lf_Always, "CcontrollerConfig " + fileName + "missing");
 				return LECResponse.LEC_RESPONSE_FILE_OPEN_FAIL;
 			}
 			
@@ -662,7 +662,7 @@ namespace CalriNo.MarkerLib.NET
 			StreamReader fileStream = new StreamReader(fileName);
 			if (fileStream == null)
 			{			
-				Logging.Instance.Log(LoggingFlag.Error, "CcontrollerConfig " + fileName + "failed to open");
+				Logging.Instance.Log(LoggingFlag.lf_Always, "CcontrollerConfig " + fileName + "failed to open");
 				return LECResponse.LEC_RESPONSE_FILE_OPEN_FAIL;
 			}
 

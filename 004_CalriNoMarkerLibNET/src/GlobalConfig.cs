@@ -191,7 +191,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
-                LECLibrary.Instance.Log(LoggingFlag.loggingOff, "BaseConfiguration.FromBytes - EXCEPTION -" + e.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "BaseConfiguration.FromBytes - EXCEPTION -" + e.Message);
                 taskdialog.Show(IntPtr.Zero, "BaseConfiguration",
                     LocStr.GetLocStr(4363),
                     e.Message + "\r\n\r\n" + e.InnerException,

@@ -412,7 +412,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
-                LECLibrary.Instance.Log(LoggingFlag.LOG_NONE, "LECBase.FromBytes - EXCEPTION -" + e.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "LECBase.FromBytes - EXCEPTION -" + e.Message);
                 return (LECResponse.LEC_CANT_READ);
             }
         }

@@ -1710,7 +1710,7 @@ namespace CalriNo.MarkerLib.NET
             }
 
             // Log the start of the logging service
-            MarkerLibPInvoke.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary Logging Service Started with version " + Application.ProductVersion);
+            MarkerLibPInvoke.Log(LoggingFlag.lf_Always, "LECLibrary Logging Service Started with version " + Application.ProductVersion);
 
             // Assemble all the lens, laser and font stuff
             GetInstalledFontCollection(); // only populates the collection
@@ -2034,7 +2034,7 @@ namespace CalriNo.MarkerLib.NET
         
         public void LogAlways(string logString)
         {
-            MarkerLibPInvoke.Log(LoggingFlag.FLG_ALWAYS, logString);
+            MarkerLibPInvoke.Log(LoggingFlag.lf_Always, logString);
         }
 
         public void LogMemory(LogMemoryOp op)
@@ -2113,7 +2113,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 // Exceptions are logged and swallowed. The caller cannot tell a partial load from
                 // a complete one.
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.GetInstalledFontCollection - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.GetInstalledFontCollection - EXCEPTION -" + ex.Message);
             }
         }
 
@@ -2225,7 +2225,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.GetInstalledConfigCollection - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.GetInstalledConfigCollection - EXCEPTION -" + ex.Message);
             }
         }
 
@@ -2938,7 +2938,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.GetMarkingProfileFolders - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.GetMarkingProfileFolders - EXCEPTION -" + ex.Message);
                 return listOfDirs;
             }
         }
@@ -2968,7 +2968,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.FindDefaultMarkingProfile - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.FindDefaultMarkingProfile - EXCEPTION -" + ex.Message);
             }
 
             MarkingProfile newDefault = new MarkingProfile();
@@ -3019,7 +3019,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.NewMarkingProfile - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.NewMarkingProfile - EXCEPTION -" + ex.Message);
                 return LECResponse.ERROR_FILE_WRITE;
             }
         }
@@ -3045,7 +3045,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.NewMarkingProfileFolder - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.NewMarkingProfileFolder - EXCEPTION -" + ex.Message);
                 return LECResponse.ERROR_FILE_WRITE;
             }
         }
@@ -4425,7 +4425,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                Instance.Log(LoggingFlag.FLG_ALWAYS, "LECLibrary.StartProcess - EXCEPTION -" + ex.Message);
+                Instance.Log(LoggingFlag.lf_Always, "LECLibrary.StartProcess - EXCEPTION -" + ex.Message);
                 return LECResponse.LEC_EXECUTE_ERROR;
             }
         }

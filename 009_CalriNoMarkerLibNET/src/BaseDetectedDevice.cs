@@ -566,7 +566,7 @@ namespace CalriNo.MarkerLib.NET
 				// A malformed packet, such as an offset past the end of the buffer, arrives here.
 				// It is logged, shown to the user in a modal dialog and reported as a data
 				// mismatch instead of being rethrown.
-				LECLibrary.Instance.Log(LoggingFlag.LECError, "BaseDetectedDevice.FromBytes - EXCEPTION - " + this.ToString() + " " + ex.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "BaseDetectedDevice.FromBytes - EXCEPTION - " + this.ToString() + " " + ex.Message);
 				// Blocks the calling thread until the user dismisses the dialog, and this path can
 				// also be reached from ProcessBroadcastEvent.
 				taskdialog.Show(IntPtr.Zero, this.GetType().Name, LocStr.GetLocStr(4363), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -800,7 +800,7 @@ namespace CalriNo.MarkerLib.NET
       catch (Exception ex)
       {
         // Any dialog or file error is logged and shown instead of being propagated to the caller.
-        LECLibrary.Instance.Log(LoggingFlag.LoggingError, "ConfigLibrarymanager.buttonExport_Click - EXCEPTION -" + ex.Message);
+        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ConfigLibrarymanager.buttonExport_Click - EXCEPTION -" + ex.Message);
         taskdialog.Show(this.Handle, "Export", LocStr.GetLocStr(4363), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
       }// end catch      
     }

@@ -47,7 +47,7 @@ namespace CalriNo.MarkerLib.NET
                 if (result != LECResponse.LecSuccess)
                 {
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.LoggingSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.LoggingSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(result));
                     return;
                 }
 
@@ -62,7 +62,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     dc.DisconnectDevice();
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.LoggingSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.LoggingSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(result));
                     return;
                 }
 
@@ -91,7 +91,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     OnStatusChange(this, ProgramStatus.SetSettingsComplete, result);
                     UpdateOutputWindow(false, LocStr.GetLocStr(3398) + " : " + result.ToString(), Color.Red, true);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.LoggingSettings.SetDeviceSettings - Error1: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.LoggingSettings.SetDeviceSettings - Error1: " + Convert.ToString(result));
                     return result;
                 }
 
@@ -113,7 +113,7 @@ namespace CalriNo.MarkerLib.NET
                     {
                         dc.DisconnectDevice();
                         OnStatusChange(this, ProgramStatus.SetSettingsComplete, result);
-                        LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.LoggingSettings.SetDeviceSettings - Error2: " + Convert.ToString(result));
+                        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.LoggingSettings.SetDeviceSettings - Error2: " + Convert.ToString(result));
                         return result;
                     }
                     else dc.restartNeeded = true;
@@ -281,7 +281,7 @@ namespace CalriNo.MarkerLib.NET
                 if (result != LECResponse.LecSuccess)
                 {
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.GlobalSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.GlobalSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(result));
                     return;
                 }
 
@@ -306,7 +306,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     dc.DisconnectDevice();
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.GlobalSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.GlobalSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(result));
                     return;
                 }
 
@@ -341,7 +341,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     OnStatusChange(this, ProgramStatus.SetSettingsComplete, result);
                     UpdateOutputWindow(false, LocStr.GetLocStr(3398) + " : " + result.ToString(), Color.Red, true);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.GlobalSettings.SetDeviceSettings - Error1: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.GlobalSettings.SetDeviceSettings - Error1: " + Convert.ToString(result));
                     return result;
                 }
 
@@ -367,7 +367,7 @@ namespace CalriNo.MarkerLib.NET
                     {
                         dc.DisconnectDevice();
                         OnStatusChange(this, ProgramStatus.SetSettingsComplete, result);
-                        LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.GlobalSettings.SetDeviceSettings - Error2: " + Convert.ToString(result));
+                        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.GlobalSettings.SetDeviceSettings - Error2: " + Convert.ToString(result));
                         return result;
                     }
 					else dc.restartNeeded = true;
@@ -534,7 +534,7 @@ namespace CalriNo.MarkerLib.NET
                 if (result != LECResponse.LecSuccess)
                 {
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(result));
                     return;
                 }
 
@@ -551,7 +551,7 @@ namespace CalriNo.MarkerLib.NET
                 {
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-					LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(result));
+					LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(result));
 					return;
                 }
 				
@@ -563,7 +563,7 @@ namespace CalriNo.MarkerLib.NET
 				{
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-					LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString(result));
+					LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString(result));
 					return;
 				}
 
@@ -605,7 +605,7 @@ namespace CalriNo.MarkerLib.NET
 
                                 dc.DisconnectDevice();
                                 OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                                LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error5: " + Convert.ToString(result));
+                                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error5: " + Convert.ToString(result));
                                 return;
                         }
                         break;
@@ -614,7 +614,7 @@ namespace CalriNo.MarkerLib.NET
 
                         dc.DisconnectDevice();
                         OnStatusChange(this, ProgramStatus.GetSettingsComplete, result);
-                        LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error4: " + Convert.ToString(result));
+                        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.GetDeviceSettingsThread - Error4: " + Convert.ToString(result));
                         return;
                 }
             }
@@ -632,7 +632,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     OnStatusChange(this, ProgramStatus.SetSettingsComplete, result);
                     UpdateOutputWindow(false, LocStr.GetLocStr(3398) + " : " + result.ToString(), Color.Red, true);
-                    LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.SetDeviceSettings - Error1: " + Convert.ToString(result));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.SetDeviceSettings - Error1: " + Convert.ToString(result));
                     return result;
                 }
 
@@ -652,7 +652,7 @@ namespace CalriNo.MarkerLib.NET
                     {
                         dc.DisconnectDevice();
                         OnStatusChange(this, ProgramStatus.SetSettingsComplete, result);
-                        LECLibrary.Instance.Log(LoggingFlag.TraceErrors, "DeviceConfigurator.AutomationSettings.SetDeviceSettings - Error2: " + Convert.ToString(result));
+                        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.AutomationSettings.SetDeviceSettings - Error2: " + Convert.ToString(result));
                         return result;
                     }
 

@@ -323,7 +323,7 @@ namespace CalriNo.MarkerLib.NET
                 if (dc.Device == null)
                 {
                     OnStatusChange(this, ProgramStatus.NoDevice, LECResponse.DeviceNotConnected);
-                    LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error: NoDevice");
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error: NoDevice");
                     return;
                 }
 
@@ -332,7 +332,7 @@ namespace CalriNo.MarkerLib.NET
                 if (ret != LECResponse.Success)
                 {
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, ret);
-                    LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(ret));
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(ret));
                     return;
                 }
 
@@ -372,7 +372,7 @@ namespace CalriNo.MarkerLib.NET
                                 // opened, both on error and on success.
                                 dc.DisconnectDevice();
                                 OnStatusChange(this, ProgramStatus.GetSettingsComplete, ret);
-                                LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString(ret));
+                                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString(ret));
                                 return;
                             }
 
@@ -412,7 +412,7 @@ namespace CalriNo.MarkerLib.NET
                         {
                             dc.DisconnectDevice();
                             OnStatusChange(this, ProgramStatus.GetSettingsComplete, ret);
-                            LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(ret));
+                            LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(ret));
                             break;
                         }
                 }
@@ -438,7 +438,7 @@ namespace CalriNo.MarkerLib.NET
                     {
                         OnStatusChange(this, ProgramStatus.SetSettingsComplete, ret);
                         UpdateOutputWindow(false, LocStr.GetLocStr(3567) + " : " + ret.ToString(), Color.Red, true);
-                        LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Error1: " + Convert.ToString(ret));
+                        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Error1: " + Convert.ToString(ret));
                         return ret;
                     }
 
@@ -467,7 +467,7 @@ namespace CalriNo.MarkerLib.NET
                                 OnStatusChange(this, ProgramStatus.SetSettingsComplete, ret);
                                 UpdateOutputWindow(false, LocStr.GetLocStr(4396), Color.Black, true);
                                 UpdateOutputWindow(false, LocStr.GetLocStr(4397) + " : " + ret.ToString(), Color.Red, true);
-                                LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Motion communication failure: " + Convert.ToString(ret));
+                                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Motion communication failure: " + Convert.ToString(ret));
                                 return LECResponse.Success; // We'll ignore this error.
                             }
                         case LECResponse.CommunicationError:
@@ -475,7 +475,7 @@ namespace CalriNo.MarkerLib.NET
                                 OnStatusChange(this, ProgramStatus.SetSettingsComplete, ret);
                                 UpdateOutputWindow(false, LocStr.GetLocStr(4396), Color.Black, true);
                                 UpdateOutputWindow(false, LocStr.GetLocStr(4397) + " : " + ret.ToString(), Color.Red, true);
-                                LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Motion communication failure: " + Convert.ToString(ret));
+                                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Motion communication failure: " + Convert.ToString(ret));
                                 return LECResponse.Success; // We'll ignore this error.
                             }
                         case LECResponse.CommandNotSupported:
@@ -483,7 +483,7 @@ namespace CalriNo.MarkerLib.NET
                                 OnStatusChange(this, ProgramStatus.SetSettingsComplete, ret);
                                 UpdateOutputWindow(false, LocStr.GetLocStr(4396), Color.Black, true);
                                 UpdateOutputWindow(false, LocStr.GetLocStr(2368) + " : " + ret.ToString(), Color.Red, true);
-                                LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Motor control not supported: " + Convert.ToString(ret));
+                                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Motor control not supported: " + Convert.ToString(ret));
                                 return LECResponse.Success; // We'll ignore this error.
                             }
                         default:
@@ -493,7 +493,7 @@ namespace CalriNo.MarkerLib.NET
                                 {
                                     OnStatusChange(this, ProgramStatus.SetSettingsComplete, ret);
                                     UpdateOutputWindow(false, LocStr.GetLocStr(3398) + " : " + ret.ToString(), Color.Red, true);
-                                    LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Error2: " + Convert.ToString(ret));
+                                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.SetDeviceSettings - Error2: " + Convert.ToString(ret));
                                     return ret;
                                 }
                                 else
@@ -513,7 +513,7 @@ namespace CalriNo.MarkerLib.NET
                 }
                 catch (Exception exception)
                 {
-                    LECLibrary.Instance.Log(LoggingFlag.NoLogging, "DeviceConfigurator.MotionSettings.SetDeviceSettings - EXCEPTION -" + exception.Message);
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.MotionSettings.SetDeviceSettings - EXCEPTION -" + exception.Message);
                     // Any exception is logged and shown in a dialog, including the inner exception
                     // text, and the caller receives Failure.
                     taskdialog.Show(IntPtr.Zero, "SetDeviceSettings", LocStr.GetLocStr(4363), exception.Message + "\r\n\r\n" + exception.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);

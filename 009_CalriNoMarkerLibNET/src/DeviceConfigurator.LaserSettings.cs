@@ -45,7 +45,7 @@ namespace CalriNo.MarkerLib.NET
 					if ( returnCode !=  LECResponse.NO_ERROR ){
 						OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 						UpdateOutputWindow( false, LocStr.GetLocStr(3567)+" : "+ returnCode.ToString(), Color.Red, true);
-						LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error1: "+Convert.ToString(returnCode) );
+						LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error1: "+Convert.ToString(returnCode) );
 						return returnCode;
 					}
 					
@@ -87,7 +87,7 @@ namespace CalriNo.MarkerLib.NET
 							dc.DisconnectDevice();
 							OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow( false, LocStr.GetLocStr(3398)+" : "+ returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error2: "+Convert.ToString(returnCode) );
+							LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error2: "+Convert.ToString(returnCode) );
 							return returnCode;
 						}
 						
@@ -102,7 +102,7 @@ namespace CalriNo.MarkerLib.NET
 							dc.DisconnectDevice();
 							OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow( false, LocStr.GetLocStr(3567)+" : "+ returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error3: "+Convert.ToString(returnCode) );
+							LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error3: "+Convert.ToString(returnCode) );
 							return returnCode;
 						}
 						
@@ -115,7 +115,7 @@ namespace CalriNo.MarkerLib.NET
 							dc.DisconnectDevice();
 							OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow( false, LocStr.GetLocStr(3398)+" : "+ returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error4: "+Convert.ToString(returnCode) );
+							LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LaserSettings.SetDeviceSettings - Error4: "+Convert.ToString(returnCode) );
 							return returnCode;
 						}
 					}
@@ -134,7 +134,7 @@ namespace CalriNo.MarkerLib.NET
 				}catch ( Exception ex ){
 					// Any exception is reported as CANNOT_ACCESS_DEVICE. No SetSettingsComplete
 					// status is sent from here, so the wait cursor may remain.
-					LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LaserSettings.SetDeviceSettings - EXCEPTION -"+ex.Message );
+					LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LaserSettings.SetDeviceSettings - EXCEPTION -"+ex.Message );
 					taskdialog.Show(IntPtr.Zero, "SetDeviceSettings", LocStr.GetLocStr(4363),  ex.Message+"\r\n\r\n"+ex.InnerException ,  MessageBoxButtons.OK, MessageBoxIcon.Error );
 					return LECResponse.CANNOT_ACCESS_DEVICE;
 				}

@@ -90,7 +90,7 @@ namespace CalriNo.MarkerLib.NET
 				// The device can be cleared between starting the thread and this check.
 				if ( dc.Device == null ){
 					OnStatusChange( this, ProgramStatus.NoDevice, LECResponse.NO_DEVICE_SET_NO_FUNCTION_ALLOWED );
-					LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.GetDeviceSettingsThread - Error: NoDevice" );
+					LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.GetDeviceSettingsThread - Error: NoDevice" );
 					return;
 				}
 				
@@ -150,14 +150,14 @@ namespace CalriNo.MarkerLib.NET
 					}else{
 						dc.DisconnectDevice();
 						OnStatusChange( this, ProgramStatus.GetSettingsComplete, returnCode );
-						LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.GetDeviceSettingsThread - Error2: "+Convert.ToString(returnCode) );
+						LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.GetDeviceSettingsThread - Error2: "+Convert.ToString(returnCode) );
 						return;
 					}
 					
 				}else{
 					dc.DisconnectDevice();
 					OnStatusChange( this, ProgramStatus.GetSettingsComplete, returnCode );
-					LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.GetDeviceSettingsThread - Error1: "+Convert.ToString(returnCode) );
+					LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.GetDeviceSettingsThread - Error1: "+Convert.ToString(returnCode) );
 					return;
 				}
 			}
@@ -177,7 +177,7 @@ namespace CalriNo.MarkerLib.NET
 					if ( returnCode != LECResponse.NO_ERROR ){
 						OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 						UpdateOutputWindow( false, LocStr.GetLocStr(3567)+" : "+ returnCode.ToString(), Color.Red, true);
-						LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error1: "+Convert.ToString(returnCode) );
+						LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error1: "+Convert.ToString(returnCode) );
 						return returnCode;
 					}
 					
@@ -210,7 +210,7 @@ namespace CalriNo.MarkerLib.NET
 							dc.DisconnectDevice();
 							OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow( false, LocStr.GetLocStr(3398)+" : "+ returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error3: "+Convert.ToString(returnCode) );
+							LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error3: "+Convert.ToString(returnCode) );
 							return returnCode;
 						}
 						
@@ -224,7 +224,7 @@ namespace CalriNo.MarkerLib.NET
 							dc.DisconnectDevice();
 							OnStatusChange(this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow(false, LocStr.GetLocStr(3567)+" : "+returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log(LoggingFlag.Error, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error4: "+Convert.ToString(returnCode));
+							LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error4: "+Convert.ToString(returnCode));
 							return returnCode;
 						}
 						
@@ -235,7 +235,7 @@ namespace CalriNo.MarkerLib.NET
 							dc.DisconnectDevice();
 							OnStatusChange(this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow(false, LocStr.GetLocStr(3567)+" : "+returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log(LoggingFlag.Error, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error5: "+Convert.ToString(returnCode));
+							LECLibrary.Instance.Log(LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error5: "+Convert.ToString(returnCode));
 							return returnCode;
 						}
 						
@@ -248,7 +248,7 @@ namespace CalriNo.MarkerLib.NET
 						if ( returnCode != LECResponse.NO_ERROR ){
 							OnStatusChange( this, ProgramStatus.SetSettingsComplete, returnCode);
 							UpdateOutputWindow( false, LocStr.GetLocStr(3398)+" : "+ returnCode.ToString(), Color.Red, true);
-							LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error6: "+Convert.ToString(returnCode) );
+							LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.SetDeviceSettings - Error6: "+Convert.ToString(returnCode) );
 							return returnCode;
 						}
 					}
@@ -265,7 +265,7 @@ namespace CalriNo.MarkerLib.NET
 					return LECResponse.NO_ERROR;
 					
 				}catch( Exception ex ){
-					LECLibrary.Instance.Log( LoggingFlag.Error, "DeviceConfigurator.LensSettings.SetDeviceSettings - EXCEPTION -"+ex.Message );
+					LECLibrary.Instance.Log( LoggingFlag.lf_Always, "DeviceConfigurator.LensSettings.SetDeviceSettings - EXCEPTION -"+ex.Message );
 					taskdialog.Show(IntPtr.Zero, "SetDeviceSettings", LocStr.GetLocStr(4363),  ex.Message+"\r\n\r\n"+ex.InnerException ,  MessageBoxButtons.OK, MessageBoxIcon.Error );
 					return LECResponse.CANNOT_ACCESS_DEVICE;
 				}

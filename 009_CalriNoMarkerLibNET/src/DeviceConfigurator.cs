@@ -431,7 +431,7 @@ namespace CalriNo.MarkerLib.NET
             if (Device == null)
             {
                 OnStatusChange(this, ProgramStatus.NoDevice, LECResponse.NoError);
-                LECLibrary.Instance.Log(LoggingFlag.DEVICECONFIG, "DeviceConfigurator.InitializeThread - Error: NoDevice");
+                LECLibrary.Instance.Log(LoggingFlag.lf_ConfigChange, "DeviceConfigurator.InitializeThread - Error: NoDevice");
                 return;
             }
 
@@ -615,7 +615,7 @@ namespace CalriNo.MarkerLib.NET
             if (Device == null)
             {
                 OnUpdateOutputWindow(false, LocStr.GetLocStr(3398) + " : " + LocStr.GetLocStr(2131), Color.Red, true);
-                LECLibrary.Instance.Log(LoggingFlag.DEVICECONFIG, "DeviceConfigurator.ApplySettingsToDevice - Error: NoDevice");
+                LECLibrary.Instance.Log(LoggingFlag.lf_ConfigChange, "DeviceConfigurator.ApplySettingsToDevice - Error: NoDevice");
                 return LECResponse.INVALIDARG;
             }
 
@@ -669,7 +669,7 @@ namespace CalriNo.MarkerLib.NET
                         {
                             if (ei != null)
                                 ei(this, result);
-                            LECLibrary.Instance.Log(LoggingFlag.DEVICECONFIG, "DeviceConfigurator.ApplySettingsToDeviceThread - Error: " + result.ToString());
+                            LECLibrary.Instance.Log(LoggingFlag.lf_ConfigChange, "DeviceConfigurator.ApplySettingsToDeviceThread - Error: " + result.ToString());
                             return;
                         }
                     }

@@ -499,7 +499,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (System.UnauthorizedAccessException e)
             {
-                LECLibrary.Instance.Log(LoggingFlag.NONE, "FolderExplorer.WalkDirectoryTree - UnauthorizedAccessException -" + e.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "FolderExplorer.WalkDirectoryTree - UnauthorizedAccessException -" + e.Message);
             }
             catch (System.IO.DirectoryNotFoundException)
             {
@@ -731,7 +731,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
-                LECLibrary.Instance.Log(LoggingFlag.NONE, "FolderExplorer.CopyFiles - EXCEPTION -" + e.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "FolderExplorer.CopyFiles - EXCEPTION -" + e.Message);
                 taskdialog.Show(this.Handle, "CopyFiles", CalriNo.LocalizedStrings.LocStr.GetLocStr(4363), e.Message + "\r\n\r\n" + e.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

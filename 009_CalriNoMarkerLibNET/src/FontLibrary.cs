@@ -174,7 +174,7 @@ namespace CalriNo.MarkerLib.NET {
 					LECLibrary.Instance.FontLibraryChanged(this, e);
 				}
 			} catch(Exception exc) {
-				LECLibrary.Instance.Log(LoggingFlag.Errors, "FontLibrary.folderExplorer_ImportFileClick - EXCEPTION -" + exc.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "FontLibrary.folderExplorer_ImportFileClick - EXCEPTION -" + exc.Message);
 				taskdialog.Show(this.Handle, "FontLibrary", LocStr.GetLocStr((int)LangID.Exception), exc.Message + "\r\n\r\n" + exc.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -227,7 +227,7 @@ namespace CalriNo.MarkerLib.NET {
 					LECLibrary.Instance.FontLibraryChanged(this, e);
 				}
 			} catch(Exception exc) {
-				LECLibrary.Instance.Log(LoggingFlag.Errors, "FontLibrary.folderExplorer_DeleteClick - EXCEPTION -" + exc.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "FontLibrary.folderExplorer_DeleteClick - EXCEPTION -" + exc.Message);
 				taskdialog.Show(this.Handle, "FontLibrary", LocStr.GetLocStr((int)LangID.Exception), exc.Message + "\r\n\r\n" + exc.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
@@ -283,7 +283,7 @@ namespace CalriNo.MarkerLib.NET {
 					}
 				}
 			} catch(Exception exc) {
-				LECLibrary.Instance.Log(LoggingFlag.Errors, "FontLibrary.folderExplorer_ExportFileClick - EXCEPTION -" + exc.Message);
+				LECLibrary.Instance.Log(LoggingFlag.lf_Always, "FontLibrary.folderExplorer_ExportFileClick - EXCEPTION -" + exc.Message);
 				taskdialog.Show(this.Handle, "FontLibrary", LocStr.GetLocStr((int)LangID.Exception), exc.Message + "\r\n\r\n" + exc.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}

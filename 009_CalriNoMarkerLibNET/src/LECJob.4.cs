@@ -476,7 +476,7 @@ namespace CalriNo.MarkerLib.NET
             catch (Exception e)
             {
                 if(!IsUserControl)
-                    LECLibrary.Instance.Log(LoggingFlag.None, "LECJob.FromBytes - EXCEPTION -" + e.Message);
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "LECJob.FromBytes - EXCEPTION -" + e.Message);
                 return LECResponse.Error;
             }
         }

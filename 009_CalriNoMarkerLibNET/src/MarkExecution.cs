@@ -1791,7 +1791,7 @@ namespace CalriNo.MarkerLib.NET
                taskdialog.Show(this.Handle,
                   LocStr.GetLocStr(3362), LocStr.GetLocStr(2131), LocStr.GetLocStr(2975) + " " + result.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-               LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.VerifyDeviceConfiguration.SetDeviceConfigMode1 - Error: " + result.ToString());
+               LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.VerifyDeviceConfiguration.SetDeviceConfigMode1 - Error: " + result.ToString());
 
                //We have an error, so close before letting the calling code abort what is going on...
                currentDevice.ReleaseDeviceConfigMode();
@@ -1844,7 +1844,7 @@ namespace CalriNo.MarkerLib.NET
                   taskdialog.Show(this.Handle, 
                      LocStr.GetLocStr(3362), LocStr.GetLocStr(2131), LocStr.GetLocStr(2975) + " " + result.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                  LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.VerifyDeviceConfiguration.SetDeviceConfigMode2 - Error: " + result.ToString());
+                  LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.VerifyDeviceConfiguration.SetDeviceConfigMode2 - Error: " + result.ToString());
 
                   //We have an error, so close before letting the calling code abort what is going on...
                   currentDevice.ReleaseDeviceConfigMode();
@@ -2712,7 +2712,7 @@ namespace CalriNo.MarkerLib.NET
          currentJobRef = jobRef;
          currentObjectRef = objRef;
 
-         LECLibrary.Instance.Log(LoggingFlag.JobEvents, "MarkExecution.job_EventNotification: " + eventCode);
+         LECLibrary.Instance.Log(LoggingFlag.lf_JobExecution, "MarkExecution.job_EventNotification: " + eventCode);
          uiResultCode = LECResponse.SUCCESS;
 
          switch (eventCode)
@@ -2992,7 +2992,7 @@ namespace CalriNo.MarkerLib.NET
                      {
                         this.currentObjectName = "Error";
                         ManageFormState(FormState.Device_BeginObjectSent, ServerEvents.DeviceEvent_No_Event);
-                        LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: Begin_Object: Error");
+                        LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: Begin_Object: Error");
                      }
                      break;
                   }  //BeginObject
@@ -3025,7 +3025,7 @@ namespace CalriNo.MarkerLib.NET
                         markingNow = false;
                         ManageFormState(FormState.Device_ConnectionLost, ServerEvents.DeviceEvent_No_Event);
                      }
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: Connection_Lost");
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: Connection_Lost");
                      break;
                   }
 
@@ -3040,7 +3040,7 @@ namespace CalriNo.MarkerLib.NET
                         markingNow = false;
                         ManageFormState(FormState.Device_AbortComplete, ServerEvents.DeviceEvent_No_Event);
                      }
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: ProcessAbort");
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: ProcessAbort");
                      break;
                   }
 
@@ -3071,7 +3071,7 @@ namespace CalriNo.MarkerLib.NET
                      // The sub-event value is passed through as a ServerEvents value so
                      // InvokeManageFormState can look up its display text.
                      ManageFormState(FormState.Device_ErrorEvent, (ServerEvents)devendidlow);
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: " + LECLibrary.Instance.GetDeviceErrorEventString((ServerEvents)devendidlow));
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: " + LECLibrary.Instance.GetDeviceErrorEventString((ServerEvents)devendidlow));
                      break;
                   }
 
@@ -3085,7 +3085,7 @@ namespace CalriNo.MarkerLib.NET
                      // prints it as an integer next to its message.
                      runtimeResponseCode = (LECResponse)(int)lowPayload;
                      ManageFormState(FormState.Device_InterlockAssert, ServerEvents.DeviceEvent_No_Event);
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: InterlockAssert");
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: InterlockAssert");
                      break;
                   }
 
@@ -3093,7 +3093,7 @@ namespace CalriNo.MarkerLib.NET
                   {
                      interlockLatch = false;
                      ManageFormState(FormState.Device_InterlockDeassert, ServerEvents.DeviceEvent_No_Event);
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: InterlockDeassert");
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: InterlockDeassert");
                      break;
                   }
 
@@ -3103,7 +3103,7 @@ namespace CalriNo.MarkerLib.NET
                      previewingNow = false;
                      markingNow = false;
                      ManageFormState(FormState.Device_ErrorEvent, (ServerEvents)devendidlow);
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: " + LECLibrary.Instance.GetDeviceErrorEventString((ServerEvents)devendidlow));
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: " + LECLibrary.Instance.GetDeviceErrorEventString((ServerEvents)devendidlow));
                      break;
                   }
 
@@ -3114,7 +3114,7 @@ namespace CalriNo.MarkerLib.NET
                      previewingNow = false;
                      markingNow = false;
                      ManageFormState(FormState.Device_ErrorEvent, (ServerEvents)devendidlow);
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: " + LECLibrary.Instance.GetDeviceErrorEventString((ServerEvents)devendidlow));
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: " + LECLibrary.Instance.GetDeviceErrorEventString((ServerEvents)devendidlow));
                      break;
                   }
 
@@ -3126,7 +3126,7 @@ namespace CalriNo.MarkerLib.NET
                      previewingNow = false;
                      markingNow = false;
                      ManageFormState(FormState.Device_GeneralError, ServerEvents.DeviceEvent_No_Event);
-                     LECLibrary.Instance.Log(LoggingFlag.ErrorLogging, "MarkExecution.device_EventNotification: Unknown");
+                     LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkExecution.device_EventNotification: Unknown");
                      break;
                   }
                }

@@ -427,7 +427,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception exc)
             {
-                LECLibrary.Instance.Log(LoggingFlag.ALWAYS, "MarkingProfile.FromFile - EXCEPTION -" + exc.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkingProfile.FromFile - EXCEPTION -" + exc.Message);
                 return LECResponse.ERROR_FILE_READ;
             }
         }
@@ -459,7 +459,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception exc)
             {
-                LECLibrary.Instance.Log(LoggingFlag.ALWAYS, "MarkingProfile.ToFile - EXCEPTION -" + exc.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "MarkingProfile.ToFile - EXCEPTION -" + exc.Message);
                 return LECResponse.ERROR_FILE_WRITE;
             }
         }

@@ -296,11 +296,11 @@ namespace CalriNo.MarkerLib.NET
             item = items.Add(LocalizedStrings.LocStr.GetLocStr(3134));
             ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.LOG_FLAG_BASE) > 0;
             item = items.Add(LocalizedStrings.LocStr.GetLocStr(3135));
-            ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.LOG_FLAG_CMD) > 0;
+            ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.lf_APICommand) > 0;
             item = items.Add(LocalizedStrings.LocStr.GetLocStr(3142));
-            ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.LOG_FLAG_ERROR) > 0;
+            ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.lf_Always) > 0;
             item = items.Add(LocalizedStrings.LocStr.GetLocStr(3141));
-            ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.LOG_FLAG_PROPERTY) > 0;
+            ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.lf_JobPropertyChange) > 0;
             item = items.Add(LocalizedStrings.LocStr.GetLocStr(3140));
             ((ToolStripMenuItem)item).Checked = (logFlags & LoggingFlag.LOG_FLAG_EVENT) > 0;
 
@@ -422,7 +422,7 @@ namespace CalriNo.MarkerLib.NET
             }
             else if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(3135)))
             {
-                flags ^= (UInt32)LoggingFlag.LOG_FLAG_CMD;
+                flags ^= (UInt32)LoggingFlag.lf_APICommand;
                 logFlags = (LoggingFlag)(flags);
             }
             else if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(3136)))
@@ -452,7 +452,7 @@ namespace CalriNo.MarkerLib.NET
             }
             else if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(3142)))
             {
-                flags ^= (UInt32)LoggingFlag.LOG_FLAG_ERROR;
+                flags ^= (UInt32)LoggingFlag.lf_Always;
                 logFlags = (LoggingFlag)(flags);
             }
             else if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(3140)))
@@ -462,7 +462,7 @@ namespace CalriNo.MarkerLib.NET
             }
             else if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(3141)))
             {
-                flags ^= (UInt32)LoggingFlag.LOG_FLAG_PROPERTY;
+                flags ^= (UInt32)LoggingFlag.lf_JobPropertyChange;
                 logFlags = (LoggingFlag)(flags);
             }
 			else if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(4369)))

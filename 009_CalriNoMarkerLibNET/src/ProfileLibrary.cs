@@ -333,7 +333,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                LECLibrary.Instance.Log(LoggingFlag.Error, "ProfileLibrary.folderExplorer_SaveAsClick - EXCEPTION -" + ex.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ProfileLibrary.folderExplorer_SaveAsClick - EXCEPTION -" + ex.Message);
                 taskdialog.Show(this.Handle, "ProfileLibrary", LocStr.GetLocStr((uint)LocStrID.IDS_WARNING_TITLE), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -477,7 +477,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                LECLibrary.Instance.Log(LoggingFlag.Error, "ProfileLibrary.folderExplorer_DeleteClick - EXCEPTION -" + ex.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ProfileLibrary.folderExplorer_DeleteClick - EXCEPTION -" + ex.Message);
                 taskdialog.Show(this.Handle, "ProfileLibrary", LocStr.GetLocStr((uint)LocStrID.IDS_WARNING_TITLE), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -523,7 +523,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                LECLibrary.Instance.Log(LoggingFlag.Error, "ProfileLibrary.folderExplorer_RenameClick - EXCEPTION -" + ex.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ProfileLibrary.folderExplorer_RenameClick - EXCEPTION -" + ex.Message);
                 taskdialog.Show(this.Handle, "ProfileLibrary", LocStr.GetLocStr((uint)LocStrID.IDS_WARNING_TITLE), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -634,7 +634,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                LECLibrary.Instance.Log(LoggingFlag.Error, "ProfileLibrary.folderExplorer_ImportFileClick - EXCEPTION -" + ex.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ProfileLibrary.folderExplorer_ImportFileClick - EXCEPTION -" + ex.Message);
                 taskdialog.Show(this.Handle, "ProfileLibrary", LocStr.GetLocStr((uint)LocStrID.IDS_WARNING_TITLE), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -741,7 +741,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception ex)
             {
-                LECLibrary.Instance.Log(LoggingFlag.Error, "ProfileLibrary.folderExplorer_ExportFileClick - EXCEPTION -" + ex.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ProfileLibrary.folderExplorer_ExportFileClick - EXCEPTION -" + ex.Message);
                 taskdialog.Show(this.Handle, "ProfileLibrary", LocStr.GetLocStr((uint)LocStrID.IDS_WARNING_TITLE), ex.Message + "\r\n\r\n" + ex.InnerException, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }

@@ -70,7 +70,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
-                LECLibrary.Instance.Log(LoggingFlag.None, "ScanlabCorrTable.FromVendorTableFile - Z Data not found" + e.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ScanlabCorrTable.FromVendorTableFile - Z Data not found" + e.Message);
             }
             // Not reached when a read throws something other than Exception.
             sr.Close(); //should propagate exception up to LASER SYSTEM		
@@ -112,7 +112,7 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
-                LECLibrary.Instance.Log(LoggingFlag.None, "ScanlabCorrTable.ToFile - EXCEPTION -" + e.Message);
+                LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ScanlabCorrTable.ToFile - EXCEPTION -" + e.Message);
             }
 
             outf.Close(); //should propagate exception up to LASER SYSTEM		

@@ -154,7 +154,7 @@ namespace CalriNo.LECCommonLib
                 // Conversion failures are logged and reported to the caller through strErrorMsg
                 // rather than thrown.
                 Logging log = Logging.Instance;
-                log.Log(LoggingFlag.MESSAGE_SCHEDULER, string.Format("AtInterlocks.FromXML - Exception = " + x.Message + " " + x.InnerException));
+                log.Log(LoggingFlag.lf_APICommand, string.Format("AtInterlocks.FromXML - Exception = " + x.Message + " " + x.InnerException));
                 strErrorMsg = "Session.sendPriority.SetInterlockEnable Data convert error - Exception:  " + x.Message;
                 txtReader.Close();
                 sReader.Close();

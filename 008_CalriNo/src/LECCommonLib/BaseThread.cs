@@ -55,7 +55,7 @@ namespace CalriNo.LECCommonLib
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.None, String.Format("BaseThread.StartThread - Exception = " + e.Message + " " + e.InnerException));
+                Logging.Instance.Log(LoggingFlag.lf_Always, String.Format("BaseThread.StartThread - Exception = " + e.Message + " " + e.InnerException));
             }
             return bRetVal;
         }
@@ -87,7 +87,7 @@ namespace CalriNo.LECCommonLib
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.None, String.Format("BaseThread.StopThread - Exception = " + e.Message + " " + e.InnerException));
+                Logging.Instance.Log(LoggingFlag.lf_Always, String.Format("BaseThread.StopThread - Exception = " + e.Message + " " + e.InnerException));
             }
             return true;
         }
@@ -158,7 +158,7 @@ namespace CalriNo.LECCommonLib
             }
             catch (Exception e)
             {
-                Logging.Instance.Log(LoggingFlag.None, String.Format("BaseThread.WorkThread1 - Exception = " + e.Message + " " + e.InnerException));
+                Logging.Instance.Log(LoggingFlag.lf_Always, String.Format("BaseThread.WorkThread1 - Exception = " + e.Message + " " + e.InnerException));
             }
             lock (this)
             {
@@ -174,7 +174,7 @@ namespace CalriNo.LECCommonLib
                 }
                 catch (Exception e)
                 {
-                    Logging.Instance.Log(LoggingFlag.None, String.Format("BaseThread.WorkThread2 - Exception = " + e.Message + " " + e.InnerException));
+                    Logging.Instance.Log(LoggingFlag.lf_Always, String.Format("BaseThread.WorkThread2 - Exception = " + e.Message + " " + e.InnerException));
                     IsThreadRunning = false;
                 }
             }

@@ -10,26 +10,16 @@ namespace CalriNo.LECCommonLib
         /// true.
         /// </summary>
         lf_Always             =  0x00000000,   // Always log, equivalent to 0
-        ALWAYS = lf_Always, FLG_ALWAYS = lf_Always,
-        None = lf_Always, Error = lf_Always,
-        ErrorLogging = Error, Errors = Error, LECError = Error, LOG_FLAG_ERROR = Error, LogFlag_Error = Error, LoggingError = Error,
-        TraceErrors = Error,
-        LOG_NONE = None, NONE = None, NoLogging = None, loggingOff = None,
         lf_ConfigChange       =  0x00000001,
-        DEVICECONFIG = lf_ConfigChange, LogFlag_Config = lf_ConfigChange,
         lf_APICommand         =  0x00000002,
-        LOG_FLAG_CMD = lf_APICommand,
-        MESSAGE_SCHEDULER = lf_APICommand,
         lf_TextStringChange   =  0x00000004,
         lf_ObjectTransform    =  0x00000008,
         lf_JobExecution       =  0x00000010,
-        JobEvents = lf_JobExecution,
         lf_ObjectExecution    =  0x00000020,
         lf_FPGAData           =  0x00000040,
         lf_FPGAExceptionEvent =  0x00000080,
         lf_FPGAMessageEvent   =  0x00000100,
         lf_JobPropertyChange  =  0x00000400,
-        LOG_FLAG_PROPERTY = lf_JobPropertyChange,
         APP_INFO = 2048, DEBUG = 4096, DEBUGGING = 8192, Debug = 16384, DeviceEvents = 32768,
         EXCEPTION = 65536, LMLog_Device = 131072, LOG_FLAG_ANALYSIS = 262144, LOG_FLAG_BASE = 524288, LOG_FLAG_COPYJOB = 1048576,
         LOG_FLAG_DATABASE = 2097152, LOG_FLAG_EVENT = 4194304, LOG_FLAG_HATCH = 8388608, LOG_FLAG_OBREREN = 16777216, LogFlag_Debug = 33554432,
@@ -37,8 +27,5 @@ namespace CalriNo.LECCommonLib
         LogFlag_Protocol = 1073741825, LogFlag_RTCReal = 1073741826, LogFlag_Schedule = 1073741827, Minimal = 1073741828, Misc = 1073741829,
         Normal = 1073741830, USER = 1073741831, eMain = 1073741832, eVerbose = 1073741833,
         
-        // CalriNo.MarkerLibrary (001) names:
-        ALL = lf_Always, LOG = Normal, LOG_GENERAL = Normal, ForError = Error, LOGGING_ERROR = Error, EXCEPTION_MSG = EXCEPTION, WRN_FLAG = Misc,
-        BROADCAST = LogFlag_Protocol, ForConnection = LogFlag_Protocol, FLTrace = DEBUG, LOGGING_3 = LogFlag_Detail, LOGGING_DEBUG_DETAIL3 = LogFlag_Detail,
     }
 }

@@ -302,7 +302,7 @@ namespace CalriNo.SolbeLia
             catch( Exception ex )   // Catch the exception and log it
             {
                 Logging oLog = Logging.Instance;
-                oLog.Log(LoggingFlag.Error, string.Format( "CorrTableReader.ProcessCorrectData - Exception = " + 
+                oLog.Log(LoggingFlag.lf_Always, string.Format( "CorrTableReader.ProcessCorrectData - Exception = " + 
                     ex.Message + " " + ex.InnerException ) );
             }
         }

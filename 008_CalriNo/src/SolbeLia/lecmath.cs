@@ -776,7 +776,7 @@ namespace CalriNo.SolbeLia
                 // Error is always written while the stream exists. Any other flag is written only
                 // if it shares a bit with LoggingLevel. Example: level 0x5 writes flag 0x4 and
                 // skips flag 0x2.
-                if((piFlag != LoggingFlag.Error) && ((uint)piFlag & LoggingLevel) == 0) return;
+                if((piFlag != LoggingFlag.lf_Always) && ((uint)piFlag & LoggingLevel) == 0) return;
 
                 string stringMessageToWrite= DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss fff")+" : "+ System.Threading.Thread.CurrentThread.ManagedThreadId.ToString()+" : "+
                      pstrMessage;
