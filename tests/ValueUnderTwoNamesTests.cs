@@ -17,7 +17,8 @@ namespace Program.Tests
     /// <summary>
     /// A value set under one spelling of an enum member and read under another: the option the
     /// Options dialog raises and the main window reads, the output bits a Set Port shows and
-    /// edits, and the lens's input ports the grid names.
+    /// edits, and the lens's input ports the grid names; and a member listed in the property grid
+    /// once, not again under an added spelling.
     /// </summary>
     [Collection("LECLibrary")]
     public class ValueUnderTwoNamesTests
@@ -117,6 +118,23 @@ namespace Program.Tests
             Assert.Equal(Enumerable.Range(1, 20).Select(n => n.ToString()), dropDown.List.Items.Cast<object>().Select(i => i.ToString()));
             Assert.Equal(new[] { "1", "3" }, dropDown.List.CheckedItems.Cast<object>().Select(i => i.ToString()));
             Assert.Equal(setPort.DataWord, edited);
+        }
+
+        [Fact]
+        public void BarcodeTypeDropDownInThePropertyGridListsEachSymbologyOnce()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECJob job = ((JobContainer)Get(app.Call("GetActiveJobForm"), "JobContainerControl")).CurrentJob;
+                LECBarcode barcode = (LECBarcode)AddBehindLicence(job, NativeObjID.eoBarcode);
+                PropertyDescriptor codeType = TypeDescriptor.GetProperties(barcode)["CodeType"];
+                DropDown context = new DropDown { Instance = barcode, PropertyDescriptor = codeType };
+                string[] listed = codeType.Converter.GetStandardValues(context).Cast<object>()
+                    .Select(v => codeType.Converter.ConvertToString(context, v)).ToArray();
+                Assert.Equal(listed.Distinct(), listed);
+                Assert.Single(listed, "Code 39, Extended Code 39, HIBC");
+            }
         }
 
         [Fact]
