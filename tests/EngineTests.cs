@@ -28,7 +28,7 @@ namespace Program.Tests
         /// <summary>
         /// A job container on a form, as JobForm hosts it.
         /// </summary>
-        private static JobContainer NewJobContainer(out Form form)
+        internal static JobContainer NewJobContainer(out Form form)
         {
             form = new Form();
             JobContainer container = new JobContainer();

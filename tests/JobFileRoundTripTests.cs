@@ -110,11 +110,8 @@ namespace Program.Tests
         [Fact]
         public void Job_WithSeveralObjects_SavedClosedAndOpened_KeepsEveryObjectAndProperty()
         {
-            Form form = new Form();
-            JobContainer container = new JobContainer();
-            container.Dock = DockStyle.Fill;
-            form.Controls.Add(container);
-            form.CreateControl();
+            Form form;
+            JobContainer container = EngineTests.NewJobContainer(out form);
             string path = Path.Combine(fixture.DataDir, "RoundTrip.job");
             try
             {
@@ -171,11 +168,8 @@ namespace Program.Tests
         [Fact]
         public void Job_WithAPointAndEachAutomationStep_SavedAndOpened_KeepsThem()
         {
-            Form form = new Form();
-            JobContainer container = new JobContainer();
-            container.Dock = DockStyle.Fill;
-            form.Controls.Add(container);
-            form.CreateControl();
+            Form form;
+            JobContainer container = EngineTests.NewJobContainer(out form);
             string path = Path.Combine(fixture.DataDir, "Steps.job");
             try
             {
