@@ -229,6 +229,71 @@ namespace Program.Tests
             }
         }
 
+        // Configure > Laser: a laser picked from the PC's list is copied to the controller's
+        // configuration folder and made its active laser, which Configure shows when opened again.
+        [Fact]
+        public void Configure_PCLaserApplied_IsCopiedToTheControllerAndShownActive()
+        {
+            BaseDetectedDevice device = Simulator();
+            // a laser installed on the PC (the engine behind the licence-gated import takes it)
+            LaserConfig laser = new LaserConfig();
+            laser.DisplayName = "Fibre 50 W";
+            string file = Path.Combine(fixture.DataDir, "fibre50.xml");
+            Assert.Equal(LECResponse.LEC_OK, laser.ToXML(file));
+            object[] install = { ConfigurationFileType.CFG_LASER, file, 0UL, new System.Text.StringBuilder(256) };
+            Type pinvoke = typeof(LECLibrary).Assembly.GetType("CalriNo.MarkerLib.NET.MarkerLibPInvoke");
+            Assert.Equal(LECResponse.LEC_OK, pinvoke.GetMethod("NewConfigRecord", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, install));
+            typeof(LECLibrary).GetMethod("GetInstalledConfigCollection", Private).Invoke(LECLibrary.Instance, new object[] { ConfigurationFileType.CFG_LASER });
+
+            string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
+            string store = Path.Combine(fixture.DataDir, "lsys2_laser");
+            LECDeviceStandIn.Seed.DefaultFiles(store);
+            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(store);
+            int port = FreePort();
+            LECDeviceStandIn.ApiStandIn api = new LECDeviceStandIn.ApiStandIn(store, port);
+            api.Start();
+            Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", port.ToString());
+            Func<DeviceConfiguratorForm> openLaserCategory = () =>
+            {
+                DeviceConfiguratorForm f = new DeviceConfiguratorForm();
+                f.Show();
+                f.SetDevice(device);
+                TreeView categories = Field<TreeView>(Field<DeviceConfigurator>(f, "deviceConfigurator"), "treeViewCategories");
+                Assert.True(WaitFor(() => categories.Nodes.Count > 0 && categories.Nodes[0].Tag != null));
+                TreeNode category = categories.Nodes.Cast<TreeNode>().Single(n => n.Tag.GetType().Name == "LaserSettings");
+                ClickNode(categories, category);
+                Assert.True(WaitFor(() => (bool)category.Tag.GetType().GetProperty("Initialized", Private | BindingFlags.Public).GetValue(category.Tag, null)));
+                return f;
+            };
+            DeviceConfiguratorForm form = openLaserCategory();
+            try
+            {
+                DeviceConfigurator configurator = Field<DeviceConfigurator>(form, "deviceConfigurator");
+                TreeView lasers = Field<TreeView>(configurator, "treeViewLaserList");
+                ClickNode(lasers, lasers.Nodes.Cast<TreeNode>().Single(n => n.Text == "Fibre 50 W"));
+                Assert.Equal(CalriNo.LocalizedStrings.LocStr.GetLocStr(3566) + ": Fibre 50 W", Field<Label>(configurator, "labelSelectedLaser").Text);
+                Field<Button>(form, "buttonApply").PerformClick();
+                Assert.True(WaitFor(() => Field<Button>(form, "buttonCancel").Enabled && "fibre50.xml" == api["ActiveLaser"]));
+                Assert.Equal(File.ReadAllText(file), File.ReadAllText(Path.Combine(store, "config", "fibre50.xml")));
+                form.Close();
+
+                // Configure again: the controller's active laser is the one copied
+                form = openLaserCategory();
+                Assert.Equal("Fibre 50 W " + CalriNo.LocalizedStrings.LocStr.GetLocStr(3107),
+                    Field<Label>(Field<DeviceConfigurator>(form, "deviceConfigurator"), "labelSelectedLaser").Text);
+            }
+            finally
+            {
+                form.Close();
+                Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", before);
+                api.Stop();
+                ftp.Stop();
+                List<LaserConfig> installed = new List<LaserConfig>();
+                LECLibrary.Instance.GetInstalledLaserList(ref installed, false, false);
+                LECLibrary.Instance.RemoveLaser(installed.Single(l => l.RecordRef == (ulong)install[2]));
+            }
+        }
+
             /// <summary>The controller's file store: the device stand-in's FTP server on a free port.</summary>
         private static LECDeviceStandIn.FtpStandIn StartDeviceFtp(string root)
         {

@@ -166,19 +166,20 @@ namespace CalriNo.LECDefinitions
         Jobs = PCJob, JobsFolder = PCJob, ProfileLibrary = PCProfile, FolderMarkingProfiles = PCProfile, Font = PCFont,
         FolderLaserConfig = PCLaser, LaserConfigFolder = PCLaser, FolderLensConfig = PCLens, DeflectionSystemFolder = PCLens,
         FolderMotionConfig = PCMotion, MotionConfigFolder = PCMotion, ImportExportFilesFolder = PCGraphics, UserGuideFolder = PCHelp,
-        BelvevoDefaults = 34, BinDirectory = 35, Coloring3D = 36, DOCUMENTSGLOBAL = 37, Default = 38,
+        // the PC's laser, lens and motion folders under the names the configurator's categories and the devices' uploads use:
+        LASERDIRECTORY = PCLaser, LCL_LASER_CONFIGURATION_FILE = PCLaser, LECFOLDER_APP_LASERCFGS = PCLaser,
+        WINDOWS = PCLens, Sierra = PCLens, LECFOLDER_APP_VENDORTABLES = PCLens, GREENLASER_CORRECTIONTABLES_FOLDER = PCLens, vendcorr = PCLens, TableDir = PCLens,
+        BelvevoDefaults = PCMotion, Coloring3D = PCMotion, LECFOLDER_APP_MOTIONCFGS = PCMotion,
+        BinDirectory = 35, DOCUMENTSGLOBAL = 37, Default = 38,
         DisketteDrive_C = 40, ExternalStorage = 41,
-        GREENLASER_CORRECTIONTABLES_FOLDER = 47,
         Job = 49, JobFile = 51,
-        LASERDIRECTORY = 55, LCL_LASER_CONFIGURATION_FILE = 56, LCL_NOT_EXIST = 57, LECFOLDER_APP_LASERCFGS = 58,
-        LECFOLDER_APP_MOTIONCFGS = 59, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_APP_VENDORTABLES = 61, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = FlashFont,
+        LCL_NOT_EXIST = 57, LECFOLDER_APP_SETTINGS = 60, LECFOLDER_DEVICE = 62, LECFOLDER_DEVICE_FONTS = FlashFont,
         LECFOLDER_DEVICE_JOBS = FlashJob, LECFOLDER_DEVICE_PROFILES = FlashProfile, LECFOLDER_DEVICE_SHARE_ROOT = 66, LECFOLDER_DEVICE_STORAGE_ROOT = 67, LECFOLDER_DEVICE_USB_JOBS = USBJob,
         LECFOLDER_DEVICE_USB_PROFILES = USBProfile, LECFOLDER_DEVICE_USB_STORAGE_ROOT = 70, LEC_CONTROLLER_PERM_FOLDER = 71, LEC_CONTROLLER_RAW_FOLDER = 72, LEC_CONTROLLER_USB_RAW_FOLDER = 73,
         LEC_FOLDER_DEVICE = 74, LEC_FOLDER_LASERS = 75, LEC_FOLDER_LENSES = 76, LEC_MARKER_FILES = 77, LEC_PERM_RAW_FOLDER = 78,
         LEC_USB_RAW_FOLDER = 79, LOC_NONE = 80, Laser = 81, LifeFileFolder = 83,
         LifeFolder = 84, None = 86,
-        RAMDIRECTORY = 89, Sierra = 90, TableDir = 91,
-        WINDOWS = 94, eflFileList = 95, eflScriptFileList = 96, vendcorr = 97,
+        RAMDIRECTORY = 89, eflFileList = 95, eflScriptFileList = 96,
         // MarkerLib.NET (009 DeviceFileManager, LECDeviceStorage) names of the device's stores and jobs folder:
         PermanentStoreUser = LECFOLDER_DEVICE_STORAGE_ROOT, USBPermStoreUser = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
         JobFolder = LECFOLDER_DEVICE_STORAGE_ROOT, JobDownloadFolder = LECFOLDER_DEVICE_JOBS,
@@ -186,7 +187,7 @@ namespace CalriNo.LECDefinitions
         LEC_CFL_CONFIG = FlashConfig, LEC_USER_CONFIG = FlashJob, FTP_USER_CONFIG = FlashJob, USB_USER_CONFIG = USBJob, LEC_FONT_CONFIG = FlashFont,
         LEC_USER_PROFILE = FlashProfile, USB_USER_PROFILE = USBProfile, LEC_TARGET = LECFOLDER_DEVICE_STORAGE_ROOT, USB_TARGET = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
         NET_TARGET = LECFOLDER_DEVICE_SHARE_ROOT, TEMP_MoAPPS_LOCATION = RAMTemp, USER_FTP_ROOT_LOCATION = USBRoot, PERM_STORAGE_LOCATION = 87,
-        CAL_STORAGE_LOCATION = LEC_FOLDER_LENSES, REF_STORAGE_LOCATION = TableDir, STORE_SCAN_LOCATION = LEC_FOLDER_LASERS, STORE_CONTROL_LOCATION = LEC_CONTROLLER_PERM_FOLDER,
+        CAL_STORAGE_LOCATION = LEC_FOLDER_LENSES, REF_STORAGE_LOCATION = 91, STORE_SCAN_LOCATION = LEC_FOLDER_LASERS, STORE_CONTROL_LOCATION = LEC_CONTROLLER_PERM_FOLDER,
     }
 
     /// <summary>

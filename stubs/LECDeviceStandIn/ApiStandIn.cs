@@ -5,7 +5,10 @@
 // 500-521 and for the COM port modes and speeds the reply is the value itself (MarkerLib.NET reads
 // it unparsed or as the three ports' values), elsewhere "0,<value>". It starts with the settings a
 // controller always holds (Seed.DefaultSettings).
-// GetAvailableDiskSpace answers the free space of the file store; every other line answers "0".
+// GetAvailableDiskSpace answers the free space of the file store. GetLaserFileList lists the laser
+// files of its configuration folder (config/: the files naming a laser, LsrName) as
+// "0,file,name,file,name..."; LoadLaserFile makes one of them the active laser (GetActiveLaser's
+// answer) and refuses any other name with FileNotFound. Every other line answers "0".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,8 +16,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Xml;
 
 using CalriNo.LECCommonLib;
+using CalriNo.LECDefinitions;
 
 namespace LECDeviceStandIn
 {
@@ -111,6 +116,25 @@ namespace LECDeviceStandIn
             if (command == APICommands.GetAvailableDiskSpace)
                 return "0," + new DriveInfo(Path.GetPathRoot(Path.GetFullPath(RootFolder))).AvailableFreeSpace + ",0";
 
+            string config = Path.Combine(RootFolder, "config");
+            if (command == APICommands.GetLaserFileList)
+            {
+                StringBuilder list = new StringBuilder("0");
+                string[] files = Directory.Exists(config) ? Directory.GetFiles(config) : new string[0];
+                Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+                foreach (string file in files)
+                    if (LaserName(file) != null)
+                        list.Append(',').Append(Path.GetFileName(file)).Append(',').Append(LaserName(file));
+                return list.ToString();
+            }
+            if (command == APICommands.LoadLaserFile)
+            {
+                if (args == null || args != Path.GetFileName(args) || LaserName(Path.Combine(config, args)) == null)
+                    return ((int)LECResponse.FileNotFound).ToString();
+                this["ActiveLaser"] = args;
+                return "0";
+            }
+
             // every name the command has (APICommands gives some commands several)
             List<string> names = new List<string>();
             foreach (string name in Enum.GetNames(typeof(APICommands)))
@@ -138,6 +162,22 @@ namespace LECDeviceStandIn
                     return "0," + value;
                 }
             return "0";
+        }
+
+        /// <summary>The name of the laser a file describes (its LsrName), or null when it describes none.</summary>
+        private static string LaserName(string file)
+        {
+            try
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(File.ReadAllText(file));
+                XmlNodeList names = doc.GetElementsByTagName("LsrName");
+                return names.Count > 0 ? names[0].InnerText : null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
     }
 }

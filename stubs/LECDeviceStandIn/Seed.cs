@@ -1,6 +1,7 @@
 // Initial content of the stand-in's file store (not part of the product): the controller and
-// global configuration a controller keeps, written by 008's own configuration classes with their
-// defaults. config/ is LECFolderLocation.LEC_CFL_CONFIG, jobs/ is FTP_USER_CONFIG (FileManagement.GetPath).
+// global configuration a controller keeps and its active laser (config/LaserConfig.xml), written by
+// 008's own configuration classes with their defaults. config/ is LECFolderLocation.LEC_CFL_CONFIG,
+// jobs/ is FTP_USER_CONFIG (FileManagement.GetPath).
 using System.IO;
 
 using CalriNo.LECCommonLib;
@@ -18,6 +19,7 @@ namespace LECDeviceStandIn
             Directory.CreateDirectory(jobs);
             string control = new ControlConfigData().ToXML();
             WriteIfMissing(Path.Combine(config, "LECControlConfig.xml"), control);
+            WriteIfMissing(Path.Combine(config, "LaserConfig.xml"), new LaserConfigData().ToXML());
             WriteIfMissing(Path.Combine(jobs, "LECControlConfig.xml"), control);
             WriteIfMissing(Path.Combine(jobs, "LECGlobalConfig.xml"), new PerformanceMatrixData().ToXML());
         }
