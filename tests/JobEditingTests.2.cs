@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CalriNo.LECDefinitions;
@@ -224,6 +226,35 @@ namespace Program.Tests
             }
         }
 
+        // On the canvas, the middle-right grab handle shows the sizing cursor and a drag of it
+        // 40 px to the right widens the rectangle only; a drag of the top-right corner handle
+        // grows both sides. The engine holds each size, and Undo takes the corner drag back.
+        [Fact]
+        public void GrabHandleDrags_ResizeTheRectangle_AndUndoTakesTheLastBack()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECMark rectangle = (LECMark)AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+                Point right = Handle(app.Job, HitTestResult.eHTrightCenter);
+                Mouse(app, "Move", MouseButtons.None, right);
+                Assert.Equal(Cursors.SizeWE, app.Job.CanvasCursor);
+
+                Drag(app, right, 40, 0);
+                Assert.InRange(rectangle.ObjectSize.Width, 29000, 30500);
+                Assert.Equal(10000, rectangle.ObjectSize.Height, 1);
+                ObjSize sideDragged = rectangle.ObjectSize;
+                Assert.Equal(sideDragged, EngineSize(app.Job));
+
+                Drag(app, Handle(app.Job, HitTestResult.eHTtopRight), 10, -10);
+                Assert.True(rectangle.ObjectSize.Width > sideDragged.Width && rectangle.ObjectSize.Height > sideDragged.Height);
+                Assert.Equal(rectangle.ObjectSize, EngineSize(app.Job));
+
+                app.Answering("commandlink1", () => app.Click("itemUndo_Click", "toolStripButtonUndo"));
+                Assert.Equal(sideDragged, EngineSize(app.Job));
+            }
+        }
+
         // Arrange > Center Selection moves each selected object, wherever it is, to the
         // centre of the field.
         [Fact]
@@ -356,6 +387,32 @@ namespace Program.Tests
                 app.Click("selectAllMenuItem_Click", "selectAllToolStripMenuItem");
                 Assert.Equal(2, job.SelectedObjectList.Count);
                 app.Click("deleteMenuItem_Click", "deleteToolStripMenuItem");
+                Assert.Empty(job.ObjectList);
+                Assert.Equal(0, EngineObjectCount(job));
+            }
+        }
+
+        // A right-click on the selected rectangle opens its menu with Cut, Copy and Delete
+        // enabled; Delete from it removes the rectangle from the job and the engine.
+        [Fact]
+        public void RightClickOnTheSelectedObject_OpensItsMenu_AndItsDeleteRemovesIt()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                AddBehindLicence(job, NativeObjID.eoRectangle);
+                Point inside = Handle(job, HitTestResult.eHTrightCenter);
+                inside.X -= 5;
+                Mouse(app, "Down", MouseButtons.Right, inside);
+                Mouse(app, "Up", MouseButtons.Right, inside);
+
+                ContextMenuStrip menu = (ContextMenuStrip)Get(app.Container, "contextMenuStripObject");
+                Assert.True(menu.Visible);
+                foreach (string item in new[] { "cutToolStripMenuItem", "copyObjectToolStripMenuItem", "deleteObjectToolStripMenuItem" })
+                    Assert.True(((ToolStripItem)Get(app.Container, item)).Enabled, item);
+                ((ToolStripItem)Get(app.Container, "deleteObjectToolStripMenuItem")).PerformClick();
+                Application.DoEvents();
                 Assert.Empty(job.ObjectList);
                 Assert.Equal(0, EngineObjectCount(job));
             }
@@ -513,6 +570,38 @@ namespace Program.Tests
                 app.Answering("Yes", () => Call(library, "folderExplorer_DeleteClick", library, new object[] { new FileInfo(installed) }, EventArgs.Empty));
                 Assert.DoesNotContain(LECLibrary.Instance.FontCollection.Cast<InstalledFont>(), f => f.Name == "TestLaser");
             }
+        }
+
+        /// <summary>The centre of the job's grab handle that hit-tests as handle.</summary>
+        private static Point Handle(LECJob job, HitTestResult handle)
+        {
+            object shown = ((Array)Get(Get(job, "grabHandles"), "handleArray")).Cast<object>().First(h => (HitTestResult)Get(h, "hittresult") == handle);
+            RectangleF r = (RectangleF)Get(shown, "rectf");
+            return new Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2));
+        }
+
+        /// <summary>The job canvas's own mouse event (Control.OnMouseDown, OnMouseMove or OnMouseUp).</summary>
+        private static void Mouse(WinLase app, string mouseEvent, MouseButtons button, Point at)
+        {
+            MethodInfo raise = typeof(Control).GetMethod("OnMouse" + mouseEvent, BindingFlags.Instance | BindingFlags.NonPublic);
+            raise.Invoke(Get(app.Container, "scrollableControl"), new object[] { new MouseEventArgs(button, 1, at.X, at.Y, 0) });
+            Application.DoEvents();
+        }
+
+        /// <summary>A left-button drag from a point by dx, dy pixels, in four moves.</summary>
+        private static void Drag(WinLase app, Point from, int dx, int dy)
+        {
+            Mouse(app, "Down", MouseButtons.Left, from);
+            for (int i = 1; i <= 4; i++)
+                Mouse(app, "Move", MouseButtons.Left, new Point(from.X + dx * i / 4, from.Y + dy * i / 4));
+            Mouse(app, "Up", MouseButtons.Left, new Point(from.X + dx, from.Y + dy));
+        }
+
+        private static ObjSize EngineSize(LECJob job)
+        {
+            object[] args = { job, 0, null };
+            Call(LECLibrary.Instance, "GetLECObjectProps", args);
+            return ((LECMark)args[2]).ObjectSize;
         }
 
         private static int EngineObjectCount(LECJob job)

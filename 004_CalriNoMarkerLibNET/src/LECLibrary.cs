@@ -3294,6 +3294,11 @@ namespace CalriNo.MarkerLib.NET
                 case TransformMode.XF_SCALERIGHT:
                 case TransformMode.XF_SCALEBOTTOM:
                 case TransformMode.XF_SCALELEFT:
+                // the corner grab handles' drags
+                case TransformMode.ScaleLeftBottom:
+                case TransformMode.ScaleLeftTop:
+                case TransformMode.ScaleRightTop:
+                case TransformMode.ScaleRightBottom:
                     return UndoRedoState.ACT_RESIZEOBJECT;
 
                 case TransformMode.XF_SKEWHORIZONTAL:

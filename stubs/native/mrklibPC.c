@@ -2578,7 +2578,7 @@ STUB_EXPORT void UIExecutionArmed(uint64_t jobRef, uint8_t armed)
 #define OP_LONG_DELAY 2
 #define OP_POLC_ABS 6            /* Mark_Abs 3 to Polc_Abs 6: marks */
 #define OP_SET_PEN 7
-#define OP_BOUNDING_BOX 1055     /* SVG_OP_BOUNDING_BOX.._3: the corners drawingutils.GetBoundingRectF reads */
+#define OP_BOUNDING_BOX 1000     /* SVG_OP_BOUNDING_BOX.._3 (BR_Left_Bottom..): the corners drawingutils.GetBoundingRectF reads */
 #define OP_JUMP_TO 1088          /* WINLASE_OPCODE_JUMP_TO */
 #define OP_LINE_TO_14BIT 1094    /* a line that ends a vector (LECMark.RenderPolySegmentList) */
 #define OP_LINE_TO_20BIT 1095

@@ -91,6 +91,8 @@ namespace CalriNo.LECCommonLib
         BR_Left_Top                     =   1001,
         BR_Right_Top                    =   1002,
         BR_Right_Bottom                 =   1003,
+        // The bounding box drawingutils writes and reads: its corners are the ones TransformVectorList moves.
+        SVG_OP_BOUNDING_BOX = BR_Left_Bottom, SVG_OP_BOUNDING_BOX_1 = BR_Left_Top, SVG_OP_BOUNDING_BOX_2 = BR_Right_Top, SVG_OP_BOUNDING_BOX_3 = BR_Right_Bottom,
         ArcTo = 1004, CURVETO = 1007, CurveTo = 1008,
         EYEMARK = 1015,
         GotoX0Y0 = 1020, ISOLATE = 1021,
@@ -102,7 +104,7 @@ namespace CalriNo.LECCommonLib
         OP_DRAW_START = Pola_Abs, OP_DRAW_CONT = Polb_Abs, OP_CHG_END_OBJ = Polc_Abs,
         POINT = 1045, PointTo = 1047, SVG_OP_2D_OUTLINE_RECT = 1048,
         SVG_OP_ARC = 1049,
-        SVG_OP_BEZIER = 1054, SVG_OP_BOUNDING_BOX = 1055, SVG_OP_BOUNDING_BOX_1 = 1056, SVG_OP_BOUNDING_BOX_2 = 1057, SVG_OP_BOUNDING_BOX_3 = 1058,
+        SVG_OP_BEZIER = 1054,
         SVG_OP_CHAR_ASCENDER_BOX = 1059, SVG_OP_CHAR_BASELINE_BOX = 1060, SVG_OP_CHAR_DESCENDER_BOX = 1061, SVG_OP_CIRCLE = 1062, SVG_OP_CLOSE = 1063,
         SVG_OP_ELLIPSE = 1066, SVG_OP_NOP = 1067, SVG_OP_ORDINATES = 1068,
         SVG_OP_SYMBOL_TOP_LIST_NODE_BOUNDING_BOX = 1069, Set_Jump_Velocity = 1071, Set_Vector_Power = 1072, Set_Vector_Velocity = 1073,
