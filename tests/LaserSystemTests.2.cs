@@ -195,14 +195,8 @@ namespace Program.Tests
         {
             BaseDetectedDevice device = Simulator();
             string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
-            string store = Path.Combine(fixture.DataDir, "lsys2_configure");
-            Directory.CreateDirectory(store);
-            LECDeviceStandIn.Seed.DefaultFiles(store);
-            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(store);
-            int port = FreePort();
-            LECDeviceStandIn.ApiStandIn api = new LECDeviceStandIn.ApiStandIn(store, port);
-            api.Start();
-            Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", port.ToString());
+            LECDeviceStandIn.FtpStandIn ftp;
+            LECDeviceStandIn.ApiStandIn api = StartController(Path.Combine(fixture.DataDir, "lsys2_configure"), out ftp);
             DeviceConfiguratorForm form = new DeviceConfiguratorForm();
             try
             {
@@ -247,12 +241,8 @@ namespace Program.Tests
 
             string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
             string store = Path.Combine(fixture.DataDir, "lsys2_laser");
-            LECDeviceStandIn.Seed.DefaultFiles(store);
-            LECDeviceStandIn.FtpStandIn ftp = StartDeviceFtp(store);
-            int port = FreePort();
-            LECDeviceStandIn.ApiStandIn api = new LECDeviceStandIn.ApiStandIn(store, port);
-            api.Start();
-            Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", port.ToString());
+            LECDeviceStandIn.FtpStandIn ftp;
+            LECDeviceStandIn.ApiStandIn api = StartController(store, out ftp);
             Func<DeviceConfiguratorForm> openLaserCategory = () =>
             {
                 DeviceConfiguratorForm f = new DeviceConfiguratorForm();
@@ -292,6 +282,19 @@ namespace Program.Tests
                 LECLibrary.Instance.GetInstalledLaserList(ref installed, false, false);
                 LECLibrary.Instance.RemoveLaser(installed.Single(l => l.RecordRef == (ulong)install[2]));
             }
+        }
+
+        /// <summary>A controller holding its default files in store: its file store and remote API,
+        /// which the remote API port setting points the program at.</summary>
+        private static LECDeviceStandIn.ApiStandIn StartController(string store, out LECDeviceStandIn.FtpStandIn ftp)
+        {
+            LECDeviceStandIn.Seed.DefaultFiles(store);
+            ftp = StartDeviceFtp(store);
+            int port = FreePort();
+            LECDeviceStandIn.ApiStandIn api = new LECDeviceStandIn.ApiStandIn(store, port);
+            api.Start();
+            Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", port.ToString());
+            return api;
         }
 
             /// <summary>The controller's file store: the device stand-in's FTP server on a free port.</summary>
