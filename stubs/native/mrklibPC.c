@@ -1383,7 +1383,11 @@ static int api_read_line(ApiConn *c, char *out, size_t cap, int timeoutMs)
         if (c->npending == sizeof c->pending)
             c->npending = 0;
         struct pollfd pfd = {c->fd, POLLIN, 0};
-        if (poll(&pfd, 1, timeoutMs) <= 0)
+        int ready;
+        /* a signal (the runtime's garbage collector) cutting the wait short is no timeout */
+        while ((ready = poll(&pfd, 1, timeoutMs)) == -1 && errno == EINTR)
+            ;
+        if (ready <= 0)
             return -1;
         ssize_t got = recv(c->fd, c->pending + c->npending, sizeof c->pending - c->npending, 0);
         if (got <= 0)
