@@ -2580,20 +2580,18 @@ STUB_EXPORT void UIExecutionArmed(uint64_t jobRef, uint8_t armed)
 #define OP_JUMP_ABS 0
 #define OP_LASER_ON 1
 #define OP_LONG_DELAY 2
-#define OP_POLC_ABS 6            /* Mark_Abs 3 to Polc_Abs 6: marks */
+#define OP_MARK_ABS 3            /* a line alone in its vector */
+#define OP_POLA_ABS 4            /* a vector's first, middle and last line */
+#define OP_POLB_ABS 5
+#define OP_POLC_ABS 6
 #define OP_SET_PEN 7
+#define OP_JUMP_FIRE 22          /* a point: a jump that fires at its target */
 #define OP_BOUNDING_BOX 1000     /* SVG_OP_BOUNDING_BOX.._3 (BR_Left_Bottom..): the corners drawingutils.GetBoundingRectF reads */
-#define OP_JUMP_TO 1088          /* WINLASE_OPCODE_JUMP_TO */
-#define OP_LINE_TO_14BIT 1094    /* a line that ends a vector (LECMark.RenderPolySegmentList) */
-#define OP_LINE_TO_20BIT 1095
-#define OP_LINE_TO_Z 1097
 #define OP_LSW_RECT 1098         /* the frame corners: LSW_RECT left top, LSW_RECT_RIGHT right top, */
 #define OP_LSW_RECT_RIGHT 1099   /* RECT left bottom, RECT_RIGHT right bottom (GetBoundingSegments) */
-#define OP_POLYGON_CENTER 1101
 #define OP_RECT 1102
 #define OP_RECT_RIGHT 1103
-#define OP_SELECT_PEN 1104
-#define OP_TARGET_REACHED 1109
+#define OP_POLY_POINTS 1112      /* a polygon's or spiral's centre */
 
 typedef struct {
     float *f;
@@ -2617,8 +2615,8 @@ static void fl_add(FList *l, int op, double x, double y)
 
 static int op_has_point(int op)
 {
-    return (op >= OP_JUMP_ABS && op <= OP_POLC_ABS && op != OP_LASER_ON && op != OP_LONG_DELAY) || op == OP_JUMP_TO ||
-           (op >= OP_LINE_TO_14BIT && op <= OP_LINE_TO_Z) || op == OP_POLYGON_CENTER || op == OP_TARGET_REACHED;
+    return (op >= OP_JUMP_ABS && op <= OP_POLC_ABS && op != OP_LASER_ON && op != OP_LONG_DELAY) || op == OP_JUMP_FIRE ||
+           op == OP_POLY_POINTS;
 }
 
 /* the extents and frame the engine puts before the vectors it hands back */
@@ -2651,7 +2649,7 @@ static double prop_num(const RecProp *p, int n, const char *name, char kind, dou
 /* The shape's points about the origin from its properties (with the managed classes' defaults):
  * a line, a box with its corners rounded (RadiusPercent of the half side, or CornerRadiusRWU), a
  * polygon of NumSides on a circle (an arc from StartAngle to EndAngle when they differ), a spiral,
- * a point. A path starts with a jump and ends with a line that closes the vector. */
+ * a point. A path starts with a jump; its lines follow by their role: a lone line, or a first, middle and last. */
 static void shape_points(const Obj *o, FList *l)
 {
     char type[101];
@@ -2662,7 +2660,7 @@ static void shape_points(const Obj *o, FList *l)
         n = 0;
     switch (o->objID) {
     case OBJ_ID_DRILL:
-        fl_add(l, OP_TARGET_REACHED, 0, 0);
+        fl_add(l, OP_JUMP_FIRE, 0, 0);
         free(p);
         return;
     case OBJ_ID_LINE:
@@ -2705,7 +2703,8 @@ static void shape_points(const Obj *o, FList *l)
     }
     }
     for (int i = first; i < l->n; i += 3)
-        l->f[i] = i == first ? OP_JUMP_TO : i + 3 == l->n ? OP_LINE_TO_14BIT : OP_LINE_TO_20BIT;
+        l->f[i] = i == first ? OP_JUMP_ABS : first + 6 == l->n ? OP_MARK_ABS : i == first + 3 ? OP_POLA_ABS
+                : i + 3 == l->n ? OP_POLC_ABS : OP_POLB_ABS;
     free(p);
 }
 
@@ -2754,10 +2753,9 @@ static int mark_outline(const Obj *o, FList *list, FList *display)
         int op = (int)body.f[i];
         fl_add(list, op, body.f[i + 1], body.f[i + 2]);
         if (op == OP_LASER_ON)           /* a dot where the last point is */
-            fl_add(display, OP_TARGET_REACHED, cx, cy);
+            fl_add(display, OP_JUMP_FIRE, cx, cy);
         else
-            fl_add(display, op == OP_JUMP_ABS ? OP_JUMP_TO : op == OP_SET_PEN ? OP_SELECT_PEN : op < OP_SET_PEN && op > OP_LONG_DELAY ? OP_LINE_TO_20BIT : op,
-                   body.f[i + 1], body.f[i + 2]);
+            fl_add(display, op, body.f[i + 1], body.f[i + 2]);
         if (op_has_point(op)) {
             cx = body.f[i + 1];
             cy = body.f[i + 2];
