@@ -16,7 +16,7 @@
  *    (NumSides, StartAngle, EndAngle), a spiral and a point, each SHAPE_SIZE across about the origin
  *    and then moved by the matrices TransformLECObject sent; vector objects (and polylines) keep the
  *    vectors they were given, moved by those matrices. It hands back their extents, frame corners
- *    and vectors (the outline list LECMark reads), the vectors in display opcodes (the display
+ *    and vectors (the outline list LECMark reads), the same vectors, dots as Jump_Fire (the display
  *    list) and a shape's matrix in its record (see mark_outline, obj_record); texts, barcodes and
  *    bitmaps get no geometry: the vectors set are the vectors returned. It has no fonts or symbol
  *    tables. A new mark starts with one outline pass; Show Message and Run Application come back
@@ -2711,7 +2711,7 @@ static void shape_points(const Obj *o, FList *l)
 /* The outline list (extents, frame corners, then the vectors) and the display list of a mark whose
  * outline the engine builds; 0 for the other kinds. Vector objects keep the vectors given (their
  * transformations are applied to them), so their extents are their points' and their display list
- * the vectors in display opcodes; a shape's points and the corners of its extents take its matrix. */
+ * the same vectors; a shape's points and the corners of its extents take its matrix. */
 static int mark_outline(const Obj *o, FList *list, FList *display)
 {
     FList body = {0};
