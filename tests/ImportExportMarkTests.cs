@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET;
 using Xunit;
@@ -302,8 +303,11 @@ namespace Program.Tests
             LECJob job = container.CurrentJob;
             LECRect rectangle = Assert.IsType<LECRect>(AddVectors(null, NativeObjID.eoRectangle));
             job.AddObject(rectangle);
-            // Its outline: the jump to a corner and the four sides the engine built.
-            Assert.Equal(new float[] { 1088, 5000, -5000, 1095, 5000, 5000, 1095, -5000, 5000, 1095, -5000, -5000, 1094, 5000, -5000 },
+            // Its outline: the jump to a corner and the four sides the engine built, a chain's
+            // first side, the middle ones and the last.
+            const float jump = (int)WinLaseOpcodes.Jump_Abs, first = (int)WinLaseOpcodes.Pola_Abs,
+                middle = (int)WinLaseOpcodes.Polb_Abs, last = (int)WinLaseOpcodes.Polc_Abs;
+            Assert.Equal(new float[] { jump, 5000, -5000, first, 5000, 5000, middle, -5000, 5000, middle, -5000, -5000, last, 5000, -5000 },
                 Vectors(rectangle));
 
             // File > Export as LECJob.Export goes on behind the licence: the selection's outline to the filter.
@@ -315,7 +319,10 @@ namespace Program.Tests
 
             float[] vectors;
             LECVector imported = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
-            Assert.Equal(rectangle.OutlineList, imported.OutlineList);
+            // Read back: its extents, frame and sides, the sides after the (black) pen the import
+            // gives each path.
+            Assert.Equal(rectangle.OutlineList.Take(24).Concat(new float[] { (int)WinLaseOpcodes.Set_Pen, 0, 0 }).Concat(Vectors(rectangle)),
+                imported.OutlineList);
         }
 
         /// <summary>
