@@ -213,8 +213,9 @@ namespace Program.Tests
 
         /// <summary>
         /// What LECJob.AddObject does once the licence allows the type (LECLibrary.AddLECObject, the
-        /// job's list, selection, a name, the job dirty, its transforms reaching the job, the properties
-        /// browsing it), then the job update JobContainer.Add makes.
+        /// job's list, selection, a name, its size reported as changed (which times its marking), the
+        /// job dirty, its transforms reaching the job, the properties browsing it), then the job update
+        /// JobContainer.Add makes.
         /// </summary>
         internal static LECBase AddBehindLicence(LECJob job, NativeObjID id)
         {
@@ -230,6 +231,7 @@ namespace Program.Tests
             }
             added.ObjectName = (string)Call(job, "GetNextAvailableObjectName", added.GetTypeName());
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, added));
+            job.OnObjectPropertyChange(new LECPropertyEventArgs(new object[] { added }, null, "ObjectSize"));
             job.Dirty = true;
             Call(LECLibrary.Instance, "PropertyInspectorBrowseObjects", job, new object[] { added });
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.URS_Addition));
@@ -481,6 +483,39 @@ namespace Program.Tests
                 PropertyGrid grid = (PropertyGrid)Get(Get(window, "propertyInspector"), "propertyGrid");
                 Assert.Same(rectangle, grid.SelectedObject);
                 Assert.NotNull(grid.SelectedGridItem);
+            }
+        }
+
+        // The Properties window shows a mark's total mark time, from its outline's length and
+        // its pass's mark speed: a rectangle made twice as wide there takes longer.
+        [Fact]
+        public void PropertiesWindow_ShowsTheMarkTime_ALongerOutlineTakesLonger()
+        {
+            using (WinLase app = new WinLase())
+            {
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                LECMark rectangle = (LECMark)AddBehindLicence(app.ActiveTab.Job, NativeObjID.eoRectangle);
+                app.Click("properties_Click", null);
+                PropertyGrid grid = (PropertyGrid)Get(Get(Get(app.Main, "PropertiesWindow"), "propertyInspector"), "propertyGrid");
+                Func<string, GridItem> item = name =>
+                {
+                    GridItem root = grid.SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    return root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>())
+                        .Single(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
+                };
+                double time = (double)item("TotalMarkTime").Value;
+                Assert.True(time > 0, time + " ms");
+
+                // Its width doubled there: the grid sets the size and reports the change.
+                GridItem sizeItem = item("ObjectSize");
+                ObjSize size = rectangle.ObjectSize;
+                sizeItem.PropertyDescriptor.SetValue(rectangle, new ObjSize(size) { Width = 2 * size.Width });
+                typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", Members)
+                    .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(sizeItem, size) });
+                Assert.Equal(2 * size.Width, rectangle.ObjectSize.Width, 1);
+                Assert.True((double)item("TotalMarkTime").Value > time);
             }
         }
     }
