@@ -227,8 +227,9 @@ namespace Program.Tests
         }
 
         // On the canvas, the middle-right grab handle shows the sizing cursor and a drag of it
-        // 40 px to the right widens the rectangle only; a drag of the top-right corner handle
-        // grows both sides. The engine holds each size, and Undo takes the corner drag back.
+        // 40 px to the right widens the rectangle only, its lines drawn where the handles are
+        // while the drag goes on; a drag of the top-right corner handle grows both sides. The
+        // engine holds each size, and Undo takes the corner drag back.
         [Fact]
         public void GrabHandleDrags_ResizeTheRectangle_AndUndoTakesTheLastBack()
         {
@@ -240,7 +241,15 @@ namespace Program.Tests
                 Mouse(app, "Move", MouseButtons.None, right);
                 Assert.Equal(Cursors.SizeWE, app.Job.CanvasCursor);
 
-                Drag(app, right, 40, 0);
+                // Mid-drag the outline the canvas draws (its lines after the extents and frame)
+                // reaches the dragged side.
+                Func<float> linesRight = () => rectangle.OutlineList.Skip(24).Where((f, i) => i % 3 == 1).Max();
+                Assert.Equal(5000, linesRight());
+                Drag(app, right, 40, 0, () =>
+                {
+                    Assert.InRange(linesRight(), 20000, 26000);
+                    Assert.Equal(rectangle.BoundingRectangle.Right, linesRight(), 0);
+                });
                 Assert.InRange(rectangle.ObjectSize.Width, 29000, 30500);
                 Assert.Equal(10000, rectangle.ObjectSize.Height, 1);
                 ObjSize sideDragged = rectangle.ObjectSize;
@@ -588,12 +597,17 @@ namespace Program.Tests
             Application.DoEvents();
         }
 
-        /// <summary>A left-button drag from a point by dx, dy pixels, in four moves.</summary>
-        private static void Drag(WinLase app, Point from, int dx, int dy)
+        /// <summary>
+        /// A left-button drag from a point by dx, dy pixels, in four moves; beforeUp runs after the
+        /// moves, while the button is still down.
+        /// </summary>
+        private static void Drag(WinLase app, Point from, int dx, int dy, Action beforeUp = null)
         {
             Mouse(app, "Down", MouseButtons.Left, from);
             for (int i = 1; i <= 4; i++)
                 Mouse(app, "Move", MouseButtons.Left, new Point(from.X + dx * i / 4, from.Y + dy * i / 4));
+            if (beforeUp != null)
+                beforeUp();
             Mouse(app, "Up", MouseButtons.Left, new Point(from.X + dx, from.Y + dy));
         }
 
