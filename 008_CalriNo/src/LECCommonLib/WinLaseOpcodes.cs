@@ -112,13 +112,12 @@ namespace CalriNo.LECCommonLib
         WINLASE_GOTOPOS = 1079, WINLASE_IFSKIP_INPUT_OFF = 1080, WINLASE_IFSKIP_INPUT_ON = 1081, WINLASE_LAYER = 1083,
         WINLASE_OPCODE_DUAL_PEN = 1087, WINLASE_OPCODE_LSW_RECT = 1098,
         WINLASE_OPCODE_LSW_RECT_RIGHT = 1099, WINLASE_OPCODE_RECT = 1102, WINLASE_OPCODE_RECT_RIGHT = 1103,
-        WINLASE_POLYGON = 1111, WINLASE_POLY_POINTS = 1112, WINLASE_SPIRAL = 1113,
         // The outline and display lists as objutils.GetExecuteTime and GetPolygon/GetSpiral read and write them:
         // a jump, a chain's first, middle and closing mark, a pen, then a centre followed by a polygon or spiral.
         WINLASE_JUMP = Jump_Abs, WINLASE_MARK_NOBUBBLE = Pola_Abs, WINLASE_MARK = Polb_Abs, WINLASE_MARK_LOC = Polc_Abs,
-        WINLASE_PEN = Set_Pen,
-        // The same lists as LECMark draws and renders them: a line that ends a vector (14BIT, Z) or goes on (20BIT, 7BIT),
-        // a jump-fire shown as a dot at its target, and the power ramp.
+        WINLASE_PEN = Set_Pen, WINLASE_POLY_POINTS = 1112, WINLASE_POLYGON = 1111, WINLASE_SPIRAL = 1113,
+        // The same lists as LECMark draws and renders them: a pen, a line that ends a vector (14BIT, Z) or goes on
+        // (20BIT, 7BIT), a jump-fire shown as a dot at its target, the power ramp, a polygon's or spiral's centre.
         WINLASE_OPCODE_SELECT_PEN = Set_Pen, WINLASE_OPCODE_JUMP_TO = Jump_Abs, WINLASE_OPCODE_TARGET_REACHED = Jump_Fire,
         WINLASE_OPCODE_LINE_TO_14BIT = Mark_Abs, WINLASE_OPCODE_LINE_TO_20BIT = Pola_Abs,
         WINLASE_OPCODE_LINE_TO_7BIT = Polb_Abs, WINLASE_OPCODE_LINE_TO_Z = Polc_Abs,
