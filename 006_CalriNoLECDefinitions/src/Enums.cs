@@ -31,8 +31,10 @@ namespace CalriNo.LECDefinitions
         eHTcenter = HandleCenter, Middle = HandleCenter, eHTright = HandleRight, eHTtop = HandleTop, eHTbottom = HandleBottom,
         Right_B = eHTright, Bottom = eHTtop, Bottom_B = eHTbottom,
         HandleRotate = 22,
-        HitIntersectionHint = 35,
-        HitLeadIn = 36, HitLeadOut = 37, HitLine = 38, HitPowerRamp = 41, HitRegular = 42,
+        // A plain node (the node menu opens on it, as VectorListEditor's on htOnNode) and a point on a line
+        // (the hint Add takes; the line drag starts on it, as VectorListEditor's Add on htOnSegment).
+        HitRegular = VectorNode, HitIntersectionHint = VectorSegment, HitLine = VectorSegment,
+        HitLeadIn = 36, HitLeadOut = 37, HitPowerRamp = 41,
         LeadInOutJunctionNode = 45,
         PowerStateJunctionNode = 52, SegmentLabel = 56,
     }
@@ -614,7 +616,8 @@ namespace CalriNo.LECDefinitions
         MOUSE_ELLIPSE = 16,
         MOUSE_GRAPHIC_TEXT = 17, MOUSE_LINE = 18, MOUSE_NONE = 19, MOUSE_RECT = 20,
         Zoom = 29,
-        mouseAssignNode = 38, mouseInsertNode = 39, mouseSlideNode = 40,
+        // The two node-edit modes, as OnPaint names them when it draws the selection's nodes.
+        mouseAssignNode = NodeEdit, mouseSlideNode = InflectionEdit, mouseInsertNode = 39,
     }
 
     /// <summary>

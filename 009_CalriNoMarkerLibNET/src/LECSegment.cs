@@ -78,7 +78,8 @@ namespace CalriNo.MarkerLib.NET
             Continue_Lead,
             End_Lead_In,
             End_Lead_Out,
-            Lineer = 7, None = 8,
+            // The type plain segments carry, as ClosedPath and LECPolySegment test it.
+            Lineer = Default, None = Default,
         }
 
         public enum SegmentPowerRampType
