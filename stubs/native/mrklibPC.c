@@ -15,12 +15,13 @@
  *    (its corners rounded as RadiusPercent or CornerRadiusRWU set), a polygon, ellipse or arc
  *    (NumSides, StartAngle, EndAngle), a spiral and a point, each SHAPE_SIZE across about the origin
  *    and then moved by the matrices TransformLECObject sent; vector objects (and polylines) keep the
- *    vectors they were given, moved by those matrices. It hands back their extents, frame corners
- *    and vectors (the outline list LECMark reads), the vectors in display opcodes (the display
- *    list) and a shape's matrix in its record (see mark_outline, obj_record); texts, barcodes and
- *    bitmaps get no geometry: the vectors set are the vectors returned. It has no fonts or symbol
- *    tables. A new mark starts with one outline pass; Show Message and Run Application come back
- *    as the UI and shell objects (LECUI, LECWinCEShell);
+ *    vectors they were given, or the outline set for them since (their nodes edited), moved by those
+ *    matrices. It hands back their extents, frame corners and vectors (the outline list LECMark
+ *    reads), the vectors in display opcodes (the display list) and a shape's matrix in its record
+ *    (see mark_outline, obj_record); texts, barcodes and bitmaps get no geometry: the vectors set
+ *    are the vectors returned. It has no fonts or symbol tables. A new mark starts with one outline
+ *    pass; Show Message and Run Application come back as the UI and shell objects (LECUI,
+ *    LECWinCEShell);
  *  - it checks barcode strings against the character sets and lengths LECLibrary.GetBarcodeErrorText
  *    states for each code type, and takes any string for the types those messages leave open;
  *  - it reports one simulated controller to detection, accepts connect, device props and execution,
@@ -544,7 +545,7 @@ typedef struct {
     int32_t invalidFlags;
     uint8_t *props;
     int32_t propsSize;
-    uint8_t *vectors;            /* the vectors the object was added with */
+    uint8_t *vectors;            /* the vectors the object was added with (a vector object's: or its outline set since) */
     int32_t vectorsSize;
     VList *lists;
     int32_t nlists;
@@ -3022,6 +3023,20 @@ STUB_EXPORT int32_t SetLECObjectVectors(uint64_t jobRef, uint64_t objRef, int32_
     if (!o) {
         UNLOCK();
         return j ? R_NO_OBJECT : R_NO_JOB;
+    }
+    if (listType == 0 && (o->objID == OBJ_ID_POLYLINE || o->objID == OBJ_ID_VECTOR)) {
+        /* VectorlistType.Outline of a vector object (its nodes edited): its vectors, handed back as
+         * mark_outline builds them, behind their extents and frame corners */
+        uint8_t *v = mem_dup(bytes, (size_t)size);
+        if (size > 0 && !v) {
+            UNLOCK();
+            return R_OUT_OF_MEMORY;
+        }
+        free(o->vectors);
+        o->vectors = v;
+        o->vectorsSize = v ? size : 0;
+        UNLOCK();
+        return R_SUCCESS;
     }
     VList *l = NULL;
     for (int i = 0; i < o->nlists; i++)
