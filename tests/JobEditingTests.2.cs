@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET;
 using Xunit;
@@ -252,6 +253,59 @@ namespace Program.Tests
 
                 app.Answering("commandlink1", () => app.Click("itemUndo_Click", "toolStripButtonUndo"));
                 Assert.Equal(sideDragged, EngineSize(app.Job));
+            }
+        }
+
+        // Node Edit on an open polyline n0..n3: the canvas hands the polyline to DrawSegments, which
+        // draws only behind the licence (so neither it nor the grab handles are painted). A
+        // right-click on the line n2-n3 offers Add Vector Node, which splits the line; a right-click
+        // on n2 shows Delete, which removes n2 only; with n1 alone selected Break Apart makes two
+        // vectors. The engine reads back each result. A press on a line starts the slide-and-split
+        // drag, and a node dragged moves in the engine.
+        [Fact]
+        public void NodeEdit_NodeAndLineMenusAddDeleteAndBreakApart_AndDragsStart()
+        {
+            using (WinLase app = new WinLase())
+            {
+                app.NewJob();
+                LECJob job = app.Job;
+                LECMark polyline = (LECMark)AddBehindLicence(job, NativeObjID.ot_Polyline, new float[] {
+                    (float)WinLaseOpcodes.Jump_Abs, -60000, -20000, (float)WinLaseOpcodes.Pola_Abs, -20000, 20000,
+                    (float)WinLaseOpcodes.Polb_Abs, 20000, -20000, (float)WinLaseOpcodes.Polc_Abs, 60000, 20000 });
+                Assert.NotEqual(0, Painted(app));
+                NodeEditBehindLicence(job);
+                Assert.Equal(0, Painted(app));
+
+                LECSegment[] n = Nodes(job, polyline)[0];
+                RightClickOnNodeMenu(app, Between(At(n[2]), At(n[3])));
+                Assert.True(((ToolStripItem)Get(app.Container, "addToolStripMenuItem")).Enabled);
+                ((ToolStripItem)Get(app.Container, "addToolStripMenuItem")).PerformClick();
+                PointF[] added = Assert.Single(EngineNodes(job));
+                Assert.Equal(5, added.Length);
+                Assert.Equal(new PointF(20000, -20000), added[2]);
+                Assert.Equal(new PointF(60000, 20000), added[4]);
+
+                RightClickOnNodeMenu(app, At(Nodes(job, polyline)[0][2]));
+                Assert.True(((ToolStripItem)Get(app.Container, "deleteToolStripMenuItem")).Visible);
+                ((ToolStripItem)Get(app.Container, "deleteToolStripMenuItem")).PerformClick();
+                Assert.Same(polyline, Assert.Single(job.ObjectList));
+                Assert.Equal(1, EngineObjectCount(job));
+                Assert.Equal(added.Where((p, i) => i != 2), Assert.Single(EngineNodes(job)));
+
+                RightClickOnNodeMenu(app, At(Nodes(job, polyline)[0][1]));
+                Assert.True(((ToolStripItem)Get(app.Container, "breakApartNodesToolStripMenuItem")).Enabled);
+                ((ToolStripItem)Get(app.Container, "breakApartNodesToolStripMenuItem")).PerformClick();
+                Assert.Equal(new[] { 2, 3 }, EngineNodes(job).Select(v => v.Length));
+
+                n = Nodes(job, polyline)[1];
+                Point line = Between(At(n[1]), At(n[2]));
+                Mouse(app, "Down", MouseButtons.Left, line);
+                Mouse(app, "Move", MouseButtons.Left, new Point(line.X - 4, line.Y + 4));
+                Assert.Equal(TransformMode.DragSegmentAndSplit, Get(job, "dragResult"));
+                Mouse(app, "Up", MouseButtons.Left, new Point(line.X - 4, line.Y + 4));
+
+                Drag(app, At(Nodes(job, polyline)[0][0]), 0, 10);
+                Assert.True(EngineNodes(job)[0][0].Y < -20000);
             }
         }
 
@@ -595,6 +649,86 @@ namespace Program.Tests
             for (int i = 1; i <= 4; i++)
                 Mouse(app, "Move", MouseButtons.Left, new Point(from.X + dx * i / 4, from.Y + dy * i / 4));
             Mouse(app, "Up", MouseButtons.Left, new Point(from.X + dx, from.Y + dy));
+        }
+
+        /// <summary>
+        /// What SetMousePointerMode's NodeEditMode case does once its licence test lets node editing
+        /// in (the licence refuses it): the selected mark's vectors read for editing, and the job in
+        /// Node Edit.
+        /// </summary>
+        private static void NodeEditBehindLicence(LECJob job)
+        {
+            LECMark target = (LECMark)Call(job, "GetNodeEditTarget");
+            Call(target, "RenderPolySegmentList");
+            Call(target, "BuildPenParametersCollection");
+            typeof(LECJob).GetField("mousePointerMode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(job, MouseMode.NodeEditMode);
+            Call(LECLibrary.Instance, "PropertyInspectorBrowseObjects", job, null);
+            Call(LECLibrary.Instance, "SetJobProps", job, UndoRedoState.CommitState);
+        }
+
+        /// <summary>The pixels other than the background that the canvas's own paint draws.</summary>
+        private static int Painted(WinLase app)
+        {
+            Control canvas = (Control)Get(app.Container, "scrollableControl");
+            using (Bitmap screen = new Bitmap(canvas.Width, canvas.Height))
+            {
+                using (Graphics g = Graphics.FromImage(screen))
+                    typeof(Control).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(canvas, new object[] { new PaintEventArgs(g, canvas.ClientRectangle) });
+                Color background = screen.GetPixel(0, 0);
+                return Enumerable.Range(0, screen.Width * screen.Height).Count(i => screen.GetPixel(i % screen.Width, i / screen.Width) != background);
+            }
+        }
+
+        /// <summary>
+        /// Each vector's nodes of the mark in Node Edit, with each node's handle placed at the node's
+        /// screen point as LECMark.DrawSegments places it (which it does only behind the licence).
+        /// </summary>
+        private static List<LECSegment[]> Nodes(LECJob job, LECMark mark)
+        {
+            List<LECSegment[]> vectors = Vectors(mark);
+            foreach (LECSegment node in vectors.SelectMany(v => v))
+            {
+                PointF[] at = { new PointF((float)node.EndXLocation, (float)node.EndYLocation) };
+                ((System.Drawing.Drawing2D.Matrix)Get(job, "convertWorldToScreenMatrix")).TransformPoints(at);
+                typeof(LECSegment).GetProperty("NodeHandleRect", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(node, new RectangleF(at[0], SizeF.Empty), null);
+            }
+            return vectors;
+        }
+
+        /// <summary>A mark's vectors as RenderPolySegmentList reads its outline (the frame corners form the first).</summary>
+        private static List<LECSegment[]> Vectors(object mark)
+        {
+            return ((System.Collections.IEnumerable)Get(mark, "PolySegmentList")).Cast<object>().Skip(1)
+                .Select(v => ((System.Collections.IEnumerable)Get(v, "SegmentList")).Cast<LECSegment>().ToArray()).ToList();
+        }
+
+        /// <summary>The nodes of each vector of the job's first object as the engine holds it, read as the program reads an outline.</summary>
+        private static List<PointF[]> EngineNodes(LECJob job)
+        {
+            object[] args = { job, 0, null };
+            Call(LECLibrary.Instance, "GetLECObjectProps", args);
+            Call(args[2], "RenderPolySegmentList");
+            return Vectors(args[2]).Select(v => v.Select(node => new PointF((float)node.EndXLocation, (float)node.EndYLocation)).ToArray()).ToList();
+        }
+
+        private static Point At(LECSegment node)
+        {
+            return Point.Round(((RectangleF)Get(node, "NodeHandleRect")).Location);
+        }
+
+        private static Point Between(Point a, Point b)
+        {
+            return new Point((a.X + b.X) / 2, (a.Y + b.Y) / 2);
+        }
+
+        /// <summary>A right-click on the canvas that opens the vector node menu.</summary>
+        private static void RightClickOnNodeMenu(WinLase app, Point at)
+        {
+            ContextMenuStrip menu = (ContextMenuStrip)Get(app.Container, "contextMenuStripVectorNodes");
+            menu.Close();
+            Mouse(app, "Down", MouseButtons.Right, at);
+            Mouse(app, "Up", MouseButtons.Right, at);
+            Assert.True(menu.Visible);
         }
 
         private static ObjSize EngineSize(LECJob job)

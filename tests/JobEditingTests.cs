@@ -214,11 +214,11 @@ namespace Program.Tests
         /// <summary>
         /// What LECJob.AddObject does once the licence allows the type (LECLibrary.AddLECObject, the
         /// job's list, selection, a name, the job dirty, its transforms reaching the job, the properties
-        /// browsing it), then the job update JobContainer.Add makes.
+        /// browsing it), then the job update JobContainer.Add makes. A vector object is added with its vectors.
         /// </summary>
-        internal static LECBase AddBehindLicence(LECJob job, NativeObjID id)
+        internal static LECBase AddBehindLicence(LECJob job, NativeObjID id, float[] vectors = null)
         {
-            object[] args = { job, id, null, null };
+            object[] args = { job, id, vectors, null };
             Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "AddLECObject", args));
             LECBase added = (LECBase)args[3];
             job.ObjectList.Add(added);
