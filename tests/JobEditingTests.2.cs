@@ -269,8 +269,8 @@ namespace Program.Tests
         // draws only behind the licence (so neither it nor the grab handles are painted). A
         // right-click on the line n2-n3 offers Add Vector Node, which splits the line; a right-click
         // on n2 shows Delete, which removes n2 only; with n1 alone selected Break Apart makes two
-        // vectors. The engine reads back each result. A press on a line starts the slide-and-split
-        // drag, and a node dragged moves in the engine.
+        // vectors. The engine reads back each result. A drag on a line slides its node along it,
+        // and a node dragged moves in the engine.
         [Fact]
         public void NodeEdit_NodeAndLineMenusAddDeleteAndBreakApart_AndDragsStart()
         {
@@ -312,6 +312,9 @@ namespace Program.Tests
                 Mouse(app, "Move", MouseButtons.Left, new Point(line.X - 4, line.Y + 4));
                 Assert.Equal(TransformMode.DragSegmentAndSplit, Get(job, "dragResult"));
                 Mouse(app, "Up", MouseButtons.Left, new Point(line.X - 4, line.Y + 4));
+                PointF slid = EngineNodes(job)[1][2];
+                Assert.InRange(slid.X, 41000, 59000);
+                Assert.InRange(slid.X - slid.Y, 39990, 40010);
 
                 Drag(app, At(Nodes(job, polyline)[0][0]), 0, 10);
                 Assert.True(EngineNodes(job)[0][0].Y < -20000);

@@ -13,6 +13,7 @@ namespace CalriNo.LECCommonLib
 		OnLine					=    0,
 		PastBeginning			=   1,
 		PastEnd					=   2,
-		LinePointAHit = 3, LinePointBHit = 4, LinesDoNotIntersect = 5,
+		// As LECMark.SlideNodes reads DistanceToLine: on this line, before its beginning, past its end.
+		LinePointAHit = OnLine, LinePointBHit = PastBeginning, LinesDoNotIntersect = PastEnd,
 	}
 }
