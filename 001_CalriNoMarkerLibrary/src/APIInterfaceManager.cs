@@ -153,7 +153,7 @@ namespace CalriNo.MarkerLibrary
         {
             if (m_bPrevFPUValueStored)
             {
-                _controlfp(_MCW_EW, m_iPrevFPUValue);
+                _controlfp(m_iPrevFPUValue, _MCW_EW);
                 m_iPrevFPUValue = 0;
                 m_bPrevFPUValueStored = false;
             }
@@ -860,6 +860,7 @@ namespace CalriNo.MarkerLibrary
         public int GetNodeIndexByName(string pstrFriendlyName)
         {
             string strSearchName = pstrFriendlyName.Trim();
+            string strSearchBase = strSearchName;
             string strSearchMAC = "";
             int iLeftBrack = pstrFriendlyName.LastIndexOf("(");
             if (iLeftBrack != -1)
@@ -871,6 +872,7 @@ namespace CalriNo.MarkerLibrary
                 }
                 strSearchMAC = pstrFriendlyName.Substring(iLeftBrack + 1,
                     iRightBrack - (iLeftBrack + 1));
+                strSearchBase = pstrFriendlyName.Substring(0, iLeftBrack).Trim();
             }
 
             int iReturn = -1;
@@ -894,9 +896,11 @@ namespace CalriNo.MarkerLibrary
                     BroadcastNameData srvrItem = (BroadcastNameData)srvrArrayList[iCount];
                     if (iReturn == -1)
                     {
-                        if ((strSearchName.ToUpper().CompareTo(srvrItem.Name.ToUpper()) == 0) &&
+                        if (((strSearchName.ToUpper().CompareTo(srvrItem.Name.ToUpper()) == 0) &&
                             (strSearchMAC.Length == 0 ||
-                            (strSearchMAC.ToUpper().CompareTo(srvrItem.MAC.ToUpper()) == 0)))
+                            (strSearchMAC.ToUpper().CompareTo(srvrItem.MAC.ToUpper()) == 0))) ||
+                            ((strSearchBase.ToUpper().CompareTo(srvrItem.Name.ToUpper()) == 0) &&
+                            (strSearchMAC.CompareTo(srvrItem.IP) == 0)))
                         {
                             if (strSearchMAC.Length == 0)
                             {
@@ -1701,13 +1705,13 @@ namespace CalriNo.MarkerLibrary
             lanStatus = SessionManager.Instance.OpenSession(localAddress,
                 GetNodeNameByIndex(nodeIndex), pstrAddress, piPort);
 
-            CallEvent(EventCallback, (int)TevtKeys.TevtConnectSuccessful, 0, 0, nodeIndex);
-
             if (lanStatus != LECResponse.LEC_OK)
             {
                 m_bAttemptingLogin = false;
                 return lanStatus;
             }
+
+            CallEvent(EventCallback, (int)TevtKeys.TevtConnectSuccessful, 0, 0, nodeIndex);
 
             lanStatus = oBelvevoMgr.LoginSession(localAddress, pstrAddress, piPort, 30u);
             if (lanStatus != LECResponse.LEC_OK)
@@ -2111,10 +2115,11 @@ namespace CalriNo.MarkerLibrary
                 }
             }
 
-            if (!pbOverwrite)
+            if (!pbOverwrite && File.Exists(strFileName))
             {
                 return strFileName;
             }
+            Directory.CreateDirectory(Path.GetDirectoryName(strFileName));
             poLens.ToFile(strFileName);
             return strFileName;
         }
@@ -2216,6 +2221,10 @@ namespace CalriNo.MarkerLibrary
             else
             {
                 table = GetCorrTableByFile(pstrTableName);
+                if (table == null)
+                {
+                    return LECResponse.LEC_FILENAME_INVALID;
+                }
                 lenses.FromFile(pstrTableName + ".txt");
                 lenses.SetToDefaults();
 
