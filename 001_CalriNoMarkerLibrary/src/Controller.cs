@@ -300,9 +300,10 @@ namespace CalriNo.MarkerLibrary
             set
             {
                 this.xyAxisDACRange = value;
-                // The packed value is rebuilt from scratch using both cached enum fields, so the Z
-                // part comes from whatever zAxisDACRange last held. For example, XY = FullRange
-                // with Z cached as MedRange gives (int)DACRange.FullRange + 4.
+                // The packed value is rebuilt from scratch using both enum fields, after the Z
+                // cache is refreshed from the current packed value. For example, XY = FullRange
+                // with Z at MedRange gives (int)DACRange.FullRange + 4.
+                this.zAxisDACRange = this.ZAxisDACRange;
                 this.axisDACRange = 0;
                 if (this.xyAxisDACRange == DACRange.MedRange)
                     this.axisDACRange += (int)DACRange.MedRange;
@@ -335,10 +336,11 @@ namespace CalriNo.MarkerLibrary
             set
             {
                 this.zAxisDACRange = value;
-                // The packed value is rebuilt the same way as in the XY setter, so the XY part
-                // comes from the cached xyAxisDACRange rather than from the current axisDACRange.
-                // For example, Z = FullRange with XY cached as MedRange gives
+                // The packed value is rebuilt the same way as in the XY setter, after the XY cache
+                // is refreshed from the current axisDACRange.
+                // For example, Z = FullRange with XY at MedRange gives
                 // (int)DACRange.MedRange + 8.
+                this.xyAxisDACRange = this.XYAxisDACRange;
                 this.axisDACRange = 0;
                 if (this.xyAxisDACRange == DACRange.MedRange)
                     this.axisDACRange += (int) DACRange.MedRange;
@@ -736,6 +738,52 @@ namespace CalriNo.MarkerLibrary
                             // skip the move to the next node b/c we already moved past #text
                             continue;
 
+                        case ("MotfEncoderCal"):
+                            // move to #text of node
+                            xmlReader.Read();
+
+                            if (xmlReader.NodeType == XmlNodeType.Text)
+                            {
+                                this.MotfEncoderCal = Convert.ToDouble(xmlReader.Value, usCulture);
+                            }
+                            // skip the move to the next node b/c we already moved past #text
+                            continue;
+
+                        case ("MotfMode"):
+                            // move to #text of node
+                            xmlReader.Read();
+
+                            if (xmlReader.NodeType == XmlNodeType.Text)
+                            {
+                                // ToXML writes "True"/"False"; the node's files hold the MOTFMode number (odd = simulated).
+                                int iMode;
+                                this.MotfSimMode = int.TryParse(xmlReader.Value, out iMode) ? (iMode & 1) != 0 : Convert.ToBoolean(xmlReader.Value);
+                            }
+                            // skip the move to the next node b/c we already moved past #text
+                            continue;
+
+                        case ("MotfXCircleCenter"):
+                            // move to #text of node
+                            xmlReader.Read();
+
+                            if (xmlReader.NodeType == XmlNodeType.Text)
+                            {
+                                this.MotfXCircleCenter = Convert.ToSingle(xmlReader.Value, usCulture);
+                            }
+                            // skip the move to the next node b/c we already moved past #text
+                            continue;
+
+                        case ("MotfYCircleCenter"):
+                            // move to #text of node
+                            xmlReader.Read();
+
+                            if (xmlReader.NodeType == XmlNodeType.Text)
+                            {
+                                this.MotfYCircleCenter = Convert.ToSingle(xmlReader.Value, usCulture);
+                            }
+                            // skip the move to the next node b/c we already moved past #text
+                            continue;
+
                         // Elements not matched above, including the "Data" wrapper itself, are
                         // stepped over by the Read below.
                         default:
@@ -815,6 +863,9 @@ namespace CalriNo.MarkerLibrary
             xmlWriter.WriteWhitespace("\r\n" + xmlIntent + "\t");
             xmlWriter.WriteWhitespace("\t");
             xmlWriter.WriteElementString("LaserFile", this.LaserFile);
+            xmlWriter.WriteWhitespace("\r\n" + xmlIntent + "\t");
+            xmlWriter.WriteWhitespace("\t");
+            xmlWriter.WriteElementString("LensFile", this.LensFile);
             xmlWriter.WriteWhitespace("\r\n" + xmlIntent + "\t");
             xmlWriter.WriteWhitespace("\t");
             xmlWriter.WriteElementString("UserFile", this.UserFile);
