@@ -48,9 +48,8 @@ namespace CalriNo.MarkerLibrary
 				foreach (CorrTable corrTable in m_lstCorrTableFormat)
 				{
 					// Path.GetExtension keeps the leading dot (".ctb") while the stored extensions
-					// have none, and CompareTo is case sensitive, so this match only succeeds for
-					// an extension given without a dot.
-					if (corrTable.FileExtension.CompareTo(strExtension) == 0)
+					// have none, so the dot is added before comparing; CompareTo is case sensitive.
+					if (("." + corrTable.FileExtension).CompareTo(strExtension) == 0)
 						return corrTable;
 				}
 			}
