@@ -223,9 +223,10 @@ namespace CalriNo.MarkerLibrary
 				{
 					if (this.tcpAliveStream.DataAvailable)
 					{
-						// Any arrival of data counts as a reply. Only up to 4 bytes are read.
+						// Any arrival of data counts as a reply. All bytes available are read and discarded.
 						byte[] payLoadBytes = new byte[4];
-						this.tcpAliveStream.Read(payLoadBytes, 0, payLoadBytes.Length);
+						while (this.tcpAliveStream.DataAvailable)
+							this.tcpAliveStream.Read(payLoadBytes, 0, payLoadBytes.Length);
 						flag = true;
 					}
 
