@@ -28,8 +28,10 @@ namespace CalriNo.MarkerLibrary
 			if (Path.GetExtension(pstrFilename).Length == 0)
 				lstrADD = pstrFilename + "." + FileExtension;
 
-			StreamReader reader = new StreamReader(lstrADD);
-			base.FromXML(reader);
+			using (StreamReader reader = new StreamReader(lstrADD))
+			{
+				base.FromXML(reader);
+			}
         }
 		public void ToFile(string pstrFilename)
 		{
