@@ -163,9 +163,22 @@ namespace CalriNo.MarkerLibrary
 					return true;
 				}
 
-				// A single Read may return fewer than FixedPacketSize bytes; the count is not
-				// checked, so a short read leaves the rest of the header as zeros.
-				int bytes = this.tcpEventStream.Read(inStream, 0, inStream.Length);
+				// A single Read may return fewer than FixedPacketSize bytes, so reads repeat
+				// until the whole header arrives or the peer closes (Read returns 0).
+				int hRead = 0;
+				int bytes = 0;
+				while (hRead < inStream.Length)
+				{
+					bytes = this.tcpEventStream.Read(inStream, hRead, inStream.Length - hRead);
+					if (bytes <= 0)
+						break;
+					hRead += bytes;
+				}
+				if (hRead != inStream.Length)
+				{
+					Logging.Instance.Log(LoggingFlag.DEBUG, "LECEventThread:ExecuteWorkThread - Error reading header");
+					return false;
+				}
 				TransmitPacket xmitPkt = new TransmitPacket(inStream);
 
 				if (!(xmitPkt.Opcode > 0))
