@@ -195,7 +195,7 @@ namespace CalriNo.MarkerLibrary
             System.Text.StringBuilder pAngle = new System.Text.StringBuilder();
             // The fine angle takes precedence; the integer angle0 key is used only when fine0
             // yields no string, and both tables always get the same rotation.
-            status = IniFile.GetPrivateProfileString("Correction file 0", "fine0", "0.0", pAngle, 260, pstrFileName);
+            status = IniFile.GetPrivateProfileString("Correction file 0", "fine0", "", pAngle, 260, pstrFileName);
             if (status != 0) this.Lens.Table1Rotation = this.Lens.Table2Rotation = Convert.ToSingle(pAngle.ToString(),en);
             else this.Lens.Table1Rotation = this.Lens.Table2Rotation = Convert.ToSingle(IniFile.GetPrivateProfileInt("Correction file 0", "angle0", 0, pstrFileName),en);
 
