@@ -32,7 +32,7 @@ namespace CalriNo.MarkerLibrary
                 filename = pstrFilename + "." + this.FileExtension;
             }
             // The file is opened before the try, so a missing file throws to the caller; read
-            // errors later are only written to debug output, leaving the grid partly filled.
+            // errors later are written to debug output and then passed on to the caller.
             BinaryReader btnsr = new BinaryReader(File.Open(filename, FileMode.Open));
 
             try
@@ -77,8 +77,12 @@ namespace CalriNo.MarkerLibrary
             catch (System.Exception e)
             {
                 System.Diagnostics.Debug.WriteLine(e.Message);
+                throw;
             }
-            btnsr.Close();
+            finally
+            {
+                btnsr.Close();
+            }
         }
 
         public void ToFile(string pstrFilename)
