@@ -75,6 +75,8 @@ namespace CalriNo.MarkerLibrary
 			}
 			catch (Exception)
 			{
+				reader.Close();
+				throw;
 			}
 
 			reader.Close();
@@ -97,10 +99,10 @@ namespace CalriNo.MarkerLibrary
 						// The nominal grid position is index * 1024. Index 64 would give 65536,
 						// which does not fit in a ushort, so 65535 is used.
 						value = (ushort)((lnIndexPointY == 64) ? 65535 : lnIndexPointY * 1024);
-						Point3D point = base.CorrectOffsets[lnIndexPointX * Points + lnIndexPointY];
+						Point3D point = base.CorrectOffsets[lnIndexPointY * Points + lnIndexPointX];
 						// The offset is added to the nominal position in ushort arithmetic, so the
 						// sum wraps modulo 65536.
-						writer.Write((ushort)((ushort)point.X + value));
+						writer.Write((ushort)((ushort)point.Y + value));
 					}
 				}
 
@@ -109,10 +111,19 @@ namespace CalriNo.MarkerLibrary
 					value = (ushort)((lnIndexPointY == 64) ? 65535 : lnIndexPointY * 1024);
 					for (ushort lnIndexPointX = 0; lnIndexPointX < Points; lnIndexPointX++)
 					{
-						Point3D point = base.CorrectOffsets[lnIndexPointY * Points + lnIndexPointX];
-						writer.Write((ushort)((ushort)point.Y + value));
+						Point3D point = base.CorrectOffsets[lnIndexPointX * Points + lnIndexPointY];
+						writer.Write((ushort)((ushort)point.X + value));
 					}
 
+				}
+
+				for (ushort lnIndexPointX = 0; lnIndexPointX < Points; lnIndexPointX++)
+				{
+					for (ushort lnIndexPointY = 0; lnIndexPointY < Points; lnIndexPointY++)
+					{
+						Point3D point = base.CorrectOffsets[lnIndexPointY * Points + lnIndexPointX];
+						writer.Write((ushort)point.Z);
+					}
 				}
 			}
 			catch (Exception)
