@@ -1097,8 +1097,8 @@ namespace CalriNo.MarkerLibrary
 
                 LECResponse retVal;
                 string osName = APIInterfaceManager.Instance.GetNodeOSVersionByIP(this.RemoteIPAddress);
-                // The upload always goes to FTP_USER_CONFIG, whatever targetLocation was passed.
-                retVal = FileManagement.CopyFileToDeviceByFTP(FileManagement.GetOSFromString(osName), this.localIPAddress, this.RemoteIPAddress, fullLocalPath, LECFolderLocation.FTP_USER_CONFIG, true);
+                // The upload goes to the targetLocation that was passed.
+                retVal = FileManagement.CopyFileToDeviceByFTP(FileManagement.GetOSFromString(osName), this.localIPAddress, this.RemoteIPAddress, fullLocalPath, targetLocation, true);
                 File.Delete(fullLocalPath);
 
                 return retVal;
@@ -2205,11 +2205,28 @@ namespace CalriNo.MarkerLibrary
                 {
                     if (poNet.CanRead)
                     {
-                        // Only the 4-byte header is read, and the number of bytes actually
-                        // returned by Read is not checked. A 0 puiTimeout does not bound this
-                        // read.
+                        // Only the 4-byte header is read, until all 4 bytes have arrived. A 0
+                        // puiTimeout does not bound this read.
                         byte[] pbyteData = new byte[4];               // Receive Only Actual Header Size (w/o any data).
-                        poNet.Read(pbyteData, 0, pbyteData.Length);
+                        int iPrevTimeout = poNet.ReadTimeout;
+                        poNet.ReadTimeout = (puiTimeout > 0) ? (int)Math.Min((ulong)puiTimeout * 1000UL, (ulong)int.MaxValue) : System.Threading.Timeout.Infinite;
+                        try
+                        {
+                            int iRead = 0;
+                            while (iRead < pbyteData.Length)
+                            {
+                                int iCount = poNet.Read(pbyteData, iRead, pbyteData.Length - iRead);
+                                if (iCount <= 0)
+                                {
+                                    return LECResponse.COMMAND_IO_ERROR;
+                                }
+                                iRead += iCount;
+                            }
+                        }
+                        finally
+                        {
+                            poNet.ReadTimeout = iPrevTimeout;
+                        }
                     }
                     else
                     {
