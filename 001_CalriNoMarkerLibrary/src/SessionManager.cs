@@ -18,6 +18,7 @@ namespace CalriNo.MarkerLibrary
 		private readonly string lensFileName = "lenscfg.xml";
 		private readonly string laserFileName = "lasercfg.xml";
 		private readonly string motionFileName = "motioncfg.xml";
+		private readonly string defaultMotionFile = @"marker\motion\default\motiondef.xml";
 
 		private bool			defaultSession = false;
 		private SessionManager	sessionManager = null;
@@ -126,7 +127,9 @@ namespace CalriNo.MarkerLibrary
 			
 			if( iResult == LECResponse.LEC_SUCCESS )
 			{
-				SetControllerConfig( System.IO.Path.Combine( remoteTempPath, controllerFileName )  );
+				iResult = SetControllerConfig( System.IO.Path.Combine( remoteTempPath, controllerFileName )  );
+				if( iResult != LECResponse.LEC_SUCCESS )
+					return iResult;
 			}
 			else
 			{
@@ -282,12 +285,12 @@ namespace CalriNo.MarkerLibrary
 				return iResult;
 
 			// When the node is not listed (negative index) or loadLocally is set, the motion
-			// settings are written to the default session's motion file. Otherwise the node's
+			// settings are written to the default motion file. Otherwise the node's
 			// motion file is updated from fileName.
 			int	iNodeIndex	= APIInterfaceManager.Instance.GetNodeIndexByName( nodeName );
 
 			if( iNodeIndex < 0 || loadLocally ) 
-				return SessionManager.Instance.SaveDefaultConfigurationToFile( ConfigurationFileType.CFT_MOTION );
+				return motionManager.SaveConfigFile( System.IO.Path.Combine( SessionManager.Instance.InstallationPath, defaultMotionFile ) );
 
 			return  APIInterfaceManager.Instance.UpdateMotionFile( iNodeIndex, localIPAddress, fileName );
 		}
@@ -437,10 +440,13 @@ namespace CalriNo.MarkerLibrary
 
 			LECResponse iResult = newConnectionSession.Connect();
 			if( iResult != LECResponse.LEC_SUCCESS )
+			{
+				newConnectionSession.Disconnect();
 				return iResult;
+			}
 
-			// A session is listed only after Connect succeeds, so a failed connect leaves nothing
-			// to close.
+			// A session is listed only after Connect succeeds; a failed connect is disconnected
+			// before returning.
 			sessionList.Add( newConnectionSession );
 
 			return iResult;
