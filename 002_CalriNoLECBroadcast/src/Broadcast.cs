@@ -376,6 +376,8 @@ namespace CalriNo.LECBroadcast
             }
             else
             {
+                if(penumState == ConnectionType.NetworkConnectionRemove)
+                    return LECResponse.LEC_OK;
                 sysInfo = new SysInfoData(pstrFriendlyName);
                 sysInfo.ConnectedAddress = address;
                 sysInfo.StateCode = penumStatus;
