@@ -255,7 +255,7 @@ namespace CalriNo.LECBroadcast
 					DeviceBroadcastPacket	localPacket = (DeviceBroadcastPacket)this[i];
 
 					// An entry matches when it holds the same data type and MAC address; a
-					// StatInfoData entry must also share the sender's address. Each device keeps
+					// StatInfoData entry must also share the sender's address when both are set. Each device keeps
 					// at most one entry per type, found in list order.
 					if (localPacket.GetDataType() == newDataPackage.GetType() &&
 						((pipAddress == null || localPacket.ServerAddress == null) && localPacket.ServerData.MACAddressString.CompareTo(newDataPackage.MACAddressString) == 0
@@ -263,7 +263,7 @@ namespace CalriNo.LECBroadcast
 						(pipAddress != null && localPacket.ServerAddress != null && localPacket.ServerData.MACAddressString.CompareTo(newDataPackage.MACAddressString) == 0))
 						&&
 						(newDataPackage.GetType() != typeof(StatInfoData) ||
-						(localPacket.ServerAddress.ToString().CompareTo(pipAddress.ToString()) == 0)) )
+						(pipAddress == null || localPacket.ServerAddress == null || localPacket.ServerAddress.ToString().CompareTo(pipAddress.ToString()) == 0)) )
 					{
 						// The latest sender address replaces the stored one, even when it is null.
 						localPacket.ServerAddress = pipAddress;
@@ -305,7 +305,8 @@ namespace CalriNo.LECBroadcast
 
 								// Handlers run while the list lock is held, so a handler that
 								// waits on another thread touching this list can deadlock.
-								onAdvertiseEvent(this, e);
+								if (onAdvertiseEvent != null)
+									onAdvertiseEvent(this, e);
 							}
 							else
 							{
@@ -314,7 +315,8 @@ namespace CalriNo.LECBroadcast
 									localPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
 									localPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseUpdateStatInfo);
 
-								onAdvertiseEvent(this, e);
+								if (onAdvertiseEvent != null)
+									onAdvertiseEvent(this, e);
 							}
 						}
 						return;
@@ -329,7 +331,8 @@ namespace CalriNo.LECBroadcast
 					DeviceBroadcastPacket	newPacket = new DeviceBroadcastPacket(pipAddress, newDataPackage, ExpirationTime);
 					// The entry receives a copy of the handlers subscribed now; handlers added
 					// later are not called when this entry times out.
-					newPacket.OnAdvertiseEvent += new AdvertiseEventHandler(onAdvertiseEvent);
+					if (onAdvertiseEvent != null)
+						newPacket.OnAdvertiseEvent += new AdvertiseEventHandler(onAdvertiseEvent);
 					packetList.Add(newPacket);
 
 					if (newDataPackage is SysInfoData)
@@ -338,7 +341,8 @@ namespace CalriNo.LECBroadcast
 							 				  	newPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
 												newPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseAddSysInfo);
 						
-						onAdvertiseEvent(this, e);
+						if (onAdvertiseEvent != null)
+							onAdvertiseEvent(this, e);
 					}
 					else
 					{
@@ -346,7 +350,8 @@ namespace CalriNo.LECBroadcast
 												newPacket.ServerAddress == null ? IPAddress.Parse("127.0.0.1") : 
 												newPacket.ServerAddress,  (uint)AdvertiseCodes.AdvertiseAddStatInfo);
 						
-						onAdvertiseEvent(this, e);
+						if (onAdvertiseEvent != null)
+							onAdvertiseEvent(this, e);
 					}
 
 				}
@@ -431,8 +436,8 @@ namespace CalriNo.LECBroadcast
 				ipAddressString = pstrServerName;
 			}
 
-			// iPacketIndex is not reset between passes. On a second pass, the returned value is
-			// the first pass's count plus the position found.
+			// iPacketIndex is reset at the start of each pass, so the returned value is the
+			// position found.
 			int		iPacketIndex	= 0;
 			bool	bFirstPass	= false;
 			bool	bBackout	= false;
@@ -440,6 +445,7 @@ namespace CalriNo.LECBroadcast
 			do
 			{
 				bBackout		= false;
+				iPacketIndex	= 0;
 
 				for (int i=0; i<Count; i++)
 				{
