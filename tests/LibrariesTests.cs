@@ -100,11 +100,12 @@ namespace Program.Tests
             Assert.Equal(0, c.LoadCorrectionTableValues(input, 1));
             Assert.Equal(0, c.SaveCorrectionTableValues(output, 1));
 
-            // Saving takes the linear grid of 1024 a step off the values loaded, record by record.
+            // Loading adds back the linear grid of 1024 a step that saving takes off, so each record
+            // is saved as it was read.
             byte[] saved = File.ReadAllBytes(output);
             for (int col = 0; col <= 64; col++)
                 for (int row = 0; row <= 64; row++)
-                    Assert.Equal(new short[] { (short)(row * 65 + col), (short)((row - 32) * -24), (short)((col - 32) * -24) }, Record(saved, row, col));
+                    Assert.Equal(new short[] { (short)(row * 65 + col), (short)((row - 32) * 1000), (short)((col - 32) * 1000) }, Record(saved, row, col));
         }
     }
 

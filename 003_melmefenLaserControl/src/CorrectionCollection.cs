@@ -83,8 +83,8 @@ namespace melmefen.LaserControl
                                     iCorValues[0] = (corType)iCorValue;
                                 }
                                 iCorValueZ[iRow, iCol] = iCorValues[0].sZ;
-                                iCorValueX[iRow, iCol] = iCorValues[0].sX;
-                                iCorValueY[iRow, iCol] = iCorValues[0].sY;
+                                iCorValueX[iRow, iCol] = iCorValues[0].sX + (iRow - 32) * 1024;
+                                iCorValueY[iRow, iCol] = iCorValues[0].sY + (iCol - 32) * 1024;
                             }
                         }
                         functionReturnValue = 0;
