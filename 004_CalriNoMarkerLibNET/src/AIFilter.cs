@@ -351,9 +351,9 @@ namespace CalriNo.MarkerLib.NET
 							if (key.StartsWith("AI5_FileFormat"))
 							{
 								// The version number follows the 14-character "AI5_FileFormat"
-								// prefix. Parsing uses the current culture, and a non-number
+								// prefix. Parsing uses the invariant culture, and a non-number
 								// throws, which fails the load.
-								fileformat = double.Parse(key.Substring(14));
+								fileformat = double.Parse(key.Substring(14), System.Globalization.CultureInfo.InvariantCulture);
 							}
 						}
 					}
@@ -1050,10 +1050,10 @@ namespace CalriNo.MarkerLib.NET
 			float d = args[3].getFloat();
 			float e = args[4].getFloat();
 			float f = args[5].getFloat();
-			// Appending puts the new matrix after the existing CTM, and points are transformed by
+			// Prepending puts the new matrix before the existing CTM, and points are transformed by
 			// the CTM only when a path is painted. So the cm operators in effect at paint time
 			// apply to the whole path.
-			self.CTM.Multiply(new Matrix(a, b, c, d, e, f), MatrixOrder.Append);
+			self.CTM.Multiply(new Matrix(a, b, c, d, e, f), MatrixOrder.Prepend);
 		}
 
 		//PostScript
