@@ -41,6 +41,10 @@ namespace CalriNo.MarkerLib.NET
             
             // Smart motion is coming in.
             LECSmartMotion motion = context.Instance as LECSmartMotion;
+            if (motion == null)
+            {
+                return value;
+            }
 
 
             // Uses the IWindowsFormsEditorService to display a drop-down UI in the Properties window.
@@ -68,8 +72,7 @@ namespace CalriNo.MarkerLib.NET
             // pair by name across the two enumerations, and any other kind never appears.
             foreach (BaseMotionDevice cur in LECLibrary.Instance.DefaultMotion.MotionDeviceColl)
             {
-                 // motion is null when the edited instance is not an LECSmartMotion, and this
-                 // dereference then throws.
+                 // motion is non-null here because other instances returned earlier.
                  if ((cur.MotionType == CalriNo.LECDefinitions.DeviceMotorType.AIR &&
                      motion.AxisType == CalriNo.LECDefinitions.MotorType.AIR) ||
                      (cur.MotionType == CalriNo.LECDefinitions.DeviceMotorType.WORM &&
@@ -94,9 +97,8 @@ namespace CalriNo.MarkerLib.NET
             // after the user is done.
             if (lb.SelectedItem == null)
             {
-                // Closing the drop-down without a selection clears the property to an empty name
-                // rather than keeping the old value.
-                return string.Empty;
+                // Closing the drop-down without a selection keeps the old value.
+                return value;
             }
             else
             {
