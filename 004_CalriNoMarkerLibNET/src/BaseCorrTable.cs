@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -138,7 +139,7 @@ namespace CalriNo.MarkerLib.NET {
             int count = 65;
             try {
                 StreamWriter w = new StreamWriter(pstrFileName);
-                w.WriteLine("<?xml version=\"1.0\" encoding=\"utf-16\"?>");
+                w.WriteLine("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
                 w.WriteLine("<Data type=\"CorrTableData\" rev=\"1.0\">");
                 w.Write("\t<x-axis>");
                 pnt = 0;
@@ -146,10 +147,10 @@ namespace CalriNo.MarkerLib.NET {
                 {
                     for (jj = 0; jj < count; ++jj)
                     {
-                        // ToString uses the current culture, so on a system whose decimal
-                        // separator is a comma, the fractional values will run into the list
+                        // ToString uses the invariant culture, so the decimal separator is
+                        // always a point and the fractional values never run into the list
                         // separators.
-                        w.Write(CorrectionPointTable[pnt].X.ToString());
+                        w.Write(CorrectionPointTable[pnt].X.ToString(CultureInfo.InvariantCulture));
                         if ((ii < (count - 1)) || (jj < (count - 1)))
                         {
                             // prevent a trailing comma
@@ -165,7 +166,7 @@ namespace CalriNo.MarkerLib.NET {
                 {
                     for (jj = 0; jj < count; ++jj)
                     {
-                        w.Write(CorrectionPointTable[pnt].Y.ToString());
+                        w.Write(CorrectionPointTable[pnt].Y.ToString(CultureInfo.InvariantCulture));
                         if ((ii < (count - 1)) || (jj < (count - 1)))
                         {
                             // prevent a trailing comma
@@ -181,7 +182,7 @@ namespace CalriNo.MarkerLib.NET {
                 {
                     for (jj = 0; jj < count; ++jj)
                     {
-                        w.Write(CorrectionPointTable[pnt].Z.ToString());
+                        w.Write(CorrectionPointTable[pnt].Z.ToString(CultureInfo.InvariantCulture));
                         if ((ii < (count - 1)) || (jj < (count - 1)))
                         {
                             // prevent a trailing comma
