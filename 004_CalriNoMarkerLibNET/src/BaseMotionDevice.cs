@@ -1204,9 +1204,9 @@ namespace CalriNo.MarkerLib.NET
 			else if (propRecord.propertyName.Equals("HomeHysteresis"))
 				{ device.HomeHysteresis = BitConverter.ToInt32(byteArray, propRecord.dataOffset); }
 			else if (propRecord.propertyName.Equals("HomeXPosition"))
-				{device.HomeXPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);}
+				{device.homeXPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);}
 			else if (propRecord.propertyName.Equals("HomeYPosition"))
-				{device.HomeYPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);}
+				{device.homeYPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);}
 			else if (propRecord.propertyName.Equals("HomeDebounce"))
 				{device.HomeDebounce = BitConverter.ToInt32(byteArray, propRecord.dataOffset);}
 			else if (propRecord.propertyName.Equals("LimitDebounce"))
@@ -1585,10 +1585,11 @@ namespace CalriNo.MarkerLib.NET
 		internal virtual void Copy(BaseMotionDevice obj)
 		{
 			// Fields are copied directly, so no clamping or filtering runs. Values outside the new
-			// limits are corrected on the next getter read. commPort and instanceProperties are
-			// not among the fields copied, so call ManageBrowsableProps afterwards if the grid
-			// should reflect the copy.
+			// limits are corrected on the next getter read. instanceProperties is not among the
+			// fields copied, so call ManageBrowsableProps afterwards if the grid should reflect
+			// the copy.
 			this.controllerType = obj.controllerType;
+			this.commPort = obj.commPort;
 			this.name = obj.name;
 			this.motionType = obj.motionType;
 			this.remoteIP = obj.remoteIP;
