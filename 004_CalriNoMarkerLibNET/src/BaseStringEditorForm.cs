@@ -351,6 +351,7 @@ namespace CalriNo.MarkerLib.NET
              // Binding every BarcodeType value replaces the single item that the CodeType setter
              // added.
              toolStripComboBoxBarcodeList.ComboBox.DataSource = Enum.GetValues(typeof(BarcodeType));
+             toolStripComboBoxBarcodeList.ComboBox.SelectedItem = codeType;
         }
 
         private void toolStripComboBoxBarcodeList_DropDownClosed(object sender, EventArgs e)
