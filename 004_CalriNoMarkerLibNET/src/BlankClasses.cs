@@ -197,7 +197,7 @@ namespace CalriNo.MarkerLib.NET
 			{
 				return string.Empty;
 			}
-			return UnitsConverter.ConvertTo(((ObjLocation)value).X) + ", " + UnitsConverter.ConvertTo(((ObjLocation)value).Y); 
+			return UnitsConverter.ConvertTo(((ObjLocation)value).X) + System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator + " " + UnitsConverter.ConvertTo(((ObjLocation)value).Y); 
 		}
 
 		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
@@ -252,7 +252,7 @@ namespace CalriNo.MarkerLib.NET
 				try
 				{
 					string s = (string)value;
-					string[] cuts = s.Split(new char[]{','});
+					string[] cuts = s.Split(new string[]{System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator}, StringSplitOptions.None);
 					double x = (double)0, y = (double)0;
 					// A single number sets both X and Y. Example: "5" gives (5, 5).
 					if (cuts.Length == 1)
