@@ -231,7 +231,12 @@ namespace CalriNo.MarkerLib.NET
 								using (DeflateStream heaminflate = new DeflateStream(headstream, CompressionMode.Decompress))
 								{
 									headdata = new byte[blockuncompressedsize];
-									int headbytes = heaminflate.Read(headdata, 0, headdata.Length);
+									int headbytes = 0;
+									int readnow;
+									while (headbytes < headdata.Length && (readnow = heaminflate.Read(headdata, headbytes, headdata.Length - headbytes)) > 0)
+									{
+										headbytes += readnow;
+									}
 									if (headbytes != blockuncompressedsize)
 									{
 										throw (new Exception("Decompression error!"));
@@ -829,7 +834,7 @@ namespace CalriNo.MarkerLib.NET
 									}
 								}
 								double fih = -2 * Math.PI / plik_type * sides * rotangle;
-								int ja = plik_type / rotangle;
+								int ja = rotangle != 0 ? plik_type / rotangle : 0;
 								if (plik_type >= 3 && plik_type <= 500 && ja > 0)
 								{
 									GraphicsPath pl = new GraphicsPath();
