@@ -109,13 +109,13 @@ namespace CalriNo.MarkerLib.NET
 
 				if(xmlRead.NodeType == XmlNodeType.Text && lintDataID > 0)
 				{
-					// Values are comma-separated and parsed with the current culture. For example,
+					// Values are comma-separated and parsed with the invariant culture. For example,
 					// "1.5, 2" sets points 0 and 1 to 1.5 and 2.
 					string[] stringArr = xmlRead.Value.Split(',');
 					int cnt = 0;
 					foreach(string datum in stringArr)
 					{
-						Double val = Convert.ToDouble(datum.Trim());
+						Double val = Convert.ToDouble(datum.Trim(), System.Globalization.CultureInfo.InvariantCulture);
 						switch(lintDataID)
 						{
 							case(1):
