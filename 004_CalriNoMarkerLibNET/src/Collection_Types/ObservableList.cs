@@ -95,6 +95,7 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
         {
             T item = this._list[index];
             this._list.RemoveAt(index);
+            this._indices.Remove(item);
             this._dirtyIndex = Math.Min(this._dirtyIndex, index);
             this.OnItemRemoved(item);
         }
