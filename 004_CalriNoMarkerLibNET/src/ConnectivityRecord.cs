@@ -75,9 +75,10 @@ internal sealed class ConnectivityRecord : GlobalizedObject
       this.deviceGateway = deviceGateway;
       this.originalDeviceGateway = deviceGateway;
       // Goes through the FactoryProtocol setter, which compares against originalFactoryProtocol
-      // before that is assigned on the next line; the flag it leaves is not reset here.
+      // before that is assigned on the next line; the flag it leaves is reset afterwards.
       this.SetFactoryProtocol(factoryProtocol);
       this.originalFactoryProtocol = this.factoryProtocol;
+      this.factoryProtocolInvalid = false;
       this.networkShareCollection = shareCollection.Clone();
       this.originalNetworkShareCollection = shareCollection.Clone();
     }
@@ -217,7 +218,7 @@ internal sealed class ConnectivityRecord : GlobalizedObject
       set{
         // A null value throws on the Equals call below, after the field has already been replaced.
         this.networkShareCollection = value;
-        this.networkShareCollectionInvalid = (this.networkShareCollection.Equals(this.originalNetworkShareCollection));
+        this.networkShareCollectionInvalid = !(this.networkShareCollection.Equals(this.originalNetworkShareCollection));
       }
     }
 
@@ -249,8 +250,8 @@ internal sealed class ConnectivityRecord : GlobalizedObject
     /// <returns>True if all settings are the same.</returns>
     public bool Equals(ConnectivityRecord src)
     {
-      // Owner and device are compared by reference; the network share collection takes no part in
-      // this comparison.
+      // Owner and device are compared by reference; the network share collection is compared by
+      // its contents.
       if (src.Owner!=this.Owner)
         return false;
       if (src.device!=this.device)
@@ -266,6 +267,8 @@ internal sealed class ConnectivityRecord : GlobalizedObject
       if (src.DeviceGateway!=this.deviceGateway)
         return false;
       if (src.factoryProtocol!=this.factoryProtocol)
+        return false;
+      if (!this.networkShareCollection.Equals(src.networkShareCollection))
         return false;
       return true;
     }
