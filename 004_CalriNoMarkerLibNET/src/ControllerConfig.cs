@@ -616,14 +616,14 @@ namespace CalriNo.MarkerLib.NET
 				xmlWriter.WriteWhitespace("\r\n" + indent + '\t');
 				// The element is named "IntlockConfig" rather than the property name. The reader's
 				// case at 780 must use the same spelling.
-				xmlWriter.WriteElementString("IntlockConfig", InterlockConfig.ToString());
+				xmlWriter.WriteElementString("IntlockConfig", InterlockConfig.ToString("X"));
            			
 				xmlWriter.WriteWhitespace("\r\n" + indent + '\t');
 				// The element is named "LaserPipelineDelay" while the property is PipelineDelay.
 				// The reader's case at 786 matches this element name.
 				xmlWriter.WriteElementString("LaserPipelineDelay", PipelineDelay.ToString());  
 				xmlWriter.WriteWhitespace("\r\n" + indent + '\t');
-				xmlWriter.WriteElementString("UserOutInit", UserOutInit.ToString()); 
+				xmlWriter.WriteElementString("UserOutInit", UserOutInit.ToString("X")); 
          
 				// Write end of doc
 				xmlWriter.WriteWhitespace("\r\n" + indent);
