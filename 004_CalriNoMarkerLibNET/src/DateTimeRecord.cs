@@ -24,6 +24,7 @@ namespace CalriNo.MarkerLib.NET {
 			SetTimeZones(currentTimeZoneIndex, availableTimeZones);
 			this.originalDeviceTimeZone = this.deviceTimeZone;
 			this.originalDeviceDateTime = this.deviceDateTime;
+			this.deviceTimeZoneInvalid = false;
 		}
 		#endregion
 
@@ -97,11 +98,9 @@ namespace CalriNo.MarkerLib.NET {
 
 		#region Generic Methods
 		public DateTimeRecord Clone() {
-			// The clone's zones come from this file with index 0, not from this record, and its
-			// date and time are taken anew from the clock.
-			string[] fakeTimeZones;
-			fakeTimeZones = System.IO.File.ReadAllLines(@"C:\temp\timezone.txt");
-			DateTimeRecord tmpClone = new DateTimeRecord(0, fakeTimeZones);
+			// The clone copies this record's zones, date, time and model.
+			DateTimeRecord tmpClone = (DateTimeRecord)this.MemberwiseClone();
+			tmpClone.instanceProperties = TypeDescriptor.GetProperties(tmpClone);
 			tmpClone.Owner = this.Owner;
 			return tmpClone;
 		}
