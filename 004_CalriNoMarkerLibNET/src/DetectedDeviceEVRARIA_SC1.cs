@@ -1075,6 +1075,38 @@ namespace CalriNo.MarkerLib.NET
                 updateNeeded = true;
             this.rotaryAxisFlag = src.rotaryAxisFlag;
 
+            if (this.xOffset != src.xOffset)
+                updateNeeded = true;
+            this.xOffset = src.xOffset;
+
+            if (this.yOffset != src.yOffset)
+                updateNeeded = true;
+            this.yOffset = src.yOffset;
+
+            if (this.xGain != src.xGain)
+                updateNeeded = true;
+            this.xGain = src.xGain;
+
+            if (this.yGain != src.yGain)
+                updateNeeded = true;
+            this.yGain = src.yGain;
+
+            if (this.rotation != src.rotation)
+                updateNeeded = true;
+            this.rotation = src.rotation;
+
+            if (this.rotaryRadius != src.rotaryRadius)
+                updateNeeded = true;
+            this.rotaryRadius = src.rotaryRadius;
+
+            if (this.rotaryWidth != src.rotaryWidth)
+                updateNeeded = true;
+            this.rotaryWidth = src.rotaryWidth;
+
+            if (this.rotaryHeight != src.rotaryHeight)
+                updateNeeded = true;
+            this.rotaryHeight = src.rotaryHeight;
+
             // A field-size change also sets needsApplyConfig, so the default motion system is
             // reapplied even when the connection state did not change.
             if (this.xMinCanvas != src.xMinCanvas)
