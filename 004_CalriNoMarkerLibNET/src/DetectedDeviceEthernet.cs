@@ -1467,7 +1467,12 @@ namespace CalriNo.MarkerLib.NET
 
             string sendcommand = Convert.ToString((int)APIEthernetCommands.GetLaserList);
             string response = "";
-            this.SendLine(sendcommand, out response, true, getLaserListTimeout);
+            LECResponse ec = this.SendLine(sendcommand, out response, true, getLaserListTimeout);
+            if (ec != LECResponse.LECERROR_SUCCESS)
+            {
+                LECLibrary.Instance.Log(LoggingFlag.eMain, "DetectedDeviceEthernet.GetDeviceLaserDisplayName.thisConnection.SendLine - Error: " + Convert.ToString(ec));
+                return ec;
+            }
             
             string[] resa = response.Split(',');
 
@@ -1799,7 +1804,12 @@ namespace CalriNo.MarkerLib.NET
 
             string sendcommand = Convert.ToString((int)APIEthernetCommands.GetLensList);
             string response = "";
-            this.SendLine(sendcommand, out response, true, getLensListTimeout);
+            LECResponse ec = this.SendLine(sendcommand, out response, true, getLensListTimeout);
+            if (ec != LECResponse.LECERROR_SUCCESS)
+            {
+                LECLibrary.Instance.Log(LoggingFlag.eMain, "DetectedDeviceEthernet.GetDeviceLensDisplayName.thisConnection.SendLine - Error: " + Convert.ToString(ec));
+                return ec;
+            }
 
             string[] resa = response.Split(',');
 
@@ -2003,7 +2013,12 @@ namespace CalriNo.MarkerLib.NET
 
             string sendcommand = Convert.ToString((int)APIEthernetCommands.GetMotionList);
             string response = "";
-            this.SendLine(sendcommand, out response, true, getMotionListTimeout);
+            LECResponse ec = this.SendLine(sendcommand, out response, true, getMotionListTimeout);
+            if (ec != LECResponse.LECERROR_SUCCESS)
+            {
+                LECLibrary.Instance.Log(LoggingFlag.eMain, "DetectedDeviceEthernet.GetDeviceMotionDisplayName.thisConnection.SendLine - Error: " + Convert.ToString(ec));
+                return ec;
+            }
 
             string[] resa = response.Split(',');
 
@@ -3055,10 +3070,20 @@ namespace CalriNo.MarkerLib.NET
                 property_changed = true;
             this.clientIPAddress = src.ClientIPAddress;
 
-            // The share list is copied in place, so this instance's list must already exist.
-            if (this.networkShareList.Equals(src.networkShareList) == false)
-                property_changed = true;
-            this.networkShareList.Copy(src.networkShareList);
+            // The share list is copied in place when this instance already has one; otherwise the
+            // source list is taken.
+            if (this.networkShareList == null)
+            {
+                if (src.networkShareList != null)
+                    property_changed = true;
+                this.networkShareList = src.networkShareList;
+            }
+            else
+            {
+                if (this.networkShareList.Equals(src.networkShareList) == false)
+                    property_changed = true;
+                this.networkShareList.Copy(src.networkShareList);
+            }
 
             return property_changed;
         }
