@@ -122,9 +122,9 @@ namespace CalriNo.MarkerLib.NET
 						break;
 					}
 					
-					// This setter writes the field directly. The DataMatrix/fill correction done
-					// in Element is not applied when the value arrives through EVRARIAElement.
-					ParentPass.ParentObject.InvalidFlags |= ObjInvalidFlags.objRepaintRequired;}
+					// The translated element is passed back through Element, so the DataMatrix/fill
+					// correction and the repaint flag in that setter also apply here.
+					Element = objFillType;}
         }
 
         [Browsable(true)]
