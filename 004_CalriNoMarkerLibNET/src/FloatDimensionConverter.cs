@@ -169,8 +169,8 @@ namespace CalriNo.MarkerLib.NET
 				return base.ConvertFrom(context, culture, value);
 
 			float energy = 0;
-			// Any parse or cast failure is swallowed, so bad input yields 0 rather than an
-			// exception.
+			// Any parse or cast failure is passed on, so bad input is rejected rather than
+			// stored as 0.
 			try {
 				if( value is System.Single ) {
 					energy = (System.Single)value;
@@ -186,6 +186,7 @@ namespace CalriNo.MarkerLib.NET
 				}
 			}
 			catch {
+				throw;
 			}
 			// The text is in milli-Joules and is stored in micro-Joules, so "1.5" becomes 1500,
 			// returned as a boxed float.
