@@ -488,11 +488,11 @@ namespace CalriNo.MarkerLib.NET
 
         /// <summary>
         /// Copies the first range items by reference. Nothing is copied if coll is null or if range
-        /// is greater than Count-1. No parent object is set.
+        /// is greater than Count. No parent object is set.
         /// </summary>
         public MarkParametersCollection(ref MarkParametersCollection coll, int range)
         {
-            if (coll == null || (range > coll.Count - 1))
+            if (coll == null || (range > coll.Count))
             {
                 return;
             }
