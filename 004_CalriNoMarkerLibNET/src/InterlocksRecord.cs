@@ -68,6 +68,23 @@ namespace CalriNo.MarkerLib.NET
       originalInterlock4Description = this.interlock4Description;
     }
 
+    private bool AnyInterlockChanged()
+    {
+      return this.enableInterlocks != this.originalEnableInterlocks
+        || this.enableInterlock1 != this.originalEnableInterlock1
+        || this.interlock1High != this.originalInterlock1High
+        || this.interlock1Description != this.originalInterlock1Description
+        || this.enableInterlock2 != this.originalEnableInterlock2
+        || this.interlock2High != this.originalInterlock2High
+        || this.interlock2Description != this.originalInterlock2Description
+        || this.enableInterlock3 != this.originalEnableInterlock3
+        || this.interlock3High != this.originalInterlock3High
+        || this.interlock3Description != this.originalInterlock3Description
+        || this.enableInterlock4 != this.originalEnableInterlock4
+        || this.interlock4High != this.originalInterlock4High
+        || this.interlock4Description != this.originalInterlock4Description;
+    }
+
     /// <summary>
     /// Owner is kept out of the grid. It matters only in Clone and Equals.
     /// </summary>
@@ -92,10 +109,8 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.enableInterlocks = value;
-        // interlocksInvalid reflects only the property set last. Setting one property back to its
-        // original clears the flag even when another property still differs, so callers that need
-        // the full state should compare against the original values.
-        this.interlocksInvalid = (this.enableInterlocks == this.originalEnableInterlocks) ? false : true;
+        // interlocksInvalid reflects whether any property still differs from its original.
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     /// <summary>
@@ -119,7 +134,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.enableInterlock1 = value;
-        this.interlocksInvalid = (this.enableInterlock1 == this.originalEnableInterlock1) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool enableInterlock1;
@@ -136,7 +151,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock1High = value;
-        this.interlocksInvalid = (this.interlock1High == this.originalInterlock1High) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool interlock1High;
@@ -154,7 +169,7 @@ namespace CalriNo.MarkerLib.NET
         this.interlock1Description = value;
         // String == compares text by value, so typing back the original description clears the
         // flag.
-        this.interlocksInvalid = (this.interlock1Description == this.originalInterlock1Description) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
 
@@ -173,7 +188,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.enableInterlock2 = value;
-        this.interlocksInvalid = (this.enableInterlock2 == this.originalEnableInterlock2) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool enableInterlock2;
@@ -190,7 +205,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock2High = value;
-        this.interlocksInvalid = (this.interlock2High == this.originalInterlock2High) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool interlock2High;
@@ -206,7 +221,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock2Description = value;
-        this.interlocksInvalid = (this.interlock2Description == this.originalInterlock2Description) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
 
@@ -225,7 +240,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.enableInterlock3 = value;
-        this.interlocksInvalid = (this.enableInterlock3 == this.originalEnableInterlock3) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool enableInterlock3;
@@ -242,7 +257,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock3High = value;
-        this.interlocksInvalid = (this.interlock3High == this.originalInterlock3High) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool interlock3High;
@@ -258,7 +273,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock3Description = value;
-        this.interlocksInvalid = (this.interlock3Description == this.originalInterlock3Description) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
 
@@ -277,7 +292,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.enableInterlock4 = value;
-        this.interlocksInvalid = (this.enableInterlock4 == this.originalEnableInterlock4) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool enableInterlock4;
@@ -294,7 +309,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock4High = value;
-        this.interlocksInvalid = (this.interlock4High == this.originalInterlock4High) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
     private bool interlock4High;
@@ -310,7 +325,7 @@ namespace CalriNo.MarkerLib.NET
       set
       {
         this.interlock4Description = value;
-        this.interlocksInvalid = (this.interlock4Description == this.originalInterlock4Description) ? false : true;
+        this.interlocksInvalid = this.AnyInterlockChanged();
       }
     }
 
@@ -322,13 +337,16 @@ namespace CalriNo.MarkerLib.NET
     /// </summary>
     public InterlocksRecord Clone()
     {
-      // The descriptions are not in the word. The copy starts with the default "Interlock n" text,
-      // not this record's edited descriptions.
+      // The descriptions are not in the word, so they are copied separately below.
       int interlockWord = this.GetInterlockWord();
       // The copy's original values are taken from the word in its constructor, so it starts with
       // no unsaved edits, even when this record has some.
       InterlocksRecord interlocksRecordCopy = new InterlocksRecord(interlockWord);
       interlocksRecordCopy.Owner = this.Owner;
+      interlocksRecordCopy.interlock1Description = interlocksRecordCopy.originalInterlock1Description = this.interlock1Description;
+      interlocksRecordCopy.interlock2Description = interlocksRecordCopy.originalInterlock2Description = this.interlock2Description;
+      interlocksRecordCopy.interlock3Description = interlocksRecordCopy.originalInterlock3Description = this.interlock3Description;
+      interlocksRecordCopy.interlock4Description = interlocksRecordCopy.originalInterlock4Description = this.interlock4Description;
       // All other information is in the interlockWord;
       return interlocksRecordCopy;
     }
