@@ -669,7 +669,7 @@ namespace CalriNo.MarkerLib.NET {
 		/// Counts number of properties we will archive.
 		/// </summary>
 		protected override int NumProperties(int ACount) {
-			// This count must match the seven headers that PropertiesToBytes writes below. If a
+			// This count must match the headers that PropertiesToBytes writes below. If a
 			// property is added to one method and not the other, the header count and the written
 			// data no longer agree.
 			ACount++;	// CodeType
@@ -677,6 +677,27 @@ namespace CalriNo.MarkerLib.NET {
 			ACount++;	// NarrowToWide
 			ACount++;	// QuietZone
 			ACount++;	// AddCheckCharacter
+			ACount++;	// Code39Encoding
+			ACount++;	// Code128Encoding
+			ACount++;	// Code128SubsetType
+			ACount++;	// DMInterchangeType
+			ACount++;	// DMECCType
+			ACount++;	// DMAspect
+			ACount++;	// DMDataFormatType
+			ACount++;	// QRCodeModelType
+			ACount++;	// QRCodeEncodeModeType
+			ACount++;	// QRCodeECCType
+			ACount++;	// QRCodeVersionType
+			ACount++;	// MicroQRVersionType
+			ACount++;	// PDF417CorrectionOverhead
+			ACount++;	// PDF417MaxRows
+			ACount++;	// PDF417MaxColumns
+			ACount++;	// PDFModuleWidth
+			ACount++;	// PDFModuleHeight
+			ACount++;	// PDF417AspectRatio
+			ACount++;	// PDF417Truncated
+			ACount++;	// PDF417CompactionMode
+			ACount++;	// PDF417SecurityMode
 			// MarkRectangles and Preferences are written on save but have no branch in
 			// PropertyFromBytes, so loading them falls through to the base class.
 			ACount++;	// MarkRectangles
@@ -840,9 +861,8 @@ namespace CalriNo.MarkerLib.NET {
 		/// Fills a byteArray from a LECBarcode.
 		/// </summary>
 		protected override int PropertiesToBytes(ref byte[] byteArray, ref int jumpTableStart, ref int propertiesStart, ref int numProperties) {
-			// Only the seven values counted in NumProperties are written. The encoding, Data
-			// Matrix, QR and PDF417 options can be loaded by PropertyFromBytes, but this method
-			// never writes them.
+			// Only the values counted in NumProperties are written, including the encoding, Data
+			// Matrix, QR and PDF417 options that PropertyFromBytes loads.
 			byte[] bytebuf = null;
 
 			// The enum is widened to int so its width on disk is a fixed four bytes, which is what
@@ -860,6 +880,9 @@ namespace CalriNo.MarkerLib.NET {
 			bytebuf = BitConverter.GetBytes(QuietZone);
 			objutils.GetPropertyHeaders(ref byteArray, "", "QuietZone", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
+			bytebuf = BitConverter.GetBytes((int)Code39Encoding);
+			objutils.GetPropertyHeaders(ref byteArray, "", "Code39Encoding", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
 			bytebuf = BitConverter.GetBytes(AddCheckCharacter);
 			objutils.GetPropertyHeaders(ref byteArray, "", "AddCheckCharacter", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
@@ -870,6 +893,66 @@ namespace CalriNo.MarkerLib.NET {
 			// This value is written under the key "Preferences", not "BorlandPreferences", so the
 			// stored name differs from the property name.
 			objutils.GetPropertyHeaders(ref byteArray, "", "Preferences", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)Code128Encoding);
+			objutils.GetPropertyHeaders(ref byteArray, "", "Code128Encoding", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)Code128SubsetType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "Code128SubsetType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)DMInterchangeType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "DMInterchangeType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)DMECCType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "DMECCType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)DMAspect);
+			objutils.GetPropertyHeaders(ref byteArray, "", "DMAspect", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)DMDataFormatType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "DMDataFormatType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)QRCodeModelType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "QRCodeModelType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)QRCodeEncodeModeType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "QRCodeEncodeModeType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)QRCodeECCType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "QRCodeECCType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)QRCodeVersionType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "QRCodeVersionType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)MicroQRVersionType);
+			objutils.GetPropertyHeaders(ref byteArray, "", "MicroQRVersionType", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417CorrectionOverhead);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417CorrectionOverhead", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417MaxRows);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417MaxRows", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417MaxColumns);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417MaxColumns", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417ModuleWidth);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDFModuleWidth", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417ModuleHeight);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDFModuleHeight", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417AspectRatio);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417AspectRatio", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes(PDF417Truncated);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417Truncated", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)PDF417CompactionMode);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417CompactionMode", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
+
+			bytebuf = BitConverter.GetBytes((int)PDF417SecurityMode);
+			objutils.GetPropertyHeaders(ref byteArray, "", "PDF417SecurityMode", ref bytebuf, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);
 
 			// The base class writes its own properties after these. Its counts continue from the
 			// reference values that these calls have advanced.
