@@ -136,12 +136,12 @@ namespace CalriNo.MarkerLib.NET
 
             edSvc.DropDownControl(clb);
 
-            // The result is the sum of the checked values, which equals OR only while each checked
-            // item's bits don't overlap another's; nothing checked gives 0, i.e. Regular.
+            // The result is the OR of the checked values, so overlapping bits are counted once;
+            // nothing checked gives 0, i.e. Regular.
             int mask = 0;
             foreach (clbItem i in clb.CheckedItems)
             {
-                mask += (int)i.Value;
+                mask |= (int)i.Value;
             }
 
             return Enum.ToObject(context.PropertyDescriptor.PropertyType, mask);
