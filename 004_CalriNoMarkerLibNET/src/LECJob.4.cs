@@ -1175,6 +1175,7 @@ namespace CalriNo.MarkerLib.NET
                             {
                                 if (!(selectedObjectList.Contains(target)))
                                 {
+                                    target.Selected = true;
                                     selectedObjectList.Add(target);
                                 }
                             }
