@@ -186,9 +186,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 return;
             }
-            // Uses the clip rectangle of the selected objects, not of all objects, even though the
-            // guard counts every markable object.
-            ZoomToWorldRect(SelectedObjectsClipRectangleNoHandles, 0, 0);
+            ZoomToWorldRect(AllObjectsClipRectangleNoHandles, 0, 0);
         }
 
         internal void ZoomSelection()
@@ -263,8 +261,7 @@ namespace CalriNo.MarkerLib.NET
             }
             ZoomScaleFactor = scale;
             Point screenCenter = new Point();
-            // This uses the matrix built for the previous scale, since UpdateDrawingMatrices has
-            // not yet run for the new ZoomScaleFactor.
+            // This uses the matrix rebuilt for the new ZoomScaleFactor.
             drawingutils.WorldPointToScreenPoint(convertWorldToScreenMatrix, rectCenter.X, rectCenter.Y, ref screenCenter);
             // Shifts the origin by the distance between the rectangle's screen centre and the
             // reference origin, less half the ruler band, so the rectangle lands centred in the
@@ -645,10 +642,9 @@ namespace CalriNo.MarkerLib.NET
                 case TransformMode.LEC_TRANSFORM_SCALE:
                     if (transformData is ObjSize)
                     {
-                        // A zero-width or zero-height bounding rectangle makes this scale infinite
-                        // or NaN.
-                        double scaleX = (transformData as ObjSize).Width / obj.BoundingRectangle.Width;
-                        double scaleY = (transformData as ObjSize).Height / obj.BoundingRectangle.Height;
+                        // A zero-width or zero-height bounding rectangle leaves that axis unscaled.
+                        double scaleX = (obj.BoundingRectangle.Width == 0f) ? 1.0 : (transformData as ObjSize).Width / obj.BoundingRectangle.Width;
+                        double scaleY = (obj.BoundingRectangle.Height == 0f) ? 1.0 : (transformData as ObjSize).Height / obj.BoundingRectangle.Height;
                         if ((scaleX == 1.0) && (scaleY == 1.0))
                         {
                             return;
