@@ -4112,6 +4112,13 @@ namespace CalriNo.MarkerLib.NET
                     break;
             }
 
+            // A type with no managed counterpart cannot be built
+            if (newObj == null)
+            {
+                createResult = LECResponse.LEC_PROPERTY_ERROR;
+                return null;
+            }
+
             // Object Ref is critical for identification.
             newObj.ObjRef = objRef;
 
