@@ -235,12 +235,12 @@ namespace CalriNo.MarkerLib.NET
 				// width 20 becomes 20 x 10. If both changed, width wins.
 				if (LockAspectRatio == true)
 				{
-					if (value.Width != BoundingRectangle.Width)
+					if (value.Width != BoundingRectangle.Width && BoundingRectangle.Width != 0)
 					{
 						objSize.Height = value.Width / BoundingRectangle.Width * BoundingRectangle.Height;
 						objSize.Width = value.Width;
 					}
-					else if (value.Height != BoundingRectangle.Height)
+					else if (value.Height != BoundingRectangle.Height && BoundingRectangle.Height != 0)
 					{
 						objSize.Width = value.Height / BoundingRectangle.Height * BoundingRectangle.Width;
 						objSize.Height = value.Height;
@@ -1918,7 +1918,7 @@ namespace CalriNo.MarkerLib.NET
 							// split at a single point.
 							if (ps.SelectedNodeCount > 1)
 								return false;
-							else if (hasSelectedDeadEnd)
+							else if (hasSelectedDeadEnd || polySelectedCount > 0)
 								return false;
 							else if (ps.BreakApartNodeRef != null)
 								hasSelectedDeadEnd = true;
@@ -4110,11 +4110,11 @@ namespace CalriNo.MarkerLib.NET
 						}
 					}
 
-					// Each poly-segment starts from the origin for its lead pass.
-					hintPoint.X = hintPoint.Y = 0;
-
 					if (curPolySegment.HasLeadIn == true || curPolySegment.HasLeadOut == true)
 					{
+						// Each poly-segment starts from the origin for its lead pass.
+						hintPoint.X = hintPoint.Y = 0;
+
 						g.Transform = convertWorldToScreenMatrix;
 
 						for (int j = 0; j < curPolySegment.SegmentList.Count; j++)
@@ -4628,6 +4628,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			finally
 			{
+				this._stashSegments.Clear();
 				ParentJob.EndBulkOperation();
 			}
 		}
@@ -4748,7 +4749,7 @@ namespace CalriNo.MarkerLib.NET
 				{
 					changeSlideSegment(ref seg, prev, on1);
 				}
-				else
+				else if (next != null)
 				{
 					changeSlideSegment(ref seg, next, on2);
 				}
