@@ -206,8 +206,8 @@ namespace CalriNo.MarkerLib.NET
         #region Copy
         internal void Copy(LECNetworkShare obj)
         {
-            // Credentials are not copied, so a copy or clone keeps its own default
-            // LogonCredentials.
+            // Credentials are copied from the source into this share's own LogonCredentials.
+            credentials = obj.credentials.Clone();
             friendlyName = String.Copy(obj.friendlyName);
             localName = String.Copy(obj.localName);
             remoteName = String.Copy(obj.remoteName);
