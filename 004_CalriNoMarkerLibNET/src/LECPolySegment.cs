@@ -482,7 +482,7 @@ namespace CalriNo.MarkerLib.NET
             int index = ParentList.IndexOf(this);
             // When the first path after the marker is removed, the path that now follows the
             // marker starts at the origin.
-            if (index == 1)
+            if (index == 1 && index < ParentList.Count - 1)
             {
                 ParentList[index + 1].PolySegmentBegin = new PointD(0, 0);
             }
@@ -550,7 +550,7 @@ namespace CalriNo.MarkerLib.NET
         internal void SetIndex(int newIndex)
         {
             // The AsyncMarker is always next to the end of the list
-            if (newIndex < 1 || newIndex > this.ParentList.Count - 1)
+            if (newIndex < 1 || newIndex > this.ParentList.Count - 2)
             {
                 return;
             }
@@ -602,12 +602,10 @@ namespace CalriNo.MarkerLib.NET
                 SegmentList.Add(seg);
             }
 
-            // The selected set gets its own fresh clones. They are distinct objects from the
-            // clones just added to SegmentList.
+            // The selected set refers to the matching clones just added to SegmentList.
             foreach (LECSegment node in polyseg.SelectedSegmentList)
             {
-                seg = node.Clone();
-                seg.ParentPolySegment = this;
+                seg = SegmentList[polyseg.SegmentList.IndexOf(node)];
 
                 // we're already iterating over the SegmentList to add to this list.  We have to add seperately.
                 _selectedSegmentList.Add(seg);
