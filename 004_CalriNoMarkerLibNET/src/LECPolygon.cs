@@ -190,15 +190,16 @@ namespace CalriNo.MarkerLib.NET
             }
             else if ( propRecord.propertyName.Equals( "StartAngle" ) )
             {
-                // Loading goes through the setters, so a StartAngle that is not below the current
-                // EndAngle is dropped. The order in which the stored properties arrive decides
-                // whether both angles load.
-                StartAngle = BitConverter.ToInt32( byteArray, propRecord.dataOffset );
+                // Loading assigns the stored angles directly, so both angles load whatever the
+                // order in which the stored properties arrive.
+                startAngle = BitConverter.ToInt32( byteArray, propRecord.dataOffset );
+                InvalidFlags |= ObjInvalidFlags.Display;
                 return ( LECResponse.OK );
             }
             else if ( propRecord.propertyName.Equals( "EndAngle" ) )
             {
-                EndAngle = BitConverter.ToInt32( byteArray, propRecord.dataOffset );
+                endAngle = BitConverter.ToInt32( byteArray, propRecord.dataOffset );
+                InvalidFlags |= ObjInvalidFlags.Display;
                 return ( LECResponse.OK );
             }
             return ( base.PropertyFromBytes( ref byteArray, ref propRecord ) );
@@ -253,12 +254,12 @@ namespace CalriNo.MarkerLib.NET
                 return;
             }
 
-            // Copying through the setters has the same ordering limit: StartAngle is set while
-            // EndAngle still holds this object's old value. A start that is not below that old end
-            // is ignored, even though the copied end would allow it.
+            // The angles are copied directly as a pair, so the source's start and end are both
+            // kept regardless of this object's old values.
             NumSides = copy.NumSides;
-            StartAngle = copy.StartAngle;
-            EndAngle = copy.EndAngle;
+            startAngle = copy.StartAngle;
+            endAngle = copy.EndAngle;
+            InvalidFlags |= ObjInvalidFlags.Display;
             base.CopyAsDefault( obj );
         }
         #endregion
