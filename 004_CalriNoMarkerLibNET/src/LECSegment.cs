@@ -180,9 +180,9 @@ namespace CalriNo.MarkerLib.NET
 				// closure.
 				LECSegment segFirst = this.ParentPolySegment.GetFirstSegment(s => ((s.LeadInOutType == SequenceLeadInOutType.Default) || (s.LeadInOutType == SequenceLeadInOutType.End_Lead_In)));
 				LECSegment segLast = this.ParentPolySegment.GetLastSegment(s => ((s.LeadInOutType == SequenceLeadInOutType.Default) || (s.LeadInOutType == SequenceLeadInOutType.Begin_Lead_Out)));
-				// Closure compares the end points of both chosen segments, not the first begin
-				// with the last end.
-				return (segFirst.LineEnd.Equals(segLast.LineEnd));
+				// Closure compares the first segment's begin point with the last segment's end
+				// point.
+				return (segFirst.LineBegin.Equals(segLast.LineEnd));
 			}
 		}
 
