@@ -849,7 +849,9 @@ namespace CalriNo.MarkerLib.NET
 			workShiftCollection.Clear();
 			foreach (ShiftCode item in sourceObj.WorkShiftColl)
 			{
-				workShiftCollection.Add(item);
+				ShiftCode newItem = new ShiftCode(this);
+				newItem.Copy(item);
+				workShiftCollection.Add(newItem);
 			}
 			this.SerializeResetTime.Copy(sourceObj.SerializeResetTime);
 
