@@ -43,8 +43,8 @@ namespace CalriNo.MarkerLib.NET
 		}
 
 		/// <summary>
-		/// Any two LECTextMetrics compare equal, whatever their heights; this matches the constant
-		/// hash code below.
+		/// Two LECTextMetrics compare equal when their ascender height, descender height and point
+		/// size match; the constant hash code below stays consistent with this.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
@@ -56,7 +56,9 @@ namespace CalriNo.MarkerLib.NET
 			if ((object)tmpobj == null)		// can't use tmpobj == null; using the equals function
 				return false;
 			
-			return true;
+			return this.ascenderHeight == tmpobj.ascenderHeight
+				&& this.descenderHeight == tmpobj.descenderHeight
+				&& this.pointSize == tmpobj.pointSize;
 		}
 
 		/// <summary>
