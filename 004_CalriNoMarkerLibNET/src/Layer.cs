@@ -785,6 +785,29 @@ namespace CalriNo.MarkerLib.NET
 				return LECResponse.LE_OK;
 			}
 
+			// LockedCol
+			if (propRecord.propertyName.Equals("LockedCol"))
+			{
+				try
+				{
+					UnicodeEncoding unicodeCoder=new UnicodeEncoding();
+
+					string colorStr
+						=unicodeCoder.GetString(
+						byteArray,
+						propRecord.dataOffset,
+						propRecord.size);
+
+					layer.LockedColor
+						=ColorTranslator.FromHtml(colorStr);
+					return LECResponse.LE_OK;
+				}
+				catch
+				{
+					return LECResponse.LE_OK;
+				}
+			}
+
 			// OutlJumpColUnsel
 			if (propRecord.propertyName.Equals("OutlJumpColUnsel"))
 			{
@@ -1964,12 +1987,9 @@ namespace CalriNo.MarkerLib.NET
 					retPen=jumpPen;
 					break;
 
-				// This task writes into jumpPenSelected, although the arrow state applied above
-				// belonged to jumpPen. The returned pen therefore carries the arrow state last set
-				// by a selected task.
 				case Layer.JumpPenTask.OutlineJumpUnselected:
-					jumpPenSelected.Color=OutlineJumpColorUnselected;
-					retPen=jumpPenSelected;
+					jumpPen.Color=OutlineJumpColorUnselected;
+					retPen=jumpPen;
 					break;
 
 				case Layer.JumpPenTask.OutlineJumpSelectedDisabled:
@@ -1983,8 +2003,8 @@ namespace CalriNo.MarkerLib.NET
 					break;
 
 				case Layer.JumpPenTask.FillJumpUnselected:
-					jumpPenSelected.Color=FillJumpColorUnselected;
-					retPen=jumpPenSelected;
+					jumpPen.Color=FillJumpColorUnselected;
+					retPen=jumpPen;
 					break;
 
 				case Layer.JumpPenTask.FillJumpSelected:
@@ -2118,6 +2138,8 @@ namespace CalriNo.MarkerLib.NET
 			segmentMarkColorUnselected=layer.segmentMarkColorUnselected;
 			segmentMarkColorSelected=layer.segmentMarkColorSelected;
 			transformColor=layer.transformColor;
+			leadInColor=layer.leadInColor;
+			leadOutColor=layer.leadOutColor;
 			layerRef=layer.layerRef;
 		}
 
