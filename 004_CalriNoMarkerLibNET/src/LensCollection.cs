@@ -26,7 +26,7 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="range"></param>
 		public LensCollection(ref LensCollection coll, int range)
 		{
-			if(coll == null || range > coll.Count-1)
+			if(coll == null || range > coll.Count)
 				return;
 			for(int i = 0; i < range; i++)
 				this.Add(coll[i]);
