@@ -971,7 +971,7 @@ namespace CalriNo.MarkerLib.NET
 				else
 					return RestrictedRotation.R0Degrees;
 			}
-			set { table1Rotation = 0; }
+			set { table1Rotation = (double)value; }
 		}
 		/// <summary>
 		/// Gets/Sets the lens' *second* calibration table's rotation from combo rotation selection when rotation is set to sane preset angles (0, 90, 180, or 270 degrees) -- properties description and accessibility
@@ -990,7 +990,7 @@ namespace CalriNo.MarkerLib.NET
 				else
 					return RestrictedRotation.R0Degrees;
 			}
-			set { table2Rotation = 0; }
+			set { table2Rotation = (double)value; }
 		}
 		/// <summary>
 		/// Gets/Sets the lens' *third* calibration table's rotation from combo rotation selection when rotation is set to sane preset angles (0, 90, 180, or 270 degrees) -- properties description and accessibility
@@ -1009,7 +1009,7 @@ namespace CalriNo.MarkerLib.NET
 				else
 					return RestrictedRotation.R0Degrees;
 			}
-			set { table3Rotation = 0; }
+			set { table3Rotation = (double)value; }
 		}
 		/// <summary>
 		/// Gets/Sets the lens' *fourth* calibration table's rotation from combo rotation selection when rotation is set to sane preset angles (0, 90, 180, or 270 degrees) -- properties description and accessibility
@@ -1028,7 +1028,7 @@ namespace CalriNo.MarkerLib.NET
 				else
 					return RestrictedRotation.R0Degrees;
 			}
-			set { table4Rotation = 0; }
+			set { table4Rotation = (double)value; }
 		}
 
 		//Public methods
@@ -1346,37 +1346,37 @@ namespace CalriNo.MarkerLib.NET
 			}
 			if (propRecord.propertyName.Equals("Table1XOffset")) 
 			{
-				// Offset records are read as Int32 and go through the scaling setter, so the
-				// stored raw value becomes raw * kFactor / 1000 with the kFactor loaded so far.
-				Table1XOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				// Offset records hold the scaled double and are converted back to raw units
+				// with the kFactor loaded so far.
+				table1XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table1YOffset")) 
 			{
-				Table1YOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table1YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table2XOffset")) 
 			{
-				Table2XOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table2XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table2YOffset")) 
 			{
-				Table2YOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table2YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table3XOffset")) 
 			{
-				Table3XOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table3XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table3YOffset")) 
 			{
-				Table3YOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table3YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table4XOffset")) 
 			{
-				Table4XOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table4XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table4YOffset")) 
 			{
-				Table4YOffset = BitConverter.ToInt32(byteArray, propRecord.dataOffset);  return (LECResponse.OK); 
+				table4YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray, propRecord.dataOffset) * kFactor / 1000);  return (LECResponse.OK); 
 			}
 			if (propRecord.propertyName.Equals("Table1XGain")) 
 			{ 
@@ -1412,7 +1412,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			if (propRecord.propertyName.Equals("Table1Rotation")) 
 			{ 
-				// Rotations are assigned directly because the 3D rotation setters only write 0.
+				// Rotations are assigned directly so that any angle is kept, not only the preset ones.
 				table1Rotation = BitConverter.ToDouble(byteArray, propRecord.dataOffset);  return (LECResponse.OK);
 			}
 			if (propRecord.propertyName.Equals("Table2Rotation")) 
@@ -1426,6 +1426,11 @@ namespace CalriNo.MarkerLib.NET
 			if (propRecord.propertyName.Equals("Table4Rotation")) 
 			{ 
 				table4Rotation = BitConverter.ToDouble(byteArray, propRecord.dataOffset);  return (LECResponse.OK);
+			}
+			if (propRecord.propertyName.Equals("CorrTableBytes")) 
+			{ 
+				corrTableBytes = new byte[propRecord.size];
+				Array.Copy(byteArray, propRecord.dataOffset, corrTableBytes, 0, propRecord.size);  return (LECResponse.OK);
 			}
 			// Names not handled here go to the base class, which decides what an unknown record
 			// returns.
