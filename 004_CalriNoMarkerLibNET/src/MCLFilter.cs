@@ -41,8 +41,8 @@ namespace CalriNo.MarkerLib.NET
 		private VectorPoint currentpoint;
 		private VectorPoint nextpoint;
 		/// <summary>
-		/// Previous opcode decides how the current point is classed; it is only read here, never
-		/// assigned.
+		/// Previous opcode decides how the current point is classed; it is set each time a vector
+		/// is added.
 		/// </summary>
 		private WinLaseOpcodes lastopcode;
 
@@ -401,6 +401,7 @@ namespace CalriNo.MarkerLib.NET
 			pBuffList.Add((float)opcode);
 			pBuffList.Add((float)x);
 			pBuffList.Add((float)y);
+			this.lastopcode = opcode;
 		}
 	}
 	/// <summary>
