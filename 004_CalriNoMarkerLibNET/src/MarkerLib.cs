@@ -76,6 +76,10 @@ sealed internal class ObjOffsetConverter : ExpandableObjectConverter
                     y = double.Parse(splitString[1]);
                     z = double.Parse(splitString[2]);
                 }
+                else
+                {
+                    throw new FormatException();
+                }
                 // Parsed numbers are in display units; converting them here keeps stored offsets
                 // in internal units, matching what ConvertTo displays.
                 return new ObjOffset((double)UnitsConverter.ConvertFrom(x, typeof(double)), (double)UnitsConverter.ConvertFrom(y, typeof(double)), (double)UnitsConverter.ConvertFrom(z, typeof(double)));
