@@ -22,8 +22,8 @@ namespace CalriNo.MarkerLib.NET
 
         const string dllName = "mrklibPC.dll";
         /// <summary>
-        /// Set only by a successful Initialize and never cleared, so ReleaseLibrary followed by
-        /// another Initialize returns SUCCESS without calling the native initializer again.
+        /// Set only by a successful Initialize and cleared by ReleaseLibrary, so another Initialize
+        /// after a release calls the native initializer again.
         /// </summary>
         static bool connected = false;
 
@@ -69,10 +69,9 @@ namespace CalriNo.MarkerLib.NET
             // failure" are not told apart here.
             LECResponse result = LECResponse.mrklib_UNSPECIFIED_ERROR;
 
-            // File.Exists resolves dllName against the current working directory, not the DLL
-            // search path, so if the working directory changes the native library is never called
-            // and the generic error is returned even when the loader could find the DLL.
-            if (File.Exists(dllName))
+            // dllName is looked for in the current working directory and in the application
+            // folder, so a changed working directory does not hide a DLL beside the application.
+            if (File.Exists(dllName) || File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dllName)))
             {
                 result = markerlib_Initialize(jeFunc, seFunc, meFunc, raeFunc, aeFunc, deFunc, ddFunc, ncFunc, leFunc );
                 // connected is only set on SUCCESS, so after a failed native initialize every
@@ -94,11 +93,11 @@ namespace CalriNo.MarkerLib.NET
         private static extern void markerlib_ReleaseLibrary();
 
         /// <summary>
-        /// Does nothing before a successful Initialize. connected stays true afterwards, so later
-        /// calls still reach the released native library.
+        /// Does nothing before a successful Initialize. connected is cleared afterwards, so later
+        /// calls return their not-initialized result until Initialize succeeds again.
         /// </summary>
         internal static void ReleaseLibrary()
-        { if (connected)  markerlib_ReleaseLibrary() ;  }
+        { if (connected) { markerlib_ReleaseLibrary(); connected = false; } }
 
         //========================================================================
         // GetProductCodes
