@@ -64,9 +64,8 @@ namespace CalriNo.MarkerLib.NET
 
             edSvc.DropDownControl(lb);
 
-            // If nothing is selected when the drop-down closes, this returns null and clears the
-            // property.
-            return lb.SelectedItem;
+            // If nothing is selected when the drop-down closes, the original value is kept.
+            return lb.SelectedItem ?? value;
         }
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
