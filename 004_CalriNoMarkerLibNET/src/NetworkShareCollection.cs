@@ -182,7 +182,7 @@ namespace CalriNo.MarkerLib.NET
 		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties()
 		{
 			// Bypasses the per-item descriptors and returns the class's ordinary properties.
-			return TypeDescriptor.GetProperties(this);
+			return TypeDescriptor.GetProperties(this, true);
 		}
 
 		public string GetComponentName()
