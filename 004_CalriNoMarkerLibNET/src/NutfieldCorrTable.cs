@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using CalriNo.LECCommonLib;
 using CalriNo.LECDefinitions;
 
@@ -42,9 +43,9 @@ namespace CalriNo.MarkerLib.NET
                 Point3D cpoint = CorrectionPointTable[tableIndex];
                 head = tmpStr.Split(new char[] { ',' });
                 {
-                    cpoint.X = Convert.ToDouble(head[0]) * -1.0;
-                    cpoint.Y = Convert.ToDouble(head[1]) * -1.0;
-                    cpoint.Z = Convert.ToDouble(head[2]);
+                    cpoint.X = Convert.ToDouble(head[0], CultureInfo.InvariantCulture) * -1.0;
+                    cpoint.Y = Convert.ToDouble(head[1], CultureInfo.InvariantCulture) * -1.0;
+                    cpoint.Z = Convert.ToDouble(head[2], CultureInfo.InvariantCulture);
                 }
                 tableIndex--;
             }
