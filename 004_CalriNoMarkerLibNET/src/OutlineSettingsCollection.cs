@@ -23,7 +23,7 @@ namespace CalriNo.MarkerLib.NET
 
 		public OutlineSettingsCollection(ref OutlineSettingsCollection coll, int range)
 		{
-            if (coll == null || range > coll.Count - 1)
+            if (coll == null || range > coll.Count)
                 return;
 
             for (int i = 0; i < range; i++)
