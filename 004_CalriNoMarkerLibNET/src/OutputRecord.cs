@@ -108,6 +108,8 @@ namespace CalriNo.MarkerLib.NET {
             originalAbortInputActiveHigh = abortInputActiveHigh;
             originalXYDACConfig = xyDACConfig;
             originalZDACConfig = zDACConfig;
+            xyDACConfigInvalid = zDACConfigInvalid = userOutInitWordInvalid = false;
+            digitalHeadProtocolInvalid = protocolStepPeriodInvalid = false;
         }
 
         [Browsable(false)]
