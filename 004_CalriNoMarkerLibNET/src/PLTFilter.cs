@@ -133,7 +133,7 @@ namespace CalriNo.MarkerLib.NET
                             C2 = C;
                             FIcx = 2;
                         }
-                        if (ValReady)
+                        if (ValReady || FInx != 0)
                         {
                             FInx = 0;
                             Fptr[FInx] = 0;
