@@ -120,12 +120,10 @@ namespace CalriNo.MarkerLib.NET
             else if (!string.Empty.Equals(m.Groups[group_name].Value))
             {
                 Match intmatch = int_regex.Match(m.Value);
-                if (intmatch.Success)
+                if (intmatch.Success && int.TryParse(m.Value, System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out int ival))
                 {
-                    int i = System.Convert.ToInt32(m.Value);
-
                     type = TokenType.Int;
-                    value = i;
+                    value = ival;
                 }
                 else
                 {
@@ -134,10 +132,16 @@ namespace CalriNo.MarkerLib.NET
                     {
                         string[] s = m.Value.Split(new char[] { '#' });
 
-                        int i = System.Convert.ToInt32(s[1], System.Convert.ToInt32(s[0]));
-
-                        type = TokenType.Int;
-                        value = i;
+                        int i;
+                        if (int.TryParse(s[0], out int radix) && tryParseRadix(s[1], radix, out i))
+                        {
+                            type = TokenType.Int;
+                            value = i;
+                        }
+                        else
+                        {
+                            type = TokenType.Operator;
+                        }
 
                     }
                     else
@@ -165,6 +169,27 @@ namespace CalriNo.MarkerLib.NET
         }
 
 
+
+        private static bool tryParseRadix(string digits, int radix, out int result)
+        {
+            result = 0;
+            if (radix < 2 || radix > 36)
+            {
+                return false;
+            }
+            uint acc = 0;
+            foreach (char ch in digits.ToLowerInvariant())
+            {
+                int d = ch <= '9' ? ch - '0' : ch - 'a' + 10;
+                if (d < 0 || d >= radix)
+                {
+                    return false;
+                }
+                acc = unchecked(acc * (uint)radix + (uint)d);
+            }
+            result = unchecked((int)acc);
+            return true;
+        }
 
         private string getStringFromData(int pos)
         {
