@@ -183,7 +183,10 @@ namespace CalriNo.MarkerLib.NET
                             string s = t.getString();
                             if ("n".Equals(s))
                             {
-                                objectpositions.Add(i, position);
+                                if (!objectpositions.ContainsKey(i))
+                                {
+                                    objectpositions.Add(i, position); // newer xref tables are read first and take precedence
+                                }
                             }
                         }
                     }
