@@ -8,13 +8,14 @@ namespace CalriNo.MarkerLib.NET
 {
     /// <summary>
     /// One polyline with its pen number and dot duration. A pen from 0 to 8 is a real pen;
-    /// SortPolys also uses -1 and -2 to mark single dots.
+    /// SortPolys also marks single dots with -1 or -2 in dotMarker.
     /// </summary>
     internal class PolyLinePen
     {
         List<PointF> points;
         int pen;
         float duration;
+        int dotMarker;
 
         // Stripped down custom constructor for internal use only. 
         private PolyLinePen(List<PointF> points, int pen, float duration)
@@ -407,6 +408,12 @@ namespace CalriNo.MarkerLib.NET
                             if (op != WinLaseOpcodes.EEL_VO_PLOT_POINT ||
                                 polyline.Count != 1)
                                 throw new Exception("Bad opcode sequence encountered!");
+
+                            if (prev_pen != cur_pen)
+                            {
+                                outputPen(dest, cur_pen);
+                                prev_pen = cur_pen;
+                            }
 
                             outputPoly(dest, polyline, x, false);
 
@@ -867,13 +874,15 @@ namespace CalriNo.MarkerLib.NET
                         break;
 
                     case WinLaseOpcodes.EEL_VO_PLOT_POINT:
-                        // Dots carry a negative pen: -2 when started with a fire, -1 otherwise
+                        // Dots carry a negative marker: -2 when started with a fire, -1 otherwise
                         int dot_pen = -1;
                         if (first_op == WinLaseOpcodes.EEL_VO_FIRE_DISPLAY)
                             dot_pen = -2;
 
                         // The dot's duration comes from the x field of the plot point.
-                        polyCorral.Add(new PolyLinePen(polyline, dot_pen, x));
+                        PolyLinePen dot = new PolyLinePen(polyline, new_pen, x);
+                        dot.dotMarker = dot_pen;
+                        polyCorral.Add(dot);
 
                         polyline = null;
                         continue;
@@ -934,8 +943,6 @@ namespace CalriNo.MarkerLib.NET
 
                 curpos = plp.points[plp.points.Count - 1];
 
-                // Dots carry a negative pen, so they never cause a pen change and draw with
-                // whatever pen was set before them.
                 if ((plp.pen >= 0) && (plp.pen != curr_pen_state))
                 {
                     curr_pen_state = plp.pen;
@@ -944,7 +951,7 @@ namespace CalriNo.MarkerLib.NET
                 }
 
                 bool modeFired = true;
-                if (plp.pen == -1)
+                if (plp.dotMarker == -1)
                     modeFired = false;
 
                 outputPoly(dest, plp.points, plp.duration, modeFired);
@@ -1103,6 +1110,7 @@ namespace CalriNo.MarkerLib.NET
             int jj = vectors.Length - 2;
 
             int cur_pen = 0;
+            int prev_pen = 0;
 
             List<PointF> polyline = null;
 
@@ -1184,6 +1192,12 @@ namespace CalriNo.MarkerLib.NET
                             if (op != WinLaseOpcodes.EEL_VO_PLOT_POINT ||
                                 polyline.Count != 1)
                                 throw new Exception("Bad opcode sequence encountered!");
+
+                            if (prev_pen != cur_pen)
+                            {
+                                outputPen(dest, cur_pen);
+                                prev_pen = cur_pen;
+                            }
 
                             outputPoly(dest, polyline, x, false);
 
