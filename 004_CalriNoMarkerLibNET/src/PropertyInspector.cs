@@ -36,7 +36,7 @@ namespace CalriNo.MarkerLib.NET
             // The library is a shared singleton and keeps its subscribers alive. Unsubscribing
             // when the hosting form closes ends that link even if Dispose comes later. This line
             // needs a parent form when the control is created.
-            ParentForm.FormClosing += new FormClosingEventHandler(ParentForm_FormClosing);
+            ParentForm.FormClosed += new FormClosedEventHandler(ParentForm_FormClosed);
 
             LECLibrary.Instance.OnPropertyInspectorBrowseObjects += new LECLibrary.UpdatePropertyInspectorEvent(LECLibrary_OnPropertyInspectorBrowseObjects);
             LECLibrary.Instance.OnDisplayUnitsChanged += new LECLibrary.DisplayUnitsEventHandler(LECLibrary_OnDisplayUnitsChanged);
@@ -244,7 +244,7 @@ namespace CalriNo.MarkerLib.NET
 
         #endregion
 
-        private void ParentForm_FormClosing(object sender, FormClosingEventArgs e)
+        private void ParentForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             ReleaseResources();
         }
