@@ -29,11 +29,12 @@ namespace CalriNo.MarkerLib.NET
                 strFilename = pstrFilename + "." + FileExtension;
 
             
-            BinaryReader objBinary = new BinaryReader(File.Open(strFilename, FileMode.Open));
+            BinaryReader objBinary = new BinaryReader(File.Open(strFilename, FileMode.Open, FileAccess.Read));
 
             if (objBinary == null)
                 return LECResponse.INVALID_FILENAME;
 
+            bool bXYRead = false;
             try
             {
                 int nValue = 0;
@@ -56,6 +57,8 @@ namespace CalriNo.MarkerLib.NET
                     }
                 }
 
+                bXYRead = true;
+
                 for (int nX = 0; nX < arraySize; nX++)
                 {
                     for (int nY = 0; nY < 65; nY++)
@@ -67,6 +70,12 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
+                if (!bXYRead)
+                {
+                    LECLibrary.Instance.Log(LoggingFlag.APP_INFO, "ScanlabCorrTable.FromVendorTableFile - EXCEPTION -" + e.Message);
+                    objBinary.Close();
+                    return LECResponse.INVALID_FILENAME;
+                }
                 LECLibrary.Instance.Log(LoggingFlag.APP_INFO, "ScanlabCorrTable.FromVendorTableFile - Z Data not found" + e.Message);
             }
 
