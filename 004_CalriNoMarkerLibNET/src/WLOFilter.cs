@@ -92,12 +92,10 @@ namespace CalriNo.MarkerLib.NET
                 return LECResponse.FileParseError;
             }
 
-            // Trailing bytes that do not fill a whole float are dropped from the count. BlockCopy
-            // still copies vectorBytes.Length bytes, so a length that is not a multiple of 4 makes
-            // it throw.
+            // Trailing bytes that do not fill a whole float are dropped from the count and the copy.
             int numVectors = vectorBytes.Length / 4;
             vectors = new float[numVectors];
-            Buffer.BlockCopy(vectorBytes, 0, vectors, 0, vectorBytes.Length);
+            Buffer.BlockCopy(vectorBytes, 0, vectors, 0, numVectors * 4);
             return LECResponse.OK;
         }
 
