@@ -567,6 +567,7 @@ namespace CalriNo.MarkerLib.NET
             // Stored in a static field shared by every collector. Creating a new collector moves
             // all static writes to the latest owner.
             cadFilter = filterOwner;
+            detectedColors.Clear();
         }
 
         public override void BeginEntity(DxfEntity entity, DrawContext.Wireframe drawContext)
