@@ -81,14 +81,15 @@ namespace CalriNo.MarkerLib.NET
 			// original is captured right after, so the record starts out matching its originals.
 			SetEncoderInputCount(dualEncoders);
 			this.originalEncoderInputCount	= this.encoderInputCount;
+			this.motfInvalid				= false;
 			
 			// Also sets circularRotation from the sign of encoder1Cal, so originalCircularRotation
 			// below must be captured after this call.
 			this.SetEncoder1Cal(encoder1Cal);
 			this.encoder2Cal			= encoder2Cal;
-			// Keeps the signed value as passed in. For example, -2.5 is stored here while
-			// encoder1Cal holds 2.5.
-			this.originalEncoder1Cal	= encoder1Cal;
+			// Keeps the stored non-negative value. For example, 2.5 is stored here when -2.5 is
+			// passed in, matching encoder1Cal.
+			this.originalEncoder1Cal	= this.encoder1Cal;
 			this.originalEncoder2Cal	= encoder2Cal;
 
 			// Anything other than 0, 90, 180 or 270 falls back to Rotation0.
