@@ -60,6 +60,7 @@ namespace CalriNo.LECCommonLib
 		{
 			m_lstInstructions.Clear();
             objIndex = -1;
+            m_bProcessCommands = false;
 		}
 
 		public int Size
@@ -244,12 +245,12 @@ namespace CalriNo.LECCommonLib
                                 if (iJumpMarkCount > 2) 
                                 {
                                     // The turn is folded to at most 180. For example, 30.0 and
-                                    // 250.0 give 220.0, which becomes 40.0.
+                                    // 250.0 give 220.0, which becomes 140.0.
                                     double dAngleDiff = dAngle > dCurAngle
                                                         ? dAngle - dCurAngle
                                                         : dCurAngle - dAngle;
                                     if (dAngleDiff > 180.0)
-                                        dAngleDiff -= 180.0;
+                                        dAngleDiff = 360.0 - dAngleDiff;
 
                                     oPrevCommand.Parameters[5] = (short)(lecmath.CalcScaleDelay(dAngleDiff) * sPolyDelay);
                                 }
@@ -269,9 +270,9 @@ namespace CalriNo.LECCommonLib
                         if (oCommand.Opcode == LECOpcodes.JumpAbs)
                         {
                             // The variable jump delay needs a nonzero length, the flag (set only
-                            // when the limit is above 1), and the low 16 bits of the length, read
-                            // as a signed short, to exceed the limit.
-                            if (dwLength != 0 && bVariJumpDelayFlag && (short)dwLength > sVariJumpDelayLimit)
+                            // when the limit is above 1), and the full length to exceed the
+                            // limit.
+                            if (dwLength != 0 && bVariJumpDelayFlag && (long)dwLength > sVariJumpDelayLimit)
                                 oCommand.Parameters.Add(sVariJumpDelay);
                             else
                                 oCommand.Parameters.Add(sJumpDelay);
