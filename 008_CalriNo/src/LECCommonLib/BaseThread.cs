@@ -78,7 +78,12 @@ namespace CalriNo.LECCommonLib
                 mainNotifyEvent.SafeWaitHandle.DangerousGetHandle().ToInt32();
                 // Reset first so the wait blocks until the worker's final Set after
                 // TerminateWorkThread, not on an earlier Set.
-                mainNotifyEvent.Reset();
+                lock (this)
+                {
+                    if (!IsThreadRunning)
+                        return true;
+                    mainNotifyEvent.Reset();
+                }
                 // Overrides get the interrupt before the stop signal, so a long ExecuteWorkThread
                 // call can return early.
                 InterruptWorkThread(true);
