@@ -431,8 +431,11 @@ namespace CalriNo.LECCommonLib
         {
             // The owning thread may wait on this mutex again, so the Disconnect call below can
             // take it a second time. Disconnect releases it once, which keeps the count balanced.
-            // Each return path below releases it once.
-            ethernetConnectionMutex.WaitOne(5000);
+            // Each return path after it is acquired releases it once.
+            if (ethernetConnectionMutex.WaitOne(5000) == false)
+            {
+                return null;
+            }
 
             LECBaseConnectivity conn = SearchFor(localIPAddress, remoteIPAddress, ipPortNum);
 
@@ -477,6 +480,11 @@ namespace CalriNo.LECCommonLib
             string remoteIPAddress, int ipPortNum, string comPort, string portSpeed,
             bool readPreamble, int readTimeout)
         {
+            if (ethernetConnectionMutex.WaitOne(5000) == false)
+            {
+                return null;
+            }
+
             LECBaseConnectivity conn = SearchFor(localIPAddress, remoteIPAddress, ipPortNum);
 
             if (conn != null && disconnectExisting == true)
@@ -486,6 +494,7 @@ namespace CalriNo.LECCommonLib
             else if (conn != null && disconnectExisting == false)
             {
                 conn.ReferenceCount++;
+                ethernetConnectionMutex.ReleaseMutex();
                 return conn;
             }
 
@@ -496,14 +505,17 @@ namespace CalriNo.LECCommonLib
                 bool connectResult = conn.Connect(readPreamble);
                 if (connectResult == false)
                 {
+                    ethernetConnectionMutex.ReleaseMutex();
                     return null;
                 }
 
                 conn.ReferenceCount++;
                 activeConnectionList.Add(conn);
+                ethernetConnectionMutex.ReleaseMutex();
                 return conn;
             }
 
+            ethernetConnectionMutex.ReleaseMutex();
             return null;
         }
 
@@ -566,7 +578,7 @@ namespace CalriNo.LECCommonLib
                 return false;
             }
 
-            ethernetConnectionMutex.WaitOne(5000);
+            ethernetConnectionMutex.WaitOne();
 
             connection.ReferenceCount--;
 
