@@ -93,6 +93,7 @@ namespace CalriNo.LECCommonLib
 				{
 					// This is where it exception under win2k if the ethernet connection had been
 					//	lost..
+					this.Disconnect( );
 					return( false );
 				}
 			}
@@ -159,10 +160,11 @@ namespace CalriNo.LECCommonLib
 				this.currReadTimeout = readTimeout;
 
 				string sResponse = Send( stringToSend, waitForResponse );
+				if( sResponse == null )
+					return LECResponse.Busy;
 				responseString = sResponse;
 
-				// The busy and no-response texts returned by Send are not empty, so they come back
-				// as No_Error.
+				// Send returns null when busy and an empty string when there is no response.
 				if( responseString == string.Empty )
 					return LECResponse.No_Response;
 
@@ -186,11 +188,11 @@ namespace CalriNo.LECCommonLib
 			// This is called by the public SendLine()..
 			string responseString;
 
-			// This waits up to twice the read timeout for the gate. If the wait fails, the enum
-			// name "Busy" is returned as text.
-			if( !openGate.WaitOne( this.currReadTimeout * 2 ) )
+			// This waits up to twice the read timeout for the gate. If the wait fails, null
+			// is returned.
+			if( !openGate.WaitOne( this.currReadTimeout < 0 ? Timeout.Infinite : this.currReadTimeout * 2 ) )
 			{
-				return( LECResponse.Busy.ToString( ) );
+				return( null );
 			}
 			// Unread lines are drained so that the next ReadLine returns the reply to this
 			// command.
@@ -218,7 +220,7 @@ namespace CalriNo.LECCommonLib
 			// Return the response..
 			if( responseString != null )   
 				return responseString;
-			return ((int)LECResponse.No_Response).ToString( );
+			return string.Empty;
 		}
 
 
