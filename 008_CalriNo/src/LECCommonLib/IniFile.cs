@@ -157,7 +157,7 @@ namespace CalriNo.LECCommonLib
 			byte[] buffer = new byte[32768];
 			int bufLen = 0;
 			bufLen = GetPrivateProfileSection(Section, buffer, 
-				buffer.GetUpperBound(0), m_strIniFile);
+				buffer.Length / 2, m_strIniFile);
 			if(bufLen > 0)
 			{
 				StringBuilder parBuf = new StringBuilder();
