@@ -158,7 +158,7 @@ namespace CalriNo.LECCommonLib
             iPos += 4;
 
             //int iKeepAliveFrequency2
-            TickleFrequency2 = BitConverter.ToInt32(pbPacketStream, iPos);
+            TickleFrequency2 = BitConverter.ToSingle(pbPacketStream, iPos);
             iPos += 4;
 
             //int iMinDutyCycle
@@ -724,13 +724,15 @@ namespace CalriNo.LECCommonLib
             for ( int i = 0; i < InitStrings.Count; ++i )
             {
                 byte[] b1 = (byte[])(InitStrings[i]);
-                hash = 37 * hash + b1.GetHashCode();
+                foreach ( byte b in b1 )
+                    hash = 37 * hash + b;
             }
 
             for ( int i = 0; i < DeinitStrings.Count; ++i )
             {
                 byte[] b1 = (byte[])(DeinitStrings [i]);
-                hash = 37 * hash + b1.GetHashCode();
+                foreach ( byte b in b1 )
+                    hash = 37 * hash + b;
             }
 
             for ( int i = 0; i < CorrTable.Count; ++i )
@@ -1558,6 +1560,14 @@ namespace CalriNo.LECCommonLib
             return string.Format( str, iLaserFile );
         }
 
+        private static string EntryToString( object poEntry )
+        {
+            byte[] bEntry = poEntry as byte[];
+            if ( bEntry != null )
+                return Encoding.ASCII.GetString(bEntry, 0, ArrayEx.ValueLength(bEntry, 0, bEntry.Length, Encoding.ASCII));
+            return poEntry as string;
+        }
+
         public string FromFile( string pstrFileName )
         {
             StringBuilder sb = new StringBuilder( 260 );
@@ -1671,7 +1681,11 @@ namespace CalriNo.LECCommonLib
             MaxDutyCycle = IniFile.GetPrivateProfileInt( "CONFIG", "maxdutycycle", MaxDutyCycle, pstrFileName );
             // The file keeps this delay in units a thousand times larger than the property. ToFile
             // divides by 1000 with integer division, so 5999 is saved as 5 and reloads as 5000.
-            LaserPowerDelay = IniFile.GetPrivateProfileInt( "CONFIG", "laserdelay", LaserPowerDelay, pstrFileName ) * 1000;
+            iLen = IniFile.GetPrivateProfileString("CONFIG", "laserdelay", "", sb, 260, pstrFileName);
+            if ( iLen != 0 )
+            {
+                LaserPowerDelay = IniFile.GetPrivateProfileInt( "CONFIG", "laserdelay", LaserPowerDelay / 1000, pstrFileName ) * 1000;
+            }
 
             // The DISPLAY keys say whether a value is shown, so they are inverted: showpower=0
             // means FixedPower is true. ToFile writes the inverse the same way.
@@ -1714,21 +1728,21 @@ namespace CalriNo.LECCommonLib
                 Delimiter = sb.ToString();
             }
             BaudRate = (uint)IniFile.GetPrivateProfileInt( "INTERLOCKS", "baudrate", (int)BaudRate, pstrFileName );
-            // The entry is taken as a string. If it holds anything else, such as the byte array
-            // the packet constructor stores, the default passed is empty. Only entry 0 is kept in
+            // The entry is read as text whether it holds a string or a byte array, and is stored
+            // back as ASCII bytes like the packet constructor's entries. Only entry 0 is kept in
             // the file.
-            string strInitString = (InitStrings[0] as string);
+            string strInitString = EntryToString(InitStrings[0]);
             iLen = IniFile.GetPrivateProfileString("INTERLOCKS", "initstring", strInitString == null ? "" : strInitString, sb, 260, pstrFileName);
             if ( iLen != 0 )
             {
-                InitStrings[0] = sb.ToString();
+                InitStrings[0] = Encoding.ASCII.GetBytes(sb.ToString());
             }
 
-            string strDeinitString = (DeinitStrings[0] as string);
+            string strDeinitString = EntryToString(DeinitStrings[0]);
             iLen = IniFile.GetPrivateProfileString("INTERLOCKS", "deinitstring", strDeinitString == null ? "" : strDeinitString, sb, 260, pstrFileName);
             if ( iLen != 0 )
             {
-                DeinitStrings[0] = sb.ToString();
+                DeinitStrings[0] = Encoding.ASCII.GetBytes(sb.ToString());
             }
 
             iLen = IniFile.GetPrivateProfileString("INTERLOCKS", "file", InterlockTxtFile, sb, 260, pstrFileName);
@@ -1863,11 +1877,11 @@ namespace CalriNo.LECCommonLib
             IniFile.WritePrivateProfileString( "INTERLOCKS", "delimiter", Delimiter, pstrFileName );
             IniFile.WritePrivateProfileString( "INTERLOCKS", "baudrate", BaudRate.ToString( ), pstrFileName );
 
-            // Only entry 0 is saved, and only when it is a string; otherwise an empty value is
-            // written.
-            string strInitString = (InitStrings[0] as string);
+            // Only entry 0 is saved, as text, whether it holds a string or a byte array; otherwise
+            // an empty value is written.
+            string strInitString = EntryToString(InitStrings[0]);
             IniFile.WritePrivateProfileString( "INTERLOCKS", "initstring", strInitString == null ? "" : strInitString, pstrFileName );
-            string strDeinitString = (DeinitStrings[0] as string);
+            string strDeinitString = EntryToString(DeinitStrings[0]);
             IniFile.WritePrivateProfileString( "INTERLOCKS", "deinitstring", strDeinitString == null ? "" : strDeinitString, pstrFileName );
 
             IniFile.WritePrivateProfileString( "INTERLOCKS", "file", InterlockTxtFile, pstrFileName );
