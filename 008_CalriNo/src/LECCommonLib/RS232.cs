@@ -143,7 +143,7 @@ namespace CalriNo.LECCommonLib
                 // The wait is bounded by twice the previous call's read timeout, because
                 // currReadTimeout is replaced only after the gate is taken. For example, if the
                 // last call used 500 ms, this waits up to 1000 ms.
-                if (!openGate.WaitOne(currReadTimeout * 2)) // wait for thread exclusion
+                if (!openGate.WaitOne(currReadTimeout < 0 ? Timeout.Infinite : currReadTimeout * 2)) // wait for thread exclusion
                 {
                     return LECResponse.ERROR_RECEIVING;
                 }
@@ -192,7 +192,7 @@ namespace CalriNo.LECCommonLib
                 {
                     return LECResponse.INVALID_CONNECTION;
                 }
-                if (!openGate.WaitOne(currReadTimeout * 2)) // wait for thread exclusion
+                if (!openGate.WaitOne(currReadTimeout < 0 ? Timeout.Infinite : currReadTimeout * 2)) // wait for thread exclusion
                 {
                     return LECResponse.ERROR_RECEIVING;
                 }
@@ -280,7 +280,7 @@ namespace CalriNo.LECCommonLib
                 {
                     return LECResponse.INVALID_CONNECTION;
                 }
-                if (!openGate.WaitOne(currReadTimeout * 2)) // wait for thread exclusion
+                if (!openGate.WaitOne(currReadTimeout < 0 ? Timeout.Infinite : currReadTimeout * 2)) // wait for thread exclusion
                 {
                     return LECResponse.ERROR_RECEIVING;
                 }
@@ -313,7 +313,7 @@ namespace CalriNo.LECCommonLib
                     return LECResponse.INVALID_CONNECTION;
                 }
 
-                if (!openGate.WaitOne(currReadTimeout * 2)) // wait for thread exclusion
+                if (!openGate.WaitOne(currReadTimeout < 0 ? Timeout.Infinite : currReadTimeout * 2)) // wait for thread exclusion
                 {
                     return LECResponse.ERROR_RECEIVING;
                 }
