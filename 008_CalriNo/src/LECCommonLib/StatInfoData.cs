@@ -92,8 +92,8 @@ namespace CalriNo.LECCommonLib
         /// <returns>Byte array of the StatInfoData packet.</returns>
         public byte[] ToBytes()
         {
-            // Always writes the DIO as 4 bytes, which is the version-2 layout. The header held in
-            // m_byteStreamVersion must name version 2 for the constructor to parse these bytes
+            // Always writes the DIO as 4 bytes, which is the version-2 layout, so the header
+            // written below always names version 2 for the constructor to parse these bytes
             // back.
             byte[] pbyteXPosAck = BitConverter.GetBytes(XPositionAck);
             byte[] pbyteYPosAck = BitConverter.GetBytes(YPositionAck);
@@ -117,7 +117,8 @@ namespace CalriNo.LECCommonLib
                 +1 + 1 + pbyteInterlock.Length + pbyteDIO.Length + pbyteJobMarker.Length + pbyteSPIDIO.Length];
 
             int iIndex = 0;
-            Array.Copy(m_byteStreamVersion, 0, pbyteCurPacket, iIndex, m_byteStreamVersion.Length);
+            byte[] pbyteHeader = System.Text.Encoding.ASCII.GetBytes("StreamVersion=2");
+            Array.Copy(pbyteHeader, 0, pbyteCurPacket, iIndex, pbyteHeader.Length);
             // Advance by the fixed header size, not by the version text length, so the field
             // offsets match what the constructor expects.
             iIndex += 20;
