@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Text;
+using System.Globalization;
 
 using CalriNo.LECDefinitions;
 using CalriNo.SolbeLia;
@@ -251,21 +252,21 @@ namespace CalriNo.LECCommonLib {
             case "XGain":
               pxmlRead.Read();
               if (pxmlRead.NodeType == XmlNodeType.Text) {
-                // Single.Parse also follows the current culture, so whether "1.5" or "1,5" parses
-                // depends on the machine's decimal separator.
-                XGain = Single.Parse(pxmlRead.Value);
+                // Gains and rotation are parsed with the invariant culture, so "1.5" is read the
+                // same on every machine.
+                XGain = Single.Parse(pxmlRead.Value, CultureInfo.InvariantCulture);
               }
               break;
             case "YGain":
               pxmlRead.Read();
               if (pxmlRead.NodeType == XmlNodeType.Text) {
-                YGain = Single.Parse(pxmlRead.Value);
+                YGain = Single.Parse(pxmlRead.Value, CultureInfo.InvariantCulture);
               }
               break;
             case "Rotation":
               pxmlRead.Read();
               if (pxmlRead.NodeType == XmlNodeType.Text) {
-                Rotation = Single.Parse(pxmlRead.Value);
+                Rotation = Single.Parse(pxmlRead.Value, CultureInfo.InvariantCulture);
               }
               break;
             case "UserVar1":
@@ -361,14 +362,22 @@ namespace CalriNo.LECCommonLib {
     public static UserConfigReader operator +(UserConfigReader poRet, UserConfigReader poSrc) {
       // Note that the gains are defaulted to 1.0, not 0, so we subtract 1 from
       //  the sum
-      poRet.XGain = poRet.XGain + poSrc.XGain - 1.0f;
-      poRet.YGain = poRet.YGain + poSrc.YGain - 1.0f;
+      UserConfigReader soRet = new UserConfigReader();
+      soRet.XGain = poRet.XGain + poSrc.XGain - 1.0f;
+      soRet.YGain = poRet.YGain + poSrc.YGain - 1.0f;
       // The sum is narrowed to short and wraps, so 30000 + 10000 = 40000 becomes -25536.
-      poRet.XOffset = (short)(poRet.XOffset + poSrc.XOffset);
-      poRet.YOffset = (short)(poRet.YOffset + poSrc.YOffset);
-      poRet.Rotation = poRet.Rotation + poSrc.Rotation;
+      soRet.XOffset = (short)(poRet.XOffset + poSrc.XOffset);
+      soRet.YOffset = (short)(poRet.YOffset + poSrc.YOffset);
+      soRet.Rotation = poRet.Rotation + poSrc.Rotation;
+      soRet.ZOffset = poRet.ZOffset;
+      soRet.m_byteUserVar1 = (byte[])poRet.m_byteUserVar1.Clone();
+      soRet.m_byteUserVar2 = (byte[])poRet.m_byteUserVar2.Clone();
+      soRet.m_byteUserVar3 = (byte[])poRet.m_byteUserVar3.Clone();
+      soRet.m_byteUserVar4 = (byte[])poRet.m_byteUserVar4.Clone();
+      soRet.m_byteUserVar5 = (byte[])poRet.m_byteUserVar5.Clone();
+      soRet.m_byteUserVar6 = (byte[])poRet.m_byteUserVar6.Clone();
 
-      return poRet;
+      return soRet;
     } // END operator +
   } // END class UserConfigReader
 } // END namespace CalriNo.LECCommonLib
