@@ -27,6 +27,7 @@ namespace CalriNo.LECCommonLib
             if ( matrixBytes.Length != 48 )
                 return;
 
+            SetToIdentity();
             double[] b = new double[6];
 
             Buffer.BlockCopy(matrixBytes, 0, b, 0, 48);
