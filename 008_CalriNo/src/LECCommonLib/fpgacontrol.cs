@@ -735,6 +735,10 @@ namespace CalriNo.LECCommonLib
 				case LECOpcodes.SetLaserFPK:
 				case LECOpcodes.SetCorrectionTable:
 				case LECOpcodes.SetPMFieldOffset:
+				case LECOpcodes.SetPMMarkSpeedPercent:
+				case LECOpcodes.SetPMPulseWidthPercent:
+				case LECOpcodes.SetPMPulsePeriodPercent:
+				case LECOpcodes.SetPMLaserPowerPercent:
 				case LECOpcodes.SetRaster:
 					return 8; //2 bytes for the opcode, 2 more for padding, 4 for the parameter list
 
