@@ -68,6 +68,8 @@ namespace CalriNo.SolbeLia {
             strErrorMsg = "";
             StringReader pStringReader = new StringReader(pstrData);
             XmlTextReader pXMLReader = new XmlTextReader(pStringReader);
+            pXMLReader.DtdProcessing = DtdProcessing.Prohibit;
+            pXMLReader.XmlResolver = null;
 
             try {
                 bool bCheckRead = false;
