@@ -236,10 +236,10 @@ namespace CalriNo.SolbeLia
                 {
                     if (piBufSize + 4 > pbyteBuf.Length)
                     {
-                        // When the next item does not fit, the resume index stored is one below
-                        // the id that did not fit, and piBufSize holds only the bytes already
+                        // When the next item does not fit, the resume index stored is the id
+                        // that did not fit, and piBufSize holds only the bytes already
                         // written.
-                        piIndexOpcode = iOpcodeId-1;
+                        piIndexOpcode = iOpcodeId;
                         return;
                     }
                 }
@@ -254,7 +254,7 @@ namespace CalriNo.SolbeLia
                         {
                             if (piBufSize + 8 > pbyteBuf.Length)
                             {
-                                piIndexOpcode = iOpcodeId -1;
+                                piIndexOpcode = iOpcodeId;
                                 return;
                             }
 
