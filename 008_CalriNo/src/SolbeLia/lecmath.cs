@@ -1043,6 +1043,7 @@ namespace CalriNo.SolbeLia
                 // ParseBootMe sees the datagram's real size. remoteIP is overwritten with the
                 // sender.
                 receiveBuffer = udpClient.Receive(ref remoteIP);
+                foundDevice = true;
                 ParseBootMe();
             }
             catch (Exception ex)
@@ -1316,11 +1317,11 @@ namespace CalriNo.SolbeLia
             poWrite.WriteWhitespace("\r\n" + stringIndent + "\t");
             poWrite.WriteElementString("ZOff", this.ZOffset.ToString());
             poWrite.WriteWhitespace("\r\n" + stringIndent + "\t");
-            poWrite.WriteElementString("XGain", this.XGain.ToString());
+            poWrite.WriteElementString("XGain", this.XGain.ToString(System.Globalization.CultureInfo.InvariantCulture));
             poWrite.WriteWhitespace("\r\n" + stringIndent + "\t");
-            poWrite.WriteElementString("YGain", this.YGain.ToString());
+            poWrite.WriteElementString("YGain", this.YGain.ToString(System.Globalization.CultureInfo.InvariantCulture));
             poWrite.WriteWhitespace("\r\n" + stringIndent + "\t");
-            poWrite.WriteElementString("Rotation", this.Rotation.ToString());
+            poWrite.WriteElementString("Rotation", this.Rotation.ToString(System.Globalization.CultureInfo.InvariantCulture));
             poWrite.WriteWhitespace("\r\n" + stringIndent + "\t");
             poWrite.WriteElementString("UserVar1", this.UserVar1.ToString());
             poWrite.WriteWhitespace("\r\n" + stringIndent + "\t");
