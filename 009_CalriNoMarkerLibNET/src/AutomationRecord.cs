@@ -75,8 +75,8 @@ namespace CalriNo.MarkerLib.NET
 
             this.model = model;
             // The setters must run before the snapshots below are taken. The setters compare
-            // against the still-default original* fields, so the *Invalid flags they set here can
-            // be true until a later setter call recomputes them.
+            // against the still-default original* fields, so the *Invalid flags they set here are
+            // cleared once the snapshots are taken.
             SetStartupHost(startupHost);
             this.canScript = canScript;
             SetSelectionList(jobSelectionList);
@@ -90,6 +90,7 @@ namespace CalriNo.MarkerLib.NET
             // other object is assigned, even one with equal contents.
             this.originalJobCollection = this.JobCollection.Clone();
             this.originalScriptStrings = (String[])this.ScriptStrings.Clone();
+            this.jobCollectionInvalid = false;
 
             // Stored as references, not copies: the job lists are shared with the caller and with
             // every Clone of this record.
@@ -250,9 +251,9 @@ namespace CalriNo.MarkerLib.NET
             set
             {
                 cacheObjects = value;
-                // Overwrites jobCollectionInvalid instead of combining it, so setting this back to
-                // its original value clears a pending load-mode or collection change.
-                jobCollectionInvalid = (cacheObjects != originalCacheObjects);
+                // Combines the cache, load-mode and collection comparisons, so setting this back to
+                // its original value keeps a pending load-mode or collection change.
+                jobCollectionInvalid = (cacheObjects != originalCacheObjects) || (jobLoadingMode != originalJobLoadingMode) || (jobCollection != originalJobCollection);
             }
         }
 
@@ -268,7 +269,7 @@ namespace CalriNo.MarkerLib.NET
             set
             {
                 cacheObjects = value;
-                jobCollectionInvalid = (cacheObjects != originalCacheObjects);
+                jobCollectionInvalid = (cacheObjects != originalCacheObjects) || (jobLoadingMode != originalJobLoadingMode) || (jobCollection != originalJobCollection);
             }
         }
 
