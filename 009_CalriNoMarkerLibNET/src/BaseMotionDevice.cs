@@ -2112,17 +2112,15 @@ namespace CalriNo.MarkerLib.NET
             }
             else if (propRecord.propertyName.Equals("HomeXPosition"))
             {
-                // HomeXPosition is clamped against MinXPositionPhysical and MaxXPositionPhysical,
-                // which are in turn clamped against the controller limits. If this record is read
-                // before those limits, the value is clamped against whatever limits the device
-                // holds at that moment. With the field defaults that is 0 to 0, so any home
-                // position becomes 0.
-                device.HomeXPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+                // Writes the field directly, so the stored home position is kept even when this
+                // record is read before the physical and controller limits. The getter clamps it
+                // against those limits once they are in place.
+                device.homeXPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
                 return LECResponse.LEC_RESP_SUCCESS;
             }
             else if (propRecord.propertyName.Equals("HomeYPosition"))
             {
-                device.HomeYPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+                device.homeYPosition = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
                 return LECResponse.LEC_RESP_SUCCESS;
             }
             else if (propRecord.propertyName.Equals("HomeDebounce"))
@@ -2855,6 +2853,7 @@ namespace CalriNo.MarkerLib.NET
             // cached instanceProperties are not copied, so ManageBrowsableProps must run again on
             // this object to match the new motion type and port.
             controllerType = obj.controllerType;
+            commPort = obj.commPort;
             name = obj.name;
             motionType = obj.motionType;
             remoteIP = obj.remoteIP;
