@@ -301,7 +301,7 @@ namespace CalriNo.MarkerLib.NET
             fd.Filter = "Windows Bitmap|*.bmp";
             if (fd.ShowDialog() == DialogResult.OK)
             {
-                b.Save(fd.FileName);
+                b.Save(fd.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
             }
         }
     }
