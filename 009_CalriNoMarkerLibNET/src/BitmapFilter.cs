@@ -1,4 +1,5 @@
 using CalriNo.LECDefinitions;
+using System;
 using System.Drawing;
 using System.IO;
 
@@ -70,9 +71,16 @@ namespace CalriNo.MarkerLib.NET
 				return LECResponse.CannotOpenFile;
 			}
 
-			// An unreadable or unsupported image makes the Bitmap constructor throw, so the null
-			// check below never fails.
-			b = new Bitmap(fileName);
+			// An unreadable or unsupported image makes the Bitmap constructor throw; that is
+			// reported as a file data type that is not supported.
+			try
+			{
+				b = new Bitmap(fileName);
+			}
+			catch (ArgumentException)
+			{
+				return LECResponse.FileDataTypeNotSupported;
+			}
 			if (b == null)
 				return LECResponse.FileDataTypeNotSupported;
 
