@@ -112,8 +112,8 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
         {
             var item = _list[index];
             _list.RemoveAt(index);
-            // A removed item can stay in _indices until IndexOf runs. A duplicate value added
-            // later then collides in the dictionary.
+            // The removed item leaves _indices at once, and later positions are marked dirty.
+            _indices.Remove(item);
             _dirtyIndex = Math.Min(_dirtyIndex, index); 
             OnItemRemoved(item);
         }
@@ -191,7 +191,8 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
                 // The item's stored position may be stale, but it is never past its real position,
                 // which only moves down after earlier removals. That makes it a safe lower bound
                 // for the dirty mark.
-                _dirtyIndex = Math.Min(_dirtyIndex, _indices[item]);
+                int oldIndex;
+                _dirtyIndex = Math.Min(_dirtyIndex, _indices.TryGetValue(item, out oldIndex) ? oldIndex : 0);
                 _indices.Remove(item);
                 OnItemRemoved(item);
             }
