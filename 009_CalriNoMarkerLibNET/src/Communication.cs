@@ -95,6 +95,8 @@ namespace CalriNo.MarkerLib.NET
                     // result is still ServerNotFound.
                     StreamReader replyErrorStream = new StreamReader(e.Response.GetResponseStream());
                     Message = replyErrorStream.ReadToEnd();
+                    replyErrorStream.Close();
+                    e.Response.Close();
                 }
                 else
                     Message = "Error: Reading response from Server failed!";
