@@ -319,7 +319,7 @@ namespace CalriNo.MarkerLib.NET
         /// Gets whether the application is blocked by firewall.
         /// </summary>
         /// <param name="p">WIndows firewall policy.</param>
-        /// <returns>True if a foward rule could be found.</returns>
+        /// <returns>True if no foward rule could be found.</returns>
         bool IsApplicationBlocked(FirewallPolicy p)
         {
             // Null is treated the same way as in ApplicationBlocked, returning true.
@@ -330,7 +330,7 @@ namespace CalriNo.MarkerLib.NET
             else
             {
                 bool enabled = false;
-                // Every rule is scanned even after a match. Any matching rule makes the result
+                // Every rule is scanned even after a match. Any matching rule makes enabled
                 // true, and duplicates do not change it.
                 foreach (FirewallRule rule in p.Rules)
                 {
@@ -343,7 +343,7 @@ namespace CalriNo.MarkerLib.NET
                     }
                 }
 
-                return enabled;
+                return !enabled;
             }
         }
     }
