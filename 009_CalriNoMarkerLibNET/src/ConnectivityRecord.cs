@@ -107,9 +107,10 @@ namespace CalriNo.MarkerLib.NET
             this.originalDeviceGateway = deviceGateway;
             // This goes through the FactoryProtocol setter, which compares against
             // originalFactoryProtocol while that is still Disabled. The original is therefore
-            // assigned on the next line, and factoryProtocolInvalid may stay true from this call.
+            // assigned on the next line, and factoryProtocolInvalid is then cleared.
             SetFactoryProtocol(factoryProtocol);
             this.originalFactoryProtocol = this.factoryProtocol;
+            this.factoryProtocolInvalid = false;
 
             // Both copies are cloned from the caller's collection, so edits in the grid never
             // reach the caller's object and the current and original collections are never the
@@ -364,6 +365,11 @@ namespace CalriNo.MarkerLib.NET
             }
 
             if (src.factoryProtocol != this.factoryProtocol)
+            {
+                return false;
+            }
+
+            if (!this.networkShareCollection.Equals(src.NetworkShareColl))
             {
                 return false;
             }
