@@ -58,6 +58,7 @@ namespace CalriNo.MarkerLib.NET
 					this.SetTimeZones(currentTimeZoneIndex, availableTimeZones);
 					this.originalDeviceTimeZone = this.deviceTimeZone;
 					this.originalDeviceDateTime = this.deviceDateTime;
+					this.deviceTimeZoneInvalid = false;
 
 				}
 
@@ -144,13 +145,14 @@ namespace CalriNo.MarkerLib.NET
 			#region Methods
 
 				/// <summary>
-				/// Rebuilds the zones from a file instead of copying this record, so the clone
-				/// starts at index 0 with a new current time.
+				/// Copies this record, including its date, time, zone and originals; the zone
+				/// list is copied into a new list.
 				/// </summary>
 				public DateTimeRecord Clone()
 				{
 					DateTimeRecord clone 
-						= new DateTimeRecord(0,System.IO.File.ReadAllLines(@"C:\temp\timezone.txt"));
+						= (DateTimeRecord)this.MemberwiseClone();
+					clone.deviceTimeZoneList = new List<LECTimeZone>(this.deviceTimeZoneList);
                     clone.Owner = this.Owner;
 					return clone;
 
