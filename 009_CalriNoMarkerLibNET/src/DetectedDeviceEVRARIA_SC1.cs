@@ -1045,6 +1045,38 @@ namespace CalriNo.MarkerLib.NET
                 flag1 = true;
             this.rotaryAxisFlag = src.rotaryAxisFlag;
 
+            if (this.xOffset != src.xOffset)
+                flag1 = true;
+            this.xOffset = src.xOffset;
+
+            if (this.yOffset != src.yOffset)
+                flag1 = true;
+            this.yOffset = src.yOffset;
+
+            if (this.xGain != src.xGain)
+                flag1 = true;
+            this.xGain = src.xGain;
+
+            if (this.yGain != src.yGain)
+                flag1 = true;
+            this.yGain = src.yGain;
+
+            if (this.rotation != src.rotation)
+                flag1 = true;
+            this.rotation = src.rotation;
+
+            if (this.rotaryRadius != src.rotaryRadius)
+                flag1 = true;
+            this.rotaryRadius = src.rotaryRadius;
+
+            if (this.rotaryWidth != src.rotaryWidth)
+                flag1 = true;
+            this.rotaryWidth = src.rotaryWidth;
+
+            if (this.rotaryHeight != src.rotaryHeight)
+                flag1 = true;
+            this.rotaryHeight = src.rotaryHeight;
+
             // A change to any one of the four canvas bounds sets flag2. The default motion canvas
             // below is then rebuilt from all four through CanvasSize.
             if (this.xMinCanvas != src.xMinCanvas)
