@@ -77,10 +77,9 @@ namespace CalriNo.MarkerLib.NET
                     return;
                 }
 
-                // The device reports a file path and the installed records are matched on it by
-                // plain string equality, so the match depends on both sides using the same form of
-                // the name.
-                BaseConfigRecord deviceRecord = SearchForDeviceRecord(deviceLaser.CurrentFilePath);
+                // The device reports a file path and the installed records hold bare file names,
+                // so the match is made on the file name part of the path.
+                BaseConfigRecord deviceRecord = SearchForDeviceRecord(Path.GetFileName(deviceLaser.CurrentFilePath));
 
                 if (deviceRecord != null)
                 {
@@ -448,12 +447,12 @@ namespace CalriNo.MarkerLib.NET
 
                 dc.comboBoxLensFileSource.Items.Clear();
                 dc.comboBoxLensFileSource.Items.Add(LocStr.GetLocStr(3110));
-                // The source list holds one entry, so the saved index is applied first and then
-                // reset to 0 when it points past the end of the list.
-                dc.comboBoxLensFileSource.SelectedIndex = dc.lastLensSource;
-
+                // The source list holds one entry, so the saved index is applied only when it is
+                // within the list, and 0 is used when it points past the end of the list.
                 if (dc.lastLensSource > dc.comboBoxLensFileSource.Items.Count - 1)
                     dc.comboBoxLensFileSource.SelectedIndex = 0;
+                else
+                    dc.comboBoxLensFileSource.SelectedIndex = dc.lastLensSource;
 
                 // The device read runs on its own foreground thread so the form stays responsive.
                 // Being a foreground thread, it keeps the process alive until the read finishes
@@ -915,6 +914,10 @@ namespace CalriNo.MarkerLib.NET
                     UpdateOutputWindow(false, LocStr.GetLocStr(3998) + " : " + result.ToString(), Color.Red, true);
 
                     LECLibrary.Instance.Log(LoggingFlag.DEBUG, "DeviceConfigurator.EVRARIACalibrationSettings.GetDeviceSettingsThread - Error: " + Convert.ToString(result));
+
+                    dc.DisconnectDevice();
+
+                    return;
                 }
 
                 // The record is built from the device properties after the read, and a clone is
