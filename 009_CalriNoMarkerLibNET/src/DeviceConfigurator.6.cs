@@ -276,6 +276,8 @@ namespace CalriNo.MarkerLib.NET
                     OnStatusChange(this, ProgramStatus.GetSettingsComplete, response);
                     UpdateOutputWindow(false, LocStr.GetLocStr(3998) + " : " + response.ToString(), Color.Red, true);
                     LECLibrary.Instance.Log(LoggingFlag.Normal, "DeviceConfigurator.EVRARIAMotionSettings.GetDeviceSettingsThread - Error: " + Convert.ToString(response));
+                    dc.DisconnectDevice();
+                    return;
                 }
 
                 // The record is built from properties that GetEVRARIAMotionSettings has filled in on
