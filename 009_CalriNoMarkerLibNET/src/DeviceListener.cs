@@ -723,8 +723,15 @@ namespace CalriNo.MarkerLib.NET
 			}
 			else
 			{
-				// rootPCNode is set only by the tree rebuild. If that was skipped because the
-				// parent form had no handle, this is null.
+				// rootPCNode is normally set by the tree rebuild. If that was skipped because the
+				// parent form had no handle, the PC node is created here.
+				if (rootPCNode == null)
+				{
+					rootPCNode = new TreeNode(computerInfo.ToString(), GetRootNodeImageIndex(RootNodeType.PC), GetRootNodeImageIndex(RootNodeType.PC));
+					rootPCNode.Tag = computerInfo;
+					treeView.Nodes.Add(rootPCNode);
+					controlsutil.UpdateNodeFontStyle(treeView, rootPCNode, FontStyle.Regular, System.Drawing.Color.Black);
+				}
 				rootPCNode.Nodes.Add(deviceNode);
 				rootPCNode.Expand();
 			}
@@ -861,7 +868,12 @@ namespace CalriNo.MarkerLib.NET
 			lock (localDeviceList)
 			{
 				// The device is recorded before its node is queued. This way a second event for it
-				// takes the update path, even if the add has not run yet.
+				// takes the update path, even if the add has not run yet. Without a parent form
+				// handle the node cannot be added, so the device is not recorded yet.
+				if (ParentForm == null || !ParentForm.IsHandleCreated)
+				{
+					return;
+				}
 				localDeviceList.Add(e.sender);
 			}
 			OnAddNewDeviceNode(e.sender);
