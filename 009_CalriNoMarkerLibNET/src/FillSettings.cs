@@ -88,9 +88,9 @@ namespace CalriNo.MarkerLib.NET
             }
 		}
         /// <summary>
-        /// Alternate view of Element shown instead of Element for the EVRARIA product codes. It writes
-        /// the field directly, so it skips the Linear/Array2D correction that the Element setter
-        /// performs.
+        /// Alternate view of Element shown instead of Element for the EVRARIA product codes. It passes
+        /// the translated element back through Element, so the Linear/Array2D correction that the
+        /// Element setter performs also applies here.
         /// </summary>
         [TypeConverter(typeof(EVRARIAPathElementConverter))]
         [DisplayName("3269"), Description("3269"), Browsable(true), ReadOnly(false)]
@@ -136,7 +136,7 @@ namespace CalriNo.MarkerLib.NET
                         objFillType = PathElement.Linear;
                         break;
                 }
-                ParentPass.ParentObject.InvalidFlags |= ObjInvalidFlags.Paths;
+                Element = objFillType;
             }
         }
         [TypeConverter(typeof(FillPathConverter))]
@@ -1100,12 +1100,13 @@ namespace CalriNo.MarkerLib.NET
         /// <summary>
         /// Copies fields directly, so no clamping, invalidation, repeat-mode reset or jump-speed
         /// write takes place. parentPass is kept, so the copy stays tied to its own pass.
-        /// islandContourMode is not among the fields copied.
+        /// islandContourMode is copied along with the other fields.
         /// </summary>
         internal void Copy(FillSettings fs)
         {
             objFillType = fs.objFillType;
             objFillPath = fs.objFillPath;
+            islandContourMode = fs.islandContourMode;
             reverseDirection = fs.reverseDirection;
             fillMode = fs.fillMode;
             fillSlope = fs.fillSlope;
