@@ -29,9 +29,9 @@ namespace CalriNo.MarkerLib.NET
 		public FillSettingsCollection(ref  FillSettingsCollection coll, int range)
 		{
 			
-			// Nothing is copied when range is the same as or bigger than coll.Count; with 3 items,
-			// range 2 copies items 0 and 1, and range 3 gives an empty copy.
-			if(coll == null || range > coll.Count-1 )
+			// Nothing is copied when range is bigger than coll.Count; with 3 items,
+			// range 2 copies items 0 and 1, and range 3 copies all three.
+			if(coll == null || range > coll.Count )
 				return;
 			for(int i = 0; i < range; i++)
 			{
