@@ -153,10 +153,10 @@ namespace CalriNo.MarkerLib.NET {
 
 							if(result == DialogResult.No)
 								continue;
-							// Cancel leaves at once and skips the refresh below, even if earlier
-							// files in this pass were already installed.
+							// Cancel stops the loop at once; files already installed in this pass
+							// are still refreshed below.
 							if(result == DialogResult.Cancel)
-								return;
+								break;
 						}
 						// Only files that InstalledFont can read are installed; unreadable ones
 						// are passed over silently.
@@ -210,7 +210,7 @@ namespace CalriNo.MarkerLib.NET {
 							if(result == DialogResult.No)
 								continue;
 							if(result == DialogResult.Cancel)
-								return;
+								break;
 						}
 						// Fonts are removed by their extensionless name, the same key used for the
 						// lookup.
