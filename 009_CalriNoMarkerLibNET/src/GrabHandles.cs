@@ -251,7 +251,7 @@ namespace CalriNo.MarkerLib.NET
 				{
 					actualHandle = handleArray[i].hittresult;
 					// Only a non-zero rotation is mapped to a screen-relative handle.
-					if(objectRotation!=0)
+					if(objectRotation!=0 && actualHandle >= HitTestResult.eHTbottomLeft && actualHandle <= HitTestResult.eHTbottomCenter)
 						rotatedHandle = GetRotatedHandle(actualHandle, objectRotation);
 					else
 						rotatedHandle = actualHandle;
