@@ -479,8 +479,8 @@ namespace CalriNo.MarkerLib.NET {
       }         
 
       /// <summary>
-      /// DropDownClosed fires only on mouse selection; keyboard changes to the selection do not
-      /// update the derived values.
+      /// DropDownClosed fires only on mouse selection; keyboard changes to the selection reach
+      /// the same handler through SelectionChangeCommitted.
       /// </summary>
       private void comboBoxScaling_DropDownClosed( object sender, EventArgs e )
       {
@@ -734,6 +734,7 @@ namespace CalriNo.MarkerLib.NET {
          this.comboBoxComboBoxFlattening.Size = new System.Drawing.Size(252, 21);
          this.comboBoxComboBoxFlattening.TabIndex = 17;
          this.comboBoxComboBoxFlattening.DropDownClosed += new System.EventHandler(this.comboBoxComboBoxFlattening_DropDownClosed);
+         this.comboBoxComboBoxFlattening.SelectionChangeCommitted += new System.EventHandler(this.comboBoxComboBoxFlattening_DropDownClosed);
          // 
          // labelOptimization
          // 
@@ -755,6 +756,7 @@ namespace CalriNo.MarkerLib.NET {
          this.comboBoxScaling.Size = new System.Drawing.Size(252, 21);
          this.comboBoxScaling.TabIndex = 19;
          this.comboBoxScaling.DropDownClosed += new System.EventHandler(this.comboBoxScaling_DropDownClosed);
+         this.comboBoxScaling.SelectionChangeCommitted += new System.EventHandler(this.comboBoxScaling_DropDownClosed);
          // 
          // checkBoxDeleteDuplicates
          // 
@@ -779,6 +781,7 @@ namespace CalriNo.MarkerLib.NET {
          this.comboBoxCloseOpenPolys.TabIndex = 21;
          this.comboBoxCloseOpenPolys.Visible = false;
          this.comboBoxCloseOpenPolys.DropDownClosed += new System.EventHandler(this.comboBoxCloseOpenPolys_DropDownClosed);
+         this.comboBoxCloseOpenPolys.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCloseOpenPolys_DropDownClosed);
          // 
          // panel1
          // 
