@@ -79,6 +79,23 @@ namespace CalriNo.MarkerLib.NET
 			originalInterlock4Description = interlock4Description;
 		}
 
+		private bool AnyInterlockChanged()
+		{
+			return enableInterlocks != originalEnableInterlocks
+				|| enableInterlock1 != originalEnableInterlock1
+				|| interlock1High != originalInterlock1High
+				|| interlock1Description != originalInterlock1Description
+				|| enableInterlock2 != originalEnableInterlock2
+				|| interlock2High != originalInterlock2High
+				|| interlock2Description != originalInterlock2Description
+				|| enableInterlock3 != originalEnableInterlock3
+				|| interlock3High != originalInterlock3High
+				|| interlock3Description != originalInterlock3Description
+				|| enableInterlock4 != originalEnableInterlock4
+				|| interlock4High != originalInterlock4High
+				|| interlock4Description != originalInterlock4Description;
+		}
+
 		#region Properties.
 		[GlobalizedCategory("CAT1,1149")]
 		[System.ComponentModel.DisplayName("1152")]
@@ -92,9 +109,8 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				enableInterlocks = value;
-				// The flag reflects only the property set last. Setting one property back to its
-				// original clears the flag even if another property still differs.
-				interlocksInvalid = enableInterlocks != originalEnableInterlocks;
+				// The flag reflects whether any property still differs from its original.
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -110,7 +126,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				enableInterlock1 = value;
-				interlocksInvalid = enableInterlock1 != originalEnableInterlock1;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 		[GlobalizedCategory("CAT2,4029")]
@@ -125,7 +141,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock1High = value;
-				interlocksInvalid = interlock1High != originalInterlock1High;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -140,7 +156,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock1Description = value;
-				interlocksInvalid = interlock1Description != originalInterlock1Description;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -156,7 +172,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				enableInterlock2 = value;
-				interlocksInvalid = enableInterlock2 != originalEnableInterlock2;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 		[GlobalizedCategory("CAT3,4030")]
@@ -171,7 +187,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock2High = value;
-				interlocksInvalid = interlock2High != originalInterlock2High;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -186,7 +202,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock2Description = value;
-				interlocksInvalid = interlock2Description != originalInterlock2Description;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -202,7 +218,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				enableInterlock3 = value;
-				interlocksInvalid = enableInterlock3 != originalEnableInterlock3;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 		[GlobalizedCategory("CAT4,4031")]
@@ -217,7 +233,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock3High = value;
-				interlocksInvalid = interlock3High != originalInterlock3High;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -232,7 +248,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock3Description = value;
-				interlocksInvalid = interlock3Description != originalInterlock3Description;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -248,7 +264,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				enableInterlock4 = value;
-				interlocksInvalid = enableInterlock4 != originalEnableInterlock4;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 		[GlobalizedCategory("CAT5,4032")]
@@ -263,7 +279,7 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock4High = value;
-				interlocksInvalid = interlock4High != originalInterlock4High;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 
@@ -278,20 +294,26 @@ namespace CalriNo.MarkerLib.NET
 			set
 			{
 				interlock4Description = value;
-				interlocksInvalid = interlock4Description != originalInterlock4Description;
+				interlocksInvalid = AnyInterlockChanged();
 			}
 		}
 		#endregion
 
 		/// <summary>
 		/// Copies by round-tripping through the settings word. The copy therefore gets fresh
-		/// originals equal to the current values. It also gets the default descriptions rather than
-		/// any edited text, and it keeps the same Owner reference.
+		/// originals equal to the current values. It also gets this record's descriptions and
+		/// keeps the same Owner reference.
 		/// </summary>
 		public InterlocksRecord Clone()
 		{
 			int interlockWord = this.GetInterlockWord();
-			return(new InterlocksRecord(interlockWord) { Owner = Owner } );
+			InterlocksRecord copy = new InterlocksRecord(interlockWord) { Owner = Owner };
+			// The descriptions are not in the word, so they are copied separately.
+			copy.interlock1Description = copy.originalInterlock1Description = interlock1Description;
+			copy.interlock2Description = copy.originalInterlock2Description = interlock2Description;
+			copy.interlock3Description = copy.originalInterlock3Description = interlock3Description;
+			copy.interlock4Description = copy.originalInterlock4Description = interlock4Description;
+			return(copy);
 		}
 		
 		/// <summary>
