@@ -364,6 +364,7 @@ namespace CalriNo.MarkerLib.NET
 							this.removeLeadInToolStripMenuItem.Visible = currentJob.SelectedNodesAreLeadInType;
 							this.removeLeadOutToolStripMenuItem.Visible = currentJob.SelectedNodesAreLeadOutType;
 							this.deleteInflectionToolStripMenuItem.Visible = currentJob.CanDeleteInflection;
+							this.deleteInflectionToolStripMenuItem.Enabled = true;
 							this.copyInflectionToolStripMenuItem.Enabled = currentJob.SelectedNodesCanCopy;
 							this.makeInflectionCoincidentToolStripMenuItem.Enabled = currentJob.SelectedNodesCanBeCoincident;
 							this.contextMenuStripInflectionNodes.Show(this.scrollableControl.PointToScreen(e.Location));
@@ -2333,7 +2334,7 @@ namespace CalriNo.MarkerLib.NET
 						missingFontList.Clear();
 
 						// The stored setting is inverted: the checkbox means "do not ask again".
-						// Only a No result from the dialog turns into a cancel; any other answer
+						// Only a Cancel result from the dialog turns into a cancel; any other answer
 						// lets the load continue.
 						bool checkboxChecked = !Properties.Settings.Default.AskBeforeConvertWLJFiles;
 
@@ -2345,7 +2346,7 @@ namespace CalriNo.MarkerLib.NET
 							choices_1.Add(new CommandLinkRecord(LocStr.GetLocStr(3504), false, DialogResult.Cancel, LocStr.GetLocStr(2)));
 							DialogResult drConvertWLJ = taskdialog.Show(this.Handle, LocStr.GetLocStr(319), LocStr.GetLocStr(4135), LocStr.GetLocStr(4136), LocStr.GetLocStr(3605), ref checkboxChecked, string.Empty, string.Empty, string.Empty, string.Empty, false, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxIcon.None, choices_1);
 							Properties.Settings.Default.AskBeforeConvertWLJFiles = !checkboxChecked;
-							if (drConvertWLJ != DialogResult.No)
+							if (drConvertWLJ != DialogResult.Cancel)
 								break;
 
 							uiResultCode = LECResponse.lec_response_evil_cancel_operation;
@@ -2370,7 +2371,7 @@ namespace CalriNo.MarkerLib.NET
 
 						if (mrr != null)
 						{
-							if (string1.Equals(string.Empty) == true)
+							if (mrr.replacementResource.Equals(string.Empty) == true)
 								uiResultCode = LECResponse.lec_response_job_failed_to_load_missing_file;
 							else
 							{
@@ -3041,6 +3042,9 @@ namespace CalriNo.MarkerLib.NET
 			// Options changed by this control are ignored to avoid applying the same default
 			// twice.
 			if (sender == this)
+				return;
+
+			if (this.CurrentJob == null)
 				return;
 
 			switch (e.type)
