@@ -394,7 +394,7 @@ namespace CalriNo.MarkerLib.NET {
             if (this.MarkableObjectCount == 0) {
                 return;
             }
-            this.ZoomToWorldRect(this.SelectedObjectsClipRectangleNoHandles, 0, 0);
+            this.ZoomToWorldRect(this.AllObjectsClipRectangleNoHandles, 0, 0);
         }
 
         internal void ZoomSelection() {
