@@ -509,7 +509,8 @@ namespace CalriNo.MarkerLib.NET
                                 // model was loaded and marks the correction table for rebuilding.
                                 // This assigns the field directly and skips the CurrentLens setter
                                 // side effects, and originalLens may be null here.
-                                currentLens = originalLens;
+                                if (originalLens != null)
+                                    currentLens = originalLens;
                                 jc.CorrectionTableInvalid = true;
                                 break;
                             case STLType.InMarkspace:
