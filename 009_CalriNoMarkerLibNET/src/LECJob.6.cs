@@ -204,9 +204,9 @@ namespace CalriNo.MarkerLib.NET
 			Cursor.Current = Cursors.WaitCursor;
 
 			float[] vectorList = null;
-			// The import is given importUnits, not the units picked in the dialog, so a units
-			// choice from the form does not reach this call.
-			LECDefinitions.LECResponse response = filtermanager.ImportFile(fileName, 1000, importUnits, flattening, false, ref addPolylineObject, ref addParallelLineObject, ref vectorList, out errorString);
+			// The import is given the units picked in the dialog, or importUnits when no dialog
+			// was shown.
+			LECDefinitions.LECResponse response = filtermanager.ImportFile(fileName, 1000, unitsToUse, flattening, false, ref addPolylineObject, ref addParallelLineObject, ref vectorList, out errorString);
 
 			Cursor.Current = Cursors.Default;
 
