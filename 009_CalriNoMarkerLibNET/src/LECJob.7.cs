@@ -350,7 +350,10 @@ namespace CalriNo.MarkerLib.NET
 						if (markLoop.GroupMembership == mark.GroupMembership)
 						{
 							if (!selectedObjectList.Contains(markLoop))
+							{
+								markLoop.Selected = true;
 								selectedObjectList.Add(markLoop);
+							}
 						}
 					}
 				}
