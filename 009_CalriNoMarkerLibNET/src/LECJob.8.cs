@@ -123,8 +123,8 @@ namespace CalriNo.MarkerLib.NET
 			foreach(LECPolySegment eachPolySegment in listToRender)
 			{
 				// The first poly segment never emits a pen selection. Later ones emit a SelectPen
-				// triple only when their pen differs from lastPenColor, which tracks only pens
-				// emitted here and starts at Black.
+				// triple only when their pen differs from lastPenColor, which tracks the pens
+				// emitted here and starts at the first poly segment's pen.
 				if( !isFirst ) // If we did not begin with this segment list...
 				{
 					if(eachPolySegment.PenColor != lastPenColor) //insert any color selection.
@@ -138,6 +138,7 @@ namespace CalriNo.MarkerLib.NET
 				else
 				{
 					isFirst = false;
+					lastPenColor = eachPolySegment.PenColor;
 				}
 
 				// Every record in the output is three floats: an opcode and two values. For
