@@ -571,13 +571,13 @@ namespace CalriNo.MarkerLib.NET
 							return false;
 						}
 
-						if (breakApart == false && polySegment.BreakApartNodeRef != null)
+						if (breakApart == false && selected == 0 && polySegment.BreakApartNodeRef != null)
 						{
 							breakApart = true;
 						}
 						else
 						{
-							// This is invalid - can't have more than one break apart node selected in this object.
+							// This is invalid - can't have more than one break apart node, or a partial selection with it, in this object.
 							return false;
 						}
 					}
