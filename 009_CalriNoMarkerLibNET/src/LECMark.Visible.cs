@@ -95,7 +95,8 @@ namespace CalriNo.MarkerLib.NET
 					return;
 				}
 
-				if (BoundingRectangle.Width == 0 && BoundingRectangle.Height == 0)
+				if ((BoundingRectangle.Width == 0 && BoundingRectangle.Height == 0)
+					|| (LockAspectRatio && (BoundingRectangle.Width == 0 || BoundingRectangle.Height == 0)))
 				{
 					return;
 				}
