@@ -378,6 +378,7 @@ namespace CalriNo.MarkerLib.NET
 			}
 			finally
 			{
+				_stashSegments.Clear();
 				ParentJob.EndBulkOperation();
 			}
 		}
@@ -486,8 +487,8 @@ namespace CalriNo.MarkerLib.NET
 			var closestPointNext = new PointD(0, 0);
 			var hitIntersectionDistance = double.MaxValue;
 			// A node of zero length has no line of its own, so the hint goes to whichever
-			// neighbour line is closer. When both distances stay at MaxValue the branch falls to
-			// segNext, which may be null.
+			// neighbour line is closer. When both distances stay at MaxValue and segNext is null,
+			// the hint stays on this node.
 			if (seg.Length == 0)
 			{
 				// Choose the closest segment.
@@ -509,7 +510,7 @@ namespace CalriNo.MarkerLib.NET
 				{
 					changeSlideSegment(ref seg, segPrevious, closestPoint);
 				}
-				else
+				else if (segNext != null)
 				{
 					changeSlideSegment(ref seg, segNext, closestPointNext);
 				}
