@@ -1002,11 +1002,15 @@ namespace CalriNo.MarkerLib.NET
             this.SerializeResetTo = source.SerializeResetTo;
             this.SerializeResetPort = source.SerializeResetPort;
             this.AutoDateFormat = source.AutoDateFormat;
-            // The list is cleared and refilled with the same ShiftCode objects the source holds,
-            // so both collections then refer to the same instances.
+            // The list is cleared and refilled with copies of the ShiftCode objects the source holds,
+            // so each collection owns its own instances.
             this.workShiftCollection.Clear();
             foreach (ShiftCode sc in source.WorkShiftColl)
-                this.workShiftCollection.Add(sc);
+            {
+                ShiftCode copy = new ShiftCode(this);
+                copy.Copy(sc);
+                this.workShiftCollection.Add(copy);
+            }
             // The values are copied into this object's existing instance, so the instance created
             // in the constructor is kept.
             this.SerializeResetTime.Copy(source.SerializeResetTime);
