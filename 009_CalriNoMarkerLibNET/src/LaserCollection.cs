@@ -25,9 +25,9 @@ namespace CalriNo.MarkerLib.NET
 		public LaserCollection(ref  LaserCollection coll, int range)
 		{
 			
-			// Nothing is copied when range is the same as or bigger than coll.Count; with 5 items,
-			// range 4 copies items 0 to 3, and range 5 copies nothing.
-			if(coll == null || range > coll.Count-1 )
+			// Nothing is copied when range is bigger than coll.Count; with 5 items,
+			// range 4 copies items 0 to 3, and range 5 copies all of them.
+			if(coll == null || range > coll.Count )
 				return;
 			for(int i = 0; i < range; i++)
 			{
