@@ -2225,12 +2225,12 @@ namespace CalriNo.MarkerLib.NET
             ret = IniFile.GetPrivateProfileString("LASER", "name", this.DisplayName, resultString, 260, fileName);
             if ( ret != 0 ) this.DisplayName = resultString.ToString();
 
-            // When the LEC id text appears in the laser name, the name is cut just before that
-            // text and trimmed.
+            // When the LEC id text appears after the start of the laser name, the name is cut
+            // just before that text and trimmed.
             if ( result.Length > 0 )
             {
                 int pos = this.DisplayName.IndexOf(result);
-                if ( pos != -1 ) this.DisplayName = this.DisplayName.Substring(0, pos - 1).Trim();
+                if ( pos > 0 ) this.DisplayName = this.DisplayName.Substring(0, pos - 1).Trim();
             }
 
             // Type, timing and power map go straight to their fields, so they are not
@@ -2290,11 +2290,13 @@ namespace CalriNo.MarkerLib.NET
             ret = IniFile.GetPrivateProfileString("CONFIG", "maxvolts", this.MaxVolts.ToString(), resultString, 260, fileName);
             if ( ret != 0 ) this.MaxVolts = Convert.ToSingle(resultString.ToString(), this.usCulture);
             // MinFrequency is read before MaxFrequency, so the new minimum is limited by the
-            // maximum still held from before the load.
+            // maximum still held from before the load. It is read again once MaxFrequency is set.
             ret = IniFile.GetPrivateProfileString("CONFIG", "minfrequency", this.MinFrequency.ToString(), resultString, 260, fileName);
             if ( ret != 0 ) this.MinFrequency = Convert.ToSingle(resultString.ToString(), this.usCulture);
             ret = IniFile.GetPrivateProfileString("CONFIG", "maxfrequency", this.MaxFrequency.ToString(), resultString, 260, fileName);
             if ( ret != 0 ) this.MaxFrequency = Convert.ToSingle(resultString.ToString(), this.usCulture);
+            ret = IniFile.GetPrivateProfileString("CONFIG", "minfrequency", this.MinFrequency.ToString(), resultString, 260, fileName);
+            if ( ret != 0 ) this.MinFrequency = Convert.ToSingle(resultString.ToString(), this.usCulture);
             // The pulse-width bounds depend on the frequencies just loaded, so these keys must
             // come after minfrequency and maxfrequency.
             ret = IniFile.GetPrivateProfileString("CONFIG", "minpulsewidth", this.MinPulseWidth.ToString(), resultString, 260, fileName);
@@ -2341,8 +2343,8 @@ namespace CalriNo.MarkerLib.NET
             this.FpsWidth = tmp.FpsWidth;
             this.FpsPosition = tmp.FpsPosition;
             // Tickle widths are copied before the pulse widths and tickle frequencies they are
-            // checked against. Those later setters re-bound them again, so the final widths can be
-            // smaller than the source's.
+            // checked against. Those later setters re-bound them again, so the widths are copied
+            // once more after the pulse widths.
             this.TickleWidth = tmp.TickleWidth;
             this.TickleWidth2 = tmp.TickleWidth2;
             this.TickleFrequency = tmp.TickleFrequency;
@@ -2378,12 +2380,14 @@ namespace CalriNo.MarkerLib.NET
             this.MinVolts = tmp.MinVolts;
             this.MaxVolts = tmp.MaxVolts;
             // Setter order matters: MinFrequency is clamped to this object's current max before
-            // MaxFrequency is copied. A copy can therefore differ from the source when the source
-            // range lies above this object's current maximum.
+            // MaxFrequency is copied, so it is copied again once MaxFrequency is in place.
             this.MinFrequency = tmp.MinFrequency;
             this.MaxFrequency = tmp.MaxFrequency;
+            this.MinFrequency = tmp.MinFrequency;
             this.MinPulseWidth = tmp.MinPulseWidth;
             this.MaxPulseWidth = tmp.MaxPulseWidth;
+            this.TickleWidth = tmp.TickleWidth;
+            this.TickleWidth2 = tmp.TickleWidth2;
             // A duty-cycle value outside the current min/max pair is ignored rather than clamped.
             // If the source's min is above this object's max, MinDutyCycle stays unchanged.
             this.MinDutyCycle = tmp.MinDutyCycle;
