@@ -854,6 +854,18 @@ namespace CalriNo.MarkerLib.NET
             {
                 layer.Locked = BitConverter.ToBoolean( byteArray, propRecord.dataOffset);
             }
+            else if( propRecord.propertyName.Equals( "LockedCol"))        //# LockedColor
+            {
+                try
+                {
+                    string str = new System.Text.UnicodeEncoding().GetString( byteArray, propRecord.dataOffset, propRecord.size);
+                    layer.LockedColor = ColorTranslator.FromHtml(str);
+                }
+                catch
+                {
+                    return LECResponse.LEC_OK;
+                }
+            }
 
             else if( propRecord.propertyName.Equals( "OutlJumpColUnsel"))        //# OutlineJumpColorUnselected
             {
@@ -1480,8 +1492,8 @@ namespace CalriNo.MarkerLib.NET
                     break;
 
                 case JumpPenTask.OutlineJumpUnselected:
-                    this.jumpPenSelected.Color = this.OutlineJumpColorUnselected;
-                    p = this.jumpPenSelected;
+                    this.jumpPen.Color = this.OutlineJumpColorUnselected;
+                    p = this.jumpPen;
                     break;
 
                 case JumpPenTask.OutlineJumpSelectedDisabled:
@@ -1495,8 +1507,8 @@ namespace CalriNo.MarkerLib.NET
                     break;
 
                 case JumpPenTask.FillJumpUnselected:
-                    jumpPenSelected.Color = FillJumpColorUnselected;
-                    p = jumpPenSelected;
+                    jumpPen.Color = FillJumpColorUnselected;
+                    p = jumpPen;
                     break;
 
                 case JumpPenTask.FillJumpSelected:
