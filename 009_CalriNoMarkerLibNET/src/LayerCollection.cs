@@ -34,9 +34,9 @@ namespace CalriNo.MarkerLib.NET
             if(coll == null)            
                 return;
 
-            // When range is at least the source count, nothing is copied. For example, a 4-item
-            // source with range 4 yields an empty collection.
-            if (range > coll.Count - 1) // Indexes are zero-based
+            // When range exceeds the source count, nothing is copied. For example, a 4-item
+            // source with range 5 yields an empty collection.
+            if (range > coll.Count)
                 return;
 
             for (int i = 0; i < range; i ++)
