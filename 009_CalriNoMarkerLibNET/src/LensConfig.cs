@@ -1051,9 +1051,9 @@ namespace CalriNo.MarkerLib.NET
                     return RestrictedRotation.RR_Zero;
                 }
             }
-            // Whatever value is chosen, the 3D setter ignores it and resets the shared rotation
-            // field to 0.0. This field is also the one behind the 2D rotation property.
-            set { table1Rotation = 0.0; }
+            // The chosen value is stored in the shared rotation field, which is also the one behind
+            // the 2D rotation property.
+            set { table1Rotation = (double)value; }
         }
 
         [GlobalizedCategory("CAT3,3569"),
@@ -1078,7 +1078,7 @@ namespace CalriNo.MarkerLib.NET
                     return RestrictedRotation.RR_Zero;
                 }
             }
-            set { table2Rotation = 0.0; }
+            set { table2Rotation = (double)value; }
         }
 
         [GlobalizedCategory("CAT3,3569"),
@@ -1103,7 +1103,7 @@ namespace CalriNo.MarkerLib.NET
                     return RestrictedRotation.RR_Zero;
                 }
             }
-            set { table3Rotation = 0.0; }
+            set { table3Rotation = (double)value; }
 
         }
 
@@ -1129,7 +1129,7 @@ namespace CalriNo.MarkerLib.NET
                     return RestrictedRotation.RR_Zero;
                 }
             }
-            set { table4Rotation = 0.0; }
+            set { table4Rotation = (double)value; }
         }
 
 // ******************************************************************
@@ -1490,46 +1490,45 @@ namespace CalriNo.MarkerLib.NET
             }
             else if (propRecord.propertyName.Equals("Table1XOffset"))
             {
-                // The record holds the raw int, but the Table*Offset properties take dimension
-                // units. Assigning the raw int here passes it through the * kFactor / 1000
-                // conversion. A raw 250 with kFactor 500 becomes 125.
-                Table1XOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                // The record holds the scaled double, so it is converted back to the raw int with
+                // the kFactor loaded so far.
+                table1XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table1YOffset"))
             {
-                Table1YOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table1YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table2XOffset"))
             {
-                Table2XOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table2XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table2YOffset"))
             {
-                Table2YOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table2YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table3XOffset"))
             {
-                Table3XOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table3XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table3YOffset"))
             {
-                Table3YOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table3YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table4XOffset"))
             {
-                Table4XOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table4XOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table4YOffset"))
             {
-                Table4YOffset = BitConverter.ToInt32(byteArray,
-                        propRecord.dataOffset);
+                table4YOffset = (int)Math.Round(BitConverter.ToDouble(byteArray,
+                        propRecord.dataOffset) * kFactor / 1000);
             }
             else if (propRecord.propertyName.Equals("Table1XGain"))
             {
@@ -1592,6 +1591,11 @@ namespace CalriNo.MarkerLib.NET
             {
                 table4Rotation = BitConverter.ToDouble(byteArray,
                         propRecord.dataOffset);
+            }
+            else if (propRecord.propertyName.Equals("CorrTableBytes"))
+            {
+                corrTableBytes = new byte[propRecord.size];
+                Array.Copy(byteArray, propRecord.dataOffset, corrTableBytes, 0, propRecord.size);
             }
             else
                 return (base.PropertyFromBytes(ref byteArray, ref propRecord));
@@ -1801,9 +1805,8 @@ namespace CalriNo.MarkerLib.NET
             objutils.GetPropertyHeaders(ref byteArray, structName, "YMirrorMaxAngle", ref theBytes, arrayRank,
                     ref jumpTableStart, ref propertiesStart, ref numProperties);
 
-            // The property returns the scaled double, but the XML "Tbl?XOff" elements and the
-            // reader at 1443 expect the raw int. Keep the writer and the reader in step if either
-            // one changes.
+            // The property returns the scaled double, and the reader converts it back to the raw
+            // int. Keep the writer and the reader in step if either one changes.
             theBytes = BitConverter.GetBytes(Table1XOffset);
             objutils.GetPropertyHeaders(ref byteArray, structName, "Table1XOffset", ref theBytes, arrayRank,
                     ref jumpTableStart, ref propertiesStart, ref numProperties);
@@ -2866,6 +2869,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     inFile.Close();
                 }
+                return LECResponse.ERR_FILEWRITE;
             }
 
             return LECResponse.OK;
