@@ -183,7 +183,7 @@ namespace CalriNo.MarkerLib.NET
 					page = tabPageBrowseExisting;
 				}
 				else page = tabPageNewOrExisting;
-				enableNext = true;
+				enableNext = (page != tabPageBrowseExisting);
 			}
 			else if (wizardTabControl.CurrentPage == tabPageNewOrExisting)
 			{
@@ -211,6 +211,7 @@ namespace CalriNo.MarkerLib.NET
 				// it is longer than 25 characters, textBox7_1_TextChanged disables Next until it
 				// is shortened.
 				textBox7_1.Text = Path.GetFileNameWithoutExtension(lensConfiguration.CorrTablePath);
+				enableNext = textBox7_1.TextLength > 0 && textBox7_1.TextLength < 26;
 				textBox7_1.SelectAll();
 			}
 			else if (wizardTabControl.CurrentPage == tabPageCreateNew)
@@ -226,6 +227,7 @@ namespace CalriNo.MarkerLib.NET
 				string tempName = Path.Combine(tempPath, textBox3_1.Text + ".gcd");
 				lensConfiguration.CorrTablePath = tempName;
 				textBox7_1.Text = textBox3_1.Text;
+				enableNext = textBox7_1.TextLength > 0 && textBox7_1.TextLength < 26;
 				textBox7_1.SelectAll();
 			}
 			else if (wizardTabControl.CurrentPage == tabPageDisplayName)
