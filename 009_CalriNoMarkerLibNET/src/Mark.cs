@@ -32,11 +32,11 @@ namespace CalriNo.MarkerLib.NET
 		/// </summary>
 		public FillPassCollection(ref FillPassCollection coll, int range)
 		{
-			// A null source, or a range of Count or more, leaves this collection empty and without
+			// A null source, or a range above Count, leaves this collection empty and without
 			// a parent object. Otherwise the first range passes are added by reference, not
 			// cloned. For example, with 5 passes and range 3, passes 0 to 2 are shared with the
 			// source.
-			if (coll == null || range > coll.Count - 1)
+			if (coll == null || range > coll.Count)
 				return;
 			for (int index = 0; index < range; index++)
 				this.Add(coll[index]);
