@@ -1543,6 +1543,15 @@ namespace CalriNo.MarkerLib.NET
             }
 
             StopClick(); //Stop the mark execution
+            // The abort runs here so it cannot be skipped when the abort thread sees Terminated.
+            if (this.currentDialogType == MarkDialogType.PreviewMark)
+            {
+               jobContainerControl.CurrentJob.AbortPreview();
+            }
+            else
+            {
+               jobContainerControl.CurrentJob.AbortJob();
+            }
          }
 
          // The threads are stopped before execution is disarmed and the form is closed.
@@ -2701,6 +2710,7 @@ namespace CalriNo.MarkerLib.NET
 
       private void ParentForm_FormClosing(object sender, FormClosingEventArgs e)
       {
+         DestroyWorkerThreads();
          ReleaseResources();
       }
 
@@ -2864,6 +2874,7 @@ namespace CalriNo.MarkerLib.NET
                waitingForUserInteraction = true;
                ManageFormState(FormState.JobEngine_UIMessageCustomRequest, ServerEvents.DeviceEvent_No_Event);
                userInteractionCompleteEvent.WaitOne();
+               uiResultCode = this.waitForUserResultCode;
                ManageFormState(FormState.Form_SetDialogMode, ServerEvents.DeviceEvent_No_Event);
                break;
             }
