@@ -140,15 +140,23 @@ namespace CalriNo.MarkerLib.NET
                 return;
             foreach (object o in selectedObjects)
             {
+                LECMark m = o as LECMark;
+                if (m == null)
+                    continue;
+                if (m.MarkOutline && outlinePassIndex > m.OutlinePassColl.Count - 1)
+                    outlinePassIndex = 0;
+                if (m.MarkFill && fillPassIndex > m.FillPassColl.Count - 1)
+                    fillPassIndex = 0;
+            }
+            foreach (object o in selectedObjects)
+            {
                 if (o is LECMark)
                 {
                     LECMark mark = o as LECMark;
                     if (mark.MarkOutline)
                     {
-                        // The shared pass index is reset to 0 as soon as one mark has fewer
-                        // passes. With marks of 3 and 1 outline passes and index 2, the first mark
-                        // is then read at index 0 when the second mark is reached, so earlier
-                        // marks may already have added a different pass number.
+                        // The shared pass index was already reset to 0 above when any mark has
+                        // fewer passes, so every mark adds the same pass number.
                         if (outlinePassIndex > mark.OutlinePassColl.Count - 1)
                             outlinePassIndex = 0;
                         // Guards the empty collection case: Count 0 leaves the index at 0, and 0 <
@@ -366,7 +374,9 @@ namespace CalriNo.MarkerLib.NET
             propertyGrid.Focus();
             // The pass number applies to whichever type is currently shown; None is treated as
             // Fill.
-            if (GetCurrentType() == PassType.Outline)
+            if (comboBoxPassNum.SelectedIndex < 0)
+                return;
+            if (LocStr.GetLocStr(3531).Equals(comboBoxPassType.SelectedItem))
                 outlinePassIndex = comboBoxPassNum.SelectedIndex;
             else
                 fillPassIndex = comboBoxPassNum.SelectedIndex;
