@@ -38,10 +38,10 @@ namespace CalriNo.MarkerLib.NET
             if(coll == null)            
                 return;
 
-            // When range is at least the source count, nothing is copied and the collection stays
-            // empty. For example, with 3 items, range 2 copies items 0 and 1, but range 3 copies
-            // nothing.
-            if (range > coll.Count - 1) // Indexes are zero-based
+            // When range exceeds the source count, nothing is copied and the collection stays
+            // empty. For example, with 3 items, range 2 copies items 0 and 1, range 3 copies all,
+            // but range 4 copies nothing.
+            if (range > coll.Count)
                 return;
 
             // Items are added by reference, so the new collection shares MotionConfig instances
