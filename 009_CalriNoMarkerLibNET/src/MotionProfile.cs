@@ -194,7 +194,12 @@ namespace CalriNo.MarkerLib.NET
         public string MotionDeviceName
         {
             get { return motionDeviceName; }
-            set { motionDeviceName = value; }
+            set
+            {
+                if (motionDeviceName != value)
+                    motionDevice = null;
+                motionDeviceName = value;
+            }
         }
 
         [
@@ -206,9 +211,8 @@ namespace CalriNo.MarkerLib.NET
             get
             {
                 // The device is looked up by name only while the cache is null. Once found, it is
-                // kept, so changing MotionDeviceName later does not re-resolve it unless the cache
-                // is cleared through the setter. If the lookup returns null, the next read tries
-                // again.
+                // kept until MotionDeviceName changes or the cache is replaced through the setter.
+                // If the lookup returns null, the next read tries again.
                 if (motionDevice == null)
                     motionDevice = LECLibrary.Instance.DefaultMotion.GetMotionDeviceByName(motionDeviceName);
 
