@@ -495,8 +495,8 @@ namespace CalriNo.MarkerLib.NET
 			TabPage tabPage = null;
 			if (wizardTabControl.CurrentPage == tabPageHome)
 			{
-				// Next stays disabled on the name page until the text box holds a valid length.
-				enableNext = false;
+				// Next is enabled on the name page only while the text box holds a valid length.
+				enableNext = textBox7_1.TextLength > 0 && textBox7_1.TextLength < 21;
 				tabPage = tabPageDisplayName;
 			}
 			else if (wizardTabControl.CurrentPage == tabPageDisplayName)
