@@ -666,12 +666,13 @@ namespace CalriNo.MarkerLib.NET
 			}
 
 			/// <summary>
-			/// Writes the setting at once. The copy held by the config library manager is synced
-			/// separately in PostProcessChanges.
+			/// Writes the setting at once, and the copy held by the config library manager with it,
+			/// so PostProcessChanges copies back the same value.
 			/// </summary>
 			private void checkBoxAskBeforeDeleteConfigFiles_Click(object sender, EventArgs e)
 			{
 				Properties.Settings.Default.AskBeforeDeleteConfigFiles = this.checkBoxAskBeforeDeleteConfigFiles.Checked;
+				this.configLibraryManager.AskBeforeDeleteFlag = this.checkBoxAskBeforeDeleteConfigFiles.Checked;
 			}
 
 			private void checkBoxAskBeforeConvertWLJFiles_Click(object sender, EventArgs e)
@@ -873,8 +874,8 @@ namespace CalriNo.MarkerLib.NET
 
 			private void numericUpDownNudge_ValueChanged(object sender, EventArgs e)
 			{
-				this.labelSuperNudgeUnits.Text = "x " + this.numericUpDownNudge.Text  + "  " + this.labelNudgeUnits.Text;
-				Properties.Settings.Default.NudgeOffset = UnitsConverter.DisplayToWorld( Convert.ToDouble( this.numericUpDownNudge.Text ) );
+				this.labelSuperNudgeUnits.Text = "x " + this.numericUpDownNudge.Value.ToString( "F" + this.numericUpDownNudge.DecimalPlaces )  + "  " + this.labelNudgeUnits.Text;
+				Properties.Settings.Default.NudgeOffset = UnitsConverter.DisplayToWorld( Convert.ToDouble( this.numericUpDownNudge.Value ) );
 			}
 
 			/// ////////////////////////////////////////////////////////////////////////////
