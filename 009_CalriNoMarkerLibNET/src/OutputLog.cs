@@ -399,7 +399,7 @@ namespace CalriNo.MarkerLib.NET
         private void menu_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             UInt32 flags = (UInt32)logFlags;
-            if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(303)))
+            if (e.ClickedItem.Text.Equals(LocalizedStrings.LocStr.GetLocStr(3810)))
             {
                 Copy();
             }
