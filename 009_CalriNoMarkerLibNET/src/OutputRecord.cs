@@ -458,6 +458,11 @@ namespace CalriNo.MarkerLib.NET
             originalAbortInputActiveHigh = this.abortInputActiveHigh;
             originalXYDACConfig = this.xyDACConfig;
             originalZDACConfig = this.zDACConfig;
+            digitalHeadProtocolInvalid = false;
+            protocolStepPeriodInvalid = false;
+            xyDACConfigInvalid = false;
+            zDACConfigInvalid = false;
+            userOutInitWordInvalid = false;
         }
 
         // 
