@@ -172,7 +172,7 @@ namespace CalriNo.MarkerLib.NET
                             cmd2 = ch;
                             FIcx = 2;
                         }
-                        if (dataflag)
+                        if (dataflag || FInx != 0)
                         {
                             FInx = 0;
                             Fptr[FInx] = 0;
