@@ -205,8 +205,8 @@ namespace Program.Tests
             float[] vectors;
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
 
-            // Each hole in micrometres: a jump to it and a dot.
-            Assert.Equal(new float[] { 0, 1500, 2000, 1, 0, 0, 0, 10000, 2000, 1, 0, 0 }, Vectors(added));
+            // The drill's pen, then each hole in micrometres: a jump to it and a dot.
+            Assert.Equal(new float[] { 7, 1, 0, 0, 1500, 2000, 1, 0, 0, 0, 10000, 2000, 1, 0, 0 }, Vectors(added));
         }
 
         /// <summary>

@@ -27,6 +27,8 @@ namespace CalriNo.MarkerLib.NET
 		private List<PointF> points;
 		private int pen;
 		private float duration;
+		// Dot marker: -1 for a dot that follows a jump, -2 for a fired dot, 0 otherwise.
+		private int dotMarker;
 		/// <summary>
 		/// The point list is stored by reference, so merges done through one holder change the list
 		/// seen by every dictionary entry that points to it.
@@ -366,6 +368,11 @@ namespace CalriNo.MarkerLib.NET
 							if ((opcode == WinLaseOpcodes.DOT)&&(poly.Count == 1))
 							{
 								// If this is a dot
+								if (lastPen != currentPen)
+								{
+									outputPen(newVectors, currentPen);
+									lastPen = currentPen;
+								}
 								outputPoly(newVectors, poly, opcode == WinLaseOpcodes.DOT ? val1 : 10, false);
 								poly = null;
 							}
@@ -807,7 +814,8 @@ namespace CalriNo.MarkerLib.NET
 						// Treat it as end of the poly that was interrupted with the dot...
 						newPen = -2;
 					}
-					PolyLinePen newPoly = new PolyLinePen(workingLine, newPen, val1);
+					PolyLinePen newPoly = new PolyLinePen(workingLine, currentPen, val1);
+					newPoly.dotMarker = newPen;
 					polylines.Add(newPoly);
 					workingLine = null;
 				}
@@ -879,14 +887,14 @@ namespace CalriNo.MarkerLib.NET
 				polylines.RemoveAt(found);
 
 				currentEnd = workLine.points[workLine.points.Count-1];
-				// Now output the pens and polys... (Skip over 'off screen pen' markers)
+				// Now output the pens and polys...
 				if ((workLine.pen >= 0)&&(workLine.pen != currentPen))
 				{
 					currentPen = workLine.pen;
 					outputPen(newVectors, currentPen);
 				}
 				bool fireAtFirst = true;
-				if (workLine.pen == -1)
+				if (workLine.dotMarker == -1)
 				{
 					fireAtFirst = false;
 				}
@@ -1020,6 +1028,7 @@ namespace CalriNo.MarkerLib.NET
 
 			int i = 0, len = vectors.Length - 2;
 			int currentPen = 0;
+			int lastPen = 0;
 			List<PointF> poly = null;
 			int num_duplicates = 0;
 			while (i < len)
@@ -1066,6 +1075,11 @@ namespace CalriNo.MarkerLib.NET
 							// checks.
 							if ((opcode == WinLaseOpcodes.DOT)&&(poly.Count == 1))
 							{
+								if (lastPen != currentPen)
+								{
+									outputPen(newVectors, currentPen);
+									lastPen = currentPen;
+								}
 								outputPoly(newVectors, poly, val1, false);
 								poly = null;
 							}
