@@ -46,7 +46,7 @@ namespace CalriNo.MarkerLib.NET
 	        // The height is the two entries plus one spare row, so 3 item heights.
 	        lb.Height = lb.GetItemHeight(0) * ( lb.Items.Count + 1 );
 	        edSvc.DropDownControl(lb);
-            return lb.SelectedItem;
+            return lb.SelectedItem ?? value;
             
         }
         public override System.Drawing.Design.UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
