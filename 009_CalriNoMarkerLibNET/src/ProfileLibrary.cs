@@ -389,6 +389,13 @@ namespace CalriNo.MarkerLib.NET
                         if ((fileSystemInfo.Attributes & System.IO.FileAttributes.Directory) > 0)
                         {
                             // dir is selected
+                            string defaultProfilePath = LECLibrary.Instance.DefaultMarkingProfile.CurrentFilePath;
+                            if (!string.IsNullOrEmpty(defaultProfilePath) &&
+                                Path.GetFullPath(defaultProfilePath).StartsWith(fileSystemInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                            {
+                                continue; // cant delete a folder holding the default
+                            }
+
                             if (!doNotDisplay)
                             {
                                 result = taskdialog.Show(this.Handle,
@@ -415,9 +422,8 @@ namespace CalriNo.MarkerLib.NET
                                 }
                             }
 
-                            // Recursive delete removes every profile in the folder, including a
-                            // default profile inside it. The IsDefault check only applies to files
-                            // picked one by one.
+                            // Recursive delete removes every profile in the folder. A folder that
+                            // holds the default profile is skipped above.
                             System.IO.Directory.Delete(fileSystemInfo.FullName, true);
                             refreshLibrary = true;
                         }
