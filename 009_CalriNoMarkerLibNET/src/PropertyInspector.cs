@@ -54,7 +54,7 @@ namespace CalriNo.MarkerLib.NET
 			//
 			// Once a control is created, it has a parent form.
 			//
-			this.ParentForm.FormClosing += new FormClosingEventHandler(ParentForm_FormClosing);
+			this.ParentForm.FormClosed += new FormClosedEventHandler(ParentForm_FormClosed);
 
 			LECLibrary.Instance.OnPropertyInspectorBrowseObjects += new LECLibrary.UpdatePropertyInspectorEvent(LECLibrary_OnPropertyInspectorBrowseObjects);
 			LECLibrary.Instance.OnDisplayUnitsChanged += new LECLibrary.DisplayUnitsEventHandler(LECLibrary_OnDisplayUnitsChanged);
@@ -277,8 +277,8 @@ namespace CalriNo.MarkerLib.NET
 		}
 		#endregion
 
-		#region ParentForm_FormClosing event handler
-		private void ParentForm_FormClosing(object sender, FormClosingEventArgs e)
+		#region ParentForm_FormClosed event handler
+		private void ParentForm_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			ReleaseResources();
 		}
