@@ -82,9 +82,9 @@ namespace CalriNo.MarkerLib.NET
         [Browsable(true), ReadOnly(true)]
         public double TheoreticalFieldSize
 	    {
-		    // Each read recomputes the field from the current angle and focal length and also
-		    // resets AdjustedFieldSize to the result, so reading this property discards any
-		    // adjusted value.
+		    // Each read recomputes the field from the current angle and focal length.
+		    // AdjustedFieldSize follows the result unless it was set below the previous
+		    // theoretical size, and it is never left above the result.
 		    get
             {
                 TableCreator creator = new TableCreator();
@@ -92,11 +92,15 @@ namespace CalriNo.MarkerLib.NET
 			    // Focal length is divided by 1000 before the call and the result multiplied by
 			    // 1000 after, so the creator works in units a thousand times larger; for example
 			    // 163000 goes in as 163.
+			    double previousFieldSize = theoreticalFieldSize;
 			    creator.Max2DField(mirrorDeflectionAngle, focalLength / 1000.0, ref theoreticalFieldSize);
 			
 			    theoreticalFieldSize = theoreticalFieldSize * 1000;
 			
-			    adjustedFieldSize = theoreticalFieldSize;
+			    if ((adjustedFieldSize == previousFieldSize) || (adjustedFieldSize > theoreticalFieldSize))
+			    {
+			        adjustedFieldSize = theoreticalFieldSize;
+			    }
 
 			    return theoreticalFieldSize;
             }
