@@ -24,10 +24,10 @@ namespace CalriNo.MarkerLib.NET {
 		/// THIS IS REQURIED FOR AutoMark VS.2005 Control compatibility
 		/// </summary>
 		public ShiftCodeCollection(ref ShiftCodeCollection coll, int range) {
-			// Copies only when range is at most Count - 1, so taking every item is refused.
-			// Example: with 3 items, range 2 copies two and range 3 copies none. A null source, or
+			// Copies only when range is at most Count, so every item may be taken.
+			// Example: with 3 items, range 2 copies two and range 3 copies all three. A null source, or
 			// a range that is too large, leaves the collection empty.
-			if (coll == null || range > coll.Count - 1) return;
+			if (coll == null || range > coll.Count) return;
 			// Items are shared with the source, not cloned. The parent object is never set here,
 			// so ParentObject stays null.
 			for (int i = 0; i < range; i++)
