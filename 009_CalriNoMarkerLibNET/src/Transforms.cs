@@ -824,11 +824,12 @@ namespace CalriNo.MarkerLib.NET
             // was applied.
             LECLibrary.Instance.SetJobProps(job, undoType);
 
-            // The pending edits are cleared so that the getters recompute from the marks. The
-            // character and radius edits are not cleared here.
+            // The pending edits are cleared so that the getters recompute from the marks.
             this.newObjectLocation = null;
             this.newObjectSize = null;
             this.newObjectLength = null;
+            this.newCharHeight = null;
+            this.newStringRadius = null;
 
             return didSomething;
         }
