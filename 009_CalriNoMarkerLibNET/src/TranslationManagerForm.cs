@@ -496,6 +496,7 @@ namespace CalriNo.MarkerLib.NET {
                 return;
             }
             if (toolStripComboBoxLanguages.SelectedItem != null) {
+                currentFileName = String.Empty;
                 SetLangaugeComboBoxDisplayString(toolStripComboBoxLanguages.SelectedItem);
                 PopulateLocalizedStrings(toolStripComboBoxLanguages.SelectedItem);
             }
