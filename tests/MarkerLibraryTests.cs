@@ -103,6 +103,25 @@ namespace Program.Tests
             }
         }
 
+        // A node that advertises no MAC is listed as "name (address)", the name its index is looked up by.
+        [Fact]
+        public void NodeWithoutMacIsFoundByItsListedName()
+        {
+            LECDevice node = new LECDevice(fixture.Root) { Name = "LECNoMac", MacAddress = "", Address = IPAddress.Parse("127.0.0.6") };
+            node.StartAdvertising();
+            try
+            {
+                Assert.True(WaitFor(() => APIInterfaceManager.Instance.GetNodeIndexByIP("127.0.0.6") >= 0, 5000));
+                int index = APIInterfaceManager.Instance.GetNodeIndexByIP("127.0.0.6");
+                Assert.Equal("LECNoMac (127.0.0.6)", APIInterfaceManager.Instance.GetNodeNameByIndex(index));
+                Assert.Equal(index, APIInterfaceManager.Instance.GetNodeIndexByName("LECNoMac (127.0.0.6)"));
+            }
+            finally
+            {
+                node.Dispose();
+            }
+        }
+
         [Fact]
         public void LoginIsRefusedWhenTheNodeIsNotAvailable()
         {
@@ -197,6 +216,32 @@ namespace Program.Tests
             Assert.Equal(1, loaded.AxisCount);
             Assert.Equal(0, loaded.IndexOf("R"));
             Assert.Equal(2.5, loaded.GetMotionObject(0).XCalibrationFactor);
+        }
+
+        // Controller settings: what SaveConfigFile writes loads back, and setting one axis's DAC
+        // range keeps the other's as loaded.
+        [Fact]
+        public void ControllerSettingsSavedLoadBack()
+        {
+            string file = Path.Combine(fixture.Root, "controller.xml");
+            Controller saved = new Controller(null, "127.0.0.1", "127.0.0.1", "controller.xml", "");
+            saved.LensFile = "lens7";
+            saved.MotfEncoderCal = 2.5;
+            saved.MotfSimMode = true;
+            saved.MotfXCircleCenter = 3;
+            saved.MotfYCircleCenter = -4;
+            saved.ZAxisDACRange = DACRange.FullRange;
+            Assert.Equal(LECResponse.SUCCESS, saved.SaveConfigFile(file));
+
+            Controller loaded = new Controller(null, "127.0.0.1", "127.0.0.1", "controller.xml", "");
+            Assert.Equal(LECResponse.SUCCESS, loaded.LoadConfigFile(file));
+            Assert.Equal("lens7", loaded.LensFile);
+            Assert.Equal(2.5, loaded.MotfEncoderCal);
+            Assert.True(loaded.MotfSimMode);
+            Assert.Equal(3f, loaded.MotfXCircleCenter);
+            Assert.Equal(-4f, loaded.MotfYCircleCenter);
+            loaded.XYAxisDACRange = DACRange.FullRange;
+            Assert.Equal(DACRange.FullRange, loaded.ZAxisDACRange);
         }
 
         [Fact]
