@@ -196,8 +196,8 @@ namespace CalriNo.ELDELIACommonLib
         /// <returns></returns>
 		public byte[] ToBytes()
 		{
-			// Always builds the newest layout. The object extension version and free USB storage
-			// are written whatever stream version text is copied into the first slot. Each stored
+			// Always builds the newest layout, so the first slot always names stream version 2,
+			// whatever version the object was parsed from. Each stored
 			// byte array must be no longer than its slot, since the position advances by the slot
 			// width and a longer value would run into the next field.
 			int currentPos = 0;
@@ -247,7 +247,8 @@ namespace CalriNo.ELDELIACommonLib
 
 			// The new array is zero-filled, so a value shorter than its slot is padded with zero
 			// bytes.
-			Array.Copy(m_byteStreamVersion, 0, MergedArray, currentPos, m_byteStreamVersion.Length);
+			byte[] streamVersion = System.Text.Encoding.ASCII.GetBytes("StreamVersion=2");
+			Array.Copy(streamVersion, 0, MergedArray, currentPos, streamVersion.Length);
 			currentPos += 20;
 
 			Array.Copy(m_byteManufactureSerialNumber, 0, MergedArray, currentPos, m_byteManufactureSerialNumber.Length);
