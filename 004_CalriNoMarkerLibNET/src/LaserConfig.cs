@@ -2076,7 +2076,8 @@ __________________End XML File Format_________________
          this.VisiblePointer = (IniFile.GetPrivateProfileInt("CONFIG", "visiblepointer", this.VisiblePointer ==true ? 1 : 0, fileName) == 0 ? false : true);
          // The file value is multiplied by 1000 before clamping. For example, 3 becomes 3000, and
          // 6 would be 6000 but is held at 5000.
-         this.LaserPowerDelay = IniFile.GetPrivateProfileInt("CONFIG", "laserdelay", this.LaserPowerDelay, fileName)*1000;
+         if ((length = IniFile.GetPrivateProfileString("CONFIG", "laserdelay", "", retString, 260, fileName)) != 0)
+            this.LaserPowerDelay = IniFile.GetPrivateProfileInt("CONFIG", "laserdelay", this.LaserPowerDelay, fileName)*1000;
          this.LaserModDelay = IniFile.GetPrivateProfileInt("CONFIG", "lasermoddelay", this.LaserModDelay, fileName);
          this.EnableDelay = IniFile.GetPrivateProfileInt("CONFIG", "enabledelay", this.EnableDelay, fileName);
          this.EnableTimeout = IniFile.GetPrivateProfileInt("CONFIG", "enabletimeout", this.EnableTimeout, fileName);
