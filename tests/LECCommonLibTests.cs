@@ -59,6 +59,8 @@ namespace Program.Tests
                 LECResponse r = link.SendLine("GetNodeName", out reply, true, 5000);
                 Assert.Equal(LECResponse.Success, r);
                 Assert.Equal("ACK GetNodeName", reply);
+                // The device reads the next line and closes without a reply.
+                Assert.Equal(LECResponse.No_Response, link.SendLine("Bye", out reply, true, 5000));
                 Assert.True(ConnectivityManager.Instance.Disconnect(link));
             }
             finally
