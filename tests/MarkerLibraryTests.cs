@@ -154,7 +154,7 @@ namespace Program.Tests
                 string error;
                 node.AddBeginJobToCache(false, false);
                 Assert.True(api.CurrentJob(index).FromXML(
-                    "<Data type=\"JobData\" rev=\"1.0\"><Cmd id=\"JumpAbs\">100,200,0</Cmd><Cmd id=\"MarkAbs\">300,400,0</Cmd></Data>", out error), error);
+                    "<Data type=\"JobData\" rev=\"1.0\"><Cmd id=\"JumpAbs\">100,200,0</Cmd><Cmd id=\"MarkAbs\">300,400,0</Cmd><Cmd id=\"SetPMMarkSpeedPercent\">0,50,0</Cmd></Data>", out error), error);
                 Assert.Equal(LECResponse.WL_NO_ERROR, node.AddObjToJobCache(false, true, false, 0));
                 Assert.Equal(LECResponse.WL_NO_ERROR, node.AddEndJobToCache());
 
@@ -165,6 +165,7 @@ namespace Program.Tests
                 Assert.Equal((ushort)LECOpcodes.JumpAbs, BitConverter.ToUInt16(job[1].Data, 0));
                 Assert.Equal(100, BitConverter.ToInt16(job[1].Data, 2));
                 Assert.Equal((ushort)LECOpcodes.MarkAbs, BitConverter.ToUInt16(job[1].Data, fpgacontrol.PackageSize(LECOpcodes.JumpAbs)));
+                Assert.Equal(fpgacontrol.Set_PM_Mark_Speed_Percent(50), job[1].Data.Skip(32).Take(8).ToArray());
                 Assert.Equal((ushort)LECOpcodes.EndJobEvent, BitConverter.ToUInt16(job[2].Data, 0));
             }
             finally
