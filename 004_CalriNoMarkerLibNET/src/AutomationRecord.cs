@@ -102,8 +102,8 @@ namespace CalriNo.MarkerLib.NET
             SetScriptStrings(scriptStrings);
 
             // Snapshots are taken after the setters above have run, so the invalid flags they set
-            // during construction compare against stale defaults; the flags are only meaningful
-            // for edits made after this point.
+            // during construction compare against stale defaults; the job collection flag is
+            // cleared once the snapshots are taken.
             originalStartupHost = this.startupHost;
             originalJobLoadingMode = this.jobLoadingMode;
             originalCacheObjects = this.cacheObjects;
@@ -112,6 +112,7 @@ namespace CalriNo.MarkerLib.NET
             // instance, even one with equal contents.
             originalJobCollection = JobCollection.Clone();
             originalScriptStrings = (string[])this.ScriptStrings.Clone();
+            jobCollectionInvalid = false;
 
 			// The job lists are shared by reference with the caller and with every clone of this
 			// record, not copied.
@@ -246,8 +247,8 @@ namespace CalriNo.MarkerLib.NET
                     case RestrictedJobLoadMode.CacheAll: jobLoadingMode = JobLoadMode.CacheAll; break;
                     default: jobLoadingMode = JobLoadMode.OnJobSelect; break;
                 }
-                // Loading mode, cache flag and collection share one flag, and each setter
-                // overwrites it from its own field alone, so the last setter called decides it.
+                // Loading mode, cache flag and collection share one flag; this setter overwrites
+                // it from its own field alone, so it can clear a cache or collection change.
                 jobCollectionInvalid = (jobLoadingMode == originalJobLoadingMode ? false : true);
             }
         }
@@ -264,7 +265,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 cacheObjects = value;
                 jobCollectionInvalid =
-                    (cacheObjects == originalCacheObjects ? false : true);
+                    (cacheObjects == originalCacheObjects ? false : true) || (jobLoadingMode != originalJobLoadingMode) || (jobCollection != originalJobCollection);
             }
         }
 
@@ -320,7 +321,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 cacheObjects = value;
                 jobCollectionInvalid =
-                    (cacheObjects == originalCacheObjects ? false : true);
+                    (cacheObjects == originalCacheObjects ? false : true) || (jobLoadingMode != originalJobLoadingMode) || (jobCollection != originalJobCollection);
             }
         }
 
