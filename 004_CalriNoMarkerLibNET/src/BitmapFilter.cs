@@ -49,8 +49,15 @@ namespace CalriNo.MarkerLib.NET
             }
 
             // The constructor throws on an unreadable or non-image file rather than returning
-            // null, so that case escapes as an exception.
-            b = new Bitmap(fileName);
+            // null; that is reported as a file data type that is not supported.
+            try
+            {
+                b = new Bitmap(fileName);
+            }
+            catch (System.ArgumentException)
+            {
+                return LECDefinitions.LECResponse.FileDataTypeNotSupported;
+            }
             if (b == null)
             {
                 return LECDefinitions.LECResponse.FailedAllocatingMemory;
