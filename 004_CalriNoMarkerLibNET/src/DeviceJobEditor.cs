@@ -73,10 +73,9 @@ namespace CalriNo.MarkerLib.NET
             // Blocks until a selection change closes the drop-down.
             edSvc.DropDownControl(lb);
 
-            // Closing without a selection clears the property to an empty string instead of
-            // keeping the old value.
+            // Closing without a selection keeps the old value.
             if (lb.SelectedItem == null) 
-                return string.Empty;
+                return value;
             else
                 return lb.SelectedItem;
 
