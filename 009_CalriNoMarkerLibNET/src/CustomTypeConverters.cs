@@ -115,7 +115,7 @@ namespace CalriNo.MarkerLib.NET
                 return "";
 
             return UnitsConverter.ConvertTo( (value as ObjLocation).X ) 
-                + ", " + UnitsConverter.ConvertTo( (value as ObjLocation).Y );
+                + CultureInfo.CurrentCulture.TextInfo.ListSeparator + " " + UnitsConverter.ConvertTo( (value as ObjLocation).Y );
         }
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) {
@@ -169,7 +169,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     string v = value as string;
     
-                    string[] values = v.Split(new char[] { ',' });
+                    string[] values = v.Split(new string[] { CultureInfo.CurrentCulture.TextInfo.ListSeparator }, StringSplitOptions.None);
                     double x = 0.0, y = 0.0;
 
                     // A single number fills both axes, so "3" means 3, 3. When more than two
