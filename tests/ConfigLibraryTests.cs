@@ -261,6 +261,8 @@ namespace Program.Tests
 
             // The builder's grid shows the bitmap's properties to edit.
             Assert.Equal(1370, shown.GetType().GetProperty("TotalWidth").GetValue(shown, null));
+            // A Windows bitmap file, not PNG data under a .bmp name.
+            Assert.Equal("BM", Encoding.ASCII.GetString(File.ReadAllBytes(file), 0, 2));
             using (Bitmap saved = new Bitmap(file))
             {
                 // 80 white pixels 10 apart between quiet zones of 250; 44 rows 18 apart.
