@@ -162,6 +162,29 @@ namespace Program.Tests
             Assert.Equal(new float[] { 7, 1, 0, 0, 3527.778f, 3527.778f, 4, 35277.78f, 3527.778f, 6, 35277.78f, 21166.67f }, vectors, new Near());
         }
 
+        [Fact]
+        public void Import_Ai_SuccessiveCmOperatorsApplyInPdfOrder()
+        {
+            // A PDF-based file: a scaling by 2, then a translation by 10 in the scaled space, so the
+            // path starts at 20 points.
+            string content = "2 0 0 2 0 0 cm\n1 0 0 1 10 0 cm\n0 0 m\n10 0 l\nS\n";
+            string[] objects = { "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /Contents 4 0 R >>", "<< /Length " + content.Length + " >>\nstream\n" + content + "endstream" };
+            StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
+            StringBuilder xref = new StringBuilder("xref\n0 5\n0000000000 65535 f \n");
+            for (int i = 0; i < objects.Length; i++)
+            {
+                xref.Append(pdf.Length.ToString("D10") + " 00000 n \n");
+                pdf.Append((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n");
+            }
+            string path = Path.Combine(dir, "cm.ai");
+            File.WriteAllText(path, pdf.ToString() + xref + "trailer\n<< /Size 5 /Root 1 0 R >>\nstartxref\n" + pdf.Length + "\n%%EOF\n", Encoding.ASCII);
+
+            float[] vectors = ImportVectors(path, GraphicFileFormat.ILLUSTRATOR_FILE);
+
+            Assert.Equal(new float[] { 7, 1, 0, 0, 7055.556f, 0, 3, 14111.11f, 0 }, vectors, new Near());
+        }
+
         private static object Call(object target, string name, params object[] args)
         {
             MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
