@@ -188,6 +188,27 @@ namespace Program.Tests
                 api.Stop();
             }
         }
+        // Configure > Outputs: the controller configuration written for the controller is read there
+        // (hexadecimal interlock and user output words) as it was set, and read back the same.
+        [Fact]
+        public void Configure_OutputSettingsFile_IsReadByTheControllerAsWritten()
+        {
+            string file = Path.Combine(fixture.DataDir, "LECControlConfig.xml");
+            ControllerConfig config = new ControllerConfig();
+            config.InterlockConfig = 26;
+            config.UserOutInit = 0x10003;
+            Assert.Equal(LECResponse.LEC_OK, config.ToXML(file));
+
+            ControlConfigReader controller = new ControlConfigReader();
+            using (StreamReader reader = new StreamReader(file))
+                controller.FromXML(reader);
+            Assert.Equal(26, controller.InterlockConfig);
+            Assert.Equal(0x10003, controller.UserOutInit);
+            ControllerConfig read = new ControllerConfig();
+            Assert.Equal(LECResponse.LEC_OK, read.FromXML(file));
+            Assert.Equal(new[] { 26, 0x10003 }, new[] { read.InterlockConfig, read.UserOutInit });
+        }
+
         // Configure: every category of the dialog reads what the controller holds (its active laser
         // and lens among them) and opens; none takes the settings thread down.
         [Fact]
