@@ -159,8 +159,8 @@ namespace CalriNo.MarkerLib.NET
                     {
                         // Scaling takes a target size, not a factor. A 20-wide box with a target
                         // width of 30 gives xScale 1.5.
-                        double xScale = (transformData as ObjSize).Width / markObj.BoundingRectangle.Width;
-                        double yScale = (transformData as ObjSize).Height / markObj.BoundingRectangle.Height;
+                        double xScale = (markObj.BoundingRectangle.Width == 0f) ? 1.0 : (transformData as ObjSize).Width / markObj.BoundingRectangle.Width;
+                        double yScale = (markObj.BoundingRectangle.Height == 0f) ? 1.0 : (transformData as ObjSize).Height / markObj.BoundingRectangle.Height;
                         // An unchanged size returns early, which skips the library call and the
                         // vector refresh.
                         if (xScale == 1.0 && yScale == 1.0)
