@@ -244,7 +244,7 @@ namespace CalriNo.MarkerLib.NET
                     actualHandle = handleArray[i].hittresult;
                     // With rotation the reported handle is shifted to the one that now lies in
                     // that screen direction.
-                    if (objectRotation != 0)
+                    if (objectRotation != 0 && actualHandle >= HitTestResult.Handle1 && actualHandle <= HitTestResult.HandleMax)
                     {
                         rotatedHandle = GetRotatedHandle(actualHandle, objectRotation);
                     }
