@@ -34,7 +34,7 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="range"></param>
 		public OutlinePassCollection(ref OutlinePassCollection coll, int range)
 		{
-			if(coll == null || range > coll.Count-1)
+			if(coll == null || range > coll.Count)
 				return;
 			for(int i = 0; i < range; i++)
 				this.Add(coll[i]);
