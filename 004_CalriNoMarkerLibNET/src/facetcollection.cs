@@ -25,11 +25,11 @@ namespace CalriNo.MarkerLib.NET
 
 		/// <summary>
 		/// Copies the first range items of coll, sharing the facets rather than copying them.
-		/// Nothing is copied when coll is null or range &gt; coll.Count - 1.
+		/// Nothing is copied when coll is null or range &gt; coll.Count.
 		/// </summary>
 		public FacetCollection(string name, ref FacetCollection coll, int range) :base()
 		{
-			if(coll == null || range > coll.Count-1)
+			if(coll == null || range > coll.Count)
 				return;
 
 			for(int i=0; i<range; i++)
