@@ -734,11 +734,12 @@ namespace CalriNo.MarkerLib.NET
 
         #region routines
         /// <summary>
-        /// This copies every field except credentials and the property descriptors. If the source
+        /// This copies every field except the property descriptors. If the source
         /// has no image, this share keeps its current image.
         /// </summary>
         internal void Copy(LECNetworkShare obj)
         {
+            credentials = obj.credentials.Clone();
             friendlyName = string.Copy(obj.friendlyName);
             localName = string.Copy(obj.localName);
             remoteName = string.Copy(obj.remoteName);
