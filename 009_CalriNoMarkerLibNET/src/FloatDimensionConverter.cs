@@ -152,7 +152,7 @@ namespace CalriNo.MarkerLib.NET
                 return base.ConvertFrom(context, culture, value);
 
             float nanos = 0.0f;
-            // Parse failures are swallowed, so unreadable text leaves nanos at 0 and stores 0.
+            // Parse failures are passed on, so unreadable text is rejected rather than stored as 0.
             try
             {
                 if(value is float)
@@ -164,7 +164,7 @@ namespace CalriNo.MarkerLib.NET
                 if(value is string)
                     nanos = float.Parse(value as string, (System.IFormatProvider)null);
               }
-            catch(Exception) {}
+            catch(Exception) { throw; }
             // Scaled back up by 1000. For example, "12.5" is stored as 12500.
             nanos *= 1000.0f;
             return nanos;
