@@ -30,13 +30,13 @@ namespace CalriNo.MarkerLib.NET
 
         /// <summary>
         /// Copies the first range entries by reference, not by clone. Nothing is added when coll is
-        /// null or range exceeds coll.Count - 1. With 8 entries, range 7 copies indices 0 to 6,
-        /// while range 8 copies none. ParentObject stays null for collections built this way.
+        /// null or range exceeds coll.Count. With 8 entries, range 7 copies indices 0 to 6,
+        /// while range 8 copies all. ParentObject stays null for collections built this way.
         /// </summary>
         public MarkParametersCollection(ref MarkParametersCollection coll, int range)
         {
             if (coll == null) return;
-            if (range > coll.Count - 1) return;
+            if (range > coll.Count) return;
             for (int i = 0; i < range; i++)
             {
                 this.Add(coll[i]);
