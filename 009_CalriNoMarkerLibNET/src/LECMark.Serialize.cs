@@ -1700,11 +1700,10 @@ namespace CalriNo.MarkerLib.NET
 						}
 					}
 
-					// Lead passes start from the origin, as the vector list does.
-					currentPoint.X = currentPoint.Y = 0;
-
 					if (polySegment.HasLeadIn || polySegment.HasLeadOut)
 					{
+						// Lead passes start from the origin, as the vector list does.
+						currentPoint.X = currentPoint.Y = 0;
 						g.Transform = convertWorldToScreenMatrix;
 						// Draw lead in and lead out after to draw over the other segments.
 						for (var j = 0; j < polySegment.SegmentList.Count; j++)
