@@ -16,11 +16,11 @@ namespace CalriNo.MarkerLib.NET
 
         /// <summary>
         /// Copies the first range devices as shared references. Copying happens only when range is
-        /// below Count: with Count 3, range 2 copies two devices and range 3 copies none.
+        /// at most Count: with Count 3, range 2 copies two devices and range 3 copies all three.
         /// </summary>
         public MotionDeviceCollection(String name, ref MotionDeviceCollection coll, int range)
         {
-            if (coll == null || range > coll.Count - 1)
+            if (coll == null || range > coll.Count)
                 return;
             for (int i = 0; i < range; i++)
                 Add(coll[i]);
