@@ -21,12 +21,12 @@ namespace CalriNo.MarkerLib.NET
 
         /// <summary>
         /// Copies the first range passes as shared references, not clones, and leaves ParentObject
-        /// null. Copying happens only when range is below Count: with Count 3, range 2 copies two
-        /// passes and range 3 copies none.
+        /// null. Copying happens only when range is at most Count: with Count 3, range 2 copies two
+        /// passes and range 3 copies all three.
         /// </summary>
         public OutlinePassCollection(ref OutlinePassCollection coll, int range)
         {
-            if (coll == null || range > coll.Count - 1)
+            if (coll == null || range > coll.Count)
                 return;
             for (int i = 0; i < range; i++)
                 Add(coll[i]);
