@@ -432,11 +432,11 @@ namespace CalriNo.MarkerLib.NET {
 		public FacetCollection() {}
 		/// <summary>
 		/// Copies the first range facets by reference. It copies nothing when coll is null or range
-		/// is not below coll.Count. For example, with 5 facets range 4 copies items 0 to 3, and
-		/// range 5 leaves the collection empty.
+		/// is above coll.Count. For example, with 5 facets range 4 copies items 0 to 3, and
+		/// range 5 copies all five.
 		/// </summary>
 		public FacetCollection(string name, ref FacetCollection coll, int range) {
-			if(coll == null || range > (coll.Count - 1))
+			if(coll == null || range > coll.Count)
 				return;
 			for(int i = 0; i < range; i++) {
 				Add(coll[i]);
