@@ -262,6 +262,12 @@ namespace Program.Tests
 
                 app.Answering("commandlink1", () => app.Click("itemUndo_Click", "toolStripButtonUndo"));
                 Assert.Equal(sideDragged, EngineSize(app.Job));
+                // A line turned by 45 degrees keeps its centre handle a move handle.
+                ((LECMark)AddBehindLicence(app.Job, NativeObjID.eoLine)).ObjectRotation = 45;
+                Point centre = Handle(app.Job, HitTestResult.eHTcenter);
+                Mouse(app, "Down", MouseButtons.Left, centre);
+                Assert.Equal(Cursors.SizeAll, app.Job.CanvasCursor);
+                Mouse(app, "Up", MouseButtons.Left, centre);
             }
         }
 
@@ -428,6 +434,14 @@ namespace Program.Tests
                 Assert.Equal(MouseMode.ZoomMouse, app.Job.MousePointerMode);
                 double zoom = app.Job.ZoomScaleFactor;
                 app.Click("toolStripButtonPointerState_Click", "toolStripButtonZoomOut");
+                Assert.True(app.Job.ZoomScaleFactor < zoom);
+                // Zoom Objects fits every object, not just the selected one.
+                LECMark near = (LECMark)AddBehindLicence(app.Job, NativeObjID.eoRectangle);
+                ((LECMark)AddBehindLicence(app.Job, NativeObjID.eoRectangle)).ObjectLocation = new ObjLocation(30000, 30000);
+                Select(app.Job, near);
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonZoomSelection");
+                zoom = app.Job.ZoomScaleFactor;
+                app.Click("toolStripButtonPointerState_Click", "toolStripButtonZoomObjects");
                 Assert.True(app.Job.ZoomScaleFactor < zoom);
             }
         }
