@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 
 using CalriNo.LECCommonLib;
 using CalriNo.SolbeLia;
@@ -48,9 +49,9 @@ namespace CalriNo.MarkerLibrary
 
 				arrFields = strData.Split(',');
 
-				point3D.X	= Convert.ToDouble(arrFields[0]) * -1.0;
-				point3D.Y	= Convert.ToDouble(arrFields[1]) * -1.0;
-				point3D.Z	= Convert.ToDouble(arrFields[2]);
+				point3D.X	= Convert.ToDouble(arrFields[0], CultureInfo.InvariantCulture) * -1.0;
+				point3D.Y	= Convert.ToDouble(arrFields[1], CultureInfo.InvariantCulture) * -1.0;
+				point3D.Z	= Convert.ToDouble(arrFields[2], CultureInfo.InvariantCulture);
 				intCnt--;
 			}
 			objStrmHdl.Close();
