@@ -49,14 +49,14 @@ namespace CalriNo.MarkerLib.NET
             //fill in the string, one item per string.
             lb.Items.Add(System.Drawing.Color.Black.Name);
             lb.Items.Add(System.Drawing.Color.White.Name);
-            // A value not matching either name leaves nothing selected, and then null is returned.
+            // A value not matching either name leaves nothing selected, and then the value is kept.
             lb.SelectedItem = value;
 
             lb.Height = lb.GetItemHeight(0) * (lb.Items.Count + 1);
 
             edSvc.DropDownControl(lb);
 
-            return lb.SelectedItem;
+            return lb.SelectedItem ?? value;
         }
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
