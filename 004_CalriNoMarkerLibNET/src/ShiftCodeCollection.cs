@@ -33,9 +33,9 @@ namespace CalriNo.MarkerLib.NET
 		/// <param name="range"></param>
 		public ShiftCodeCollection(ref ShiftCodeCollection coll, int range)
 		{
-			// Copies the first range items. If range is not below coll.Count, nothing is copied
+			// Copies the first range items. If range is above coll.Count, nothing is copied
 			// and ParentObject stays null, even when a source collection exists.
-			if(coll == null || range > (coll.Count -1))
+			if(coll == null || range > coll.Count)
 				return;
 			
 			for(int i = 0; i < range; i++)
