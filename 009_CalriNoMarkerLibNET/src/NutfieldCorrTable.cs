@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using CalriNo.LECDefinitions;
 namespace CalriNo.MarkerLib.NET
 {
@@ -39,10 +40,10 @@ namespace CalriNo.MarkerLib.NET
                 CalriNo.LECCommonLib.Point3D point = CorrectionPointTable[index];
                 splitStr = dataStr.Split(new char[] { ',' });
                 // X and Y are negated, and Z is kept. Each line needs three fields parsed with the
-                // current culture; a missing or non-numeric field throws.
-                point.X = Convert.ToDouble(splitStr[0])*-1;
-                point.Y = Convert.ToDouble(splitStr[1])*-1;
-                point.Z = Convert.ToDouble(splitStr[2]);
+                // invariant culture; a missing or non-numeric field throws.
+                point.X = Convert.ToDouble(splitStr[0], CultureInfo.InvariantCulture)*-1;
+                point.Y = Convert.ToDouble(splitStr[1], CultureInfo.InvariantCulture)*-1;
+                point.Z = Convert.ToDouble(splitStr[2], CultureInfo.InvariantCulture);
                 index--;
             }
             inFile.Close();
