@@ -26,13 +26,14 @@ namespace CalriNo.MarkerLib.NET
 
             
             // Open failures throw from here; File.Open never returns null.
-            BinaryReader sr = new BinaryReader(File.Open(pstrFile, FileMode.Open));
+            BinaryReader sr = new BinaryReader(File.Open(pstrFile, FileMode.Open, FileAccess.Read));
             if (sr == null)
             {
                 return LECResponse.LEC_INVALID_GRAPHIC_FILE;
             }
 
             int iVal=0;
+            bool xyRead = false;
 
             try
             {
@@ -58,6 +59,7 @@ namespace CalriNo.MarkerLib.NET
                         CorrectionPointTable[(j * arraySize) + i].X = iVal - 32768 - ((i - (arraySize >> 1)) << 10);
                     }
                 }
+                xyRead = true;
 
                 for (int i = 0; i < arraySize; i++) //columns
                 {
@@ -70,6 +72,12 @@ namespace CalriNo.MarkerLib.NET
             }
             catch (Exception e)
             {
+                if (!xyRead)
+                {
+                    LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ScanlabCorrTable.FromVendorTableFile - EXCEPTION -" + e.Message);
+                    sr.Close();
+                    return LECResponse.LEC_INVALID_GRAPHIC_FILE;
+                }
                 LECLibrary.Instance.Log(LoggingFlag.lf_Always, "ScanlabCorrTable.FromVendorTableFile - Z Data not found" + e.Message);
             }
             // Not reached when a read throws something other than Exception.
