@@ -174,12 +174,13 @@ namespace CalriNo.MarkerLib.NET {
 
 			SetEncoderInputCount(dualEncoders);
 			originalEncoderInputCount = encoderInputCount;
+			motfInvalid = false;
 
 			// The sign of encoder1Cal carries the circular rotation, so this must go through
 			// SetEncoder1Cal rather than a plain assignment.
 			SetEncoder1Cal(encoder1Cal);
 			this.encoder2Cal = encoder2Cal;
-			originalEncoder1Cal = encoder1Cal;
+			originalEncoder1Cal = this.encoder1Cal;
 			originalEncoder2Cal = encoder2Cal;
 
 
