@@ -2040,11 +2040,11 @@ __________________End XML File Format_________________
 
          #region Remove region-1 serial number if it exists as last in name; DisplayName is identical at this point
          if (serialNum.Length > 0) {
-            // When the serial number appears in the name, the name is cut just before the
-            // character preceding it and trimmed. For example, with serial 123, "Laser 123"
+            // When the serial number appears after the start of the name, the name is cut just
+            // before the character preceding it and trimmed. For example, with serial 123, "Laser 123"
             // becomes "Laser".
             int i = this.DisplayName.IndexOf(serialNum);
-            if (i != -1)
+            if (i > 0)
                this.DisplayName = this.DisplayName.Substring(0, i-1).Trim();
          }
          #endregion
@@ -2103,11 +2103,14 @@ __________________End XML File Format_________________
             this.MinVolts = Convert.ToSingle(retString.ToString(), usCulture);
          if ((length = IniFile.GetPrivateProfileString("CONFIG", "maxvolts", this.MaxVolts.ToString(usCulture), retString, 260, fileName)) != 0)
             this.MaxVolts = Convert.ToSingle(retString.ToString(), usCulture);
-         // Min is read before max; MinFrequency is held at or below the max already present.
+         // Min is read before max; MinFrequency is held at or below the max already present, so
+         // it is read again once MaxFrequency is set.
          if ((length = IniFile.GetPrivateProfileString("CONFIG", "minfrequency", this.MinFrequency.ToString(usCulture), retString, 260, fileName)) != 0)
             this.MinFrequency = Convert.ToSingle(retString.ToString(), usCulture);
          if ((length = IniFile.GetPrivateProfileString("CONFIG", "maxfrequency", this.MaxFrequency.ToString(usCulture), retString, 260, fileName)) != 0)
             this.MaxFrequency = Convert.ToSingle(retString.ToString(), usCulture);
+         if ((length = IniFile.GetPrivateProfileString("CONFIG", "minfrequency", this.MinFrequency.ToString(usCulture), retString, 260, fileName)) != 0)
+            this.MinFrequency = Convert.ToSingle(retString.ToString(), usCulture);
          // The pulse-width limits come after both frequencies, because their bounds derive from
          // them.
          if ((length = IniFile.GetPrivateProfileString("CONFIG", "minpulsewidth", this.MinPulseWidth.ToString(usCulture), retString, 260, fileName)) != 0)
@@ -2167,8 +2170,8 @@ __________________End XML File Format_________________
          this.FpsWidth = inObj.FpsWidth;
          this.FpsPosition = inObj.FpsPosition;
          // Tickle widths are copied before the tickle frequencies and the pulse-width limits, so
-         // each setter checks against this object's bounds at that moment. The copy can therefore
-         // differ from the source.
+         // each setter checks against this object's bounds at that moment; they are copied once
+         // more after the pulse widths.
          this.TickleWidth = inObj.TickleWidth;
          this.TickleWidth2 = inObj.TickleWidth2;
          this.TickleFrequency = inObj.TickleFrequency;
@@ -2204,11 +2207,15 @@ __________________End XML File Format_________________
          this.MinVolts = inObj.MinVolts;
          this.MaxVolts = inObj.MaxVolts;
          // Min is copied before max for frequency, pulse width and duty cycle. Each min setter
-         // compares against this object's current max.
+         // compares against this object's current max; MinFrequency is copied again once
+         // MaxFrequency is in place.
          this.MinFrequency = inObj.MinFrequency;
          this.MaxFrequency = inObj.MaxFrequency;
+         this.MinFrequency = inObj.MinFrequency;
          this.MinPulseWidth = inObj.MinPulseWidth;
          this.MaxPulseWidth = inObj.MaxPulseWidth;
+         this.TickleWidth = inObj.TickleWidth;
+         this.TickleWidth2 = inObj.TickleWidth2;
          this.MinDutyCycle = inObj.MinDutyCycle;
          this.MaxDutyCycle = inObj.MaxDutyCycle;
          this.FixedPower = inObj.FixedPower;
