@@ -32,10 +32,10 @@ namespace CalriNo.MarkerLib.NET
         /// <param name="range">The subset collection to copy</param>
         public LayerCollection(string name, ref LayerCollection coll, int range)
         {
-            // A range that equals the count or goes past it leaves the new collection empty. For
-            // example, with 3 layers, range 2 copies two layers, while range 3 copies none. The
-            // name argument is never used.
-            if (coll == null || range > coll.Count - 1)
+            // A range that goes past the count leaves the new collection empty. For example, with
+            // 3 layers, range 2 copies two layers, range 3 copies all, while range 4 copies none.
+            // The name argument is never used.
+            if (coll == null || range > coll.Count)
                 return;
 
             for (int index = 0; index < range; index++)
