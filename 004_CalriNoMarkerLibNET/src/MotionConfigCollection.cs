@@ -26,9 +26,9 @@ namespace CalriNo.MarkerLib.NET
         /// <param name="coll">The collection to retrieve a range of</param>
         public MotionConfigCollection(ref MotionConfigCollection coll, int range)
         {
-            // The same bound rule applies as for layers: range must be below Count, and the first
-            // range profiles are shared by reference.
-            if (coll == null || range > coll.Count - 1)
+            // The same bound rule applies as for layers: range must not exceed Count, and the
+            // first range profiles are shared by reference.
+            if (coll == null || range > coll.Count)
                 return;
 
             for (int index = 0; index < range; index++)
