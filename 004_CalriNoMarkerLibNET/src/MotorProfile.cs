@@ -88,7 +88,12 @@ namespace CalriNo.MarkerLib.NET
 		public string MotionDeviceName
 		{
 			get { return motionDeviceName; }
-			set { motionDeviceName = value; }
+			set
+			{
+				if( motionDeviceName != value )
+					motionDevice = null;
+				motionDeviceName = value;
+			}
 		}
 
 		/// <summary>
@@ -102,10 +107,9 @@ namespace CalriNo.MarkerLib.NET
 			{
 				if( motionDevice == null )
 				{
-					// Resolved lazily and only while the field is null. Once a device is found, a
-					// later change to MotionDeviceName does not re-resolve it unless MotionDevice
-					// is set back to null. If the lookup returns null, it is retried on the next
-					// read.
+					// Resolved lazily and only while the field is null. Once a device is found, it
+					// is kept until MotionDeviceName changes or MotionDevice is set. If the lookup
+					// returns null, it is retried on the next read.
 					motionDevice = LECLibrary.Instance.DefaultMotion.GetMotionDeviceByName( motionDeviceName );
 				}
 				return motionDevice;
