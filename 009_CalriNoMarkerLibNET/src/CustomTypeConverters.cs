@@ -238,8 +238,8 @@ namespace CalriNo.MarkerLib.NET
                     double x = 0.0, y = 0.0, z = 0.0;
 
                     // A single number is applied to all three axes, and three numbers set X, Y and
-                    // Z in order. Any other count leaves every axis at zero. For example, "2"
-                    // gives 2, 2, 2, and "1, 2" gives 0, 0, 0.
+                    // Z in order. Any other count is refused. For example, "2" gives 2, 2, 2, and
+                    // "1, 2" is an error.
                     if (values.Length == 1)
                     {
                         x = double.Parse((values[0]));
@@ -251,6 +251,10 @@ namespace CalriNo.MarkerLib.NET
                         x = double.Parse((values[0]));
                         y = double.Parse((values[1]));
                         z = double.Parse((values[2]));
+                    }
+                    else
+                    {
+                        throw new FormatException();
                     }
                     return new ObjOffset((double)UnitsConverter.ConvertFrom(x, typeof(double)), (double)UnitsConverter.ConvertFrom(y, typeof(double)),
                         (double)UnitsConverter.ConvertFrom(z,typeof(double)));
