@@ -209,7 +209,7 @@ namespace CalriNo.MarkerLib.NET
 
                 // Lead segments are skipped when picking the ends. The first real segment may be
                 // Default or End_Lead_In, and the last may be Default or Begin_Lead_Out. The path
-                // is closed when both chosen segments end at the same point.
+                // is closed when the first chosen segment begins where the last one ends.
                 LECSegment firstSeg = ParentPolySegment.GetFirstSegment(delegate(LECSegment s)
                 {
                     return
@@ -226,7 +226,7 @@ namespace CalriNo.MarkerLib.NET
                 }
                 );
 
-                return firstSeg.LineEnd.Equals(lastSeg.LineEnd);
+                return firstSeg.LineBegin.Equals(lastSeg.LineEnd);
             }
         }
 
