@@ -691,9 +691,9 @@ namespace CalriNo.MarkerLib.NET
 
 	        if (wizardTabControl.CurrentPage == tabPageHome)
 	        {
-	            // Next starts disabled on the name page so an empty name cannot be accepted before
-	            // the user types.
-	            enableNext = false;
+	            // Next is enabled on the name page only while the text box holds a valid length, so
+	            // an empty name cannot be accepted before the user types.
+	            enableNext = textBox7_1.TextLength > 0 && textBox7_1.TextLength < 21;
 	            nextTab = tabPageDisplayName;
             }
 	        else if (wizardTabControl.CurrentPage == tabPageDisplayName)
