@@ -15,11 +15,11 @@ namespace CalriNo.MarkerLib.NET
 
         /// <summary>
         /// Copies the first range lenses as shared references. Copying happens only when range is
-        /// below Count: with Count 3, range 2 copies two lenses and range 3 copies none.
+        /// not above Count: with Count 3, range 3 copies all lenses and range 4 copies none.
         /// </summary>
         public LensCollection(ref LensCollection coll, int range)
         {
-            if (coll == null || range > coll.Count - 1)
+            if (coll == null || range > coll.Count)
                 return;
             for (int i = 0; i < range; i++)
                 Add(coll[i]);
