@@ -61,8 +61,8 @@ namespace CalriNo.MarkerLib.NET
             edSvc.DropDownControl(lb);
 
             // When the current value is not in the list and nothing is clicked, SelectedItem is
-            // null, and null is returned as the new value.
-            return lb.SelectedItem;
+            // null, and the current value is kept.
+            return lb.SelectedItem ?? value;
         }
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
