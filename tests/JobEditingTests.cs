@@ -463,6 +463,15 @@ namespace Program.Tests
                 Assert.Equal(2, job.SelectedObjectList.Count);
                 app.Click("deleteMenuItem_Click", "deleteToolStripMenuItem");
                 Assert.Empty(job.ObjectList);
+
+                // A polygon's start angle comes with its copy.
+                LECPolygon polygon = (LECPolygon)AddBehindLicence(job, NativeObjID.eoPolygon);
+                polygon.EndAngle = 300;
+                polygon.StartAngle = 30;
+                Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(LECLibrary.Instance, "SetLECObjectProps", job, polygon));
+                app.Click("copyMenuItem_Click", "copyToolStripMenuItem");
+                app.Click("pasteObjectMenuItem_Click", "pasteObjectToolStripMenuItem");
+                Assert.Equal(30, ((LECPolygon)job.ObjectList[1]).StartAngle);
             }
         }
 
