@@ -146,11 +146,13 @@ namespace Program.Tests
                 Assert.Equal(5000, Math.Sqrt(Math.Pow(arc[i + 1] - 20000, 2) + Math.Pow(arc[i + 2], 2)), 0);
         }
 
-        [Fact]
-        public void Import_Plt_PathArrivesInTheJob()
+        [Theory]
+        [InlineData("IN;SP1;PU100,200;PD300,200,300,400,100,400;PU;PA0,0;")]
+        [InlineData("IN;SP1;PU100,200 PD300,200,300,400,100,400 PU;PA0,0;")]
+        public void Import_Plt_PathArrivesInTheJob(string plt)
         {
             string path = Path.Combine(dir, "plot.plt");
-            File.WriteAllText(path, "IN;SP1;PU100,200;PD300,200,300,400,100,400;PU;PA0,0;");
+            File.WriteAllText(path, plt);
 
             float[] vectors;
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
@@ -183,11 +185,24 @@ namespace Program.Tests
             return pdf.ToString();
         }
 
-        [Fact]
-        public void Import_Pdf_PathArrivesInTheJob()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Import_Pdf_PathArrivesInTheJob(bool updated)
         {
             string path = Path.Combine(dir, "path.pdf");
-            File.WriteAllText(path, TinyPdf("10 10 m 100 10 l 100 60 l S"), Encoding.ASCII);
+            string content = "10 10 m 100 10 l 100 60 l S";
+            string pdf = TinyPdf(updated ? "0 0 m 5 5 l S" : content);
+            if (updated)
+            {
+                // An incremental update: object 4 again, in a cross-reference section of its own that points back to the first.
+                string prev = pdf.Substring(pdf.LastIndexOf("startxref\n") + 10).Split('\n')[0];
+                int obj = pdf.Length;
+                pdf += "4 0 obj\n<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream\nendobj\n";
+                int xref = pdf.Length;
+                pdf += "xref\n4 1\n" + obj.ToString("D10") + " 00000 n \ntrailer\n<< /Size 5 /Root 1 0 R /Prev " + prev + " >>\nstartxref\n" + xref + "\n%%EOF\n";
+            }
+            File.WriteAllText(path, pdf, Encoding.ASCII);
 
             float[] vectors;
             LECVector added = Assert.IsType<LECVector>(ImportVectors(path, out vectors, false));
