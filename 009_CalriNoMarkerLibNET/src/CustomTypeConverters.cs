@@ -115,7 +115,7 @@ namespace CalriNo.MarkerLib.NET
                 return "";
 
             return UnitsConverter.ConvertTo( (value as ObjLocation).X ) 
-                + ", " + UnitsConverter.ConvertTo( (value as ObjLocation).Y );
+                + CultureInfo.CurrentCulture.TextInfo.ListSeparator + " " + UnitsConverter.ConvertTo( (value as ObjLocation).Y );
         }
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) {
@@ -169,7 +169,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     string v = value as string;
     
-                    string[] values = v.Split(new char[] { ',' });
+                    string[] values = v.Split(new string[] { CultureInfo.CurrentCulture.TextInfo.ListSeparator }, StringSplitOptions.None);
                     double x = 0.0, y = 0.0;
 
                     // A single number fills both axes, so "3" means 3, 3. When more than two
@@ -238,8 +238,8 @@ namespace CalriNo.MarkerLib.NET
                     double x = 0.0, y = 0.0, z = 0.0;
 
                     // A single number is applied to all three axes, and three numbers set X, Y and
-                    // Z in order. Any other count leaves every axis at zero. For example, "2"
-                    // gives 2, 2, 2, and "1, 2" gives 0, 0, 0.
+                    // Z in order. Any other count is refused. For example, "2" gives 2, 2, 2, and
+                    // "1, 2" is an error.
                     if (values.Length == 1)
                     {
                         x = double.Parse((values[0]));
@@ -251,6 +251,10 @@ namespace CalriNo.MarkerLib.NET
                         x = double.Parse((values[0]));
                         y = double.Parse((values[1]));
                         z = double.Parse((values[2]));
+                    }
+                    else
+                    {
+                        throw new FormatException();
                     }
                     return new ObjOffset((double)UnitsConverter.ConvertFrom(x, typeof(double)), (double)UnitsConverter.ConvertFrom(y, typeof(double)),
                         (double)UnitsConverter.ConvertFrom(z,typeof(double)));
@@ -734,11 +738,12 @@ namespace CalriNo.MarkerLib.NET
 
         #region routines
         /// <summary>
-        /// This copies every field except credentials and the property descriptors. If the source
+        /// This copies every field except the property descriptors. If the source
         /// has no image, this share keeps its current image.
         /// </summary>
         internal void Copy(LECNetworkShare obj)
         {
+            credentials = obj.credentials.Clone();
             friendlyName = string.Copy(obj.friendlyName);
             localName = string.Copy(obj.localName);
             remoteName = string.Copy(obj.remoteName);
