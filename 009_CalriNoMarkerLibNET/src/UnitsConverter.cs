@@ -54,6 +54,7 @@ namespace CalriNo.MarkerLib.NET {
 			}
 			catch
 			{
+				throw;
 			}
 
 			worldValue *= WorldPerDisplayUnit();
