@@ -95,9 +95,9 @@ namespace CalriNo.MarkerLib.NET
 
             TabPages.Add(tabPageHistoryList[retval]);
             SelectTab(tabPageHistoryList[retval]);
-            // Remove deletes the first equal entry, which is not the last one when a page appears
-            // twice in the history.
-            tabPageHistoryList.Remove(tabPageHistoryList[tabPageHistoryList.Count - 1]);
+            // RemoveAt deletes the last entry by position, even when a page appears twice in the
+            // history.
+            tabPageHistoryList.RemoveAt(tabPageHistoryList.Count - 1);
             return retval;
         }
     }
