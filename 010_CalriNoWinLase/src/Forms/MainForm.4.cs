@@ -195,7 +195,7 @@ namespace CalriNo.WinLase.Forms
                     #region close and re-open the job
                     // CloseJob(string) closes the form directly without the save prompt. Unsaved
                     // changes in the open copy are dropped before the file is read again.
-                    CloseJob(loadedJobs[i]);
+                    CloseJob(LECLibrary.Instance.ConvertLegacyJobName(loadedJobs[i]));
 
                     response = OpenJob(loadedJobs[i]);
 
@@ -286,6 +286,9 @@ namespace CalriNo.WinLase.Forms
 
         #region SaveJob
 
+        // Set when the user cancels the file dialog in SaveJob; callers clear it before saving.
+        private bool saveJobDialogCancelled = false;
+
         /// <summary>
         /// Saves the indicated job to the specified file path.  When no path (or no
         /// directory) is given, the user is asked for a file name.
@@ -354,6 +357,7 @@ namespace CalriNo.WinLase.Forms
                 {
                     // Cancelling the dialog counts as OK, so callers see no error and nothing is
                     // written.
+                    saveJobDialogCancelled = true;
                     return LECResponse.OK;
                 }
 
@@ -417,10 +421,12 @@ namespace CalriNo.WinLase.Forms
                     MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 
                 // Yes saves to the job's own path. An empty or bare path there makes SaveJob ask
-                // for a name, and cancelling that dialog still returns Yes here, not Cancel.
+                // for a name; a failed save, or cancelling that dialog, returns Cancel here.
                 if (result == DialogResult.Yes)
                 {
-                    SaveJob(dirtyJobs[0], dirtyJobs[0].FilePath);
+                    saveJobDialogCancelled = false;
+                    if (SaveJob(dirtyJobs[0], dirtyJobs[0].FilePath) != LECResponse.OK || saveJobDialogCancelled)
+                        return DialogResult.Cancel;
                 }
                 else if (result == DialogResult.No)
                 {
@@ -441,21 +447,23 @@ namespace CalriNo.WinLase.Forms
                 if (result == DialogResult.Cancel)
                     return DialogResult.Cancel;
 
-                // Every listed job is marked clean, even ones not chosen for saving. Jobs chosen
-                // for saving are then saved, and the save result is not checked.
+                // Jobs chosen for saving are saved first; a failed or cancelled save returns
+                // Cancel. Every listed job is then marked clean, even ones not chosen for saving.
+                LECJob[] jobsToSave = confirmForm.JobSaveList;
+
+                if (jobsToSave != null)
+                {
+                    foreach (LECJob job in jobsToSave)
+                    {
+                        saveJobDialogCancelled = false;
+                        if (SaveJob(job, job.FilePath) != LECResponse.OK || saveJobDialogCancelled)
+                            return DialogResult.Cancel;
+                    }
+                }
+
                 foreach (LECJob job in dirtyJobs)
                 {
                     job.Dirty = false;
-                }
-
-                LECJob[] jobsToSave = confirmForm.JobSaveList;
-
-                if (jobsToSave == null || jobsToSave.Length == 0)
-                    return DialogResult.OK;
-
-                foreach (LECJob job in jobsToSave)
-                {
-                    SaveJob(job, job.FilePath);
                 }
 
                 return DialogResult.OK;
