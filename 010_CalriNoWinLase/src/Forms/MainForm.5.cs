@@ -483,9 +483,12 @@ namespace CalriNo.WinLase.Forms
                     }
                     break;
 
-                // jobArray is used without a null check here, unlike FILE_SAVE.
+                // As with FILE_SAVE, nothing is saved when jobArray is null.
                 case LECJobEventType.FILE_SAVE2DEVICE:
-                    SaveJobToLaserSystem(jobArray[0]);
+                    if (jobArray != null)
+                    {
+                        SaveJobToLaserSystem(jobArray[0]);
+                    }
                     break;
 
                 case LECJobEventType.JOB_CLOSE:
