@@ -26,9 +26,10 @@ namespace Program.Tests
 
             Assert.Equal(1, ds.MoveTo(p));
 
-            // x turns about pivotX (height 120), y about pivotY (height 110); the focus shift is the height.
-            Assert.Equal(Deg(10, 120), p.mirror_x, 9);
-            Assert.Equal(Deg(5, 110), p.mirror_y, 9);
+            // The beam turns about pivotX (height 120) in x and pivotY (height 110) in y, and each mirror
+            // by half the beam's angle; the focus shift is the height.
+            Assert.Equal(Deg(10, 120) / 2, p.mirror_x, 9);
+            Assert.Equal(Deg(5, 110) / 2, p.mirror_y, 9);
             Assert.Equal(-1, p.z_shift, 9);
             Assert.InRange(p.mirror_x, ds.mirror_x_Min, ds.mirror_x_Max);
             Assert.InRange(p.mirror_y, ds.mirror_y_Min, ds.mirror_y_Max);
@@ -47,7 +48,7 @@ namespace Program.Tests
             Assert.Equal(1, ds.MoveTo(p));
 
             // The angle is still stored; only the error flag tells that it is beyond mirror_x_Max.
-            Assert.Equal(Deg(60, 120), p.mirror_x, 9);
+            Assert.Equal(Deg(60, 120) / 2, p.mirror_x, 9);
             Assert.True(p.mirror_x > ds.mirror_x_Max);
             Assert.Equal(1, p.error);
         }

@@ -448,10 +448,10 @@ namespace FThetaDeflectionSystemLib
 			// y angle only on the y offset from pivotY. Each mirror is treated as if it turns
 			// about its own pivot.
 			CVector v = p-pivotX;
-			axes[0] = CMath.TRF_arcustan(v.x, pivotX.z);
+			axes[0] = CMath.TRF_arcustan(v.x, pivotX.z) / 2;
 
 			v = p-pivotY;
-			axes[1] = CMath.TRF_arcustan(v.y, pivotY.z);
+			axes[1] = CMath.TRF_arcustan(v.y, pivotY.z) / 2;
 
             // The focus shift equals the target height directly, and axes[3] is always 0.
             axes[2] =  p.z;
