@@ -45,13 +45,15 @@ namespace CalriNo.MarkerLib.NET
                 }
                 else if (value is string)
                 {
-                    // Parses with the current culture's decimal separator. If parsing fails, the
-                    // empty catch keeps 0 instead of throwing.
+                    // Parses with the current culture's decimal separator. Text that is not a
+                    // number throws, so the caller rejects it.
                     realValue = Double.Parse(value as string);
                 }
             }
             catch
-            { }
+            {
+                throw;
+            }
                 
             // Convert from display units to storage units
             switch (NumberDisplayAttributes.Instance.CurrentDimensionUnits)
