@@ -104,8 +104,8 @@ namespace Program.Tests
 
             /// <summary>
             /// Runs an action that shows modal dialogs and answers each of them with the button
-            /// named or labelled (OK, Yes, a task dialog's commandlink0...), noting each dialog's
-            /// caption and texts.
+            /// named or labelled (OK, Yes, a task dialog's commandlink0..., or any of "Yes|OK"),
+            /// noting each dialog's caption and texts.
             /// </summary>
             public void Answering(string button, Action action)
             {
@@ -118,7 +118,7 @@ namespace Program.Tests
                         if (!f.Modal || !f.Visible)
                             continue;
                         Dialogs.Add(f.Text + ": " + string.Join(" | ", Texts(f)));
-                        Button b = Buttons(f).FirstOrDefault(x => x.Name == button || x.Text.Replace("&", "") == button);
+                        Button b = Buttons(f).FirstOrDefault(x => button.Split('|').Any(n => x.Name == n || x.Text.Replace("&", "") == n));
                         if (b != null)
                             b.PerformClick();
                         else
@@ -336,6 +336,14 @@ namespace Program.Tests
                 Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
                 app.Click("closeAllJobs_Click", null);
                 Assert.Empty(app.JobTabs);
+
+                // A changed job closed with Yes to save keeps its tab and its changes when the
+                // save fails (here refused by the licence).
+                Assert.Equal(LECResponse.LEC_OK, app.Call("CreateNewJob"));
+                app.ActiveTab.Job.Dirty = true;
+                app.Answering("Yes|OK", () => app.Click("closeJob_Click", null));
+                Assert.Equal(2, app.Dialogs.Count);
+                Assert.True(Assert.Single(app.JobTabs).Job.Dirty);
             }
         }
 
