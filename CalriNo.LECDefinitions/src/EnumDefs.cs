@@ -241,7 +241,7 @@ namespace CalriNo.LECDefinitions
         RunningApplication = 8208, STATUS_BUSY = 8209, STATUS_CONNECTED = Status_ConnectedHere, STATUS_NONE = Status_Available, STATUS_UPDATING_FIRMWARE = 8212,
         STATUS_UPDATING_STATUSDATA = 8213, Tasking = 8214, ViewingFile = 8215, WrongSysConfig = 8216, _disconnected = 8217,
         _idle = 8218, eConnected = 8219,
-        // CalriNo.MarkerLibrary (001) names:
+        // CalriNo.MarkerLibrary names:
         AVAILABLE = Status_Available, SESSION_CLIENT_CONNECTED = CONNECTED, SESSION_CLIENT_CONTROLLED = CONTROLLED, SESSION_IDLE = Idle, SESSION_STANDBY = InStandBy,
         SESSION_EXECUTE = RunningApplication, SESSION_RUN = Tasking, SESSION_PROCESSING = STATUS_BUSY, SESSION_CLIENT_DISCONNECTED = _disconnected,
         NO_NET = Status_NotFound, HALTED = Status_Error, CORRUPTED = Status_FPGAFirmwareError,
@@ -287,7 +287,7 @@ namespace CalriNo.LECDefinitions
         CanonBSC = 7,
         CTI = 8,
         HP_2D_PINCUSION = 9,
-        // CalriNo.MarkerLibrary (001) names:
+        // CalriNo.MarkerLibrary names:
         CORRTABLE_UNKNOWN = UnknownCorrTable, CORRTABLE_GSI = GSI, CORRTABLE_SCANLAB = ScanLab, CORRTABLE_RAYLASE = Raylase, CORRTABLE_LEC_XML = Belvevo, CORRTABLE_NUTFIELD = Nutfield,
     }
 

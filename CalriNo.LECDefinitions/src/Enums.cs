@@ -65,7 +65,7 @@ namespace CalriNo.LECDefinitions
         RunToMinusLimit,
         ApplyMotorCalibration = 6, ApplyMotorCalibration1 = 7, FieldCalib = 8, LabelCalib = 9, Limit_Step = 10,
         None = 11,
-        // CalriNo.MarkerLibrary (001) names:
+        // CalriNo.MarkerLibrary names:
         HardStopCW = 12, HardStopCCW = 13, HomeHard1LimitStop = 14, InwardCW = 15, InwardCCW = 16, OutwardCW = 17, OutwardCCW = 18,
     }
 
@@ -185,10 +185,10 @@ namespace CalriNo.LECDefinitions
         LEC_USB_RAW_FOLDER = 79, LOC_NONE = 80, Laser = 81, LifeFileFolder = 83,
         LifeFolder = 84, None = 86,
         RAMDIRECTORY = 89, eflFileList = 95, eflScriptFileList = 96,
-        // MarkerLib.NET (009 DeviceFileManager, LECDeviceStorage) names of the device's stores and jobs folder:
+        // MarkerLib.NET (DeviceFileManager, LECDeviceStorage) names of the device's stores and jobs folder:
         PermanentStoreUser = LECFOLDER_DEVICE_STORAGE_ROOT, USBPermStoreUser = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
         JobFolder = LECFOLDER_DEVICE_STORAGE_ROOT, JobDownloadFolder = LECFOLDER_DEVICE_JOBS,
-        // CalriNo.MarkerLibrary (001) names:
+        // CalriNo.MarkerLibrary names:
         LEC_CFL_CONFIG = FlashConfig, LEC_USER_CONFIG = FlashJob, FTP_USER_CONFIG = FlashJob, USB_USER_CONFIG = USBJob, LEC_FONT_CONFIG = FlashFont,
         LEC_USER_PROFILE = FlashProfile, USB_USER_PROFILE = USBProfile, LEC_TARGET = LECFOLDER_DEVICE_STORAGE_ROOT, USB_TARGET = LECFOLDER_DEVICE_USB_STORAGE_ROOT,
         NET_TARGET = LECFOLDER_DEVICE_SHARE_ROOT, TEMP_MoAPPS_LOCATION = RAMTemp, USER_FTP_ROOT_LOCATION = USBRoot, PERM_STORAGE_LOCATION = 87,
@@ -434,7 +434,7 @@ namespace CalriNo.LECDefinitions
             lec_response_cannot_allocate_mark_list = 502, lec_response_corr_table_has_wrong_number_of_points = 503, lec_response_invalid_object_ref = 504, lec_response_job_failed_to_load_missing_file = 505, lec_response_only_one_job = 506,
             lec_response_projected_marks_source_empty = 507, lec_response_too_few_licenses = 508, lecrSTRUCTALIGN_ERR = 509, mrklib_UNSPECIFIED_ERROR = 510, retErrorInvalidFileType = 511,
             retSuccessNotImplemented = 512, ticket_list_empty = 513,
-            // CalriNo.MarkerLibrary (001) names:
+            // CalriNo.MarkerLibrary names:
             CFG_CANT_CREATE_FILE = FileCreationError, ERROR_CREATING_FILE = FileCreationError, ERROR_OPENING_FILE = FileCreationError, FILE_OPEN = FileCreationError,
             CFG_FILE_OF_WRONG_TYPE = WrongConfigType, OBJECT_CONFIG_WRONG_TYPE = WrongConfigType, OBJECT_CONFIG_FOR_MARKER_MISSING = NoConfigRecord,
             COMMAND_IO_ERROR = SocketException, LEC_BROADCAST_ERROR = SocketException, CONNECTION_FAILED = CannotConnectSocket, LEC_CONNECTION_ERROR = CannotConnectSocket,
@@ -857,7 +857,7 @@ namespace CalriNo.LECDefinitions
         st_Flat, st_Plane, st_Cylinder, st_Sphere, st_Import, st_Bytes,
         Analytical = 6, ScriptMemory = 17,
         None = st_Flat, Off = st_Flat, STL_NONE = st_Flat,
-        // MarkerLib.NET (009 ProjectionModelEditor, LECJob.ModelProjection, ProjectionModel.GetCStl) names of
+        // MarkerLib.NET (ProjectionModelEditor, LECJob.ModelProjection, ProjectionModel.GetCStl) names of
         // the plane over the marking area, of a model read from an STL file and of its bytes kept in the job:
         Projection = st_Plane, STL_CAMERA = st_Plane, InMarkspace = st_Plane,
         File = st_Import, STL_MAIN = st_Import, FileFromMemory1 = st_Import, FileFromMemory2 = st_Bytes,

@@ -828,7 +828,7 @@ namespace CalriNo.LECCommonLib
         }
 
         /// <summary>
-        /// Form used by 001 LECBaseMotionAxis for the node's COM bridge: no preamble, the 30000 ms
+        /// Form used by CalriNo.MarkerLibrary's LECBaseMotionAxis for the node's COM bridge: no preamble, the 30000 ms
         /// read timeout its other Ethernet connections use.
         /// </summary>
         public LECBaseConnectivity Connect(bool disconnectExisting, string localIPAddress, string remoteIPAddress, int ipPortNum)

@@ -97,7 +97,7 @@ namespace CalriNo.LECCommonLib
         {
             List<string> extensions = new List<string>();
             if (location == LECFolderLocation.FlashJob || location == LECFolderLocation.USBJob)
-                extensions.AddRange(new[] { ".wlb", ".job" });   // 001's job library and the jobs MarkerLib.NET saves there
+                extensions.AddRange(new[] { ".wlb", ".job" });   // CalriNo.MarkerLibrary's job library and the jobs MarkerLib.NET saves there
             else if (location == LECFolderLocation.FlashFont || location == LECFolderLocation.Font)
                 extensions.Add(".fnt");
             else if (location == LECFolderLocation.FlashProfile || location == LECFolderLocation.USBProfile

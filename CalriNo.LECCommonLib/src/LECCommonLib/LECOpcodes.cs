@@ -119,7 +119,7 @@ namespace CalriNo.LECCommonLib
         WriteDigital            = 0x400C,
         ZAbs                    = 0x5123,
         ZAbsFP                  = 0x7323,
-        // Server response opcodes read by CalriNo.MarkerLibrary (001):
+        // Server response opcodes read by CalriNo.MarkerLibrary:
         LEC_SET_FIXED_DATA      = 0x0005,
         SRV_CUSTOM_RESPONSE_OPCODE = 0x0006,
         PACKET_FROM_SERVER_TIMING = 0x0007,

@@ -21,7 +21,7 @@ namespace CalriNo.LECCommonLib
         pt_Transform                        =   1121,
         pt_Restart                          =   1122,
         pt_ConfigFile                       =   1123,
-        // CalriNo.MarkerLibrary (001) names:
+        // CalriNo.MarkerLibrary names:
         STOP = pt_Abort, SUSPEND = pt_Suspend, RESUME = pt_Resume, REQUEST_REGISTER = pt_Registers, INTERLOCKS = pt_Interlocks, OFFSETS = pt_Offsets,
         TRANSFORMS = pt_Transform, RESTART = pt_Restart
     }
