@@ -204,7 +204,6 @@ namespace CalriNo.LECDefinitions
         vpm_ZProjection,
         vpm_PolarWrapping,
         vpm_CylindricalProjection,
-        // The job's names (ProjectionModel) and the model viewer's (the projection control's modes).
     };
 
     public enum VectorlistType
