@@ -56,17 +56,17 @@ namespace CalriNo.LECCommonLib
 			int		lnBufferSize	=	(sizeof(int)) + 
 										lnTemp.Length;
 
-			byte[] lnNull = new byte[lnBufferSize];
+			byte[] lnBuffer = new byte[lnBufferSize];
 			int		lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtAbortReader.ID), 0, lnNull, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes((int)AtAbortReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
-			Array.Copy((byte[])lnTemp, 0, lnNull, lnIndex, lnTemp.Length);
+			Array.Copy((byte[])lnTemp, 0, lnBuffer, lnIndex, lnTemp.Length);
 			lnIndex += lnTemp.Length;
 
-			return lnNull;
+			return lnBuffer;
 		}
 		/// <summary>
 		/// Same rules as the resume reader, but the id must be Abort and the reason attribute sets

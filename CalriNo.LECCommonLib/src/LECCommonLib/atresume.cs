@@ -31,15 +31,15 @@ namespace CalriNo.LECCommonLib
 		public byte[] ToBytes()
 		{
 			int		lnBufferSize	=	(sizeof(int));
-			byte[] lnNull = new byte[lnBufferSize];
+			byte[] lnBuffer = new byte[lnBufferSize];
 			int		lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtResumeReader.ID), 0, lnNull, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes((int)AtResumeReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 
-			return lnNull;
+			return lnBuffer;
 		}
 		/// <summary>
 		/// Returns false only when a Data element's type is not ServiceData or a Msg element's id

@@ -89,28 +89,28 @@ namespace CalriNo.LECCommonLib
 										+ (lnTemp1.Length)
 										+ lnTemp2.Length;
 
-			byte[] lnNull = new byte[lnBufferSize];
+			byte[] lnBuffer = new byte[lnBufferSize];
 			int	lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtRun.ID), 0, lnNull, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes((int)AtRun.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 			// Add Length
-			Array.Copy(BitConverter.GetBytes((int)StorageName.Length), 0, lnNull, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes((int)StorageName.Length), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 			byte[] aTemp = new ASCIIEncoding().GetBytes(StorageName); 
-			Array.Copy(aTemp, 0, lnNull, lnIndex, StorageName.Length);
+			Array.Copy(aTemp, 0, lnBuffer, lnIndex, StorageName.Length);
 			lnIndex += StorageName.Length;
 
-			Array.Copy((byte[])lnTemp1, 0, lnNull, lnIndex, lnTemp1.Length);
+			Array.Copy((byte[])lnTemp1, 0, lnBuffer, lnIndex, lnTemp1.Length);
 			lnIndex += lnTemp1.Length;
 
-			Array.Copy((byte[])lnTemp2, 0, lnNull, lnIndex, lnTemp2.Length);
+			Array.Copy((byte[])lnTemp2, 0, lnBuffer, lnIndex, lnTemp2.Length);
 			lnIndex += lnTemp2.Length;
 
-			return lnNull;
+			return lnBuffer;
 		}	
 	}
 }
