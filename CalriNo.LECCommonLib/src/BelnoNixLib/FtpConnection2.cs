@@ -557,7 +557,7 @@ namespace CalriNo.BelnoNixLib
         {
             bool returnCode = true;
 
-            string[] parts = path.Replace("/", "\\").Split((char)'\\');
+            string[] parts = path.Replace("/", "\\").Split('\\');
             string dirName = parts[parts.Length - 1];
             Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "UploadDirectory: " + path + " on " + host);
             // The result is ignored, so an already existing remote folder does not stop the
@@ -777,7 +777,7 @@ namespace CalriNo.BelnoNixLib
             {
                 if (Input[i] != "")
                 {
-                    temp[Matches] = (string)Input[i];
+                    temp[Matches] = Input[i];
                     Matches++;
                 }
             }

@@ -60,10 +60,10 @@ namespace CalriNo.LECCommonLib
 			int		lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtAbortReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes(AtAbortReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
-			Array.Copy((byte[])lnTemp, 0, lnBuffer, lnIndex, lnTemp.Length);
+			Array.Copy(lnTemp, 0, lnBuffer, lnIndex, lnTemp.Length);
 			lnIndex += lnTemp.Length;
 
 			return lnBuffer;

@@ -67,13 +67,13 @@ namespace CalriNo.LECCommonLib
             crc32Table = new uint[256];
             for (uint i = 0; i < 256; i++)
             {
-                uint temp = (uint)i;
+                uint temp = i;
 
                 for (uint j = 8; j > 0; j--)
                 {
                     if ((temp & 1) == 1)
                     {
-                        temp = (uint)((temp >> 1) ^ polynomial);
+                        temp = (temp >> 1) ^ polynomial;
                     }
                     else
                     {

@@ -35,7 +35,7 @@ namespace CalriNo.LECCommonLib
 			int		lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtResumeReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes(AtResumeReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 

@@ -82,8 +82,8 @@ namespace CalriNo.LECCommonLib
 			// Size is ID(4) + length(4) + name + count(4) + flag(1), since GetBytes(bool) gives
 			// one byte. A name "ab" makes 4+4+2+4+1 = 15 bytes. StorageName.Length counts
 			// characters, so this matches only while ASCII gives one byte per character.
-			byte[]	lnTemp1 = BitConverter.GetBytes((int)RepeatCount);
-			byte[]	lnTemp2 = BitConverter.GetBytes((bool)RemoveAfterRun);
+			byte[]	lnTemp1 = BitConverter.GetBytes(RepeatCount);
+			byte[]	lnTemp2 = BitConverter.GetBytes(RemoveAfterRun);
 			int		lnBufferSize	=	(sizeof(int) * 2) + 
 										StorageName.Length
 										+ (lnTemp1.Length)
@@ -93,21 +93,21 @@ namespace CalriNo.LECCommonLib
 			int	lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtRun.ID), 0, lnBuffer, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes(AtRun.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 			// Add Length
-			Array.Copy(BitConverter.GetBytes((int)StorageName.Length), 0, lnBuffer, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes(StorageName.Length), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 			byte[] aTemp = new ASCIIEncoding().GetBytes(StorageName); 
 			Array.Copy(aTemp, 0, lnBuffer, lnIndex, StorageName.Length);
 			lnIndex += StorageName.Length;
 
-			Array.Copy((byte[])lnTemp1, 0, lnBuffer, lnIndex, lnTemp1.Length);
+			Array.Copy(lnTemp1, 0, lnBuffer, lnIndex, lnTemp1.Length);
 			lnIndex += lnTemp1.Length;
 
-			Array.Copy((byte[])lnTemp2, 0, lnBuffer, lnIndex, lnTemp2.Length);
+			Array.Copy(lnTemp2, 0, lnBuffer, lnIndex, lnTemp2.Length);
 			lnIndex += lnTemp2.Length;
 
 			return lnBuffer;

@@ -276,13 +276,13 @@ namespace CalriNo.SolbeLia
                                     // Clamping to the Int32 range keeps Convert.ToInt32 from
                                     // overflowing on large offsets. Convert.ToInt32 rounds halves
                                     // to even, so 2.5 becomes 2 and 3.5 becomes 4.
-                                    value = Convert.ToInt32(Math.Max(Math.Min(((Point3D)poCorrect[i]).X, (int)Int32.MaxValue), (int)Int32.MinValue));
+                                    value = Convert.ToInt32(Math.Max(Math.Min(((Point3D)poCorrect[i]).X, Int32.MaxValue), Int32.MinValue));
                                     break;
                                 case 1:
-                                    value = Convert.ToInt32(Math.Max(Math.Min(((Point3D)poCorrect[i]).Y, (int)Int32.MaxValue), (int)Int32.MinValue));
+                                    value = Convert.ToInt32(Math.Max(Math.Min(((Point3D)poCorrect[i]).Y, Int32.MaxValue), Int32.MinValue));
                                     break;
                                 case 2:
-                                    value = Convert.ToInt32(Math.Max(Math.Min(((Point3D)poCorrect[i]).Z, (int)Int32.MaxValue), (int)Int32.MinValue));
+                                    value = Convert.ToInt32(Math.Max(Math.Min(((Point3D)poCorrect[i]).Z, Int32.MaxValue), Int32.MinValue));
                                     break;
                             }
 
