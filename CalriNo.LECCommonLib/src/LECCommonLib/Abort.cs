@@ -76,7 +76,7 @@ namespace CalriNo.LECCommonLib
 		{
 			System.IO.StringReader		lnString= new System.IO.StringReader(pstrData);
 			XmlTextReader	lnXmlReader		= new XmlTextReader(lnString);
-			bool			lnTrue			= false;
+			bool			lnFound			= false;
 			bool			lnOkay			= false;
 
 			lnXmlReader.XmlResolver = null;
@@ -106,7 +106,7 @@ namespace CalriNo.LECCommonLib
 					{
 						if	(lnXmlReader.GetAttribute("id").CompareTo("Abort") == 0)
 						{
-							lnTrue = true;
+							lnFound = true;
 						}
 						else
 						{
@@ -116,7 +116,7 @@ namespace CalriNo.LECCommonLib
 						}
 					}
 
-					if (lnTrue == true)
+					if (lnFound == true)
 					{
 						// A reason other than Job or Terminate leaves Reason as it was. On a new
 						// instance that is 0, which is not a named member. This line needs a

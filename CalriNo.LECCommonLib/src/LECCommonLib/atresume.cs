@@ -50,7 +50,7 @@ namespace CalriNo.LECCommonLib
 		{
 			System.IO.StringReader		lnString= new System.IO.StringReader(pstrData);
 			XmlTextReader	lnXmlReader		= new XmlTextReader(lnString);
-			bool			lnTrue			= false;
+			bool			lnFound			= false;
 			bool			lnOkay			= false;
 
 			// With no resolver, external DTDs and entities are not fetched.
@@ -83,7 +83,7 @@ namespace CalriNo.LECCommonLib
 					{
 						if	(lnXmlReader.GetAttribute("id").CompareTo("Resume") == 0)
 						{
-							lnTrue = true;
+							lnFound = true;
 						}
 						else
 						{
@@ -94,7 +94,7 @@ namespace CalriNo.LECCommonLib
 					}
 
 					// Stops at the first Msg whose id matches. Other elements are passed over.
-					if (lnTrue == true)
+					if (lnFound == true)
 					{
 						break;
 					}
