@@ -899,15 +899,15 @@ namespace CalriNo.SolbeLia
         {
             get
             {
-                string thingHostName = System.Net.Dns.GetHostName();
-                if (thingHostName.Length == 0)
+                string hostName = System.Net.Dns.GetHostName();
+                if (hostName.Length == 0)
                     return System.Net.IPAddress.Parse("0.0.0.0");
                 else
                 {
-                    System.Net.IPHostEntry thingIPHostEntry = System.Net.Dns.GetHostEntry(thingHostName);
-                    System.Net.IPAddress[] thingIPAddress = thingIPHostEntry.AddressList;
-                    if (thingIPAddress.Length >= 1)
-                        return thingIPAddress[0];
+                    System.Net.IPHostEntry hostEntry = System.Net.Dns.GetHostEntry(hostName);
+                    System.Net.IPAddress[] ipAddresses = hostEntry.AddressList;
+                    if (ipAddresses.Length >= 1)
+                        return ipAddresses[0];
                     else
                         return System.Net.IPAddress.Parse("0.0.0.0");
                 }
@@ -921,18 +921,18 @@ namespace CalriNo.SolbeLia
         {
             get
             {
-                string thingHostName = System.Net.Dns.GetHostName();
-                if (thingHostName.Length == 0)
+                string hostName = System.Net.Dns.GetHostName();
+                if (hostName.Length == 0)
                 {
-                    System.Net.IPAddress[] thingIPAddress = new System.Net.IPAddress[1];
-                    thingIPAddress[0] = System.Net.IPAddress.Parse("0.0.0.0");
-                    return thingIPAddress;
+                    System.Net.IPAddress[] ipAddresses = new System.Net.IPAddress[1];
+                    ipAddresses[0] = System.Net.IPAddress.Parse("0.0.0.0");
+                    return ipAddresses;
                 }
                 else
                 {
-                    System.Net.IPHostEntry thingIPHostEntry = System.Net.Dns.GetHostEntry(thingHostName);
-                    System.Net.IPAddress[] thingIPAddress = thingIPHostEntry.AddressList;
-                    return thingIPAddress;
+                    System.Net.IPHostEntry hostEntry = System.Net.Dns.GetHostEntry(hostName);
+                    System.Net.IPAddress[] ipAddresses = hostEntry.AddressList;
+                    return ipAddresses;
                 }
             }
         }
