@@ -169,8 +169,7 @@ namespace CalriNo.LECCommonLib
 		{
 			get 
 			{ 
-				string retstr = System.Text.Encoding.ASCII.GetString(m_byteLensFile, 0, ArrayEx.ValueLength(m_byteLensFile, 0, m_byteLensFile.Length, System.Text.Encoding.ASCII)); 
-				return retstr;
+				return System.Text.Encoding.ASCII.GetString(m_byteLensFile, 0, ArrayEx.ValueLength(m_byteLensFile, 0, m_byteLensFile.Length, System.Text.Encoding.ASCII)); 
 			}
 			set { m_byteLensFile = new ASCIIEncoding().GetBytes(value); }
 		}

@@ -931,8 +931,7 @@ namespace CalriNo.SolbeLia
                 else
                 {
                     System.Net.IPHostEntry hostEntry = System.Net.Dns.GetHostEntry(hostName);
-                    System.Net.IPAddress[] ipAddresses = hostEntry.AddressList;
-                    return ipAddresses;
+                    return hostEntry.AddressList;
                 }
             }
         }
