@@ -56,17 +56,17 @@ namespace CalriNo.LECCommonLib
 			int		lnBufferSize	=	(sizeof(int)) + 
 										lnTemp.Length;
 
-			byte[] lnNull = new byte[lnBufferSize];
+			byte[] lnBuffer = new byte[lnBufferSize];
 			int		lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtAbortReader.ID), 0, lnNull, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes(AtAbortReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
-			Array.Copy((byte[])lnTemp, 0, lnNull, lnIndex, lnTemp.Length);
+			Array.Copy(lnTemp, 0, lnBuffer, lnIndex, lnTemp.Length);
 			lnIndex += lnTemp.Length;
 
-			return lnNull;
+			return lnBuffer;
 		}
 		/// <summary>
 		/// Same rules as the resume reader, but the id must be Abort and the reason attribute sets
@@ -76,7 +76,7 @@ namespace CalriNo.LECCommonLib
 		{
 			System.IO.StringReader		lnString= new System.IO.StringReader(pstrData);
 			XmlTextReader	lnXmlReader		= new XmlTextReader(lnString);
-			bool			lnTrue			= false;
+			bool			lnFound			= false;
 			bool			lnOkay			= false;
 
 			lnXmlReader.XmlResolver = null;
@@ -106,7 +106,7 @@ namespace CalriNo.LECCommonLib
 					{
 						if	(lnXmlReader.GetAttribute("id").CompareTo("Abort") == 0)
 						{
-							lnTrue = true;
+							lnFound = true;
 						}
 						else
 						{
@@ -116,7 +116,7 @@ namespace CalriNo.LECCommonLib
 						}
 					}
 
-					if (lnTrue == true)
+					if (lnFound == true)
 					{
 						// A reason other than Job or Terminate leaves Reason as it was. On a new
 						// instance that is 0, which is not a named member. This line needs a

@@ -31,15 +31,15 @@ namespace CalriNo.LECCommonLib
 		public byte[] ToBytes()
 		{
 			int		lnBufferSize	=	(sizeof(int));
-			byte[] lnNull = new byte[lnBufferSize];
+			byte[] lnBuffer = new byte[lnBufferSize];
 			int		lnIndex = 0;
 
 			// Add ID
-			Array.Copy(BitConverter.GetBytes((int)AtResumeReader.ID), 0, lnNull, lnIndex, sizeof(int));
+			Array.Copy(BitConverter.GetBytes(AtResumeReader.ID), 0, lnBuffer, lnIndex, sizeof(int));
 			lnIndex += sizeof(int);
 
 
-			return lnNull;
+			return lnBuffer;
 		}
 		/// <summary>
 		/// Returns false only when a Data element's type is not ServiceData or a Msg element's id
@@ -50,7 +50,7 @@ namespace CalriNo.LECCommonLib
 		{
 			System.IO.StringReader		lnString= new System.IO.StringReader(pstrData);
 			XmlTextReader	lnXmlReader		= new XmlTextReader(lnString);
-			bool			lnTrue			= false;
+			bool			lnFound			= false;
 			bool			lnOkay			= false;
 
 			// With no resolver, external DTDs and entities are not fetched.
@@ -83,7 +83,7 @@ namespace CalriNo.LECCommonLib
 					{
 						if	(lnXmlReader.GetAttribute("id").CompareTo("Resume") == 0)
 						{
-							lnTrue = true;
+							lnFound = true;
 						}
 						else
 						{
@@ -94,7 +94,7 @@ namespace CalriNo.LECCommonLib
 					}
 
 					// Stops at the first Msg whose id matches. Other elements are passed over.
-					if (lnTrue == true)
+					if (lnFound == true)
 					{
 						break;
 					}
