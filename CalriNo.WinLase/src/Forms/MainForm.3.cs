@@ -188,7 +188,7 @@ namespace CalriNo.WinLase.Forms
         }
 
         /// <summary>
-        /// Sets the color scheme for the forms and those DockingForms
+        /// Sets the color scheme for the forms and those WeifenLuo.WinFormsUI
         /// </summary>
         /// <param name="styleString"></param>
         private void SetVisualTheme(string styleString)

@@ -7,21 +7,21 @@ namespace CalriNo.WinLase.Forms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            DockingForms.Docking.DockPanelSkin dockPanelSkin1 = new DockingForms.Docking.DockPanelSkin();
-            DockingForms.Docking.AutoHideStripSkin autoHideStripSkin1 = new DockingForms.Docking.AutoHideStripSkin();
-            DockingForms.Docking.DockPanelGradient dockPanelGradient1 = new DockingForms.Docking.DockPanelGradient();
-            DockingForms.Docking.TabGradient tabGradient1 = new DockingForms.Docking.TabGradient();
-            DockingForms.Docking.DockPaneStripSkin dockPaneStripSkin1 = new DockingForms.Docking.DockPaneStripSkin();
-            DockingForms.Docking.DockPaneStripGradient dockPaneStripGradient1 = new DockingForms.Docking.DockPaneStripGradient();
-            DockingForms.Docking.TabGradient tabGradient2 = new DockingForms.Docking.TabGradient();
-            DockingForms.Docking.DockPanelGradient dockPanelGradient2 = new DockingForms.Docking.DockPanelGradient();
-            DockingForms.Docking.TabGradient tabGradient3 = new DockingForms.Docking.TabGradient();
-            DockingForms.Docking.DockPaneStripToolWindowGradient dockPaneStripToolWindowGradient1 = new DockingForms.Docking.DockPaneStripToolWindowGradient();
-            DockingForms.Docking.TabGradient tabGradient4 = new DockingForms.Docking.TabGradient();
-            DockingForms.Docking.TabGradient tabGradient5 = new DockingForms.Docking.TabGradient();
-            DockingForms.Docking.DockPanelGradient dockPanelGradient3 = new DockingForms.Docking.DockPanelGradient();
-            DockingForms.Docking.TabGradient tabGradient6 = new DockingForms.Docking.TabGradient();
-            DockingForms.Docking.TabGradient tabGradient7 = new DockingForms.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.DockPanelSkin dockPanelSkin1 = new WeifenLuo.WinFormsUI.Docking.DockPanelSkin();
+            WeifenLuo.WinFormsUI.Docking.AutoHideStripSkin autoHideStripSkin1 = new WeifenLuo.WinFormsUI.Docking.AutoHideStripSkin();
+            WeifenLuo.WinFormsUI.Docking.DockPanelGradient dockPanelGradient1 = new WeifenLuo.WinFormsUI.Docking.DockPanelGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient1 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.DockPaneStripSkin dockPaneStripSkin1 = new WeifenLuo.WinFormsUI.Docking.DockPaneStripSkin();
+            WeifenLuo.WinFormsUI.Docking.DockPaneStripGradient dockPaneStripGradient1 = new WeifenLuo.WinFormsUI.Docking.DockPaneStripGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient2 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.DockPanelGradient dockPanelGradient2 = new WeifenLuo.WinFormsUI.Docking.DockPanelGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient3 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.DockPaneStripToolWindowGradient dockPaneStripToolWindowGradient1 = new WeifenLuo.WinFormsUI.Docking.DockPaneStripToolWindowGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient4 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient5 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.DockPanelGradient dockPanelGradient3 = new WeifenLuo.WinFormsUI.Docking.DockPanelGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient6 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
+            WeifenLuo.WinFormsUI.Docking.TabGradient tabGradient7 = new WeifenLuo.WinFormsUI.Docking.TabGradient();
             this.statusStripBottom = new System.Windows.Forms.StatusStrip();
             this.toolStripStatusLabelMouseCoordinates = new System.Windows.Forms.ToolStripStatusLabel();
             this.toolStripStatusLabelRemoteAPIStatus = new System.Windows.Forms.ToolStripStatusLabel();
@@ -180,7 +180,7 @@ namespace CalriNo.WinLase.Forms
             this.toolStripSeparator25 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripMenuItemAbout = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripContainer = new System.Windows.Forms.ToolStripContainer();
-            this.dockPanel = new DockingForms.Docking.DockPanel();
+            this.dockPanel = new WeifenLuo.WinFormsUI.Docking.DockPanel();
             this.toolStripLayout = new System.Windows.Forms.ToolStrip();
             this.toolStripButtonArrow = new System.Windows.Forms.ToolStripButton();
             this.toolStripButtonNodeEdit = new System.Windows.Forms.ToolStripButton();
@@ -1843,7 +1843,7 @@ namespace CalriNo.WinLase.Forms
             this.dockPanel.CausesValidation = false;
             this.dockPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dockPanel.DockBackColor = System.Drawing.SystemColors.AppWorkspace;
-            this.dockPanel.DocumentStyle = DockingForms.Docking.DocumentStyle.DockingWindow;
+            this.dockPanel.DocumentStyle = WeifenLuo.WinFormsUI.Docking.DocumentStyle.DockingWindow;
             this.dockPanel.ForeColor = System.Drawing.SystemColors.WindowText;
             this.dockPanel.Location = new System.Drawing.Point(0, 0);
             this.dockPanel.Name = "dockPanel";

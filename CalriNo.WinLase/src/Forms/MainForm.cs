@@ -51,7 +51,7 @@ namespace CalriNo.WinLase.Forms
 		/// All tool windows and job documents are hosted in this dock panel inside the tool strip
 		/// container, leaving the surrounding edges free for the toolbars.
 		/// </summary>
-		private DockingForms.Docking.DockPanel dockPanel;
+		private WeifenLuo.WinFormsUI.Docking.DockPanel dockPanel;
 		private ToolStripSeparator toolStripSeparator4;
 		private ToolStripMenuItem toolStripMenuItemHelp;
 		private ToolStripButton toolStripButtonSave;

@@ -95,7 +95,7 @@ namespace CalriNo.WinLase.Forms
       // Set this container to be a dockable container.
       this.DockAreas = 0;
       // Top docking is excluded; the allowed areas are document, float, bottom, left and right.
-      this.DockAreas = DockingForms.Docking.DockAreas.Document | DockingForms.Docking.DockAreas.Float | DockingForms.Docking.DockAreas.DockBottom | DockingForms.Docking.DockAreas.DockLeft | DockingForms.Docking.DockAreas.DockRight;
+      this.DockAreas = WeifenLuo.WinFormsUI.Docking.DockAreas.Document | WeifenLuo.WinFormsUI.Docking.DockAreas.Float | WeifenLuo.WinFormsUI.Docking.DockAreas.DockBottom | WeifenLuo.WinFormsUI.Docking.DockAreas.DockLeft | WeifenLuo.WinFormsUI.Docking.DockAreas.DockRight;
 		}
 
     protected override void OnCreateControl()

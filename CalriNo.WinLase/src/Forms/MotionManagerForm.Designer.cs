@@ -1,6 +1,6 @@
 namespace CalriNo.WinLase.Forms
 {
-   internal partial class MotionManagerForm : DockingForms.Docking.DockContent
+   internal partial class MotionManagerForm : WeifenLuo.WinFormsUI.Docking.DockContent
    {
       /// <summary>
       /// Required designer variable.

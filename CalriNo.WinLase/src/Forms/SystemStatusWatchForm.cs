@@ -12,7 +12,7 @@ namespace CalriNo.WinLase.Forms
   /// Dockable panel hosting the I/O status view; it follows culture changes from the shared
   /// LECLibrary instance while its handle exists.
   /// </summary>
-  internal class SystemStatusWatchForm : DockingForms.Docking.DockContent
+  internal class SystemStatusWatchForm : WeifenLuo.WinFormsUI.Docking.DockContent
   {
     #region Private Fields
     private bool resourcesReleased = false;
@@ -35,7 +35,7 @@ namespace CalriNo.WinLase.Forms
       this.DockAreas = 0;
       // Top docking is left out, so the panel can only be a document, float, or dock bottom, left
       // or right.
-      this.DockAreas = DockingForms.Docking.DockAreas.Document | DockingForms.Docking.DockAreas.Float | DockingForms.Docking.DockAreas.DockBottom | DockingForms.Docking.DockAreas.DockLeft | DockingForms.Docking.DockAreas.DockRight;
+      this.DockAreas = WeifenLuo.WinFormsUI.Docking.DockAreas.Document | WeifenLuo.WinFormsUI.Docking.DockAreas.Float | WeifenLuo.WinFormsUI.Docking.DockAreas.DockBottom | WeifenLuo.WinFormsUI.Docking.DockAreas.DockLeft | WeifenLuo.WinFormsUI.Docking.DockAreas.DockRight;
     }
 
     protected override void OnCreateControl()

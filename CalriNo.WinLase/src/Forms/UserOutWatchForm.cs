@@ -35,7 +35,7 @@ namespace CalriNo.WinLase.Forms
             LocalizeStrings();
 
             // Initialize DockAreas to invalid combination before initializing with actual values
-            // see DockingForms.Docking.DockAreas enum documentation...
+            // see WeifenLuo.WinFormsUI.Docking.DockAreas enum documentation...
             DockAreas = 0;
 
             // set the docking control appearance flags just incase the form is prematurely displayed
