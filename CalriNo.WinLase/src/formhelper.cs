@@ -30,17 +30,17 @@ namespace CalriNo.WinLase
         int x = (prim.Right-prim.Left)/2 + prim.Left;
         int y = (prim.Top - prim.Bottom)/2 + prim.Bottom;
 
-        Point companyLoc = new Point(x,y);
+        Point screenCenter = new Point(x,y);
 
         // The form snaps to a corner; a location exactly on either midline matches no branch and
         // stays at (100,100).
-        if(form.Location.X < companyLoc.X && form.Location.Y > companyLoc.Y)
+        if(form.Location.X < screenCenter.X && form.Location.Y > screenCenter.Y)
           form.SetDesktopLocation(prim.Left, prim.Bottom-form.Height);
-        else if(form.Location.X < companyLoc.X && form.Location.Y < companyLoc.Y)
+        else if(form.Location.X < screenCenter.X && form.Location.Y < screenCenter.Y)
           form.SetDesktopLocation(prim.Left, prim.Top);
-        else if(form.Location.X > companyLoc.X && form.Location.Y < companyLoc.Y )
+        else if(form.Location.X > screenCenter.X && form.Location.Y < screenCenter.Y )
           form.SetDesktopLocation(prim.Right-form.Width, prim.Top);
-        else if(form.Location.X > companyLoc.X && form.Location.Y > companyLoc.Y)
+        else if(form.Location.X > screenCenter.X && form.Location.Y > screenCenter.Y)
           form.SetDesktopLocation(prim.Right-form.Width, prim.Bottom-form.Height);
       }
 		}
