@@ -111,7 +111,7 @@ namespace CalriNo.WinLase.Forms
             string tempMsg = string.Empty;
             string tempCaption = string.Empty;
             bool firstItemInList;
-            int dropValue;
+            int remainingIndex;
             List<CommandLinkRecord> linkList = null;
 
             // iCount counts the loaded jobs not yet prompted, starting at loadedJobs.Count and
@@ -138,16 +138,16 @@ namespace CalriNo.WinLase.Forms
 
                         // This lists the remaining jobs from i + 1 to the end, one per line, with
                         // no leading line break before the first entry.
-                        for (dropValue = i + 1; dropValue < loadedJobs.Count; dropValue++)
+                        for (remainingIndex = i + 1; remainingIndex < loadedJobs.Count; remainingIndex++)
                         {
                             if (firstItemInList)
                             {
                                 firstItemInList = false;
-                                tempMsg += loadedJobs[dropValue];
+                                tempMsg += loadedJobs[remainingIndex];
                             }
                             else
                             {
-                                tempMsg += "\r\n" + loadedJobs[dropValue];
+                                tempMsg += "\r\n" + loadedJobs[remainingIndex];
                             }
                         }
                     }
