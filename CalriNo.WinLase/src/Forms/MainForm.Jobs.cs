@@ -685,7 +685,6 @@ namespace CalriNo.WinLase.Forms
 		private JobForm GetJobFormByJob(LECJob job)
 		{
 			DockContentCollection contentCollection = dockPanel.Contents;
-			List<LECJob> jobList = new List<LECJob>();
 
 			foreach (IDockContent content in contentCollection)
 			{
@@ -709,7 +708,6 @@ namespace CalriNo.WinLase.Forms
 		private JobForm GetJobFormByJobRef(ulong jobRef)
 		{
 			DockContentCollection contentCollection = dockPanel.Contents;
-			List<LECJob> jobList = new List<LECJob>();
 
 			foreach (IDockContent content in contentCollection)
 			{
@@ -735,7 +733,6 @@ namespace CalriNo.WinLase.Forms
 		private IDockContent GetJobFormByFileName(string fileName)
 		{
 			DockContentCollection contentCollection = dockPanel.Contents;
-			List<LECJob> jobList = new List<LECJob>();
 
 			foreach (IDockContent content in contentCollection)
 			{
