@@ -772,9 +772,9 @@ namespace CalriNo.WinLase.Forms
 		{
 			if (dockPanel.ActiveDocument is JobForm)
 			{
-				JobForm activeJob = (dockPanel.ActiveDocument as JobForm);
+				JobForm activeJobForm = (dockPanel.ActiveDocument as JobForm);
 
-				return activeJob.JobContainerControl.CurrentJob;
+				return activeJobForm.JobContainerControl.CurrentJob;
 			}
 			else
 			{
@@ -793,12 +793,12 @@ namespace CalriNo.WinLase.Forms
 		/// <returns>The currently active LECJob, or null.</returns>
 		private LECJob GetActiveJob(bool newIfNoJob)
 		{
-			JobForm activeJob;
+			JobForm activeJobForm;
 
 			if (dockPanel.ActiveDocument is JobForm)
 			{
-				activeJob = (dockPanel.ActiveDocument as JobForm);
-				return activeJob.JobContainerControl.CurrentJob;
+				activeJobForm = (dockPanel.ActiveDocument as JobForm);
+				return activeJobForm.JobContainerControl.CurrentJob;
 			}
 			else if (newIfNoJob)
 			{
@@ -810,8 +810,8 @@ namespace CalriNo.WinLase.Forms
 				}
 
 				// Relies on CreateNewJob having made the new job's form the active document.
-				activeJob = (dockPanel.ActiveDocument as JobForm);
-				return activeJob.JobContainerControl.CurrentJob;
+				activeJobForm = (dockPanel.ActiveDocument as JobForm);
+				return activeJobForm.JobContainerControl.CurrentJob;
 			}
 			else
 			{
