@@ -122,12 +122,12 @@ namespace CalriNo.WinLase.Forms
                 string message = "";
                 if(exc2.Message != null)
                     message = exc2.Message;
-                string tMessage = "";
+                string innerMessage = "";
                 if (exc2.InnerException != null)
-                    tMessage = exc2.InnerException.Message;
+                    innerMessage = exc2.InnerException.Message;
                 // The outer message goes in the box text and the inner exception message in the
                 // caption. The caption stays empty when there is no inner exception.
-                MessageBox.Show(message, tMessage);
+                MessageBox.Show(message, innerMessage);
             }
         }
 
