@@ -111,7 +111,7 @@ namespace CalriNo.WinLase.Forms
             string tempMsg = string.Empty;
             string tempCaption = string.Empty;
             bool firstItemInList;
-            int dropValue;
+            int remainingIndex;
             List<CommandLinkRecord> linkList = null;
 
             // iCount counts the loaded jobs not yet prompted, starting at loadedJobs.Count and
@@ -138,16 +138,16 @@ namespace CalriNo.WinLase.Forms
 
                         // This lists the remaining jobs from i + 1 to the end, one per line, with
                         // no leading line break before the first entry.
-                        for (dropValue = i + 1; dropValue < loadedJobs.Count; dropValue++)
+                        for (remainingIndex = i + 1; remainingIndex < loadedJobs.Count; remainingIndex++)
                         {
                             if (firstItemInList)
                             {
                                 firstItemInList = false;
-                                tempMsg += loadedJobs[dropValue];
+                                tempMsg += loadedJobs[remainingIndex];
                             }
                             else
                             {
-                                tempMsg += "\r\n" + loadedJobs[dropValue];
+                                tempMsg += "\r\n" + loadedJobs[remainingIndex];
                             }
                         }
                     }
@@ -685,7 +685,6 @@ namespace CalriNo.WinLase.Forms
 		private JobForm GetJobFormByJob(LECJob job)
 		{
 			DockContentCollection contentCollection = dockPanel.Contents;
-			List<LECJob> jobList = new List<LECJob>();
 
 			foreach (IDockContent content in contentCollection)
 			{
@@ -709,7 +708,6 @@ namespace CalriNo.WinLase.Forms
 		private JobForm GetJobFormByJobRef(ulong jobRef)
 		{
 			DockContentCollection contentCollection = dockPanel.Contents;
-			List<LECJob> jobList = new List<LECJob>();
 
 			foreach (IDockContent content in contentCollection)
 			{
@@ -735,7 +733,6 @@ namespace CalriNo.WinLase.Forms
 		private IDockContent GetJobFormByFileName(string fileName)
 		{
 			DockContentCollection contentCollection = dockPanel.Contents;
-			List<LECJob> jobList = new List<LECJob>();
 
 			foreach (IDockContent content in contentCollection)
 			{
@@ -775,9 +772,9 @@ namespace CalriNo.WinLase.Forms
 		{
 			if (dockPanel.ActiveDocument is JobForm)
 			{
-				JobForm activeJob = (dockPanel.ActiveDocument as JobForm);
+				JobForm activeJobForm = (dockPanel.ActiveDocument as JobForm);
 
-				return activeJob.JobContainerControl.CurrentJob;
+				return activeJobForm.JobContainerControl.CurrentJob;
 			}
 			else
 			{
@@ -796,12 +793,12 @@ namespace CalriNo.WinLase.Forms
 		/// <returns>The currently active LECJob, or null.</returns>
 		private LECJob GetActiveJob(bool newIfNoJob)
 		{
-			JobForm activeJob;
+			JobForm activeJobForm;
 
 			if (dockPanel.ActiveDocument is JobForm)
 			{
-				activeJob = (dockPanel.ActiveDocument as JobForm);
-				return activeJob.JobContainerControl.CurrentJob;
+				activeJobForm = (dockPanel.ActiveDocument as JobForm);
+				return activeJobForm.JobContainerControl.CurrentJob;
 			}
 			else if (newIfNoJob)
 			{
@@ -813,8 +810,8 @@ namespace CalriNo.WinLase.Forms
 				}
 
 				// Relies on CreateNewJob having made the new job's form the active document.
-				activeJob = (dockPanel.ActiveDocument as JobForm);
-				return activeJob.JobContainerControl.CurrentJob;
+				activeJobForm = (dockPanel.ActiveDocument as JobForm);
+				return activeJobForm.JobContainerControl.CurrentJob;
 			}
 			else
 			{
