@@ -1106,7 +1106,7 @@ namespace CalriNo.MarkerLib.NET
 				PointF[] subpoints = path.PathPoints;
 				byte[] subptype = path.PathTypes;
 				int max = path.PointCount;
-				PointF nasa = new PointF();
+				PointF figureStart = new PointF();
 				for (int sii = 0; sii < max; sii++)
 				{
 					// The low three bits of a GDI+ path point type hold its kind: 0 starts a
@@ -1117,15 +1117,15 @@ namespace CalriNo.MarkerLib.NET
 					if (temp == 0)
 					{
 						pointFList.Add(subpoints[sii]);
-						nasa = subpoints[sii];
+						figureStart = subpoints[sii];
 						// Before a new move, a trailing special line-to from the previous figure
 						// becomes the last line-to, so every open chain ends with a last line-to.
 						// A figure starting at index 0 has nothing earlier in this object to fix
 						// up.
 						if (sii > 0)
 						{
-							CalriNo.LECCommonLib.WinLaseOpcodes lastabo = opCodeList[opCodeList.Count - 1];
-							if (lastabo == CalriNo.LECCommonLib.WinLaseOpcodes.WLO_SPECIALLINETO)
+							CalriNo.LECCommonLib.WinLaseOpcodes lastOpcode = opCodeList[opCodeList.Count - 1];
+							if (lastOpcode == CalriNo.LECCommonLib.WinLaseOpcodes.WLO_SPECIALLINETO)
 							{
 								opCodeList[opCodeList.Count - 1] = CalriNo.LECCommonLib.WinLaseOpcodes.WLO_LASTLINETO;
 							}
@@ -1160,9 +1160,9 @@ namespace CalriNo.MarkerLib.NET
 								opCodeList[opCodeList.Count - 1] = CalriNo.LECCommonLib.WinLaseOpcodes.WLO_SPECIALPOINT;
 							}
 							// A closed figure gets one more segment back to its start point,
-							// remembered in nasa when the figure's move was seen. That segment is
+							// remembered in figureStart when the figure's move was seen. That segment is
 							// always emitted as a last line-to.
-							pointFList.Add(nasa);
+							pointFList.Add(figureStart);
 							opCodeList.Add(CalriNo.LECCommonLib.WinLaseOpcodes.WLO_LASTLINETO);
 						}
 					}

@@ -239,11 +239,11 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private LensConfigRecord SearchForDeviceRecord(string fileName)
             {
-                foreach (LensConfigRecord someoneRecord in deviceFileList)
+                foreach (LensConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.CorrFileName == fileName)
+                    if (deviceRecord.CorrFileName == fileName)
                     {
-                        return someoneRecord;
+                        return deviceRecord;
                     }
                 }
                 return null;
@@ -255,9 +255,9 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private bool FileExistsOnDevice()
             {
-                foreach (LensConfigRecord someoneRecord in deviceFileList)
+                foreach (LensConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
+                    if (deviceRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
                     {
                         return true;
                     }
@@ -765,11 +765,11 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private BaseConfigRecord SearchForDeviceRecord(string fileName)
             {
-                foreach (BaseConfigRecord someoneRecord in deviceFileList)
+                foreach (BaseConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.ConfigFileName == fileName)
+                    if (deviceRecord.ConfigFileName == fileName)
                     {
-                        return someoneRecord;
+                        return deviceRecord;
                     }
                 }
                 return null;
@@ -781,9 +781,9 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private bool FileExistsOnDevice()
             {
-                foreach (BaseConfigRecord someoneRecord in deviceFileList)
+                foreach (BaseConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
+                    if (deviceRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
                     {
                         return true;
                     }

@@ -25,9 +25,9 @@ namespace CalriNo.MarkerLib.NET
 		internal static void SetNodeToStyleByTag(TreeView treeView, Object nodeTag, System.Drawing.FontStyle selected, System.Drawing.FontStyle unselected)
 		{
 			// Only the top-level nodes are walked here; the recursion reaches every descendant.
-			TreeNodeCollection besibileKids = treeView.Nodes;
+			TreeNodeCollection rootNodes = treeView.Nodes;
 
-			foreach(TreeNode kid in besibileKids) //call our recursive method to find our node.
+			foreach(TreeNode kid in rootNodes) //call our recursive method to find our node.
 				RecursiveSetToStyleByTag(treeView, kid, nodeTag, selected, unselected);
 		}
 
@@ -44,9 +44,9 @@ namespace CalriNo.MarkerLib.NET
 										,System.Drawing.FontStyle selectedStyle, System.Drawing.FontStyle unselectedStyle
 										,System.Drawing.Color selectedColor, System.Drawing.Color unselectedColor)
 		{
-			TreeNodeCollection besibileKids = treeView.Nodes;
+			TreeNodeCollection rootNodes = treeView.Nodes;
 
-			foreach(TreeNode kid in besibileKids) //call our recursive method to find our node.
+			foreach(TreeNode kid in rootNodes) //call our recursive method to find our node.
 				RecursiveSetToStyleByTag(treeView, kid, nodeTagArray, selectedStyle, unselectedStyle, selectedColor, unselectedColor);
 		}
 
@@ -158,11 +158,11 @@ namespace CalriNo.MarkerLib.NET
 		{
 			// This is a depth-first search in node order. The first node whose tag is the same
 			// reference is returned; null is returned if none is found.
-			TreeNodeCollection besibileKids = treeView.Nodes;
+			TreeNodeCollection rootNodes = treeView.Nodes;
 			
 			TreeNode returnedNode = null;
 				
-			foreach(TreeNode kid in besibileKids) //call our recursive method to find our node.
+			foreach(TreeNode kid in rootNodes) //call our recursive method to find our node.
 			{
 				// The search stops at the first match, so any later nodes with the same tag are
 				// not found.
@@ -201,11 +201,11 @@ namespace CalriNo.MarkerLib.NET
 		{
 			// A node matches only if its tag is a BaseDetectedDevice with an equal DeviceID
 			// string. The first match in depth-first order is returned.
-			TreeNodeCollection besibileKids = treeView.Nodes;
+			TreeNodeCollection rootNodes = treeView.Nodes;
 			
 			TreeNode returnedNode = null;
 				
-			foreach(TreeNode kid in besibileKids) //call our recursive method to find our node.
+			foreach(TreeNode kid in rootNodes) //call our recursive method to find our node.
 			{
 				returnedNode = RecursiveFindDeviceID(treeView, kid, deviceID);
 				if (returnedNode != null)
@@ -224,11 +224,11 @@ namespace CalriNo.MarkerLib.NET
 		{
 			// A node matches only if its tag is a move parameter for the given axis and its direct
 			// parent node's tag is the named motion device.
-			TreeNodeCollection besibileKids = treeView.Nodes;
+			TreeNodeCollection rootNodes = treeView.Nodes;
 			
 			TreeNode returnedNode = null;
 				
-			foreach(TreeNode kid in besibileKids) //call our recursive method to find our node.
+			foreach(TreeNode kid in rootNodes) //call our recursive method to find our node.
 			{
 				returnedNode = RecursiveFindMotionDeviceAxis(treeView, kid, deviceName, deviceAxis);
 				if (returnedNode != null)
