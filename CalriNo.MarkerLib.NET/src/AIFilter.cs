@@ -1025,7 +1025,7 @@ namespace CalriNo.MarkerLib.NET
 		{
 			// The CTM is cloned because update_transform changes self.CTM in place. Without the
 			// copy, a later Q would restore the already modified matrix.
-			graphicsstate.Push(new GraphicsState((Matrix)self.CTM.Clone(), currentColorSpace, currentPen));
+			graphicsstate.Push(new GraphicsState(self.CTM.Clone(), currentColorSpace, currentPen));
 		}
 
 		//PDF

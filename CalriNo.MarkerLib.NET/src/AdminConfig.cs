@@ -546,12 +546,12 @@ namespace CalriNo.MarkerLib.NET
                         case "Retransmit":
                             if (reader.GetAttribute("type") == "SysInfoData")
                             {
-                                SysTime = (ushort)Convert.ToUInt16(reader.GetAttribute("time"));
+                                SysTime = Convert.ToUInt16(reader.GetAttribute("time"));
                                 SysType = reader.GetAttribute("type");
                             }
                             else
                             {
-                                StatTime = (ushort)Convert.ToUInt16(reader.GetAttribute("time"));
+                                StatTime = Convert.ToUInt16(reader.GetAttribute("time"));
                                 StatType = reader.GetAttribute("type");
                             }
                             reader.Read();

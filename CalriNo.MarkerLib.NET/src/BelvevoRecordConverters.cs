@@ -22,7 +22,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(AutomationRecord.RestrictedJobLoadMode value)
         {
-            switch ((AutomationRecord.RestrictedJobLoadMode)value)
+            switch (value)
             {
                 case AutomationRecord.RestrictedJobLoadMode.OnJobSelect:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_RESTRICTED_JLM_ON_JOB_SELECT);
@@ -109,7 +109,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(AutomationRecord.DeviceHostTypes value)
         {
-            switch ((AutomationRecord.DeviceHostTypes)value)
+            switch (value)
             {
                 case AutomationRecord.DeviceHostTypes.HostLANStream:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_DEVHOST_LANSTREAM);
@@ -177,7 +177,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(AutomationRecord.RestrictedHostTypes value)
         {
-            switch ((AutomationRecord.RestrictedHostTypes)value)
+            switch (value)
             {
                 case AutomationRecord.RestrictedHostTypes.HostLANStream:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_DEVHOST_LANSTREAM);
@@ -242,7 +242,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(LoggingRecord.MaxLogFileSize value)
         {
-            switch ((LoggingRecord.MaxLogFileSize)value)
+            switch (value)
             {
                 case LoggingRecord.MaxLogFileSize.Size10:
                     return "10";
@@ -321,7 +321,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(OutputRecord.DACConfig value)
         {
-            switch ((OutputRecord.DACConfig)value)
+            switch (value)
             {
                 case OutputRecord.DACConfig.FiveVoltPTP:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_DACFIVEVPP);
@@ -392,7 +392,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(OutputRecord.FixedStepPeriod value)
         {
-            switch ((OutputRecord.FixedStepPeriod)value)
+            switch (value)
             {
                 case OutputRecord.FixedStepPeriod.fsp_Default:
                     // Only this label depends on language. All the others are digits.
@@ -578,7 +578,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(CalriNo.LECDefinitions.ImageMirror value)
         {
-            switch ((CalriNo.LECDefinitions.ImageMirror)value)
+            switch (value)
             {
                 case CalriNo.LECDefinitions.ImageMirror.im_None:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_NONE);
@@ -645,7 +645,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(CalriNo.LECDefinitions.TextMergeSource value)
         {
-            switch ((CalriNo.LECDefinitions.TextMergeSource)value)
+            switch (value)
             {
                 case CalriNo.LECDefinitions.TextMergeSource.FromJobList:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_TMS_JOB_LIST);
@@ -716,7 +716,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(CalriNo.LECDefinitions.ElementRepeatMode value)
         {
-            switch ((CalriNo.LECDefinitions.ElementRepeatMode)value)
+            switch (value)
             {
                 case CalriNo.LECDefinitions.ElementRepeatMode.REPEAT_MODE_BASELINE:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_REPEAT_BASELINE);
@@ -779,7 +779,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public static string GetDisplayString(CalriNo.LECDefinitions.AlternatingMode value)
         {
-            switch ((CalriNo.LECDefinitions.AlternatingMode)value)
+            switch (value)
             {
                 case CalriNo.LECDefinitions.AlternatingMode.NO_ALTERNATE:
                     return LocStr.GetLocStr(LocStr.StrIndex.STR_IDX_CB_DEVHOST_LANSTREAM);

@@ -186,7 +186,7 @@ namespace CalriNo.MarkerLib.NET
 					}
 					// An index outside the list throws ArgumentOutOfRangeException, as does an
 					// empty list.
-					this.DeviceTimeZone = (LECTimeZone)this.deviceTimeZoneList[currentIndex];
+					this.DeviceTimeZone = this.deviceTimeZoneList[currentIndex];
 
 				}
 

@@ -30,7 +30,7 @@ namespace CalriNo.MarkerLib.NET
 
         public override string ToString()
         {
-            return ((string)FriendlyName + " " + (string)DeviceID);
+            return (FriendlyName + " " + DeviceID);
         }
 
         /// <summary>

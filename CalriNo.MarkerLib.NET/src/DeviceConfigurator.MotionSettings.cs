@@ -149,7 +149,7 @@ namespace CalriNo.MarkerLib.NET
                             // Each record is pointed back at this settings object before it is
                             // attached to its node.
                             lensConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = lensConfigRec as LensConfigRecord;
+                            NodeItem.Tag = lensConfigRec;
                             dc.treeViewLensList.Nodes.Add(NodeItem);
                         }
                     }
@@ -174,7 +174,7 @@ namespace CalriNo.MarkerLib.NET
                             NodeItem.ImageIndex = dc.GetLensImageIndex();
                             NodeItem.SelectedImageIndex = NodeItem.ImageIndex;
                             lensConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = lensConfigRec as LensConfigRecord;
+                            NodeItem.Tag = lensConfigRec;
                             dc.treeViewLensList.Nodes.Add(NodeItem);
                         }
                     }
@@ -677,7 +677,7 @@ namespace CalriNo.MarkerLib.NET
                             // Each record is pointed back at this settings object before it is
                             // attached to its node.
                             motionConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = motionConfigRec as BaseConfigRecord;
+                            NodeItem.Tag = motionConfigRec;
                             dc.treeViewMotionList.Nodes.Add(NodeItem);
                         }
                     }
@@ -702,7 +702,7 @@ namespace CalriNo.MarkerLib.NET
                             NodeItem.ImageIndex = dc.GetMotionImageIndex();
                             NodeItem.SelectedImageIndex = NodeItem.ImageIndex;
                             motionConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = motionConfigRec as BaseConfigRecord;
+                            NodeItem.Tag = motionConfigRec;
                             dc.treeViewMotionList.Nodes.Add(NodeItem);
                         }
                     }

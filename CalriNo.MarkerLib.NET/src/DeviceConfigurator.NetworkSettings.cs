@@ -38,13 +38,13 @@ namespace CalriNo.MarkerLib.NET
 				LECDefinitions.LECResponse lecr;
 
 				// Go into config mode
-				lecr = (LECDefinitions.LECResponse)dc.Device.SetDeviceConfigMode(false);
+				lecr = dc.Device.SetDeviceConfigMode(false);
 				// A failure to enter config mode returns without DisconnectDevice, unlike every
 				// later failure in this method.
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(lecr));
 					return;
 				}
 
@@ -56,7 +56,7 @@ namespace CalriNo.MarkerLib.NET
 				LECDefinitions.DHCPModeType deviceDHCPMode = LECDefinitions.DHCPModeType.Automatic;
 
 				// Get device dhcp status
-				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceDHCPMode(ref deviceDHCPMode);
+				lecr = dc.Device.GetDeviceDHCPMode(ref deviceDHCPMode);
 				// From here on every failed read disconnects the device, reports
 				// GetSettingsComplete with the failing code and logs it; nothing is stored, so
 				// Initialized stays false and the next visit reads again.
@@ -64,58 +64,58 @@ namespace CalriNo.MarkerLib.NET
 				{
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(lecr));
 					return;
 				}
 
 
 				// Get device IP
-				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceIP(ref deviceIP);
+				lecr = dc.Device.GetDeviceIP(ref deviceIP);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString(lecr));
 					return;
 				}
 
 				// Get actual net mask
-				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceSubnetMask(ref deviceNetMask);
+				lecr = dc.Device.GetDeviceSubnetMask(ref deviceNetMask);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error4: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error4: " + Convert.ToString(lecr));
 					return;
 				}
 
 
 
 				// Get actual gateway
-				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceGateway(ref deviceGateway);
+				lecr = dc.Device.GetDeviceGateway(ref deviceGateway);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error4: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error4: " + Convert.ToString(lecr));
 					return;
 				}
 
 				LECCommonLib.HostTypes factoryProtocol = LECCommonLib.HostTypes.HostNone;
 
 				// Get device protocol
-				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceFactoryProtocol(ref factoryProtocol);
+				lecr = dc.Device.GetDeviceFactoryProtocol(ref factoryProtocol);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					dc.DisconnectDevice();
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error6: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error6: " + Convert.ToString(lecr));
 					return;
 				}
 
 				// Get device shares
 				NetworkShareCollection deviceShares = new NetworkShareCollection();
-				lecr = (LECDefinitions.LECResponse)dc.Device.GetDeviceNetworkShares(ref deviceShares);
+				lecr = dc.Device.GetDeviceNetworkShares(ref deviceShares);
 				switch (lecr)
 				{
 					case LECDefinitions.LECResponse.LDS_NORMAL:
@@ -140,7 +140,7 @@ namespace CalriNo.MarkerLib.NET
 					default:
 						dc.DisconnectDevice();
 						this.OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-						LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error7: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+						LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.NetworkSettings.GetDeviceSettingsThread - Error7: " + Convert.ToString(lecr));
 						break;
 				}
 			}
@@ -160,7 +160,7 @@ namespace CalriNo.MarkerLib.NET
 				this.OnStatusChange(this, ProgramStatus.SetSettingsOnDevice, LECDefinitions.LECResponse.LDS_NORMAL);
 
 				// Go into config mode
-				lecr = (LECDefinitions.LECResponse)dc.Device.SetDeviceConfigMode(false);
+				lecr = dc.Device.SetDeviceConfigMode(false);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					this.OnStatusChange(this, ProgramStatus.SetSettingsComplete, lecr);
@@ -454,12 +454,12 @@ namespace CalriNo.MarkerLib.NET
 				LECDefinitions.LECResponse lecr;
 
 				// Go into config mode
-				lecr = (LECDefinitions.LECResponse)dc.Device.SetDeviceConfigMode(false);
+				lecr = dc.Device.SetDeviceConfigMode(false);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					// As in the network read, a config mode failure returns without disconnecting.
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.PCIeNameSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.PCIeNameSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(lecr));
 					return;
 				}
 
@@ -489,12 +489,12 @@ namespace CalriNo.MarkerLib.NET
 				this.UpdateOutputWindow(false, LocalizedStrings.LocStr.GetLocStr(3888) + "...", Color.Black, true);
 
 				// Go into config mode
-				lecr = (LECDefinitions.LECResponse)dc.Device.SetDeviceConfigMode(false);
+				lecr = dc.Device.SetDeviceConfigMode(false);
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					this.OnStatusChange(this, ProgramStatus.SetSettingsComplete, lecr);
 					this.UpdateOutputWindow(false, LocalizedStrings.LocStr.GetLocStr(3398) + " : " + lecr.ToString(), Color.Red, true);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.PCIeNameSettings.SetDeviceSettings - Error1: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.PCIeNameSettings.SetDeviceSettings - Error1: " + Convert.ToString(lecr));
 					return lecr;
 				}
 
@@ -703,13 +703,13 @@ namespace CalriNo.MarkerLib.NET
 				LECDefinitions.LECResponse lecr;
 
 				// Go into config mode
-				lecr = (LECDefinitions.LECResponse)dc.Device.SetDeviceConfigMode(false);
+				lecr = dc.Device.SetDeviceConfigMode(false);
 				// Config mode is entered before the busy status is reported, so a failure here
 				// shows the error without a wait cursor first.
 				if (lecr != LECDefinitions.LECResponse.LDS_NORMAL)
 				{
 					OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.LaserSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+					LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.LaserSettings.GetDeviceSettingsThread - Error1: " + Convert.ToString(lecr));
 					return;
 				}
 
@@ -743,7 +743,7 @@ namespace CalriNo.MarkerLib.NET
 						{
 							dc.DisconnectDevice();
 							OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-							LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.LaserSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+							LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.LaserSettings.GetDeviceSettingsThread - Error3: " + Convert.ToString(lecr));
 							return;
 						}
 						// Search the local list based on the file path and see if it is there
@@ -766,7 +766,7 @@ namespace CalriNo.MarkerLib.NET
 					default:
 						dc.DisconnectDevice();
 						OnStatusChange(this, ProgramStatus.GetSettingsComplete, lecr);
-						LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.LaserSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString((LECDefinitions.LECResponse)lecr));
+						LECLibrary.Instance.Log(LECCommonLib.LoggingFlag.LMLog_Device, "DeviceConfigurator.LaserSettings.GetDeviceSettingsThread - Error2: " + Convert.ToString(lecr));
 						break;
 				}
 			}

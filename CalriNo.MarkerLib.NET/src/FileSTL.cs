@@ -75,7 +75,7 @@ namespace CalriNo.MarkerLib.NET
 			// it ready to use.
 			stl.recalculate();
 			stl.reindex();
-			return (LECResponse)Lec_err.LEC_NOERR;	// don't know what to return.  Just return no error.
+			return Lec_err.LEC_NOERR;	// don't know what to return.  Just return no error.
 		}
 		#endregion =======================================================================
 	}
