@@ -1188,9 +1188,7 @@ namespace CalriNo.MarkerLib.NET
 				opCodeList.Clear();
 				pointFList.Clear();
 			}
-			float[] vector = vectorsFloatList.ToArray();
-
-			return vector;
+			return vectorsFloatList.ToArray();
 		}
 	}
 

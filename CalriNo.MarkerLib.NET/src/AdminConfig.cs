@@ -184,8 +184,7 @@ namespace CalriNo.MarkerLib.NET
         {
             get
             {
-                HostTypes clientType = (HostTypes)Enum.Parse(typeof(HostTypes), client);
-                return clientType;
+                return (HostTypes)Enum.Parse(typeof(HostTypes), client);
             }
             set
             {
@@ -203,8 +202,7 @@ namespace CalriNo.MarkerLib.NET
         {
             get
             {
-                HostTypes clientType = (HostTypes)Enum.Parse(typeof(HostTypes), factoryProtocol);
-                return clientType;
+                return (HostTypes)Enum.Parse(typeof(HostTypes), factoryProtocol);
             }
             set
             {

@@ -521,8 +521,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public override string GetToolTipText()
         {
-            string str = LocStr.GetLocStr(408) + ": " + (object)this.StateCode + "\r\n" + this.manufacturerLaserModel + "\r\n" + LocStr.GetLocStr(2159) + ": " + Convert.ToString(this.LastError);
-            return str;
+            return LocStr.GetLocStr(408) + ": " + (object)this.StateCode + "\r\n" + this.manufacturerLaserModel + "\r\n" + LocStr.GetLocStr(2159) + ": " + Convert.ToString(this.LastError);
         }
 
         /// <summary>

@@ -757,18 +757,12 @@ namespace CalriNo.MarkerLib.NET
 
         public override LECResponse SetDeviceName(string name, ref bool restartRequired)
         {
-            LECResponse result = LECResponse.No_Error;
-
-           
-            return result;
+            return LECResponse.No_Error;
         }
 
         public override LECResponse SetDeviceIP(string ip)
         {
-            LECResponse result = LECResponse.No_Error;
-
-            
-            return result;
+            return LECResponse.No_Error;
         }
         
         public override LECResponse GetDeviceIP(ref string ip)

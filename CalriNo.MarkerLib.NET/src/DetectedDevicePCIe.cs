@@ -490,8 +490,7 @@ namespace CalriNo.MarkerLib.NET
         /// <param name="src">The instance to copy from.</param>
         protected override bool Copy(DetectedDevicePCIe src)
         {
-            bool result = false;
-            return result;
+            return false;
         }
         #endregion
     }
