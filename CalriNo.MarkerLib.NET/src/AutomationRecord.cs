@@ -450,8 +450,7 @@ namespace CalriNo.MarkerLib.NET
             // Rebuilds the record by round-tripping through the device format, so the clone starts
             // with fresh snapshots and cleared change flags. cacheObjects is not part of that
             // format, so the clone always has false. The job lists stay shared.
-            AutomationRecord tempRecord = new AutomationRecord(this.model, this.GetStartupHost(), this.canScript, this.GetSelectionList(), this.GetScriptStrings(), ref this.flashJobs, ref this.usbJobs) { Owner = this.Owner };
-            return tempRecord;
+            return new AutomationRecord(this.model, this.GetStartupHost(), this.canScript, this.GetSelectionList(), this.GetScriptStrings(), ref this.flashJobs, ref this.usbJobs) { Owner = this.Owner };
         }
 
         /// <summary>

@@ -292,9 +292,7 @@ namespace CalriNo.MarkerLib.NET
                 size.Height = p2.Y - p1.Y;
             }
 
-            Rectangle rect = new Rectangle(point, size);
-
-            return rect;
+            return new Rectangle(point, size);
         }
 
         internal static bool PointInRect(ref RectangleF clipRect, float x1, float y1)
@@ -397,8 +395,7 @@ namespace CalriNo.MarkerLib.NET
 
             // The values are cut to int, not rounded, so the rectangle can be up to a unit smaller
             // than the float extent.
-            Rectangle rect = new Rectangle((int)xmin_f, (int)ymin_f, (int)(xmax_f - xmin_f), (int)(ymax_f - ymin_f));
-            return rect;
+            return new Rectangle((int)xmin_f, (int)ymin_f, (int)(xmax_f - xmin_f), (int)(ymax_f - ymin_f));
         }
 
         /// <summary>
@@ -461,8 +458,7 @@ namespace CalriNo.MarkerLib.NET
                 }
             }
 
-            RectangleF rect = new RectangleF(xmin_f, ymin_f, xmax_f - xmin_f, ymax_f - ymin_f);
-            return rect;
+            return new RectangleF(xmin_f, ymin_f, xmax_f - xmin_f, ymax_f - ymin_f);
         }
 
         /// <summary>
