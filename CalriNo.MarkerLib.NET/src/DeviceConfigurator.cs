@@ -755,10 +755,10 @@ namespace CalriNo.MarkerLib.NET
                             ": v" + Device.ApplicationVersion.TrimEnd('\0') + ": " + logString;
                         break;
 
-                    case (HardwareModel)50:
-                    case (HardwareModel)100:
-                        // The double case values shown above are temporary until HardwareModel
-                        // is fully updated.
+                    case HardwareModel.PCI2:
+                    case HardwareModel.USB2:
+                        // The card and USB models show their FPGA firmware version instead of
+                        // the platform and application versions.
                         s = Device.DeviceModel + ":" + Device.FriendlyName +
                             ": v" + Device.FPGAFirmwareVersion.TrimEnd('\0') + ": " + logString;
                         break;
