@@ -184,8 +184,7 @@ namespace CalriNo.MarkerLib.NET
         {
             get
             {
-                HostTypes clientType = (HostTypes)Enum.Parse(typeof(HostTypes), client);
-                return clientType;
+                return (HostTypes)Enum.Parse(typeof(HostTypes), client);
             }
             set
             {
@@ -203,8 +202,7 @@ namespace CalriNo.MarkerLib.NET
         {
             get
             {
-                HostTypes clientType = (HostTypes)Enum.Parse(typeof(HostTypes), factoryProtocol);
-                return clientType;
+                return (HostTypes)Enum.Parse(typeof(HostTypes), factoryProtocol);
             }
             set
             {
@@ -546,12 +544,12 @@ namespace CalriNo.MarkerLib.NET
                         case "Retransmit":
                             if (reader.GetAttribute("type") == "SysInfoData")
                             {
-                                SysTime = (ushort)Convert.ToUInt16(reader.GetAttribute("time"));
+                                SysTime = Convert.ToUInt16(reader.GetAttribute("time"));
                                 SysType = reader.GetAttribute("type");
                             }
                             else
                             {
-                                StatTime = (ushort)Convert.ToUInt16(reader.GetAttribute("time"));
+                                StatTime = Convert.ToUInt16(reader.GetAttribute("time"));
                                 StatType = reader.GetAttribute("type");
                             }
                             reader.Read();

@@ -149,7 +149,7 @@ namespace CalriNo.MarkerLib.NET
                             // Each record is pointed back at this settings object before it is
                             // attached to its node.
                             lensConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = lensConfigRec as LensConfigRecord;
+                            NodeItem.Tag = lensConfigRec;
                             dc.treeViewLensList.Nodes.Add(NodeItem);
                         }
                     }
@@ -174,7 +174,7 @@ namespace CalriNo.MarkerLib.NET
                             NodeItem.ImageIndex = dc.GetLensImageIndex();
                             NodeItem.SelectedImageIndex = NodeItem.ImageIndex;
                             lensConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = lensConfigRec as LensConfigRecord;
+                            NodeItem.Tag = lensConfigRec;
                             dc.treeViewLensList.Nodes.Add(NodeItem);
                         }
                     }
@@ -239,11 +239,11 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private LensConfigRecord SearchForDeviceRecord(string fileName)
             {
-                foreach (LensConfigRecord someoneRecord in deviceFileList)
+                foreach (LensConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.CorrFileName == fileName)
+                    if (deviceRecord.CorrFileName == fileName)
                     {
-                        return someoneRecord;
+                        return deviceRecord;
                     }
                 }
                 return null;
@@ -255,9 +255,9 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private bool FileExistsOnDevice()
             {
-                foreach (LensConfigRecord someoneRecord in deviceFileList)
+                foreach (LensConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
+                    if (deviceRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
                     {
                         return true;
                     }
@@ -677,7 +677,7 @@ namespace CalriNo.MarkerLib.NET
                             // Each record is pointed back at this settings object before it is
                             // attached to its node.
                             motionConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = motionConfigRec as BaseConfigRecord;
+                            NodeItem.Tag = motionConfigRec;
                             dc.treeViewMotionList.Nodes.Add(NodeItem);
                         }
                     }
@@ -702,7 +702,7 @@ namespace CalriNo.MarkerLib.NET
                             NodeItem.ImageIndex = dc.GetMotionImageIndex();
                             NodeItem.SelectedImageIndex = NodeItem.ImageIndex;
                             motionConfigRec.SettingsOwner = this;
-                            NodeItem.Tag = motionConfigRec as BaseConfigRecord;
+                            NodeItem.Tag = motionConfigRec;
                             dc.treeViewMotionList.Nodes.Add(NodeItem);
                         }
                     }
@@ -765,11 +765,11 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private BaseConfigRecord SearchForDeviceRecord(string fileName)
             {
-                foreach (BaseConfigRecord someoneRecord in deviceFileList)
+                foreach (BaseConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.ConfigFileName == fileName)
+                    if (deviceRecord.ConfigFileName == fileName)
                     {
-                        return someoneRecord;
+                        return deviceRecord;
                     }
                 }
                 return null;
@@ -781,9 +781,9 @@ namespace CalriNo.MarkerLib.NET
             /// </summary>
             private bool FileExistsOnDevice()
             {
-                foreach (BaseConfigRecord someoneRecord in deviceFileList)
+                foreach (BaseConfigRecord deviceRecord in deviceFileList)
                 {
-                    if (someoneRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
+                    if (deviceRecord.OriginalDisplayName.Equals(CurrentRecord.OriginalDisplayName))
                     {
                         return true;
                     }
