@@ -15,13 +15,13 @@ namespace Program.Tests
     /// refuses, so each test starts where the code goes on behind the licence check.
     /// </summary>
     [Collection("LECLibrary")]
-    public class ImportExport2Tests : IDisposable
+    public class CdrAiImportAndModelViewerTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "iem2_" + Guid.NewGuid().ToString("N"));
         private readonly Form form = new Form();
         private readonly JobContainer container = new JobContainer();
 
-        public ImportExport2Tests(LECLibraryFixture fixture)
+        public CdrAiImportAndModelViewerTests(LECLibraryFixture fixture)
         {
             Directory.CreateDirectory(dir);
             container.Dock = DockStyle.Fill;

@@ -16,19 +16,19 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Laser systems, continued: configuring the simulated controller over its remote API,
+    /// Laser systems: configuring the simulated controller over its remote API,
     /// which the device stand-in serves on a free port the engine is pointed at
     /// (MRKLIB_REMOTE_API_PORT); opening a job from and saving a job to the controller and renaming a file on it, over the stand-in's FTP store.
     /// </summary>
     [Collection("LECLibrary")]
-    public class LaserSystem2Tests
+    public class LaserSystemConfigureAndJobFilesTests
     {
         private const string SimulatorID = "LEC-SIMULATOR";
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
         private readonly LECLibraryFixture fixture;
 
-        public LaserSystem2Tests(LECLibraryFixture fixture)
+        public LaserSystemConfigureAndJobFilesTests(LECLibraryFixture fixture)
         {
             this.fixture = fixture;
         }

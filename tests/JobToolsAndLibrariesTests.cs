@@ -15,20 +15,20 @@ using static Program.Tests.JobEditingTests;
 namespace Program.Tests
 {
     /// <summary>
-    /// The rest of the job-editing jobs and the rules on their
-    /// paths, from the program's own MainForm as JobEditingTests makes it: each test invokes the
+    /// The job-editing windows, toolbars and canvas tools, and the profile, font and barcode rules,
+    /// from the program's own MainForm as JobEditingTests makes it: each test invokes the
     /// menu, toolbar or window handler (or, behind the refused licence, the call it makes) and
     /// checks what the user would see.
     /// </summary>
     [Collection("LECLibrary")]
-    public class JobEditing2Tests
+    public class JobToolsAndLibrariesTests
     {
         private readonly LECLibraryFixture fixture;
 
         [DllImport("libdl.so.2")]
         private static extern IntPtr dlopen(string file, int mode);
 
-        public JobEditing2Tests(LECLibraryFixture fixture)
+        public JobToolsAndLibrariesTests(LECLibraryFixture fixture)
         {
             this.fixture = fixture;
             if (Environment.OSVersion.Platform == PlatformID.Unix)
