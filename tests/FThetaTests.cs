@@ -9,7 +9,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 011 FThetaDeflectionSystemLib: the F-theta scan-head model.
+    /// FThetaDeflectionSystemLib: the F-theta scan-head model.
     /// </summary>
     public class FThetaDeflectionSystemTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 008 CalriNo.LECCommonLib: local adapter choice, the line link to a device, packet framing.
+    /// CalriNo.LECCommonLib: local adapter choice, the line link to a device, packet framing.
     /// </summary>
     public class LECCommonLibTests
     {

@@ -17,8 +17,8 @@ namespace Program.Tests
     /// <summary>
     /// Laser systems on the simulated controller of the engine stand-in, through MarkerLib.NET's
     /// controls the program's tool windows host: the laser system explorer, connect and
-    /// release (35), files on the controller by FTP (36), the watch windows (39), the motion manager
-    /// (40) and the output window (41).
+    /// release, files on the controller by FTP, the watch windows, the motion manager
+    /// and the output window.
     /// </summary>
     [Collection("LECLibrary")]
     public class LaserSystemTests
@@ -101,7 +101,7 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// A device record as the engine reports a device it hears (008's object header, jump table
+        /// A device record as the engine reports a device it hears (CalriNo.LECCommonLib's object header, jump table
         /// and property headers), handed to the library's detection callback.
         /// </summary>
         private static void ReportDevice(params KeyValuePair<string, byte[]>[] props)

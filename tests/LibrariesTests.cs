@@ -18,7 +18,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 003 melmefen.LaserControl: F-theta correction grid and correction table files.
+    /// melmefen.LaserControl: F-theta correction grid and correction table files.
     /// </summary>
     public class CorrectionCollectionTests : IDisposable
     {
@@ -110,12 +110,12 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// 002 CalriNo.LECBroadcast with 008's packets: the live device list fed by advertisements.
+    /// CalriNo.LECBroadcast with CalriNo.LECCommonLib's packets: the live device list fed by advertisements.
     /// </summary>
     [Collection("LEC advertisement port")]
     public class LECBroadcastTests
     {
-        // The advertisement port the marker library attaches to (001 APIInterfaceManager).
+        // The advertisement port the marker library attaches to (CalriNo.MarkerLibrary's APIInterfaceManager).
         private const int AdvertisementPort = 11000;
 
         [Fact]
@@ -188,7 +188,7 @@ namespace Program.Tests
 namespace Program.Tests
 {
     /// <summary>
-    /// 007 CalriNo.Security: the installer custom action, run off Windows through the code's own
+    /// CalriNo.Security: the installer custom action, run off Windows through the code's own
     /// path for a system it does not support.
     /// </summary>
     public class SecurityTests

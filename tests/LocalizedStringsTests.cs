@@ -11,7 +11,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 012 CalriNo.LocalizedStrings: property-grid metadata by string id, string tables per culture
+    /// CalriNo.LocalizedStrings: property-grid metadata by string id, string tables per culture
     /// (the language option and the property grid of every object).
     /// </summary>
     public class LocalizedStringsTests : IDisposable

@@ -18,7 +18,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// The LEC controller stand-in (stubs/LECDeviceStandIn) serving 127.0.0.1, with its file store in
-    /// a temporary folder, and 001 listening for advertisements on 127.0.0.1.
+    /// a temporary folder, and CalriNo.MarkerLibrary listening for advertisements on 127.0.0.1.
     /// </summary>
     public class LECDeviceFixture : IDisposable
     {
@@ -51,7 +51,7 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// 001 CalriNo.MarkerLibrary against the controller stand-in.
+    /// CalriNo.MarkerLibrary against the controller stand-in.
     /// </summary>
     [Collection("LEC advertisement port")]
     public class MarkerLibraryTests : IClassFixture<LECDeviceFixture>

@@ -8,7 +8,7 @@ using CalriNo.SolbeLia;
 namespace CalriNo.MarkerLibrary
 {
     /// <summary>
-    /// Reads the type attribute of a configuration document's Data element and returns the 008
+    /// Reads the type attribute of a configuration document's Data element and returns the CalriNo.LECCommonLib
     /// configuration of that type, filled from the document; null for any other type.
     /// </summary>
     public static class IdentifyReader

@@ -4,7 +4,7 @@ namespace CalriNo.MarkerLibrary
 {
     /// <summary>
     /// Data types carried on the controller's session channels, used as the TransmitPacket opcode.
-    /// Each value is the Opcode constant of the 008 reader for that data (LensConfigReader 2,
+    /// Each value is the Opcode constant of the CalriNo.LECCommonLib reader for that data (LensConfigReader 2,
     /// ActionReader 3, JobReader 4, ControlConfigReader 5, LaserConfigReader 6, CorrTableReader 0x0D,
     /// UserConfigReader 15, PerformanceMatrixData 16, LoopJobReader 0x11).
     /// </summary>
@@ -78,7 +78,7 @@ namespace CalriNo.MarkerLibrary
     }
 
     /// <summary>
-    /// Data types of a broadcast list look-up; the values are 002's PacketType values.
+    /// Data types of a broadcast list look-up; the values are CalriNo.LECBroadcast's PacketType values.
     /// </summary>
     public enum BROADCAST_DATA_TYPE
     {

@@ -1,6 +1,6 @@
-// Example caller of CalriNo.MarkerLibrary (001): discovers a controller, logs in, pushes a laser
+// Example caller of CalriNo.MarkerLibrary: discovers a controller, logs in, pushes a laser
 // and lens file, sends a job, reads the node's settings and files (copying a job file there),
-// builds a correction table with melmefen.LaserControl (003) and logs out. Run it against stubs/LECDeviceStandIn (README.md).
+// builds a correction table with melmefen.LaserControl and logs out. Run it against stubs/LECDeviceStandIn (README.md).
 using System;
 using System.Configuration;
 using System.IO;

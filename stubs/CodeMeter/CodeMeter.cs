@@ -1,4 +1,4 @@
-// Replaces the WIBU CodeMeter .NET API (namespace CodeMeter; not served on NuGet), which 009 licensemanager.cs and
+// Replaces the WIBU CodeMeter .NET API (namespace CodeMeter; not served on NuGet), which MarkerLib.NET's licensemanager.cs and
 // LicenseApiStuff.cs (CodeMeterAct) call to reach licence containers, activate and update CmActLicenses.
 // Licence stand-in: there is no CodeMeter runtime and no licence container here, so every access fails (no handle),
 // every control, context and update call fails, no box is listed, and the last error says no container was found.

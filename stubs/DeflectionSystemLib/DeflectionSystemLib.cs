@@ -1,5 +1,5 @@
-// Stand-in for DeflectionSystemLib of the outside 3D projection suite: CDeflectionSystem, the base of 011
-// CFThetaDeflectionSystem and the deflection system 009 JobContainer uses for three-axis lenses, with the
+// Stand-in for DeflectionSystemLib of the outside 3D projection suite: CDeflectionSystem, the base of
+// FThetaDeflectionSystemLib's CFThetaDeflectionSystem and the deflection system MarkerLib.NET's JobContainer uses for three-axis lenses, with the
 // members they use. Own code, real optics:
 // - the scanner: a beam enters along -x to the x mirror at (0, mirrorDistance, yRadius), which turns about z
 //   and sends it along -y to the y mirror at y = 0, height yRadius, which turns about x and sends it down to

@@ -1,6 +1,6 @@
 // The controller's remote API, as the stand-in device serves it (one text line per command, one
 // reply line each); not part of the product. A line is "<command number>[,<arguments>]" with the
-// numbers of 008's APICommands. The stand-in keeps what each Set command is sent and answers its
+// numbers of CalriNo.LECCommonLib's APICommands. The stand-in keeps what each Set command is sent and answers its
 // Get partner (same name after Set/Get) with what it holds: in the device configuration block
 // 500-521 and for the COM port modes and speeds the reply is the value itself (MarkerLib.NET reads
 // it unparsed or as the three ports' values), elsewhere "0,<value>". It starts with the settings a

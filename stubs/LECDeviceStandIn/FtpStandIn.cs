@@ -1,7 +1,7 @@
 // The controller's FTP file store, as the stand-in device serves it (passive mode, binary, one
 // folder tree under the device's RootFolder); not part of the product. It answers the commands
 // .NET's FtpWebRequest sends (USER, PASS, PWD, CWD, TYPE, PASV, EPSV, SIZE, MDTM, RETR, STOR, LIST,
-// NLST, DELE, RNFR, RNTO, MKD, RMD, QUIT). LIST gives the DOS layout 008's FtpConnection2 parses:
+// NLST, DELE, RNFR, RNTO, MKD, RMD, QUIT). LIST gives the DOS layout CalriNo.LECCommonLib's FtpConnection2 parses:
 // "MM-dd-yy  HH:mm  <DIR>|size  name".
 using System;
 using System.Globalization;

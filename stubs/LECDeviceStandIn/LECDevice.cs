@@ -1,10 +1,10 @@
-// Stand-in for the LEC controller that CalriNo.MarkerLibrary (001) talks to over the network; not
+// Stand-in for the LEC controller that CalriNo.MarkerLibrary talks to over the network; not
 // part of the product. Everything listens on and sends to 127.0.0.1 only:
-//  - it advertises itself as 002's ListenThread expects: a "LECs" ServerAdPacket holding its
+//  - it advertises itself as CalriNo.LECBroadcast's ListenThread expects: a "LECs" ServerAdPacket holding its
 //    SysInfoData, sent once a second to 127.0.0.1:AdvertisePort (11000); while a session's data
 //    channel is open its state is SESSION_CLIENT_CONNECTED and its connected address the client's;
-//  - the session channels 001's Session opens: data on SessionPort, priority on +1, events on +2,
-//    keep-alive on +3. Packets are 008 TransmitPackets; each one received on the data and priority
+//  - the session channels CalriNo.MarkerLibrary's Session opens: data on SessionPort, priority on +1, events on +2,
+//    keep-alive on +3. Packets are CalriNo.LECCommonLib TransmitPackets; each one received on the data and priority
 //    channels is recorded in order (Received). Every keep-alive gets a 4-byte reply;
 //  - the remote API lines (RemoteApiPort, 12500): one reply line per command line (ApiStandIn);
 //  - the file store, by FTP (FtpPort), over the folder RootFolder.
@@ -168,7 +168,7 @@ namespace LECDeviceStandIn
             try
             {
                 NetworkStream stream = client.GetStream();
-                if (channel == "data") // a client on this computer is known by the address 001 finds for it (IPAddressEx)
+                if (channel == "data") // a client on this computer is known by the address CalriNo.MarkerLibrary finds for it (IPAddressEx)
                     sessionClient = IPAddress.IsLoopback(((IPEndPoint)client.Client.RemoteEndPoint).Address) ? IPAddressEx.CurrentAddress : ((IPEndPoint)client.Client.RemoteEndPoint).Address;
                 if (channel == "api")
                 {

@@ -1,7 +1,7 @@
 // Runs the LEC controller stand-in (see LECDevice.cs) until it is stopped (Ctrl+C, kill); it reads
 // nothing from its standard input, so it runs on in the background or from a script; not part of the
 // product. Arguments: [root folder of its file store] [FTP port]; the file store is seeded with
-// the controller configuration 001 reads at login when it is missing. What it receives is
+// the controller configuration CalriNo.MarkerLibrary reads at login when it is missing. What it receives is
 // reported on the console.
 using System;
 using System.IO;

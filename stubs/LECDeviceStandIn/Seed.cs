@@ -1,6 +1,6 @@
 // Initial content of the stand-in's file store (not part of the product): the controller and
 // global configuration a controller keeps and its active laser (config/LaserConfig.xml), written by
-// 008's own configuration classes with their defaults. config/ is LECFolderLocation.LEC_CFL_CONFIG,
+// CalriNo.LECCommonLib's own configuration classes with their defaults. config/ is LECFolderLocation.LEC_CFL_CONFIG,
 // jobs/ is FTP_USER_CONFIG (FileManagement.GetPath).
 using System.IO;
 

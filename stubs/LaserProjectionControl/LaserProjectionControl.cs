@@ -1,5 +1,5 @@
 // Stand-in for LaserProjectionControl, the 3D projection view control of the outside 3D projection suite, with
-// the members 009 MarkerLib.NET's ModelViewer uses. This is a renderer: a plain control that keeps what it is
+// the members MarkerLib.NET's ModelViewer uses. This is a renderer: a plain control that keeps what it is
 // given (workpiece, workpiece matrix, 2D pattern and its matrix, view matrix, deflection system, colours and
 // switches), paints its background and lets the deflection system render into a stand-in OGLControl, and
 // raises its mouse events. Projecting a pattern (projectPattern, polarWrapping and cylinderWrapping alike)

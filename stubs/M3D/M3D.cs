@@ -1,5 +1,5 @@
 // Stand-in for M3D, the vector and matrix library of the outside 3D projection suite (LaserProjectionControl,
-// DeflectionSystemLib, MarkLib, STL, OglCtrl) that 011 FThetaDeflectionSystemLib and 009 MarkerLib.NET call.
+// DeflectionSystemLib, MarkLib, STL, OglCtrl) that FThetaDeflectionSystemLib and MarkerLib.NET call.
 // Only the members the callers use, written here with real math.
 // Conventions, read off the callers: vectors are rows, v' = v * M; a*b applies a first, then b; tran/rotx/rotz
 // append their step after what the matrix already does; angles are in degrees, right-handed.

@@ -1,5 +1,5 @@
-// Stand-in for MarkLib, the mark point type of the outside 3D projection suite, with the members that 011
-// FThetaDeflectionSystemLib and 009 MarkerLib.NET (LECMark, JobContainer, ModelViewer) use. Own code.
+// Stand-in for MarkLib, the mark point type of the outside 3D projection suite, with the members that
+// FThetaDeflectionSystemLib and MarkerLib.NET (LECMark, JobContainer, ModelViewer) use. Own code.
 // A CMark is one point of a 2D pattern; projection puts it on the workpiece (point, normal) and a
 // deflection system's MoveTo fills in the axes (mirror_x, mirror_y, z_shift, lFocusLens), the beam,
 // the angle between beam and surface normal, and error = 1 when an axis is out of its range.

@@ -1,5 +1,5 @@
 // Stand-in for NetFwTypeLib, the COM interop assembly of the Windows Firewall (hnetcfg.dll).
-// Only the interfaces and enums that 007 CalriNo.Security calls, with the values of the type library.
+// Only the interfaces and enums that CalriNo.Security calls, with the values of the type library.
 // No firewall object stands behind them: the callers create one through
 // Type.GetTypeFromProgID("HNetCfg.FwPolicy2" / "HNetCfg.FWRule"), which yields none off Windows, so
 // their own creation path fails there and they report it as they do on a machine without a firewall.

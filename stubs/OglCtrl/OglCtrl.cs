@@ -1,5 +1,5 @@
 // Stand-in for OglCtrl, the OpenGL render control of the outside 3D projection suite. This is a renderer:
-// a plain control that takes the calls 011 FThetaDeflectionSystemLib (CFThetaDeflectionSystem.render) and
+// a plain control that takes the calls FThetaDeflectionSystemLib (CFThetaDeflectionSystem.render) and
 // DeflectionSystemLib make and draws nothing. Of what the calls set, only the view matrix is read back,
 // so only it is kept.
 using System;

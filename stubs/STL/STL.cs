@@ -1,5 +1,5 @@
-// Stand-in for STL, the triangle mesh library of the outside 3D projection suite, with the members that 011
-// FThetaDeflectionSystemLib and 009 MarkerLib.NET (PlaneSTL, SphereSTL, CylinderSTL, FileSTL, ModelViewer,
+// Stand-in for STL, the triangle mesh library of the outside 3D projection suite, with the members that
+// FThetaDeflectionSystemLib and MarkerLib.NET (PlaneSTL, SphereSTL, CylinderSTL, FileSTL, ModelViewer,
 // JobContainer) use. Own code, real geometry: meshes of a box, a sphere and a cone, STL files (binary and
 // ASCII) read from a stream, transforms, normals, a shared-vertex index and bounding boxes.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for Useful, the small math helpers of the outside 3D projection suite, as 011
+// Stand-in for Useful, the small math helpers of the outside 3D projection suite, as
 // FThetaDeflectionSystemLib calls them. Own code with the real math.
 using System;
 

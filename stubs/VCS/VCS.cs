@@ -1,4 +1,4 @@
-// Stand-in for VCS, the XML data helper of the outside 3D projection suite, as 011
+// Stand-in for VCS, the XML data helper of the outside 3D projection suite, as
 // FThetaDeflectionSystemLib calls it: reads an object of a given type from an XML file.
 // Own code on System.Xml.Serialization.
 using System;

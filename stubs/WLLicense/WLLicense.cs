@@ -1,4 +1,4 @@
-// Stand-in for WLLicense, the dongle licence query of CalriNo.MarkerLibrary (001 GetMemStatus),
+// Stand-in for WLLicense, the dongle licence query of CalriNo.MarkerLibrary (GetMemStatus),
 // which reads the WIBU CodeMeter container on the PC. No container exists here, so the check always
 // refuses: no licence is detected and the access level stays 0. Compiled into
 // CalriNo.MarkerLibrary (see its .csproj); not part of the product.

@@ -1,5 +1,5 @@
 // Replaces WW.Drawing.ArgbColor of WoutWare CadLib (not served on NuGet).
-// Own code: a 32-bit ARGB colour, made from System.Drawing.Color the way 004/009 DXFDWGFilter build their GraphicsConfig.
+// Own code: a 32-bit ARGB colour, made from System.Drawing.Color the way MarkerLib.NET's DXFDWGFilter builds its GraphicsConfig.
 namespace WW.Drawing
 {
     public struct ArgbColor

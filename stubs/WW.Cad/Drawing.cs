@@ -1,5 +1,5 @@
 // Replaces WW.Cad.Drawing of WoutWare CadLib (not served on NuGet).
-// Own code: the graphics settings, the wireframe draw context and factory base class that 004 dxffilter.cs
+// Own code: the graphics settings, the wireframe draw context and factory base class that MarkerLib.NET's dxffilter.cs
 // (CoordinatesCollector) overrides, and WireframeGraphicsFactoryUtil, which walks a DxfModel's entities (through block
 // inserts) and hands each one to the factory callbacks as lines, dots, flattened paths and text.
 using System;

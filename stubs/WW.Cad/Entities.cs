@@ -1,5 +1,5 @@
 // Replaces WW.Cad.Model.Entities of WoutWare CadLib (not served on NuGet).
-// Own code: the entity kinds DxfReader reads and the wireframe factory callbacks of 004 dxffilter.cs receive; the public
+// Own code: the entity kinds DxfReader reads and the wireframe factory callbacks of MarkerLib.NET's dxffilter.cs receive; the public
 // members are those CoordinatesCollector reads (Color, Closed, StartParameter, EndParameter), the geometry is internal.
 using System.Collections.Generic;
 using WW.Cad.Model;

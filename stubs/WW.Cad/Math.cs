@@ -1,6 +1,6 @@
 // Replaces WW.Math and WW.Math.Geometry of WoutWare CadLib (not served on NuGet).
 // Own code: the point, homogeneous vector, 4x4 matrix and polyline types that the wireframe callbacks of
-// CalriNo.MarkerLib.NET (004 dxffilter.cs, CoordinatesCollector) receive, plus the small 3D vector the reader uses.
+// CalriNo.MarkerLib.NET (dxffilter.cs, CoordinatesCollector) receive, plus the small 3D vector the reader uses.
 using System;
 using System.Collections.Generic;
 using WW.Math.Geometry;

@@ -1,6 +1,6 @@
 // Replaces WW.Cad.Model and WW.Cad.Base of WoutWare CadLib (not served on NuGet).
 // Own code: the drawing model that DxfReader fills (header units and version, layers, blocks, model and paper space
-// entities), its validation messages, and entity colours; only the members 004/009 DXFDWGFilter call are public.
+// entities), its validation messages, and entity colours; only the members MarkerLib.NET's DXFDWGFilter calls are public.
 using System;
 using System.Collections.Generic;
 using WW.Cad.Base;

@@ -1,5 +1,5 @@
 /*
- * UserMsgUs.c - stand-in for UserMsgUs.dll, which 010 MainForm.cs P/Invokes as SetParentWindow to
+ * UserMsgUs.c - stand-in for UserMsgUs.dll, which CalriNo.WinLase's MainForm.cs P/Invokes as SetParentWindow to
  * parent the product's native message boxes to a window (the splash, then none). There are no
  * native Win32 windows under Mono, so this plain stand-in only keeps the window handle it is given
  * and returns the one it held before.

@@ -1,11 +1,11 @@
 /*
  * atml3.c - stand-in for atml3.dll, the graphics import library MarkerLib.NET P/Invokes
- * (009 atml3PInvoke.cs: atml_WLImport then atml_GetImportedVectorBytes, state kept in between).
+ * (MarkerLib.NET's atml3PInvoke.cs: atml_WLImport then atml_GetImportedVectorBytes, state kept in between).
  *
- * Excellon drill files (plain text, the .ex2 import of 009 EX2Filter.cs) are read for real: every
+ * Excellon drill files (plain text, the .ex2 import of MarkerLib.NET's EX2Filter.cs) are read for real: every
  * drill hit becomes a dot in the float vector list the callers parse (triples opcode, value1,
- * value2, as 009 PolyLinePen.cs reads them): a pen select per tool, then JUMP x y and DOT 0 0 per
- * hole, coordinates in micrometres. EMF/WMF (009 EMFFilter.cs) are Windows metafiles this stand-in
+ * value2, as MarkerLib.NET's PolyLinePen.cs reads them): a pen select per tool, then JUMP x y and DOT 0 0 per
+ * hole, coordinates in micrometres. EMF/WMF (MarkerLib.NET's EMFFilter.cs) are Windows metafiles this stand-in
  * cannot render: the import reports that the file could not be imported.
  */
 #define _GNU_SOURCE
@@ -21,7 +21,7 @@
 #define WL_BAD_ARG 9             /* LECResponse.BadArg */
 #define WL_OUT_OF_MEMORY 73      /* LECResponse.OutOfMemory */
 
-/* WinLaseOpcodes (008 WinLaseOpcodes.cs) the vector list uses; the readers name them JUMP, DOT, PEN. */
+/* WinLaseOpcodes (CalriNo.LECCommonLib's WinLaseOpcodes.cs) the vector list uses; the readers name them JUMP, DOT, PEN. */
 #define OP_JUMP 0                /* Jump_Abs */
 #define OP_DOT 1                 /* Laser_On */
 #define OP_PEN 7                 /* Set_Pen */

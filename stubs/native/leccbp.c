@@ -1,6 +1,6 @@
 /*
  * leccbp.c - stand-in for leccbp.dll and the msvcrt.dll _controlfp call of CalriNo.MarkerLibrary
- * (001 APIInterfaceManager, LECNode); not part of the product.
+ * (CalriNo.MarkerLibrary's APIInterfaceManager, LECNode); not part of the product.
  *
  * CallEvent forwards a board event to the host's applet procedure: appletProc is the host's
  * callback int proc(int opcode, int data1, int data2, int data3), called when it is not null, and

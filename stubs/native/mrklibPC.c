@@ -1,14 +1,14 @@
 /*
  * mrklibPC.c - stand-in for mrklibPC.dll, the native marking engine and laser-controller driver that
- * MarkerLib.NET (004 MarkerLibPInvoke.cs) P/Invokes. The engine is not shipped here and drives PCIe,
+ * MarkerLib.NET (MarkerLibPInvoke.cs) P/Invokes. The engine is not shipped here and drives PCIe,
  * USB and Ethernet marking cards, so this is a plain stand-in that lets the managed code run:
  *
  *  - it keeps the nine callbacks InitializeMarkerLibrary registers and calls them with the same
- *    signatures as the delegates in 004 LECLibrary.cs (platform calling convention, LPWStr as UTF-16);
+ *    signatures as the delegates in MarkerLib.NET's LECLibrary.cs (platform calling convention, LPWStr as UTF-16);
  *  - it keeps jobs, objects and config/font records with the bytes the managed side sets and hands
  *    them back (job 0 is the default job each new job starts from); a record never set reads as an
  *    object header with no properties (the layout of
- *    008 LECJobFileHeader.cs), so LECJob/LECBase/BaseConfiguration.FromBytes apply their defaults;
+ *    CalriNo.LECCommonLib's LECJobFileHeader.cs), so LECJob/LECBase/BaseConfiguration.FromBytes apply their defaults;
  *  - it saves a job to the file SaveJobToFile names and loads it back (its own container, see
  *    job_save), steps Undo/Redo through the states the managed side set with SetJobProps;
  *  - it builds the outline of the marks whose outline follows from their properties: a line, a box
@@ -26,13 +26,13 @@
  *    states for each code type, and takes any string for the types those messages leave open;
  *  - it reports one simulated controller to detection, accepts connect, device props and execution,
  *    completing ExecuteObjects/ExecutePreview/ExecuteMotion by raising the job and device events the
- *    managed handlers (009 MarkExecution.cs, MotionManager.cs) wait for; the remote-API lines go over
+ *    managed handlers (MarkerLib.NET's MarkExecution.cs, MotionManager.cs) wait for; the remote-API lines go over
  *    TCP to the controller's address (a device stand-in answers there), as the real driver does;
  *  - its remote API service takes a host's remote-API lines on 127.0.0.1 and raises the remote-API
  *    events the program handles (see the end of this file);
  *  - its licence exports refuse: no licence bits, the unlicensed product code, no object type valid.
  *
- * Numbers of enums are the ones 006/008 declare; where the managed code reads a value under a name
+ * Numbers of enums are the ones CalriNo.LECDefinitions and CalriNo.LECCommonLib declare; where the managed code reads a value under a name
  * those enums do not declare, the comment next to the constant says which name it is meant to be.
  */
 #define _GNU_SOURCE
@@ -52,7 +52,7 @@
 #include <time.h>
 #include <unistd.h>
 
-/* ---- LECResponse values (006 Enums.cs) ---- */
+/* ---- LECResponse values (CalriNo.LECDefinitions' Enums.cs) ---- */
 #define R_SUCCESS 0              /* Success (read as SUCCESS, LEC_OK, ...) */
 #define R_BUSY 2                 /* Busy */
 #define R_NO_JOB 3               /* NoJob */
@@ -74,13 +74,13 @@
 #define R_BAD_CHARSET 457        /* LEC_BAD_CHARSET: a barcode string character */
 #define R_BAD_MIN 459            /* LEC_BAD_MIN: a barcode string length */
 
-/* ---- LECJobEvents (006 Enums.cs, implicit numbering) ---- */
+/* ---- LECJobEvents (CalriNo.LECDefinitions' Enums.cs, implicit numbering) ---- */
 #define JE_DEVICE_CONNECTING 1   /* je_DeviceConnecting: DeviceConnecting */
 #define JE_OBJECT_BUILDING 12    /* je_ObjectBuilding: BuildingObject */
 #define JE_PREVIEW_BUILDING 18   /* je_PreviewBuilding: PreviewProgramBuilding */
 #define JE_PREVIEW_EXECUTING 19  /* je_PreviewExecuting: PreviewProgramExecuting */
 
-/* ---- ServerEvents (006 Enums.cs) carried in DeviceEvent's highPayload ---- */
+/* ---- ServerEvents (CalriNo.LECDefinitions' Enums.cs) carried in DeviceEvent's highPayload ---- */
 #define SE_BEGIN_JOB 0           /* Begin_Job: DeviceEvent_BeginJob (low 16 bits) */
 #define SE_END_JOB 1             /* End_Job: DeviceEvent_EndJob (low 16 bits) */
 #define SE_RUNTIME_GROUP 0x5040  /* runtime group in the low 16 bits, event in the high 16 bits */
@@ -89,12 +89,12 @@
 #define SE_JOB_ABORT 9           /* Job_Abort: DeviceEvent_Process_Abort */
 #define WAIT_IO_OBJECT 0xFFFFu   /* lowPayload of the input-wait Begin/End_Object pair */
 
-/* ---- LECMotionEvents (006 Enums.cs) ---- */
+/* ---- LECMotionEvents (CalriNo.LECDefinitions' Enums.cs) ---- */
 #define ME_START 2               /* me_Start: MotionMoveStart */
 #define ME_STATUS_UPDATE 3       /* me_StatusUpdate: MotionMoveUpdate */
 #define ME_COMPLETE 4            /* me_Complete: MotionMoveComplete */
 
-/* ---- UndoRedoState (006 LaserDefs.cs) ---- */
+/* ---- UndoRedoState (CalriNo.LECDefinitions' LaserDefs.cs) ---- */
 #define URS_NONE 0               /* la_Start: no undo/redo step (read as UndoRedoState.None) */
 #define URS_ZOOM 26              /* la_Zoom, la_Pan, la_SaveDefaults, la_ForceEvent: view-only, */
 #define URS_PAN 27               /* recorded as no undo step */
@@ -102,13 +102,13 @@
 #define URS_FORCEEVENT 29
 #define UNDO_LIMIT 100
 
-/* ---- ConfigurationFileType (006 EnumDefs.cs) ---- */
+/* ---- ConfigurationFileType (CalriNo.LECDefinitions' EnumDefs.cs) ---- */
 #define CFG_LASER 0              /* cf_Laser: CFG_LASER */
 #define CFG_CONTROLLER 2         /* cf_Controller */
 #define CFG_LENS 3               /* cf_Lens: CFG_LENS */
 #define CFG_MOTION 4             /* cf_Motion: CFG_MOTION */
 
-/* ---- HardwareModel / ConnectionStatus (006 EnumDefs.cs) of the simulated controller ---- */
+/* ---- HardwareModel / ConnectionStatus (CalriNo.LECDefinitions' EnumDefs.cs) of the simulated controller ---- */
 #define SIM_MODEL 1              /* LEC1: an Ethernet LEC controller */
 #define STATUS_AVAILABLE 0       /* Status_Available */
 #define STATUS_CONNECTED_HERE 2  /* Status_ConnectedHere */
@@ -121,7 +121,7 @@
 #define JOB_FILE_MAGIC 49374     /* LECJobFileHeader.magicNumber */
 #define CFG_FILE_MAGIC "MLCFGREC"
 
-/* ---- callbacks (004 LECLibrary.cs delegates) ---- */
+/* ---- callbacks (MarkerLib.NET's LECLibrary.cs delegates) ---- */
 typedef void (*JobEventCb)(uint64_t, uint64_t, int32_t, int32_t, int32_t *, int32_t *, int32_t *, void *, int32_t *,
                            void *, int32_t *, int32_t *);
 typedef void (*StringEventCb)(uint64_t, uint64_t, void *, int32_t, void *, int32_t, void *, int32_t, void *, int32_t,
@@ -335,7 +335,7 @@ static char *rec_get_string(const uint8_t *bytes, int32_t size, const char *name
 
 static char baseDir[2048];
 
-/* LECFolderLocation in declared order (006 Enums.cs). NULL: no folder on a PC. */
+/* LECFolderLocation in declared order (CalriNo.LECDefinitions' Enums.cs). NULL: no folder on a PC. */
 static const char *folderNames[] = {
     "",                          /* ExecutingFolder: the working directory, see folder_path */
     ".",                         /* UserAppDataFolder */
@@ -2577,7 +2577,7 @@ STUB_EXPORT void UIExecutionArmed(uint64_t jobRef, uint8_t armed)
 #define MO_NEWSHOWMESSAGE 122
 #define SHAPE_SIZE 10000.0       /* a shape's extent before its transformation, in world units (1000 a mm) */
 
-/* WinLaseOpcodes (008 WinLaseOpcodes.cs) of the vectors given and of the lists handed back */
+/* WinLaseOpcodes (CalriNo.LECCommonLib's WinLaseOpcodes.cs) of the vectors given and of the lists handed back */
 #define OP_JUMP_ABS 0
 #define OP_LASER_ON 1
 #define OP_LONG_DELAY 2
@@ -3136,7 +3136,7 @@ STUB_EXPORT int32_t ApplyLECObjectFormatting(uint64_t jobRef, uint64_t objRef)
     return o ? R_SUCCESS : j ? R_NO_OBJECT : R_NO_JOB;
 }
 
-/* ---- barcode strings: the rules LECLibrary.GetBarcodeErrorText states (BarcodeType, 006 EnumDefs.cs) ---- */
+/* ---- barcode strings: the rules LECLibrary.GetBarcodeErrorText states (BarcodeType, CalriNo.LECDefinitions' EnumDefs.cs) ---- */
 #define BC_CODE39 8
 #define BC_CODABAR 9
 #define BC_CODE93 10
@@ -3380,11 +3380,11 @@ STUB_EXPORT int32_t GetPreviewTransform(uint8_t *bytes, int32_t *size)
 /* Remote API service: the program's own remote-API server, which a host PC or PLC drives    */
 /* ======================================================================================== */
 /*
- * The engine raises OnRemoteAPIEvent (004 LECLibrary.cs, handled by 010 MainForm.5.cs and 009
- * JobContainer.cs) from what a host sends it. The stand-in listens on 127.0.0.1, on the port in
+ * The engine raises OnRemoteAPIEvent (MarkerLib.NET's LECLibrary.cs, handled by CalriNo.WinLase's MainForm and
+ * MarkerLib.NET's JobContainer.cs) from what a host sends it. The stand-in listens on 127.0.0.1, on the port in
  * $MRKLIB_REMOTE_API_SERVICE_PORT (no service when it is unset or the licence lacks lf_REMOTEAPI_PC, as
  * it always does here), one host at a time. A host sends the
- * remote-API lines the controller takes ("<APICommands number>[,<argument>]", 008 APICommands.cs) and
+ * remote-API lines the controller takes ("<APICommands number>[,<argument>]", CalriNo.LECCommonLib's APICommands.cs) and
  * gets one line back per line: the LECResponse number of the result. What each line raises:
  *   host connects / disconnects        SERVICE_STARTED / SERVICE_STOPPED
  *   2 TakeHostControl / 3 Release...    SERVICE_LOCKED / SERVICE_UNLOCKED
@@ -3573,7 +3573,7 @@ static void svc_start(void)
 {
     const char *p = getenv("MRKLIB_REMOTE_API_SERVICE_PORT");
     int port = p ? atoi(p) : 0;
-    uint64_t licence = 0; /* lf_REMOTEAPI_PC (008 LECLicenseFlag.cs): unlicensed, the port stays closed */
+    uint64_t licence = 0; /* lf_REMOTEAPI_PC (CalriNo.LECCommonLib's LECLicenseFlag.cs): unlicensed, the port stays closed */
     if (port <= 0 || svc.running || GetLicenseCode(&licence) != R_SUCCESS || !(licence & (1ULL << 23)))
         return;
     int fd = socket(AF_INET, SOCK_STREAM, 0);

@@ -1,13 +1,13 @@
 /*
  * win32stub.c - stand-in for the Win32 entry points the program calls on a job's path, which do not
  * exist under Mono on Linux:
- *  - user32.dll SendMessage (004 MarkerLibPInvoke.cs, WM_PRINTCLIENT to a native window) and gdi32.dll
- *    CreatePen, SelectObject, GetStockObject, SetROP2, Rectangle, LineTo, DeleteObject (009
+ *  - user32.dll SendMessage (MarkerLib.NET's MarkerLibPInvoke.cs, WM_PRINTCLIENT to a native window) and gdi32.dll
+ *    CreatePen, SelectObject, GetStockObject, SetROP2, Rectangle, LineTo, DeleteObject (MarkerLib.NET's
  *    GDIPInvoke.cs, the rubber band drawn on a native device context): plain stand-ins, since there
  *    are no native windows or GDI device contexts here. They hand out and take back pen and stock
  *    object handles and keep the selected object and raster mode, and draw nothing.
  *  - kernel32.dll GetPrivateProfileString, GetPrivateProfileInt, GetPrivateProfileSection,
- *    WritePrivateProfileString, WritePrivateProfileSection (008 IniFile.cs): these read and write the
+ *    WritePrivateProfileString, WritePrivateProfileSection (CalriNo.LECCommonLib's IniFile.cs): these read and write the
  *    INI file for real. IniFile declares them CharSet.Auto, which Mono marshals as UTF-8 on Linux;
  *    the section buffers are byte[] in UTF-16 as IniFile reads and writes them. A bare file name is
  *    taken relative to the working directory (there is no Windows directory here).
