@@ -33,7 +33,7 @@ namespace CalriNo.MarkerLibrary
             }
             // The file is opened before the try, so a missing file throws to the caller; read
             // errors later are written to debug output and then passed on to the caller.
-            BinaryReader btnsr = new BinaryReader(File.Open(filename, FileMode.Open));
+            BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open));
 
             try
             {
@@ -49,17 +49,17 @@ namespace CalriNo.MarkerLibrary
                         // and Y.
                         Point3D correction = this.CorrectOffsets[i * this.Points + j];
 
-                        ReadUShort = btnsr.ReadUInt16();
+                        ReadUShort = reader.ReadUInt16();
                         if (ReadUShort != 0) zData = true;
 
                         // Z is stored offset-binary; 32768 reads as 0, 0 as -32768 and 65535 as
                         // 32767.
                         correction.Z = Convert.ToDouble(ReadUShort - 32768);
 
-                        ReadShort = btnsr.ReadInt16();
+                        ReadShort = reader.ReadInt16();
                         correction.X = Convert.ToDouble(ReadShort);
 
-                        ReadShort = btnsr.ReadInt16();
+                        ReadShort = reader.ReadInt16();
                         correction.Y = Convert.ToDouble(ReadShort);
                     }
                 }
@@ -81,7 +81,7 @@ namespace CalriNo.MarkerLibrary
             }
             finally
             {
-                btnsr.Close();
+                reader.Close();
             }
         }
 
