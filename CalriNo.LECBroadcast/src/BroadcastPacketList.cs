@@ -252,7 +252,7 @@ namespace CalriNo.LECBroadcast
 			{
 				for (int i=0; i<Instance.Count; i++)
 				{  
-					DeviceBroadcastPacket	localPacket = (DeviceBroadcastPacket)this[i];
+					DeviceBroadcastPacket	localPacket = this[i];
 
 					// An entry matches when it holds the same data type and MAC address; a
 					// StatInfoData entry must also share the sender's address when both are set. Each device keeps
@@ -373,7 +373,7 @@ namespace CalriNo.LECBroadcast
 
 			for (int i=0; i<Count; i++)
 			{
-				DeviceBroadcastPacket	localPacket = (DeviceBroadcastPacket)this[i];
+				DeviceBroadcastPacket	localPacket = this[i];
 
 				if (localPacket.ServerData is StatInfoData)
 					continue;
@@ -449,7 +449,7 @@ namespace CalriNo.LECBroadcast
 
 				for (int i=0; i<Count; i++)
 				{
-					DeviceBroadcastPacket	localPacket = (DeviceBroadcastPacket)this[i];
+					DeviceBroadcastPacket	localPacket = this[i];
 
 					bool	bNamesMatch = pstrServerName.CompareTo(localPacket.ServerData.ServerName) == 0;
 				

@@ -66,7 +66,7 @@ namespace CalriNo.LECBroadcast
 		
 		private int ValidateTimeout
 		{
-			get {return (int)(expirationTime + 2000);}
+			get {return expirationTime + 2000;}
 		}
 
 		public BaseConfig ServerData

@@ -229,7 +229,7 @@ namespace CalriNo.MarkerLibrary
 
 					// Only the low 16 bits of PayloadHigh select hardware data; values 0 to 3
 					// carry register snapshots.
-					if ((uint)(edata.PayloadHigh & 0xffff) < 4)
+					if ((edata.PayloadHigh & 0xffff) < 4)
 					{
 						// we have event hardware data to process
 						long regsSize = (long)edata.PayloadLow * 4;
@@ -323,7 +323,7 @@ namespace CalriNo.MarkerLibrary
                 bool useUnsignedShort = false;
                 bool useSignedInt = false;
                 // Same as i/4 for every i, including 0.
-                int regIdx = (i == 0) ? 0 : (int)(i/4);
+                int regIdx = (i == 0) ? 0 : i/4;
                 switch (regIdx)
                 {
                     case 17:

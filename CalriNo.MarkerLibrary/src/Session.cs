@@ -1410,42 +1410,42 @@ namespace CalriNo.MarkerLibrary
                     {
                         ControlConfigData oControl = new ControlConfigData();
                         oControl.FromXML(pstrData);
-                        poData = (BaseConfig)oControl;
+                        poData = oControl;
                     }
                     break;
                 case (int)AtType.LENS_CONFIGURATION:
                     {
                         LensConfigData oLens = new LensConfigData();
                         oLens.FromXML(pstrData);
-                        poData = (BaseConfig)oLens;
+                        poData = oLens;
                     }
                     break;
                 case (int)AtType.LASER_CONFIGURAION:
                     {
                         LaserConfigData oLaser = new LaserConfigData();
                         oLaser.FromXML(pstrData);
-                        poData = (BaseConfig)oLaser;
+                        poData = oLaser;
                     }
                     break;
                 case (int)AtType.CORRECTION_TABLE:
                     {
                         CorrTableData oCorr = new CorrTableData();
                         oCorr.FromXML(pstrData);
-                        poData = (BaseConfig)oCorr;
+                        poData = oCorr;
                     }
                     break;
                 case (int)AtType.USER_ACCOUNTS:
                     {
                         UserConfigData oUser = new UserConfigData();
                         oUser.FromXML(pstrData);
-                        poData = (BaseConfig)oUser;
+                        poData = oUser;
                     }
                     break;
                 case (int)AtType.PERFORMACE_MATRIX:
                     {
                         PerformanceMatrixData oPerformanceMatrix = new PerformanceMatrixData();
                         oPerformanceMatrix.FromXML(pstrData);
-                        poData = (BaseConfig)oPerformanceMatrix;
+                        poData = oPerformanceMatrix;
                     }
                     break;
 
