@@ -239,7 +239,7 @@ namespace WW.Cad.Model
         {
             if (index < 0)
                 index = (short)-index;
-            return new EntityColor(index > 256 ? (short)ByLayerIndex : index, 0);
+            return new EntityColor(index > ByLayerIndex ? (short)ByLayerIndex : index, 0);
         }
 
         internal static EntityColor FromRgb(int rgb)
