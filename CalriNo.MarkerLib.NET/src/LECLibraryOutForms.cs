@@ -5,7 +5,7 @@ namespace CalriNo.MarkerLib.NET
 {
 	/// <summary>
 	/// The out forms of LECLibrary's GetLECObjectVectors, GetLECObjectPixels and GetLECObjectIndex:
-	/// 009's LECJob.8 calls them with out arguments, while LECLibrary (004) and its other callers
+	/// LECJob.EditingAndPropertyChanges.cs calls them with out arguments, while LECLibrary and its other callers
 	/// pass ref. C# cannot overload a method on ref against out, so these are extension methods,
 	/// which the compiler takes only where the ref form does not apply. Each starts the results
 	/// empty and asks the ref form.

@@ -1,6 +1,6 @@
 // Resources of MarkerLib.NET (CalriNo.MarkerLib.NET.Properties.Resources), in the form of the
 // Resources.Designer.cs the resource designer makes; the generated file and its .resx with the
-// art are not in the tree. Each property is one Resources.<name> the code in 004 and 009 reads.
+// art are not in the tree. Each property is one Resources.<name> the code in both halves of MarkerLib.NET reads.
 // A resource the assembly carries is returned as the ResourceManager gives it; missing art is a
 // blank placeholder bitmap of the size the code shows it at (16x16 for list and tool images,
 // the wizard side panels and the about banner at their panel sizes).

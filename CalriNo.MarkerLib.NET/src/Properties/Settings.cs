@@ -1,6 +1,6 @@
 // Settings of MarkerLib.NET (CalriNo.MarkerLib.NET.Properties.Settings), in the form of the
 // Settings.Designer.cs the settings designer makes; the generated file is not in the tree. Written
-// from the callers in 004 and 009: each property is one Settings.Default.<Name> the code reads or
+// from the callers in both halves of MarkerLib.NET: each property is one Settings.Default.<Name> the code reads or
 // writes, typed as the code uses it, with the default the code implies where it implies one.
 namespace CalriNo.MarkerLib.NET.Properties
 {
