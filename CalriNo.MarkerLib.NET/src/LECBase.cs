@@ -81,7 +81,7 @@ namespace CalriNo.MarkerLib.NET
                 return;
             if (sb == null)
                 sb = new StringBuilder();
-            sb.AppendLine((string)message);
+            sb.AppendLine(message);
         }
 
         /// <summary>
@@ -694,7 +694,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public virtual void CopyAsDefault(LECBase obj )
         {
-            LECBase copyFrom = obj as LECBase;
+            LECBase copyFrom = obj;
 
             if (copyFrom == null)
                 return;

@@ -539,10 +539,10 @@ namespace CalriNo.MarkerLib.NET
                 }
                 else
                 {
-                    tempLayer = layerCollection[propRecord.arrayRank] as Layer;
+                    tempLayer = layerCollection[propRecord.arrayRank];
                 }
 
-                return (LECResponse)Layer.PropertyFromBytes(ref tempLayer, ref byteArray, ref propRecord);
+                return Layer.PropertyFromBytes(ref tempLayer, ref byteArray, ref propRecord);
             }
 
 	        if ((propRecord.propertyName.Equals("OriginX")))
@@ -845,7 +845,7 @@ namespace CalriNo.MarkerLib.NET
 
             for (int i = 0; i < layerCollection.Count; i++)
             {
-                Layer tempLayer = layerCollection[i] as Layer;
+                Layer tempLayer = layerCollection[i];
 
                 Layer.PropertiesToBytes(ref tempLayer, ref byteArray, "Layer", i, ref jumpTableStart, ref propertiesStart, ref numProperties);
             }

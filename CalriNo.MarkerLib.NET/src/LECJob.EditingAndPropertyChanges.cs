@@ -269,7 +269,7 @@ namespace CalriNo.MarkerLib.NET
 					// anchors the reordering below.
 					if(ownerMemberObject == null)
 					{
-						ownerMemberObject = eachMark as LECMark;	
+						ownerMemberObject = eachMark;	
 						ownerIndex = (ObjectList).IndexOf(eachMark);	
 					}
 					else

@@ -366,7 +366,7 @@ namespace CalriNo.MarkerLib.NET
             // so the first pan step covers the whole distance from the press.
             if (e.Button == MouseButtons.Right)
             {
-                if ((Math.Abs((int) (e.X - this.screenMouseDownPoint.X)) < 5) && (Math.Abs((int) (e.Y - this.screenMouseDownPoint.Y)) < 5))
+                if ((Math.Abs(e.X - this.screenMouseDownPoint.X) < 5) && (Math.Abs(e.Y - this.screenMouseDownPoint.Y) < 5))
                 {
                     return;
                 }

@@ -367,7 +367,7 @@ namespace CalriNo.MarkerLib.NET {
 
             // The inverse is built from a clone so that screen-to-world always matches the current
             // world-to-screen.
-            this.convertScreenToWorldMatrix = (Matrix)this.convertWorldToScreenMatrix.Clone();
+            this.convertScreenToWorldMatrix = this.convertWorldToScreenMatrix.Clone();
             this.convertScreenToWorldMatrix.Invert();
 
             PrepareHandles(this.convertWorldToScreenMatrix, this.SelectedObjectsBoundingRectangle);

@@ -285,7 +285,7 @@ namespace CalriNo.MarkerLib.NET
 		private void ManageObjectGroupSelection(bool ctrlDown, LECBase obj)
 		{
 			// only support marks
-			if (!(((LECBase)obj) is LECMark))
+			if (!(obj is LECMark))
 				return;
 
 			LECMark mark = (LECMark)obj;

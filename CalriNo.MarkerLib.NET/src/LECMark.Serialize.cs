@@ -271,7 +271,7 @@ namespace CalriNo.MarkerLib.NET
 			else if (propRecord.propertyName.Equals("GroupMembership"))
 			{
 				// The branches without a return fall through to the OK at the end of the method.
-				GroupMembership = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				GroupMembership = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("MOTFCharReset"))
 			{
@@ -280,24 +280,24 @@ namespace CalriNo.MarkerLib.NET
 			}
 			else if (propRecord.propertyName.Equals("MOTFResetJumpDelay"))
 			{
-				MOTFResetJumpDelay = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				MOTFResetJumpDelay = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("MOTFCharResetJumpDelay"))
 			{
-				MOTFCharResetJumpDelay = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				MOTFCharResetJumpDelay = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("LeadinXJump"))
 			{
-				LeadinXJump = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				LeadinXJump = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("LeadinYJump"))
 			{
-				LeadinYJump = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				LeadinYJump = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 
 			else if (propRecord.propertyName.Equals("LeadinZJump"))
 			{
-				LeadinZJump = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				LeadinZJump = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("EnableBeginReset"))
 			{
@@ -306,29 +306,29 @@ namespace CalriNo.MarkerLib.NET
 			}
 			else if (propRecord.propertyName.Equals("BeginResetX"))
 			{
-				BeginResetX = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				BeginResetX = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("BeginResetY"))
 			{
-				BeginResetY = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				BeginResetY = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 
 			else if (propRecord.propertyName.Equals("BeginResetZ"))
 			{
-				BeginResetZ = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				BeginResetZ = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("EndResetX"))
 			{
-				EndResetX = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				EndResetX = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("EndResetY"))
 			{
-				EndResetY = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				EndResetY = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 
 			else if (propRecord.propertyName.Equals("EndResetZ"))
 			{
-				EndResetZ = (int)BitConverter.ToInt32(byteArray, propRecord.dataOffset);
+				EndResetZ = BitConverter.ToInt32(byteArray, propRecord.dataOffset);
 			}
 			else if (propRecord.propertyName.Equals("MOTFObjectSpacing"))
 			{

@@ -14,7 +14,7 @@ namespace CalriNo.MarkerLib.NET {
 		/// waiting output off.
 		/// </summary>
 		CalriNo.LECDefinitions.UserInputPort	portNum = (CalriNo.LECDefinitions.UserInputPort)(uint)CalriNo.LECDefinitions.UserInputPort.UIPort_Input;
-		CalriNo.LECDefinitions.TriggerMode		startTriggerMode = (CalriNo.LECDefinitions.TriggerMode)LECDefinitions.TriggerMode.TriggerMode_Edge;
+		CalriNo.LECDefinitions.TriggerMode		startTriggerMode = LECDefinitions.TriggerMode.TriggerMode_Edge;
 		UInt32											waitTimeout = 0;
 		int												debounceTime = 10;
 		bool											enableWaitingOutput = false;

@@ -332,8 +332,8 @@ namespace CalriNo.MarkerLib.NET
                 {
                     p += angleStep;
                     OutlineList[ptr++] = (int)LECPolyseg.Arc;
-                    OutlineList[ptr++] = (float)(rectan.Left + CornerRadius);
-                    OutlineList[ptr++] = (float)(rectan.Top);
+                    OutlineList[ptr++] = rectan.Left + CornerRadius;
+                    OutlineList[ptr++] = rectan.Top;
                 }
                 else
                 {
@@ -356,8 +356,8 @@ namespace CalriNo.MarkerLib.NET
                 {
                     p += angleStep;
                     OutlineList[ptr++] = (int)LECPolyseg.Arc;
-                    OutlineList[ptr++] = (float)(rectan.Right);
-                    OutlineList[ptr++] = (float)(rectan.Top - CornerRadius);
+                    OutlineList[ptr++] = rectan.Right;
+                    OutlineList[ptr++] = rectan.Top - CornerRadius;
                 }
                 else
                 {
@@ -382,8 +382,8 @@ namespace CalriNo.MarkerLib.NET
                 {
                     p += angleStep;
                     OutlineList[ptr++] = (int)LECPolyseg.Arc;
-                    OutlineList[ptr++] = (float)(rectan.Right - CornerRadius);
-                    OutlineList[ptr++] = (float)(rectan.Bottom);
+                    OutlineList[ptr++] = rectan.Right - CornerRadius;
+                    OutlineList[ptr++] = rectan.Bottom;
                 }
                 else
                 {

@@ -45,8 +45,8 @@ namespace CalriNo.MarkerLib.NET {
 		[Browsable(true)]
 		[ReadOnly(false)]
 		public PortAction LECPortAction {
-			get { return (PortAction) lecPortAction; }
-			set { lecPortAction = (PortAction) value; }
+			get { return lecPortAction; }
+			set { lecPortAction = value; }
 		}
 
 		[Description("453")]
@@ -83,8 +83,8 @@ namespace CalriNo.MarkerLib.NET {
 		[Browsable(true)]
 		[ReadOnly(false)]
 		public UserOutputPort PortNum {
-			get { return (UserOutputPort) portNum; }
-			set { portNum = (UserOutputPort) value; }
+			get { return portNum; }
+			set { portNum = value; }
 		}
 
 		[Description("451")]

@@ -117,7 +117,7 @@ namespace CalriNo.MarkerLib.NET
 		protected override int PropertiesToBytes(ref byte[] byteArray, ref int jumpTableStart, ref int propertiesStart, ref int numProperties)
 		{
 			byte [] pData = null;
-			pData = BitConverter.GetBytes((Int32)this.TimeDelay);
+			pData = BitConverter.GetBytes(this.TimeDelay);
 
 			// TimeDelay's header is written before the base class's properties.
 			objutils.GetPropertyHeaders(ref byteArray, "", "TimeDelay", ref pData, 0, ref jumpTableStart, ref propertiesStart, ref numProperties);

@@ -187,17 +187,17 @@ namespace CalriNo.MarkerLib.NET
             {
                 // Strings are stored as UTF-16 little-endian, the same encoding used when saving.
                 // The size is a byte count, so the string holds size/2 characters.
-                this.DefaultPath = new System.Text.UnicodeEncoding().GetString(byteArray, propRecord.dataOffset, (int)propRecord.size);
+                this.DefaultPath = new System.Text.UnicodeEncoding().GetString(byteArray, propRecord.dataOffset, propRecord.size);
                 return LECResponse.RES_OK;
             }
             else if (propRecord.propertyName.Equals("ExecutablePath"))
             {
-                this.ExecutablePath = new System.Text.UnicodeEncoding().GetString(byteArray, propRecord.dataOffset, (int)propRecord.size);
+                this.ExecutablePath = new System.Text.UnicodeEncoding().GetString(byteArray, propRecord.dataOffset, propRecord.size);
                 return LECResponse.RES_OK;
             }
             else if (propRecord.propertyName.Equals("CommandSwitch"))
             {
-                this.CommandSwitch = new System.Text.UnicodeEncoding().GetString(byteArray, propRecord.dataOffset, (int)propRecord.size);
+                this.CommandSwitch = new System.Text.UnicodeEncoding().GetString(byteArray, propRecord.dataOffset, propRecord.size);
                 return LECResponse.RES_OK;
             }
             else if (propRecord.propertyName.Equals("ReturnBlocking"))

@@ -1166,7 +1166,7 @@ namespace CalriNo.MarkerLib.NET
                 switch( comboInput )
                 {
                     case Analog1DataAssignment.LaserCurrent:
-                        this.tOUT1Raster = (LECDefinitions.AnalogOutputMode)AnalogOutputMode.AnalogLaserCurrent;
+                        this.tOUT1Raster = AnalogOutputMode.AnalogLaserCurrent;
                         // The port is read before laserPowerMap is reassigned, so the existing
                         // TOUT1/TOUT2 choice is preserved.
                         if ( this.LaserPowerDataAssignment == LECDefinitions.PortDataAssignment.ModulationPortLSBsMSBs )
@@ -1175,14 +1175,14 @@ namespace CalriNo.MarkerLib.NET
                             this.laserPowerMap = (int)LECDefinitions.LaserPowerMap.MapTOUT2LaserPowermode;
                         break;
                     case Analog1DataAssignment.PowerMonitor10:
-                        this.tOUT1Raster = (LECDefinitions.AnalogOutputMode)AnalogOutputMode.AnalogPowerMonitor10Volts;
+                        this.tOUT1Raster = AnalogOutputMode.AnalogPowerMonitor10Volts;
                         if ( this.LaserPowerDataAssignment == LECDefinitions.PortDataAssignment.ModulationPortLSBsMSBs )
                             this.laserPowerMap = (int)LECDefinitions.LaserPowerMap.MapTOUT1LaserPowermode;
                         else
                             this.laserPowerMap = (int)LECDefinitions.LaserPowerMap.MapTOUT2LaserPowermode;
                         break;
                     case Analog1DataAssignment.LaserPowerMode:
-                        this.tOUT1Raster = (LECDefinitions.AnalogOutputMode)AnalogOutputMode.AnalogPowerMonitor10Volts;
+                        this.tOUT1Raster = AnalogOutputMode.AnalogPowerMonitor10Volts;
                         this.laserPowerMap = (int)LECDefinitions.LaserPowerMap.MapTOUT1LaserCurrent;
                         break;
                     default:

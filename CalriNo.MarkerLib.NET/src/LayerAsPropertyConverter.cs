@@ -53,7 +53,7 @@ namespace CalriNo.MarkerLib.NET
                 string[] arrLayerNames = new string[count];
                 for (int i = 0; i < count; i++)
                 {
-                    arrLayerNames[i] = ((LECMark)tempMark).ParentJob.LayerColl[i].Name;
+                    arrLayerNames[i] = tempMark.ParentJob.LayerColl[i].Name;
                 }
                 return new StandardValuesCollection(arrLayerNames);
 

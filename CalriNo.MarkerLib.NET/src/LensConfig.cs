@@ -218,7 +218,7 @@ namespace CalriNo.MarkerLib.NET
             get { return (float)(((Math.Pow(2, 16) - 1) * 1000) / kFactor); }
             // Setting a field size of zero makes kFactor infinite, and every offset getter then
             // returns zero. Nothing here guards against that.
-            set { kFactor = (double)(((Math.Pow(2, 16) - 1) * 1000) / value); }
+            set { kFactor = ((Math.Pow(2, 16) - 1) * 1000) / value; }
         }
 
         [GlobalizedCategory("CAT1,3559"),
@@ -1713,7 +1713,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 for (int i = 0; i < polygonFacetCollection.Count; i++)
                 {
-                    Facet f = (Facet)polygonFacetCollection[i];
+                    Facet f = polygonFacetCollection[i];
                     Facet.PropertiesToBytes(ref f, ref byteArray, "Facet", i, ref jumpTableStart, ref propertiesStart, ref numProperties);
                 }
 

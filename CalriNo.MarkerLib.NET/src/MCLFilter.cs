@@ -138,8 +138,8 @@ namespace CalriNo.MarkerLib.NET
                     {
                         // Deltas are little-endian 16-bit values: xlo 0x10 and xhi 0x01 give 16 +
                         // 256 = 272.
-                        x = (int)(rec.xlo + (rec.xhi * 256));
-                        y = (int)(rec.ylo + (rec.yhi * 256));
+                        x = rec.xlo + (rec.xhi * 256);
+                        y = rec.ylo + (rec.yhi * 256);
 
                         // Accumulating in Int16 makes the sum wrap, so a delta of 0xFFFF adds -1.
                         // That way the unsigned deltas written by WriteFile reproduce negative
@@ -257,7 +257,7 @@ namespace CalriNo.MarkerLib.NET
                 {
                     switch ((WinLaseOpcodes)vectors[i])
                     {
-                        case (WinLaseOpcodes)WinLaseOpcodes.JUMP:
+                        case WinLaseOpcodes.JUMP:
                             if (firstRecord)
                             {
                                 nX = (ushort)(Int16)vectors[i + 1];
@@ -283,10 +283,10 @@ namespace CalriNo.MarkerLib.NET
                             nLastY = (Int16)vectors[i + 2];
                             break;
 
-                        case (WinLaseOpcodes)WinLaseOpcodes.MARK:
-                        case (WinLaseOpcodes)WinLaseOpcodes.LEFT_MARK_START:
-                        case (WinLaseOpcodes)WinLaseOpcodes.LEFT_MARK_MID:
-                        case (WinLaseOpcodes)WinLaseOpcodes.LEFT_MARK_END:
+                        case WinLaseOpcodes.MARK:
+                        case WinLaseOpcodes.LEFT_MARK_START:
+                        case WinLaseOpcodes.LEFT_MARK_MID:
+                        case WinLaseOpcodes.LEFT_MARK_END:
  
                            nX = (ushort)(Int16)(vectors[i + 1] - nLastX);
                            nY = (ushort)(Int16)(vectors[i + 2] - nLastY);
@@ -302,7 +302,7 @@ namespace CalriNo.MarkerLib.NET
                                 break;
                         // An ISO record stores only the low byte of its x value; y is always
                         // written as zero.
-                        case (WinLaseOpcodes)WinLaseOpcodes.ISOLATE:
+                        case WinLaseOpcodes.ISOLATE:
                             rec.cmd = (byte)MCLCmdEnum.MCL_ISO;
                             rec.xhi = 0;
                             rec.xlo = (byte)vectors[i + 1];

@@ -2915,7 +2915,7 @@ namespace CalriNo.MarkerLib.NET
          // highPayload carries two 16-bit fields. The low half selects the event group and the
          // high half selects the event within that group. For example, 0x00035040 gives 0x5040 as
          // the group and 3 as the sub-event.
-         uint devendidlow = (uint)highPayload >> 16;
+         uint devendidlow = highPayload >> 16;
          // The outer switch dispatches on the low half only. Runtime object, connection, abort and
          // fault events are all nested under a single group value, so they are matched on the high
          // half further down.

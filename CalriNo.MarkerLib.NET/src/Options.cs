@@ -1002,7 +1002,7 @@ namespace CalriNo.MarkerLib.NET
 			/// </summary>
 			private void comboBoxVisibleDevices_DropDownClosed(object sender, EventArgs e)
 			{
-				if( (int)Properties.Settings.Default.VisibleBroadcastDeviceFlags != (int)this.comboBoxVisibleDevices.SelectedIndex )
+				if( Properties.Settings.Default.VisibleBroadcastDeviceFlags != this.comboBoxVisibleDevices.SelectedIndex )
 				{
 					this.deviceDetectionInvalid = true;
 

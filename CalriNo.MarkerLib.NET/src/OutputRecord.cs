@@ -476,15 +476,15 @@ namespace CalriNo.MarkerLib.NET
             // Set the displayed name of the group properties
             GlobalizedPropertyDescriptor.SetPropertyDisplayName ("PipelineDelay", (LocStr.GetLocStr(2570) + LECLibrary.DisplayMicrosecondsString), ref this.instanceProperties);
             // Should users manage DAC configs?
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XYDACConfig", (bool)(this.Model == HardwareModel.LAS30), ref this.instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("XYDACConfig", (this.Model == HardwareModel.LAS30), ref this.instanceProperties);
             // The DAC ranges are shown only for the LAS30 model. The digital head settings and
             // abort polarity are shown only for other models.
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ZDACConfig", (bool)(this.Model == HardwareModel.LAS30), ref this.instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DigitalHeadProtocol", (bool) (this.Model != HardwareModel.LAS30), ref this.instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ZDACConfig", (this.Model == HardwareModel.LAS30), ref this.instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("DigitalHeadProtocol", (this.Model != HardwareModel.LAS30), ref this.instanceProperties);
             // The step period is shown only when the head uses the Protocol mode. Because the
             // check reads the current value, it changes only when this method is called again.
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ProtocolStepPeriod",(bool) ((this.Model != HardwareModel.LAS30) && (this.DigitalHeadProtocol == LECCommonLib.ScanHeadProtocol.Protocol)), ref this.instanceProperties);
-            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("AbortInputActiveHigh", (bool)(this.Model != HardwareModel.LAS30), ref this.instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("ProtocolStepPeriod",((this.Model != HardwareModel.LAS30) && (this.DigitalHeadProtocol == LECCommonLib.ScanHeadProtocol.Protocol)), ref this.instanceProperties);
+            GlobalizedPropertyDescriptor.SetPropertyIsBrowsable("AbortInputActiveHigh", (this.Model != HardwareModel.LAS30), ref this.instanceProperties);
             // The refresh makes the property grid re-read visibility and names. Without it, the
             // grid keeps its old layout.
             TypeDescriptor.Refresh (this);

@@ -309,9 +309,9 @@ namespace CalriNo.MarkerLib.NET
 									poly = null;
 									// A closed poly whose points all coincide is stored under one
 									// key only, because adding the same key twice would throw.
-									dict.Add((PointF)ctrlPoint, plp);
+									dict.Add(ctrlPoint, plp);
 									if (destPoint != ctrlPoint)	// Open line polygons have different start/end points!
-										dict.Add((PointF)destPoint, plp);
+										dict.Add(destPoint, plp);
 									break;
 								}
 								else

@@ -142,7 +142,7 @@ namespace CalriNo.MarkerLib.NET
 				}
 				else
 				{
-					laserPower = (float)value;
+					laserPower = value;
 				}
 			}
 		}

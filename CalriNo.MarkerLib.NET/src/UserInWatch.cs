@@ -91,7 +91,7 @@ namespace CalriNo.MarkerLib.NET
             // With no device the mask test sees 0, so every indicator shows unlit while its panel
             // is greyed out.
             if ( baseDevice != null )
-                currentDio = ( ( BaseDetectedDevice )baseDevice ).CurrentDIO;
+                currentDio = baseDevice.CurrentDIO;
 
             // Toggle the whole watch control
             this.panelUserIn1.Enabled = !( baseDevice == null );
