@@ -384,7 +384,7 @@ namespace CalriNo.MarkerLib.NET
 		{
 			get
 			{
-				double markow = 0;
+				double totalTime = 0;
 
 				foreach (LECBase obj in ObjectList)
 				{
@@ -392,10 +392,10 @@ namespace CalriNo.MarkerLib.NET
 					// entry in ObjectList is dereferenced through CurrentLayer, so an entry with
 					// no layer throws here.
 					if (obj.CurrentLayer.Markable == true)
-						markow += (obj.DelayTime) + (obj.JumpTime) + (obj.MarkTime);
+						totalTime += (obj.DelayTime) + (obj.JumpTime) + (obj.MarkTime);
 				}
 
-				return UnitsConverter.FormatTime(markow);
+				return UnitsConverter.FormatTime(totalTime);
 			}
 		}
 

@@ -38,7 +38,7 @@ public class ToolStripTrackBarItem : ToolStripControlHost
         }
     }
 
-    event EventHandler EIEIO = null;
+    event EventHandler scrollHandlers = null;
     /// <summary>
     /// Scroll handlers are held here rather than on the TrackBar, so subscribers stay attached to
     /// this item and receive it as the sender.
@@ -46,9 +46,9 @@ public class ToolStripTrackBarItem : ToolStripControlHost
     public event EventHandler Scroll
     {
         [MethodImpl(MethodImplOptions.Synchronized)]
-        add { EIEIO += value; }
+        add { scrollHandlers += value; }
         [MethodImpl(MethodImplOptions.Synchronized)]
-        remove { EIEIO -= value; }
+        remove { scrollHandlers -= value; }
     }
 
     protected override void OnSubscribeControlEvents(Control c)
@@ -71,8 +71,8 @@ public class ToolStripTrackBarItem : ToolStripControlHost
     void OnScroll(object sender, EventArgs e)
     {
         // Raised only when at least one handler is subscribed.
-        if (EIEIO != null)
-            EIEIO(this, e);
+        if (scrollHandlers != null)
+            scrollHandlers(this, e);
     }
 
     #region Passthrough Properties TrackBarControl
