@@ -1821,7 +1821,7 @@ namespace CalriNo.MarkerLib.NET
         public string GetPath(LECFolderLocation location)
         {
             // Buffer for the native side to fill in
-            StringBuilder path = new StringBuilder(256);
+            StringBuilder path = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
 
             // get the folder enum from the System and store it into the sb
             MarkerLibPInvoke.GetPath(location, path);
@@ -2312,7 +2312,7 @@ namespace CalriNo.MarkerLib.NET
                 return LECResponse.LEC_LICENSED_FEATURE;
 
             // Allocate the return string that gets populated by the native side...
-            StringBuilder nameBuilder = new StringBuilder(256);
+            StringBuilder nameBuilder = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
             UInt64 outRecordRef = 0;
 
             // Call into native server...
@@ -2373,7 +2373,7 @@ namespace CalriNo.MarkerLib.NET
 
             // Allocate the return string that gets populated by the native side...
             UInt64 newRef = 0;
-            StringBuilder nameBuilder = new StringBuilder(256);
+            StringBuilder nameBuilder = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
 
             // Call into native server...
             LECResponse result = MarkerLibPInvoke.CloneConfigRecord(ConfigurationFileType.CFG_LASER, laserReference.RecordRef, ref newRef, nameBuilder);
@@ -2522,7 +2522,7 @@ namespace CalriNo.MarkerLib.NET
 
             // Allocate the return string that gets populated by the native side...
             UInt64 newRef = 0;
-            StringBuilder nameBuilder = new StringBuilder(256);
+            StringBuilder nameBuilder = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
 
             // Call into native server...
             LECResponse result = MarkerLibPInvoke.NewConfigRecord(ConfigurationFileType.CFG_LENS, configFileName, ref newRef, nameBuilder);
@@ -2602,7 +2602,7 @@ namespace CalriNo.MarkerLib.NET
 
             // Allocate the return string that gets populated by the native side...
             UInt64 newRef = 0;
-            StringBuilder nameBuilder = new StringBuilder(256);
+            StringBuilder nameBuilder = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
 
             // Call into native server...
             LECResponse result = MarkerLibPInvoke.CloneConfigRecord(ConfigurationFileType.CFG_LENS, lensReference.RecordRef, ref newRef, nameBuilder);
@@ -2745,7 +2745,7 @@ namespace CalriNo.MarkerLib.NET
                 return LECResponse.LEC_LICENSED_FEATURE;
 
             // Allocate the return string that gets populated by the native side...
-            StringBuilder nameBuilder = new StringBuilder(256);
+            StringBuilder nameBuilder = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
             UInt64 newRef = 0;
 
             // Call into native server...
@@ -2803,7 +2803,7 @@ namespace CalriNo.MarkerLib.NET
 
             // Allocate the return string that gets populated by the native side...
             UInt64 newRef = 0;
-            StringBuilder nameBuilder = new StringBuilder(256);
+            StringBuilder nameBuilder = new StringBuilder(MarkerLibPInvoke.MAX_WCHAR_STRING);
 
             // Call into native server...
             LECResponse result = MarkerLibPInvoke.CloneConfigRecord(ConfigurationFileType.CFG_MOTION, motionReference.RecordRef, ref newRef, nameBuilder);
