@@ -414,8 +414,7 @@ namespace CalriNo.MarkerLib.NET
         {
             // Only a new empty element bound to parentJob is returned; none of this element's
             // settings are carried over.
-            LECBase tempAlignment = new LECAlignment(parentJob);
-            return tempAlignment;
+            return new LECAlignment(parentJob);
         }
 
 

@@ -1028,8 +1028,7 @@ namespace CalriNo.MarkerLib.NET {
       internal override BoundingRectF GetMarkedBoundary() {
          if (IsRadial()) {
             RectangleF clipRect = drawingutils.GetClippingRectF(OutlineList);
-            BoundingRectF result = new BoundingRectF(clipRect);
-            return result;
+            return new BoundingRectF(clipRect);
          } else
             return BoundingRectangle;
       }

@@ -150,8 +150,7 @@ namespace CalriNo.MarkerLib.NET
 				// PixelPitch. For example, 1000 lines/s, 10 facets, 100 mm scan length and 36
 				// degrees max angle give 1000 * 72 * (0.1 / 36) = 200 m/s of sweep before dividing
 				// by PixelPitch.
-				double ret = ScanRate * (720d / CurrentLens.FacetCount) * ((CurrentLens.PolygonLensScanLength / 1000d) / CurrentLens.PolygonLensMaxAngle) / PixelPitch;
-				return ret;
+				return ScanRate * (720d / CurrentLens.FacetCount) * ((CurrentLens.PolygonLensScanLength / 1000d) / CurrentLens.PolygonLensMaxAngle) / PixelPitch;
 			}
 		}
 

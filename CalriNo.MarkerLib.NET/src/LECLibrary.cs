@@ -1449,8 +1449,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 // The stretch suffix is fixed to the reciprocal of one unit and ignores the
                 // current display units.
-                string val = " ( 1/" + LocStr.GetLocStr(1117) + " )";
-                return val;
+                return " ( 1/" + LocStr.GetLocStr(1117) + " )";
             }
         }
 
@@ -3095,14 +3094,12 @@ namespace CalriNo.MarkerLib.NET
 
         public LECResponse ConnectLECDevice(BaseDetectedDevice device)
         {
-            LECResponse connectResult = MarkerLibPInvoke.ConnectLECDevice(device.DeviceID);
-            return connectResult;
+            return MarkerLibPInvoke.ConnectLECDevice(device.DeviceID);
         }
 
         public LECResponse DisconnectLECDevice(BaseDetectedDevice device)
         {
-            LECResponse disconnectResult = MarkerLibPInvoke.DisconnectLECDevice(device.DeviceID);
-            return disconnectResult;
+            return MarkerLibPInvoke.DisconnectLECDevice(device.DeviceID);
         }
 
         /// <summary>

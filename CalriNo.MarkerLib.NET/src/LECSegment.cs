@@ -253,8 +253,7 @@ namespace CalriNo.MarkerLib.NET
             get
             {
                 //return the wlp value that corresponds to the polysegments pen
-                WinLasePens color = ParentPolySegment.PenColor;
-                return color;
+                return ParentPolySegment.PenColor;
             }
             set
             {

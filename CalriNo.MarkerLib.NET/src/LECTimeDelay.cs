@@ -154,8 +154,7 @@ namespace CalriNo.MarkerLib.NET
 		/// </summary>
 		public override LECBase ShallowClone(LECJob parentJob)
 		{
-			LECTimeDelay objClone = new LECTimeDelay(parentJob);
-			return objClone;
+			return new LECTimeDelay(parentJob);
 		}
 
         public override LECBase CloneAsDefault()

@@ -261,8 +261,7 @@ namespace CalriNo.MarkerLib.NET
         {
             // Only the owning job is set here. Paths, switches and blocking settings stay at their
             // defaults; CloneAsDefault copies them.
-            LECBase cloned = new LECWinCEShell(parentJob);
-            return cloned;
+            return new LECWinCEShell(parentJob);
         }
 
         /// <summary>

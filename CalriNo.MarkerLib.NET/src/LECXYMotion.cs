@@ -78,8 +78,7 @@ namespace CalriNo.MarkerLib.NET
         /// </summary>
         public override LECBase ShallowClone(LECJob parentJob)
         {
-            LECXYMotion objClone = new LECXYMotion(parentJob);
-            return objClone;
+            return new LECXYMotion(parentJob);
         }
 
         public override LECBase CloneAsDefault()

@@ -160,10 +160,9 @@ namespace CalriNo.MarkerLib.NET
         }
         internal string GetToolTipText()
         {
-            string ttip = LocalizedStrings.LocStr.GetLocStr(1055) + ": " + this.AdapterDescription + "\r\n"
+            return LocalizedStrings.LocStr.GetLocStr(1055) + ": " + this.AdapterDescription + "\r\n"
                 + LocalizedStrings.LocStr.GetLocStr(2158) + ": " + this.AdapterFirstIP.ToString() + "\r\n"
                 + LocalizedStrings.LocStr.GetLocStr(3237) + ": " + this.AdapterFirstNetmask;
-            return ttip;
         }
         #endregion
     }

@@ -393,8 +393,7 @@ namespace CalriNo.MarkerLib.NET
 		private int GetPixelCount(double pixelPitch)
 		{
 			double width = parentJob.RightMargin - parentJob.LeftMargin;
-			int retVal = (int)(width / pixelPitch);
-			return retVal;
+			return (int)(width / pixelPitch);
 		}
 
 		/// <summary>
