@@ -150,8 +150,7 @@ namespace CalriNo.MarkerLib.NET
 				// PixelPitch. For example, 1000 lines/s, 10 facets, 100 mm scan length and 36
 				// degrees max angle give 1000 * 72 * (0.1 / 36) = 200 m/s of sweep before dividing
 				// by PixelPitch.
-				double ret = ScanRate * (720d / CurrentLens.FacetCount) * ((CurrentLens.PolygonLensScanLength / 1000d) / CurrentLens.PolygonLensMaxAngle) / PixelPitch;
-				return ret;
+				return ScanRate * (720d / CurrentLens.FacetCount) * ((CurrentLens.PolygonLensScanLength / 1000d) / CurrentLens.PolygonLensMaxAngle) / PixelPitch;
 			}
 		}
 
@@ -384,7 +383,7 @@ namespace CalriNo.MarkerLib.NET
 		{
 			get
 			{
-				double markow = 0;
+				double totalTime = 0;
 
 				foreach (LECBase obj in ObjectList)
 				{
@@ -392,10 +391,10 @@ namespace CalriNo.MarkerLib.NET
 					// entry in ObjectList is dereferenced through CurrentLayer, so an entry with
 					// no layer throws here.
 					if (obj.CurrentLayer.Markable == true)
-						markow += (obj.DelayTime) + (obj.JumpTime) + (obj.MarkTime);
+						totalTime += (obj.DelayTime) + (obj.JumpTime) + (obj.MarkTime);
 				}
 
-				return UnitsConverter.FormatTime(markow);
+				return UnitsConverter.FormatTime(totalTime);
 			}
 		}
 
