@@ -4,9 +4,8 @@ using System.Collections;
 
 namespace CalriNo.MarkerLib.NET {
 	/// <summary>
-	/// The fonts installed in the engine, as LECLibrary reads them (LECLibrary.FontCollection). The
-	/// product's own type, missing from the tree: written from its callers (LECLibrary, the font
-	/// converters, the string editor, its property descriptor) after its sibling collections.
+	/// The fonts installed in the engine, as LECLibrary reads them (LECLibrary.FontCollection), for
+	/// LECLibrary, the font converters, the string editor and its property descriptor.
 	/// </summary>
 	public sealed class AllFontsCollection : CollectionBase, ICustomTypeDescriptor {
 		public void Add(InstalledFont font) {

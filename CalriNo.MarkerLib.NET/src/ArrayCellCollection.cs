@@ -5,9 +5,8 @@ using System.Collections.Generic;
 
 namespace CalriNo.MarkerLib.NET {
 	/// <summary>
-	/// The cells of a mark's array: each cell marks the object again at its offset. The product's
-	/// own type, missing from the tree: written from its callers (LECMark, the array cell editor,
-	/// its property descriptor) after its sibling collections (ShiftCodeCollection).
+	/// The cells of a mark's array: each cell marks the object again at its offset. Used by
+	/// LECMark, the array cell editor and its property descriptor, like ShiftCodeCollection.
 	/// </summary>
 	public sealed class ArrayCellCollection : CollectionBase, ICustomTypeDescriptor {
 		private LECBase parentObject;

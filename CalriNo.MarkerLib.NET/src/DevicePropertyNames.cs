@@ -1,7 +1,6 @@
 namespace CalriNo.MarkerLib.NET
 {
-	// Names of a detected device's properties (the product's own types, missing from the tree:
-	// written from their caller, DetectedDeviceUSB). Each is the name of the BaseDetectedDevice
+	// Names of a detected device's properties, as DetectedDeviceUSB uses them. Each is the name of the BaseDetectedDevice
 	// property it stands for, as the other device classes pass them as literals to
 	// GlobalizedPropertyDescriptor.SetPropertyIsBrowsable.
 

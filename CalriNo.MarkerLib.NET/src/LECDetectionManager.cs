@@ -5,9 +5,8 @@ using CalriNo.LECDefinitions;
 namespace CalriNo.MarkerLib.NET
 {
 	/// <summary>
-	/// The list of devices the library has detected (the product's own type, missing from the tree:
-	/// written from its callers, the mark-execution, device-file, motion, options and watch forms and
-	/// LECLibrary). It fills itself from LECLibrary's detection events: every device a broadcast
+	/// The list of devices the library has detected, for the mark-execution, device-file, motion,
+	/// options and watch forms and LECLibrary. It fills itself from LECLibrary's detection events: every device a broadcast
 	/// reports joins the list once, and the list starts over when the network changes, as the
 	/// device tree (DeviceListener) does with its own list.
 	/// </summary>

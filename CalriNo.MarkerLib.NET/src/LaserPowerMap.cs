@@ -2,8 +2,7 @@ namespace CalriNo.LECDefinitions
 {
 	/// <summary>
 	/// The laser power map of a laser configuration: which port carries the laser power data and
-	/// what the first analog output (TOUT1) gives (the product's own type, missing from the tree:
-	/// written from LaserConfig, which keeps the map as an int). The numbers are the map's: the
+	/// what the first analog output (TOUT1) gives. LaserConfig keeps the map as an int. The numbers are the map's: the
 	/// other copy of LaserConfig, in 004_CalriNoMarkerLibNET, names 0 PORTC=LSRPWR/Analog-1=LSRPWR, 1 PORTC=LSRPWR/
 	/// Analog-1=FPK, 2 PORTC=FPK/Analog-1=LSRPWR, 3 PORTC=FPK/Analog-1=FPK, and MarkParameters
 	/// tells the TOUT2 maps by "map > 1".

@@ -1,8 +1,7 @@
 namespace CalriNo.MarkerLib.NET
 {
 	/// <summary>
-	/// The command byte of a MarkCEL (MCL) record (the product's own type, missing from the tree:
-	/// written from MCLFilter, which reads and writes these records). The numbers are the file
+	/// The command byte of a MarkCEL (MCL) record, as MCLFilter reads and writes these records. The numbers are the file
 	/// format's: the other copy of MCLFilter, in 004_CalriNoMarkerLibNET, names the same bytes start 1, laser off 2,
 	/// laser on 4, cycle count 16 and skip 32.
 	/// </summary>

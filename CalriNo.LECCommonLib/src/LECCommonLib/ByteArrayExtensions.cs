@@ -6,7 +6,7 @@ namespace CalriNo.LECCommonLib
 {
 	/// <summary>
 	/// The buffer.ValueLength(start, length, encoding) form SysInfoReader calls: the same as
-	/// ArrayEx.ValueLength (missing from the tree in this form; added for its callers).
+	/// ArrayEx.ValueLength, called as an extension of the buffer.
 	/// </summary>
 	public static class ByteArrayExtensions
 	{

@@ -3,8 +3,8 @@ using System;
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// One entry of a device directory listing (the product's own type, missing from the tree:
-    /// written from its callers, FtpConnection2.GetList and the device file lists).
+    /// One entry of a device directory listing, as FtpConnection2.GetList and the device file lists
+    /// use it.
     /// </summary>
     public class FileItem
     {

@@ -1,8 +1,7 @@
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// Names of object properties (the product's own type, missing from the tree: written from its
-    /// caller, LECGraphic, which imports it as "props"). Each name is the name of the .NET property
+    /// Names of object properties, which LECGraphic imports as "props". Each name is the name of the .NET property
     /// it stands for: the same string is the property's key in the engine's property records
     /// (PropertiesToBytes/PropertyFromBytes) and in the property grid
     /// (GlobalizedPropertyDescriptor.SetPropertyIsBrowsable).

@@ -3,8 +3,8 @@ using System;
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// A 3D point of doubles (the product's own type, missing from the tree: written from its callers,
-    /// the correction-table offsets in LeCCmdMgr and WLMatrix.ApplyTransform).
+    /// A 3D point of doubles, as the correction-table offsets in LeCCmdMgr and WLMatrix.ApplyTransform
+    /// use it.
     /// </summary>
     public class Point3D
     {

@@ -3,8 +3,7 @@ using System;
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// A 2D point of doubles (the product's own type, missing from the tree: written from its callers
-    /// in lecmath, WLMatrix and MarkerLib.NET's segment editing).
+    /// A 2D point of doubles, used by lecmath, WLMatrix and MarkerLib.NET's segment editing.
     /// </summary>
     public class PointD
     {

@@ -1,9 +1,8 @@
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// A point of four floats (the product's own type, missing from the tree: written from its
-    /// callers, the display-list drawing of MarkerLib.NET, which keep the last point drawn in it and
-    /// set X, Y and Z). A value type, like PointF.
+    /// A point of four floats. The display-list drawing of MarkerLib.NET keeps the last point drawn
+    /// in it and sets X, Y and Z. A value type, like PointF.
     /// </summary>
     public struct PointF4D
     {

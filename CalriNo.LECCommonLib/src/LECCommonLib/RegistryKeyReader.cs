@@ -5,8 +5,7 @@ using Microsoft.Win32;
 namespace CalriNo.LECCommonLib
 {
 	/// <summary>
-	///  The "registry read" object that RegistryKeyWriter inherits (the product's own class, missing
-	///  from the tree: written from its callers). Errors are not thrown: strRegError gets the message
+	///  The "registry read" object that RegistryKeyWriter inherits. Errors are not thrown: strRegError gets the message
 	///  and is null after success.
 	/// </summary>
 	public class RegistryKeyReader

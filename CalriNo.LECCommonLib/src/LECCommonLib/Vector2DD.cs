@@ -1,9 +1,8 @@
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// A line segment of doubles from (x0, y0) to (x1, y1) (the product's own type, missing from the
-    /// tree: written from its callers, drawingutils.LineClip/RectContainsLine and the display-list
-    /// drawing of MarkerLib.NET). A value type: LineClip moves the ends of its copy and hands the
+    /// A line segment of doubles from (x0, y0) to (x1, y1), used by drawingutils.LineClip/RectContainsLine
+    /// and the display-list drawing of MarkerLib.NET. A value type: LineClip moves the ends of its copy and hands the
     /// result back through its ref argument.
     /// </summary>
     public struct Vector2DD

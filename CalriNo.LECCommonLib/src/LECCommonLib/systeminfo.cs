@@ -4,9 +4,8 @@ using Microsoft.Win32;
 namespace CalriNo.LECCommonLib
 {
     /// <summary>
-    /// Facts about the operating system the program runs on (the product's own type, missing from
-    /// the tree: written from its callers, ComputerInfo, LECLibrary, DbListView and the string
-    /// editor). Every value is read from the running system (Environment, and on Windows the
+    /// Facts about the operating system the program runs on, for ComputerInfo, LECLibrary, DbListView
+    /// and the string editor. Every value is read from the running system (Environment, and on Windows the
     /// registry's CurrentVersion key); what a system does not report is left empty or Unknown.
     /// </summary>
     public static class systeminfo

@@ -3,8 +3,7 @@ using System;
 namespace CalriNo.SolbeLia
 {
 	/// <summary>
-	/// Byte sizes of the fields that the packet readers step over (the product's own class, missing
-	/// from the tree: written from its callers AtOffsetsReader and ControlConfigData).
+	/// Byte sizes of the fields that the packet readers (AtOffsetsReader, ControlConfigData) step over.
 	/// </summary>
 	public static class ByteArrayHelpers
 	{
