@@ -10,7 +10,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// MrkLibDN (CalriNo.MarkerLib.NET): job properties and vendor correction tables.
+    /// MrkLibDN (CalriNo.MarkerLib.NET): job and device properties, vendor correction tables and the projection model.
     /// </summary>
     // Runs with the other users of LECLibrary.Instance, not beside them.
     [Collection("LECLibrary")]
@@ -70,6 +70,21 @@ namespace Program.Tests
             Assert.Equal(12.5f, read.MOTFJobSpacing);
             Assert.Equal(Color.FromArgb(0x12, 0x34, 0x56).ToArgb(), read.BackgroundColor.ToArgb());
             Assert.Equal(2, read.LayerColl.Count);
+        }
+
+        [Fact]
+        public void ObreRenCalibrationWrittenByToBytesIsReadBackByFromBytes()
+        {
+            DetectedDeviceObreRen device = new DetectedDeviceObreRen { XOffset = 1.5, YOffset = -2.25, XGain = 1.01, YGain = 0.99, Rotation = 0.5 };
+            // As BaseDetectedDevice.SetPropertyBytes does: measure, then fill.
+            object[] measure = { null, 0 };
+            int size = (int)Call(typeof(BaseDetectedDevice), device, "ToBytes", measure);
+            object[] fill = { new byte[size], 0 };
+            Assert.Equal(size, (int)Call(typeof(BaseDetectedDevice), device, "ToBytes", fill));
+
+            DetectedDeviceObreRen read = new DetectedDeviceObreRen();
+            Assert.Equal(LECResponse.LECSuccess, (LECResponse)Call(typeof(BaseDetectedDevice), read, "FromBytes", new object[] { fill[0] }));
+            Assert.Equal(new[] { 1.5, -2.25, 1.01, 0.99, 0.5 }, new[] { read.XOffset, read.YOffset, read.XGain, read.YGain, read.Rotation });
         }
 
         [Fact]

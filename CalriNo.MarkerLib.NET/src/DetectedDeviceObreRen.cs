@@ -488,10 +488,9 @@ namespace CalriNo.MarkerLib.NET
         #region Public Methods
                 
         /// <summary>
-        /// Adds this class's properties to the running count passed in. Five of the increments
-        /// match the calibration values written by PropertiesToBytes. The sixth increment has no
-        /// label, so keep it in step with whatever it stands for if properties are added or
-        /// removed.
+        /// Adds this class's properties to the running count passed in. The five increments
+        /// match the calibration values written by PropertiesToBytes, so keep them in step if
+        /// properties are added or removed.
         /// </summary>
         public override int NumProperties(int ACount)
         {
@@ -500,7 +499,6 @@ namespace CalriNo.MarkerLib.NET
             ACount++;        //XGain
             ACount++;        //YGain
             ACount++;        //Rotation
-            ACount++;
 
             return ACount;
         }
