@@ -571,13 +571,12 @@ namespace CalriNo.MarkerLib.NET
 		#endregion //Attributes
 		#region Services
 		/// <summary>
-		/// Adds six to the count from the caller and returns it. A count of 10 comes back as 16.
+		/// Adds five to the count from the caller and returns it. A count of 10 comes back as 15.
 		/// The figure must stay in step with what PropertiesToBytes writes, so the buffer and jump
 		/// table it sizes hold every record.
 		/// </summary>
 		public override int NumProperties(int ACount)
 		{
-			++ACount;
 			++ACount;
 			++ACount;
 			++ACount;
