@@ -122,5 +122,17 @@ namespace Program.Tests
                 Assert.Equal(dz(col, row), point.Z);
             }
         }
+
+        [Fact]
+        public void ProjectionModelWithoutGeometryReportsItInsteadOfThrowingOrReusingTheLastModel()
+        {
+            ProjectionModel model = (ProjectionModel)Activator.CreateInstance(typeof(ProjectionModel), true);
+            model.STLSource = STLType.Analytical;
+            Assert.Equal(LECResponse.AL_ERROR_NOT_IMPLEMENTED, (LECResponse)Call(typeof(ProjectionModel), model, "GetCStl", new object[] { null }));
+            model.STLSource = STLType.Projection;
+            Assert.Equal(LECResponse.Ok, (LECResponse)Call(typeof(ProjectionModel), model, "GetCStl", new object[] { null }));
+            model.STLSource = STLType.None;
+            Assert.Equal(LECResponse.AL_ERROR_NOT_IMPLEMENTED, (LECResponse)Call(typeof(ProjectionModel), model, "GetCStl", new object[] { null }));
+        }
     }
 }

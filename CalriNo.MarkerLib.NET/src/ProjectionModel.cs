@@ -1404,8 +1404,10 @@ namespace CalriNo.MarkerLib.NET
                     //Use the bytes provided from the incoming whole-object structure
                     this.baseSTL = new FileSTL(this.fileName, this.ModelBytes, this);
                     break;
+                // No geometry is built for these sources, so none from an earlier source is reused.
                 case LECDefinitions.STLType.Analytical:
-                    break;
+                default:
+                    return LECDefinitions.LECResponse.AL_ERROR_NOT_IMPLEMENTED;
             }
 
             return this.baseSTL.GetCStl(ref stl);
