@@ -121,6 +121,16 @@ namespace Program.Tests
                 Assert.Equal(dy(col, row), point.Y);
                 Assert.Equal(dz(col, row), point.Z);
             }
+
+            // Saved with ToFile, the table reads back the same; the last row and column hold the
+            // saturated ideal 65536 and are left out.
+            string saved = Path.Combine(dir, "saved");
+            ((ScanlabCorrTable)table).ToFile(saved);
+            BaseCorrTable reread = new ScanlabCorrTable();
+            Assert.Equal(LECResponse.LEC_SUCCESS, reread.FromVendorTableFile(saved));
+            Assert.All(Enumerable.Range(0, 65 * 65).Where(k => k % 65 < 64 && k / 65 < 64), k => Assert.Equal(
+                new[] { table.CorrectionPointTable[k].X, table.CorrectionPointTable[k].Y, table.CorrectionPointTable[k].Z },
+                new[] { reread.CorrectionPointTable[k].X, reread.CorrectionPointTable[k].Y, reread.CorrectionPointTable[k].Z }));
         }
 
         [Fact]

@@ -95,8 +95,7 @@ namespace CalriNo.MarkerLib.NET
             {
                 //correction table
                 UInt16 zeroOffset = 0;
-                // Writes the X block first and the Y block second, with no Z block, so the file
-                // order differs from what FromVendorTableFile reads.
+                // Writes the Y, X and Z blocks column by column, as FromVendorTableFile reads them.
                 for (ushort i = 0; i < arraySize; i++)  //columns
                 {
                     for (ushort j = 0; j < arraySize; j++)  //rows
@@ -104,19 +103,27 @@ namespace CalriNo.MarkerLib.NET
                         // Index 64 is written with 0xFFFF as its offset; every other index is
                         // offset by index * 1024, truncated to 16 bits.
                         zeroOffset = (ushort)((j == 0x0040) ? 0xFFFF : (j * 1024));
-                        outf.Write((ushort)((UInt16)this.CorrectionPointTable[(i * arraySize) + j].X + zeroOffset));
+                        outf.Write((ushort)((UInt16)this.CorrectionPointTable[(j * arraySize) + i].Y + zeroOffset));
                     }
                 }
 
-                for (ushort j = 0; j < arraySize; j++)  //rows
+                for (ushort j = 0; j < arraySize; j++)  //columns
                 {
                     zeroOffset = (ushort)((j == 0x0040) ? 0xFFFF : (j * 1024));
 
-                    for (ushort i = 0; i < arraySize; i++)  //columns
+                    for (ushort i = 0; i < arraySize; i++)  //rows
                     {
-                        outf.Write((ushort)((UInt16)this.CorrectionPointTable[(j * arraySize) + i].Y + zeroOffset));
+                        outf.Write((ushort)((UInt16)this.CorrectionPointTable[(i * arraySize) + j].X + zeroOffset));
                     }//end for
                 }//end for
+
+                for (ushort i = 0; i < arraySize; i++)  //columns
+                {
+                    for (ushort j = 0; j < arraySize; j++)  //rows
+                    {
+                        outf.Write((ushort)this.CorrectionPointTable[(j * arraySize) + i].Z);
+                    }
+                }
             }
             catch (Exception e)
             {
