@@ -101,7 +101,7 @@ namespace CalriNo.MarkerLib.NET
                     for (ushort nY = 0; nY < arraySize; nY++)
                     {
                         nOffset = (ushort)((nY == 64) ? 0xFFFF : (nY * 1024));
-                        objBinary.Write((ushort)((ushort)(CorrectionPointTable[nX * arraySize + nY].X) + nOffset));
+                        objBinary.Write((ushort)((ushort)(CorrectionPointTable[nY * arraySize + nX].Y) + nOffset));
                     }
                 }
 
@@ -110,7 +110,15 @@ namespace CalriNo.MarkerLib.NET
                     nOffset = (ushort)((nY == 64) ? 0xFFFF : (nY * 1024));
                     for (ushort nX = 0; nX < arraySize; nX++)
                     {
-                        objBinary.Write((ushort)((ushort)(CorrectionPointTable[nY * arraySize + nX].Y) + nOffset));
+                        objBinary.Write((ushort)((ushort)(CorrectionPointTable[nX * arraySize + nY].X) + nOffset));
+                    }
+                }
+
+                for (ushort nX = 0; nX < arraySize; nX++)
+                {
+                    for (ushort nY = 0; nY < arraySize; nY++)
+                    {
+                        objBinary.Write((ushort)CorrectionPointTable[nY * arraySize + nX].Z);
                     }
                 }
             }
