@@ -10,7 +10,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// MrkLibDN (CalriNo.MarkerLib.NET): job properties and vendor correction tables.
+    /// MrkLibDN (CalriNo.MarkerLib.NET): job and device properties, vendor correction tables and the projection model.
     /// </summary>
     // Runs with the other users of LECLibrary.Instance, not beside them.
     [Collection("LECLibrary")]
@@ -73,6 +73,21 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ObreRenCalibrationWrittenByToBytesIsReadBackByFromBytes()
+        {
+            DetectedDeviceObreRen device = new DetectedDeviceObreRen { XOffset = 1.5, YOffset = -2.25, XGain = 1.01, YGain = 0.99, Rotation = 0.5 };
+            // As BaseDetectedDevice.SetPropertyBytes does: measure, then fill.
+            object[] measure = { null, 0 };
+            int size = (int)Call(typeof(BaseDetectedDevice), device, "ToBytes", measure);
+            object[] fill = { new byte[size], 0 };
+            Assert.Equal(size, (int)Call(typeof(BaseDetectedDevice), device, "ToBytes", fill));
+
+            DetectedDeviceObreRen read = new DetectedDeviceObreRen();
+            Assert.Equal(LECResponse.LECSuccess, (LECResponse)Call(typeof(BaseDetectedDevice), read, "FromBytes", new object[] { fill[0] }));
+            Assert.Equal(new[] { 1.5, -2.25, 1.01, 0.99, 0.5 }, new[] { read.XOffset, read.YOffset, read.XGain, read.YGain, read.Rotation });
+        }
+
+        [Fact]
         public void ScanlabTableFileIsReadIntoTheCorrectionPoints()
         {
             // A Scanlab .ctb: Y, X and Z blocks of 65 x 65 words, column by column; X and Y carry a
@@ -106,6 +121,28 @@ namespace Program.Tests
                 Assert.Equal(dy(col, row), point.Y);
                 Assert.Equal(dz(col, row), point.Z);
             }
+
+            // Saved with ToFile, the table reads back the same; the last row and column hold the
+            // saturated ideal 65536 and are left out.
+            string saved = Path.Combine(dir, "saved");
+            ((ScanlabCorrTable)table).ToFile(saved);
+            BaseCorrTable reread = new ScanlabCorrTable();
+            Assert.Equal(LECResponse.LEC_SUCCESS, reread.FromVendorTableFile(saved));
+            Assert.All(Enumerable.Range(0, 65 * 65).Where(k => k % 65 < 64 && k / 65 < 64), k => Assert.Equal(
+                new[] { table.CorrectionPointTable[k].X, table.CorrectionPointTable[k].Y, table.CorrectionPointTable[k].Z },
+                new[] { reread.CorrectionPointTable[k].X, reread.CorrectionPointTable[k].Y, reread.CorrectionPointTable[k].Z }));
+        }
+
+        [Fact]
+        public void ProjectionModelWithoutGeometryReportsItInsteadOfThrowingOrReusingTheLastModel()
+        {
+            ProjectionModel model = (ProjectionModel)Activator.CreateInstance(typeof(ProjectionModel), true);
+            model.STLSource = STLType.Analytical;
+            Assert.Equal(LECResponse.AL_ERROR_NOT_IMPLEMENTED, (LECResponse)Call(typeof(ProjectionModel), model, "GetCStl", new object[] { null }));
+            model.STLSource = STLType.Projection;
+            Assert.Equal(LECResponse.Ok, (LECResponse)Call(typeof(ProjectionModel), model, "GetCStl", new object[] { null }));
+            model.STLSource = STLType.None;
+            Assert.Equal(LECResponse.AL_ERROR_NOT_IMPLEMENTED, (LECResponse)Call(typeof(ProjectionModel), model, "GetCStl", new object[] { null }));
         }
     }
 }
