@@ -92,18 +92,19 @@ namespace CalriNo.MarkerLib.NET
         }
 
         /// <summary>
-        /// Names come out in list order, one per stored slot. The skipped first input element is
-        /// not part of the output.
+        /// The inverse of FromArray: a blank first element stands where FromArray skips one, then
+        /// each slot in list order with its location prefix, as GetSelectionList writes them.
         /// </summary>
         public string[] ToArray()
         {
             if (List.Count == 0)
                 return new string[0];
 
-            string[] outputArray = new string[List.Count];
+            string[] outputArray = new string[List.Count + 1];
+            outputArray[0] = string.Empty;
             int ctr = 0;
             foreach (JobSelection sel in List)
-                outputArray[ctr++] = sel.JobName;
+                outputArray[1 + ctr] = sel.GetJobName(ctr++);
 
             return outputArray;
         }
