@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -70,6 +72,29 @@ namespace Program.Tests
             Assert.Equal(12.5f, read.MOTFJobSpacing);
             Assert.Equal(Color.FromArgb(0x12, 0x34, 0x56).ToArgb(), read.BackgroundColor.ToArgb());
             Assert.Equal(2, read.LayerColl.Count);
+        }
+
+        private static readonly Assembly Lib = typeof(LECJob).Assembly;
+
+        private static object NewInternal(string typeName, params object[] args)
+        {
+            return Activator.CreateInstance(Lib.GetType("CalriNo.MarkerLib.NET." + typeName),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        // What ToArray writes, FromArray reads back: every job keeps its slot, device and name.
+        [Fact]
+        public void JobSelectionsWrittenByToArrayAreReadBackByFromArray()
+        {
+            object saved = NewInternal("JobSelectionCollection", new object[] { null });
+            Type type = saved.GetType();
+            Call(type, saved, "FromArray", (object)new[] { "MODE::CACHE", "USB::weld", "", "SHARE3::cut" });
+            object loaded = NewInternal("JobSelectionCollection", new object[] { null });
+            Call(type, loaded, "FromArray", Call(type, saved, "ToArray"));
+
+            Func<object, string[]> shown = c => ((IEnumerable)c).Cast<object>().Select(js => js.ToString()).ToArray();
+            Assert.Contains("weld", shown(loaded)[0]);
+            Assert.Equal(shown(saved), shown(loaded));
         }
 
         [Fact]

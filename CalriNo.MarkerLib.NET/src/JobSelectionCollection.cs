@@ -78,16 +78,17 @@ namespace CalriNo.MarkerLib.NET
 
 		public string[] ToArray()
 		{
-			// ToArray returns names in list order and does not re-add the entry skipped by
-			// FromArray, so the two are not exact inverses.
+			// The inverse of FromArray: a blank first entry stands where FromArray skips one, then
+			// each selection in list order with its device prefix, as GetSelectionList writes them.
 			if (List.Count == 0)
 				return new string[0];
 
-			string[] jobNames = new string[List.Count];
+			string[] jobNames = new string[List.Count + 1];
 			int index = 0;
+			jobNames[0] = string.Empty;
 
 			foreach (JobSelection selection in List)
-				jobNames[index++] = selection.JobName;
+				jobNames[1 + index] = selection.GetJobName(index++);
 
 			return jobNames;
 		}
