@@ -26,8 +26,8 @@ namespace CalriNo.MarkerLib.NET {
 
         #region FixedStepPeriod enum
         /// <summary>
-        /// Values are the raw numbers stored in the five-bit step field of the servo word.
-        /// fsp_Default is 0.
+        /// Values are step periods; the five-bit step field of the servo word holds each one's
+        /// code, its place in stepPeriodCodes. fsp_Default is 0.
         /// </summary>
         internal enum FixedStepPeriod {
             fsp_Default,
@@ -52,6 +52,16 @@ namespace CalriNo.MarkerLib.NET {
             fsp_100 = 100
         }
         #endregion FixedStepPeriod enum
+
+        /// <summary>
+        /// Step period for each code 0 to 31 of the servo word's step field, as
+        /// LECCommonLib.FixedStepPeriod names them: fsp_20 is code 11 and fsp_220 is code 31.
+        /// </summary>
+        private static readonly int[] stepPeriodCodes = {
+            0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10,
+            20, 30, 40, 50, 60, 70, 80, 90, 100,
+            110, 120, 130, 140, 150, 160, 170, 180, 190, 200, 210, 220
+        };
 
         private PropertyDescriptorCollection instanceProperties;
         internal UserOutputWord originalUserOutInitWord;
@@ -274,10 +284,10 @@ namespace CalriNo.MarkerLib.NET {
             int packedConfig = (servoConfig & 0xff00) >> 8;
             int packedHeadProtocol = packedConfig & 0x07;
             DigitalHeadProtocol = (ScanHeadProtocol)packedHeadProtocol;
-            // The step field is five bits wide, so only step values 0 to 31 can come back out of a
-            // servo word.
+            // The step field is five bits wide and holds a code 0 to 31, which stepPeriodCodes
+            // turns into the period.
             int packedStepPeriod = ((packedConfig & 0xf8) >> 3);
-            ProtocolStepPeriod = (FixedStepPeriod)packedStepPeriod;
+            ProtocolStepPeriod = (FixedStepPeriod)stepPeriodCodes[packedStepPeriod];
         }
 
         internal int GetServoConfig() {
@@ -285,7 +295,7 @@ namespace CalriNo.MarkerLib.NET {
             // Inverse of SetServoConfig: protocol 2 and step 3 give 0x200 + 0x1800 = 0x1A00. The
             // low byte is always zero.
             retval += (Convert.ToInt32(DigitalHeadProtocol)) << 8;
-            retval += (Convert.ToInt32(ProtocolStepPeriod)) << 11;
+            retval += Array.IndexOf(stepPeriodCodes, Convert.ToInt32(ProtocolStepPeriod)) << 11;
             return retval;
         }
 
