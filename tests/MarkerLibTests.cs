@@ -97,6 +97,23 @@ namespace Program.Tests
             Assert.Equal(shown(saved), shown(loaded));
         }
 
+        // The servo word holds a five-bit code for the step period (fsp_40 is code 13), so every
+        // period the grid offers comes back the same from a clone, which re-reads the word.
+        [Fact]
+        public void EveryStepPeriodSurvivesTheServoWord()
+        {
+            object record = NewInternal("OutputRecord", HardwareModel.LEC2, 0, 0, 0, 0, true);
+            Type type = record.GetType();
+            PropertyInfo step = type.GetProperty("ProtocolStepPeriod");
+            foreach (object period in Enum.GetValues(step.PropertyType))
+            {
+                step.SetValue(record, period);
+                Assert.Equal(period, step.GetValue(Call(type, record, "Clone")));
+            }
+            step.SetValue(record, Enum.Parse(step.PropertyType, "fsp_40"));
+            Assert.Equal(13 << 11, (int)Call(type, record, "GetServoConfig"));
+        }
+
         [Fact]
         public void ScanlabTableFileIsReadIntoTheCorrectionPoints()
         {

@@ -103,6 +103,17 @@ namespace CalriNo.MarkerLib.NET
             fsp_100 = 100
         };
         //
+        /// <summary>
+        /// Step period, in ticks, for each code 0 to 31 of the servo word's step field, as
+        /// LECCommonLib.FixedStepPeriod names them: fsp_20 is code 11 and fsp_220 is code 31.
+        /// </summary>
+        //
+        private static readonly int[] stepPeriodCodes = {
+            0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10,
+            20, 30, 40, 50, 60, 70, 80, 90, 100,
+            110, 120, 130, 140, 150, 160, 170, 180, 190, 200, 210, 220
+        };
+        //
         //---PUBLIC PROPERTIES-------------------------------------------//
         //
         private object owner;
@@ -343,14 +354,14 @@ namespace CalriNo.MarkerLib.NET
         private void SetServoConfig(int servoConfig)
         {
             // Only bits 8 to 15 are used. Bits 8 to 10 give the head protocol (0 to 7) and bits 11
-            // to 15 give the step period (0 to 31).
+            // to 15 give the step period's code (0 to 31), looked up in stepPeriodCodes.
             int digitalHeadBits = (servoConfig & 0xFF00) >> 8;
             int dhBits = digitalHeadBits & 0x0007;
             this.DigitalHeadProtocol = (LECCommonLib.ScanHeadProtocol) dhBits;
             // For example, servoConfig 0x2B00 gives digitalHeadBits 0x2B, protocol 3 and step
             // period (0x2B & 0xF8) >> 3 = 5.
             int protocolStepPeriodBits = (digitalHeadBits & 0x00F8) >> 3;
-            this.ProtocolStepPeriod = (FixedStepPeriod) protocolStepPeriodBits;
+            this.ProtocolStepPeriod = (FixedStepPeriod) stepPeriodCodes[protocolStepPeriodBits];
         }
         //
         /// <summary>
@@ -367,7 +378,7 @@ namespace CalriNo.MarkerLib.NET
             retVal += Convert.ToInt32(DigitalHeadProtocol) << 8;
             // Shifting by 11 puts the step period just above the 3 protocol bits. Both fields are
             // added, so each must stay within its own bit width or it spills into the next field.
-            retVal += Convert.ToInt32(ProtocolStepPeriod) << 11;
+            retVal += Array.IndexOf(stepPeriodCodes, Convert.ToInt32(ProtocolStepPeriod)) << 11;
             return retVal;
         }
         //
