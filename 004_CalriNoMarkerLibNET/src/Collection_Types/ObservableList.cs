@@ -35,9 +35,9 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
                 T old = _list[index];
                 this._list[index] = value;
                 this._indices.Remove(old);
-                // This throws if the new value is already somewhere else in the list. The list is
-                // assigned before that, so the two stay out of step.
-                this._indices.Add(value, index);
+                // As in Insert, the new value's position is left to fixIndices, so a value still
+                // listed elsewhere (midway through a swap) cannot throw once the list is assigned.
+                this._dirtyIndex = Math.Min(this._dirtyIndex, index);
                 this.OnItemRemoved(old);
                 this.OnItemAdded(value);
             }
@@ -102,10 +102,9 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
 
         public void Add(T item)
         {
+            // A duplicate item throws here, before it is added to the list.
+            this._indices.Add(item, this._list.Count);
             this._list.Add(item);
-            // This is only correct when no earlier change is waiting. A duplicate item throws
-            // after it has already been added to the list.
-            this._indices.Add(item, this._list.Count - 1);
             this.OnItemAdded(item);
         }
 
