@@ -114,6 +114,26 @@ namespace Program.Tests
             Assert.Equal(13 << 11, (int)Call(type, record, "GetServoConfig"));
         }
 
+        // Swapping two items through the indexer keeps the list and its positions in step, and a
+        // duplicate Add throws without changing the list.
+        [Fact]
+        public void ObservableListSwapsThroughTheIndexerAndRefusesADuplicateAdd()
+        {
+            IList<string> list = (IList<string>)Activator.CreateInstance(
+                Lib.GetType("CalriNo.MarkerLib.NET.Collection_Types.ObservableList`1").MakeGenericType(typeof(string)), true);
+            list.Add("a");
+            list.Add("b");
+            list.Add("c");
+            string first = list[0];
+            list[0] = list[2];
+            list[2] = first;
+            Assert.Equal(new[] { "c", "b", "a" }, list.ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, new[] { "c", "b", "a" }.Select(list.IndexOf).ToArray());
+
+            Assert.Throws<ArgumentException>(() => list.Add("b"));
+            Assert.Equal(3, list.Count);
+        }
+
         [Fact]
         public void ScanlabTableFileIsReadIntoTheCorrectionPoints()
         {

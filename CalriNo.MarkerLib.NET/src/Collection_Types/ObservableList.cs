@@ -35,10 +35,11 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
             {
                 T oldItem = _list[index];
                 _list[index] = value;
-                // The old key is removed before the new one is added. Setting an item that already
-                // exists at another index throws on Add once the list has been updated.
+                // The old key is removed and, as in Insert, the new position is left to fixIndices,
+                // so an item still listed at another index (midway through a swap) cannot throw
+                // once the list has been updated.
                 _indices.Remove(oldItem);
-                _indices.Add(value, index);
+                _dirtyIndex = Math.Min(_dirtyIndex, index);
                 OnItemRemoved(oldItem);
                 OnItemAdded(value);
             }
@@ -123,11 +124,10 @@ namespace CalriNo.MarkerLib.NET.Collection_Types
         /// <param name="item">The thing to add.</param>
         public void Add(T item)
         {
-            _list.Add(item);
             // Appending shifts no other item, so the new position is written immediately and the
-            // dirty mark is left alone. A duplicate item throws here, after it is already in
-            // _list.
-            _indices.Add(item, _list.Count - 1);
+            // dirty mark is left alone. A duplicate item throws here, before it is put in _list.
+            _indices.Add(item, _list.Count);
+            _list.Add(item);
             OnItemAdded(item);
         }
 
