@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -70,6 +72,66 @@ namespace Program.Tests
             Assert.Equal(12.5f, read.MOTFJobSpacing);
             Assert.Equal(Color.FromArgb(0x12, 0x34, 0x56).ToArgb(), read.BackgroundColor.ToArgb());
             Assert.Equal(2, read.LayerColl.Count);
+        }
+
+        private static readonly Assembly Lib = typeof(LECJob).Assembly;
+
+        private static object NewInternal(string typeName, params object[] args)
+        {
+            return Activator.CreateInstance(Lib.GetType("CalriNo.MarkerLib.NET." + typeName),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        // What ToArray writes, FromArray reads back: every job keeps its slot, device and name.
+        [Fact]
+        public void JobSelectionsWrittenByToArrayAreReadBackByFromArray()
+        {
+            object saved = NewInternal("JobSelectionCollection", new object[] { null });
+            Type type = saved.GetType();
+            Call(type, saved, "FromArray", (object)new[] { "MODE::CACHE", "USB::weld", "", "SHARE3::cut" });
+            object loaded = NewInternal("JobSelectionCollection", new object[] { null });
+            Call(type, loaded, "FromArray", Call(type, saved, "ToArray"));
+
+            Func<object, string[]> shown = c => ((IEnumerable)c).Cast<object>().Select(js => js.ToString()).ToArray();
+            Assert.Contains("weld", shown(loaded)[0]);
+            Assert.Equal(shown(saved), shown(loaded));
+        }
+
+        // The servo word holds a five-bit code for the step period (fsp_40 is code 13), so every
+        // period the grid offers comes back the same from a clone, which re-reads the word.
+        [Fact]
+        public void EveryStepPeriodSurvivesTheServoWord()
+        {
+            object record = NewInternal("OutputRecord", HardwareModel.LEC2, 0, 0, 0, 0, true);
+            Type type = record.GetType();
+            PropertyInfo step = type.GetProperty("ProtocolStepPeriod");
+            foreach (object period in Enum.GetValues(step.PropertyType))
+            {
+                step.SetValue(record, period);
+                Assert.Equal(period, step.GetValue(Call(type, record, "Clone")));
+            }
+            step.SetValue(record, Enum.Parse(step.PropertyType, "fsp_40"));
+            Assert.Equal(13 << 11, (int)Call(type, record, "GetServoConfig"));
+        }
+
+        // Swapping two items through the indexer keeps the list and its positions in step, and a
+        // duplicate Add throws without changing the list.
+        [Fact]
+        public void ObservableListSwapsThroughTheIndexerAndRefusesADuplicateAdd()
+        {
+            IList<string> list = (IList<string>)Activator.CreateInstance(
+                Lib.GetType("CalriNo.MarkerLib.NET.Collection_Types.ObservableList`1").MakeGenericType(typeof(string)), true);
+            list.Add("a");
+            list.Add("b");
+            list.Add("c");
+            string first = list[0];
+            list[0] = list[2];
+            list[2] = first;
+            Assert.Equal(new[] { "c", "b", "a" }, list.ToArray());
+            Assert.Equal(new[] { 0, 1, 2 }, new[] { "c", "b", "a" }.Select(list.IndexOf).ToArray());
+
+            Assert.Throws<ArgumentException>(() => list.Add("b"));
+            Assert.Equal(3, list.Count);
         }
 
         [Fact]
