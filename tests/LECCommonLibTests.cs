@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -67,6 +68,46 @@ namespace Program.Tests
             {
                 device.Stop();
             }
+        }
+
+        /// <summary>
+        /// The device's FTP store: the stand-in serving root on a free port of 127.0.0.1, which the
+        /// FTP port setting points FileManagement at until the stand-in is stopped.
+        /// </summary>
+        private static void WithDeviceFtp(Action<string, int> test)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "lecftp_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "jobs"));
+            File.WriteAllText(Path.Combine(root, "jobs", "part.wlb"), "job bytes");
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            LECDeviceStandIn.FtpStandIn ftp = new LECDeviceStandIn.FtpStandIn(root, port);
+            ftp.Start();
+            int settingPort = FileManagement.FtpPort;
+            FileManagement.FtpPort = port;
+            try
+            {
+                test(root, port);
+            }
+            finally
+            {
+                FileManagement.FtpPort = settingPort;
+                ftp.Stop();
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void DeviceFileList_WithNoLocalAddressChosen_ListsTheFiles()
+        {
+            WithDeviceFtp((root, port) =>
+            {
+                List<FileItem> list = new List<FileItem>();
+                Assert.Equal(LECResponse.OK, FileManagement.GetDeviceFileListByFTP(DeviceOS.Linux, "", "127.0.0.1", LECFolderLocation.FlashJob, "", ref list));
+                Assert.Equal(new[] { "part.wlb" }, list.Select(f => f.FileTitle).ToArray());
+            });
         }
 
         [Fact]

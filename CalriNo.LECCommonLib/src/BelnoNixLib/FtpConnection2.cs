@@ -861,7 +861,7 @@ namespace CalriNo.BelnoNixLib
         {
             try
             {
-                Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "DirectoryListDetailed Start: " + this.host + "/" + directory + " Local IP " + LocalIPEndPoint.Address.ToString());
+                Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "DirectoryListDetailed Start: " + this.host + "/" + directory + " Local IP " + localIPAddress);
                 ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + directory);
                 ftpRequest.Credentials =
                   new NetworkCredential(user, pass, "");
@@ -898,7 +898,7 @@ namespace CalriNo.BelnoNixLib
                     return str2;
                 }
                 Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "DirectoryListDetailed: " + this.host + "/" + directory
-                        + " Local IP " + LocalIPEndPoint.Address.ToString() + " GetResponse Success");
+                        + " Local IP " + localIPAddress + " GetResponse Success");
             }
             catch (Exception Ex)
             {
@@ -922,7 +922,7 @@ namespace CalriNo.BelnoNixLib
                     return str2;
                 }
                 Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "DirectoryListDetailed: " + this.host + "/" + directory
-                        + " Local IP " + LocalIPEndPoint.Address.ToString() + " GetStream Success");
+                        + " Local IP " + localIPAddress + " GetStream Success");
             }
             catch (Exception Ex)
             {
@@ -947,7 +947,7 @@ namespace CalriNo.BelnoNixLib
                     return str2;
                 }
                 Logging.Instance.Log(LoggingFlag.lf_ConfigChange, "DirectoryListDetailed: " + this.host + "/" + directory
-                    + " Local IP " + LocalIPEndPoint.Address.ToString() + " GetData Success");
+                    + " Local IP " + localIPAddress + " GetData Success");
                 sr.Close();
                 ftpStream.Close();
                 ftpResponse.Close();
