@@ -111,6 +111,23 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void FtpConnectionMadeWithAHost_ReachesThatHost_BeforeAndAfterConnect()
+        {
+            WithDeviceFtp((root, port) =>
+            {
+                string local = Path.Combine(root, "part.wlb");
+                Type type = typeof(FileManagement).Assembly.GetType("CalriNo.BelnoNixLib.FtpConnection2");
+                object ftp = Activator.CreateInstance(type, "127.0.0.1:" + port, "operator", "secret");
+                Assert.True((bool)type.GetMethod("DownloadFile").Invoke(ftp, new object[] { "jobs/part.wlb", local }));
+                Assert.Equal("job bytes", File.ReadAllText(local));
+                File.Delete(local);
+                type.GetMethod("Connect").Invoke(ftp, null);
+                Assert.True((bool)type.GetMethod("DownloadFile").Invoke(ftp, new object[] { "jobs/part.wlb", local }));
+                Assert.Equal("job bytes", File.ReadAllText(local));
+            });
+        }
+
+        [Fact]
         public void TransmitPacketWithoutTheLECtMagicIsIgnored()
         {
             TransmitPacket p = new TransmitPacket();

@@ -121,9 +121,13 @@ namespace CalriNo.BelnoNixLib
 //===================================================================
         public FtpConnection2(string hostIP, string userName, string password)
         {
-            host = hostIP;
+            host = "ftp://" + hostIP;
             user = userName;
             pass = password;
+            // Connect builds host, user and pass again from these.
+            remoteAddress = hostIP;
+            logonName = userName;
+            logonPass = password;
         }
 //===================================================================
         
