@@ -128,6 +128,12 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void PackageSizeOfTheWobbleTable_IsThePacketItsBuilderMakes()
+        {
+            Assert.Equal(fpgacontrol.Set_Wobble(new short[257]).Length, fpgacontrol.PackageSize(LECOpcodes.SetWobble));
+        }
+
+        [Fact]
         public void TransmitPacketWithoutTheLECtMagicIsIgnored()
         {
             TransmitPacket p = new TransmitPacket();

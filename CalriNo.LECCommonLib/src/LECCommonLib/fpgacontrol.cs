@@ -730,7 +730,6 @@ namespace CalriNo.LECCommonLib
 				case LECOpcodes.SetLaserPowerChangeDelay:
 				case LECOpcodes.SetMotfCalFactor:
 				case LECOpcodes.WaitForMotfCount:
-				case LECOpcodes.SetWobble:
 				case LECOpcodes.SetOffset:
 				case LECOpcodes.SetLaserFPK:
 				case LECOpcodes.SetCorrectionTable:
@@ -756,6 +755,10 @@ namespace CalriNo.LECCommonLib
 				case LECOpcodes.MarkAbs:
 				case LECOpcodes.JumpAbs:
 					return 16; //2 bytes for the opcode, 2 more for padding, up to three parameter lists
+
+				// The wobble table: the opcode and 257 two-byte entries, as Set_Wobble builds it.
+				case LECOpcodes.SetWobble:
+					return (257 * 2) + 2;
 
 				// Only opcode sized at 20 bytes.
 				case LECOpcodes.SetTransform:
