@@ -769,16 +769,18 @@ namespace CalriNo.LECCommonLib
                 // This blocks the calling thread until the helper exits, with no timeout.
                 addip.WaitForExit();
 
-                if (addip.ExitCode < 0)
+                // An added address whose last octet is 128 or more is a negative exit code too; a
+                // negative code is a failure only when it is no address on the node's subnet.
+                if (addip.ExitCode < 0 && !CheckSubnet(destMask, new IPAddress((uint)addip.ExitCode), destIPAddress))
                 {
                     return LECResponse.NO_NET_ADAPTER;
                 }
 
                 // The helper's exit code carries the added address in IPAddress(long) layout, with
                 // the first octet in the low byte. For example, exit code 0x0A01A8C0 (167880896)
-                // becomes 192.168.1.10. A negative code has already been taken as failure above.
+                // becomes 192.168.1.10. It is read unsigned, so 0x8A01A8C0 becomes 192.168.1.138.
                 int ip = addip.ExitCode;
-                newIPAddress = new IPAddress(ip);
+                newIPAddress = new IPAddress((uint)ip);
                 nteContext = 0;
             }
             catch (Exception)
