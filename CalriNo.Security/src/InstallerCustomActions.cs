@@ -37,7 +37,7 @@ namespace CalriNo.Security
                 MessageBox.Show("The Operating System is not supported by this installation. The installer will not make any changes to the Firewall rules.", "Operating System not supported", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;//operating system has no firewall service
             }
-            //Change the acls, set permissions to everyone  
+            //Change the acls, set permissions to the local users  
             if (Context.Parameters.ContainsKey("aclpath"))
             {
                string aclpath = Context.Parameters["aclpath"].ToString();
@@ -104,15 +104,22 @@ namespace CalriNo.Security
             }
         }
         /// <summary>
-        /// Gives everyone modify access to a folder
+        /// Gives the local users modify access to a data folder. The program's own folder (where this
+        /// assembly is installed) and the folders above it are left as they are: users able to modify
+        /// them could replace the program's files.
         /// </summary>
         /// <param name="appPath">The path of the folder to give modify access rights to</param>
         private void SetACLPath(string appPath)
         {
             try
             {
-                // get security identifier for everyone
-                SecurityIdentifier world = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                string programFolder = Path.GetDirectoryName(GetType().Assembly.Location) + Path.DirectorySeparatorChar;
+                if (programFolder.StartsWith(Path.GetFullPath(appPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                {
+                    return;
+                }
+                // get security identifier for the local users
+                SecurityIdentifier world = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
                 // get directory info of the target
                 DirectoryInfo dInfo = new DirectoryInfo(appPath);
                 DirectorySecurity dSecurity = dInfo.GetAccessControl();
