@@ -37,7 +37,7 @@ namespace CalriNo.Security
                 MessageBox.Show("The Operating System is not supported by this installation. The installer will not make any changes to the Firewall rules.", "Operating System not supported", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;//operating system has no firewall service
             }
-            //Change the acls, set permissions to the local users  
+            //Change the acls, set permissions to everyone  
             if (Context.Parameters.ContainsKey("aclpath"))
             {
                string aclpath = Context.Parameters["aclpath"].ToString();
@@ -104,7 +104,7 @@ namespace CalriNo.Security
             }
         }
         /// <summary>
-        /// Gives the local users modify access to a data folder. The program's own folder (where this
+        /// Gives everyone modify access to a data folder. The program's own folder (where this
         /// assembly is installed) and the folders above it are left as they are: users able to modify
         /// them could replace the program's files.
         /// </summary>
@@ -118,8 +118,8 @@ namespace CalriNo.Security
                 {
                     return;
                 }
-                // get security identifier for the local users
-                SecurityIdentifier world = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
+                // get security identifier for everyone
+                SecurityIdentifier world = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 // get directory info of the target
                 DirectoryInfo dInfo = new DirectoryInfo(appPath);
                 DirectorySecurity dSecurity = dInfo.GetAccessControl();
