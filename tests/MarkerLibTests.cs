@@ -1,8 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using CalriNo.LECDefinitions;
 using CalriNo.MarkerLib.NET;
 using Xunit;
@@ -38,6 +41,52 @@ namespace Program.Tests
             job.CurrentLaser = new LaserConfig();
             job.CurrentLens = new LensConfig();
             return job;
+        }
+
+        /// <summary>The property grid around an editor: its context (the selected objects) and the
+        /// service that shows the editor's dialog, which answer handles as the user would.</summary>
+        private sealed class GridEditorHost : ITypeDescriptorContext, IWindowsFormsEditorService
+        {
+            private readonly Func<Form, DialogResult> answer;
+            public GridEditorHost(object instance, Func<Form, DialogResult> answer) { Instance = instance; this.answer = answer; }
+            public object Instance { get; private set; }
+            public IContainer Container { get { return null; } }
+            public PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+            public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
+            public void CloseDropDown() { }
+            public void DropDownControl(Control control) { }
+            public DialogResult ShowDialog(Form dialog) { return answer(dialog); }
+        }
+
+        [Fact]
+        public void ArrayCellEditor_BuildsFromEachStartCornerTowardTheOthers()
+        {
+            LECLine line = new LECLine(NewJob());
+            // Build a 2 x 2 array of 10 mm pitch, left to right, from each start corner; world Y grows
+            // upward, so the cells lie right of a left corner and below a top corner.
+            foreach (object[] start in new[] {
+                new object[] { ArrayMarkingStartPosition.amsp_TopLeft, 10, -10 },
+                new object[] { ArrayMarkingStartPosition.amsp_TopRight, -10, -10 },
+                new object[] { ArrayMarkingStartPosition.amsp_BottomRight, -10, 10 },
+                new object[] { ArrayMarkingStartPosition.amsp_BottomLeft, 10, 10 } })
+            {
+                GridEditorHost host = new GridEditorHost(line, dialog =>
+                {
+                    object build = dialog.GetType().GetField("arrayProps", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                    foreach (object[] p in new[] { new object[] { "ColumnCount", 2 }, new object[] { "RowCount", 2 }, new object[] { "ColumnPitch", 10.0 },
+                        new object[] { "RowPitch", 10.0 }, new object[] { "StartLocation", start[0] }, new object[] { "ArrayOrder", ArrayMarkingOrder.LeftRightTopBottom },
+                        new object[] { "ArrayPath", ArrayMarkingPath.amp_SingleDirection } })
+                        build.GetType().GetProperty((string)p[0]).SetValue(build, p[1], null);
+                    Call(dialog.GetType(), dialog, "buttonBuildArray_Click", dialog, EventArgs.Empty);
+                    return DialogResult.OK;
+                });
+                ArrayCellCollection cells = (ArrayCellCollection)new ArrayCellCollectionEditor().EditValue(host, host, line.ArrayCellColl);
+                int x = (int)start[1], y = (int)start[2];
+                Assert.Equal(new[] { x + "," + 0, 0 + "," + y, x + "," + y },
+                    cells.Cast<ArrayCell>().Select(c => (int)c.CellXOffset + "," + (int)c.CellYOffset).ToArray());
+            }
         }
 
         [Fact]

@@ -180,14 +180,14 @@ namespace CalriNo.MarkerLib.NET
             int y_mult = 1;
 
             // The signs set which way offsets grow from the mark for each start corner. UpperLeft
-            // gives +x and -y, LowerRight gives -x and +y. Any other StartLocation keeps +1 and
-            // +1.
+            // gives +x and -y, LowerRight gives -x and +y, UpperRight gives -x and -y, and
+            // LowerLeft gives +x and +y (Y grows upward).
             if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_TopLeft)
             {
                 x_mult = 1;
                 y_mult = -1;
             }
-            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_BottomLeft)
+            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_TopRight)
             {
                 x_mult = -1; 
                 y_mult = -1;    
@@ -197,7 +197,7 @@ namespace CalriNo.MarkerLib.NET
                 x_mult = -1;
                 y_mult = 1;
             }
-            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_TopRight)
+            else if (abp.StartLocation == LECDefinitions.ArrayMarkingStartPosition.amsp_BottomLeft)
             {
                 x_mult = 1;
                 y_mult = 1;
