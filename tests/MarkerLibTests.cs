@@ -90,6 +90,15 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LocationOriginRight_ShowsTheTextOfRight()
+        {
+            // A mark's 2D location origin Right reads as the justification converters' Right does.
+            TypeConverter origin = TypeDescriptor.GetProperties(new LECLine(NewJob()))["LocationOrigin"].Converter;
+            TypeConverter justify = (TypeConverter)Activator.CreateInstance(typeof(LECLibrary).Assembly.GetType("CalriNo.MarkerLib.NET.ParagraphJustifyConverter"), true);
+            Assert.Equal(justify.ConvertToString(SimpleJustification.s_JustifyRight), origin.ConvertToString(LocationOrigin2D.Right));
+        }
+
+        [Fact]
         public void JobPropertiesWrittenByToBytesAreReadBackByFromBytes()
         {
             LECJob job = NewJob();

@@ -332,7 +332,7 @@ namespace CalriNo.MarkerLib.NET
 			switch (value)
 			{
 				case LocationOrigin2D.Right:
-					return CalriNo.LocalizedStrings.LocStr.GetLocStr(250); //"Right"
+					return CalriNo.LocalizedStrings.LocStr.GetLocStr(249); //"Right"
 				case LocationOrigin2D.lo_BottomRight:
 					return LocalizedStrings.LocStr.GetLocStr(3979); //"Lower Right"
 				case LocationOrigin2D.lo_TopRight:
