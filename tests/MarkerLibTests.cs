@@ -61,7 +61,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ArrayCellEditor_BuildsFromEachStartCornerTowardTheOthers()
+        public void ArrayCellEditor_BuildsFromEachStartCornerTowardTheOthers_AndCancelLeavesTheValue()
         {
             LECLine line = new LECLine(NewJob());
             // Build a 2 x 2 array of 10 mm pitch, left to right, from each start corner; world Y grows
@@ -87,6 +87,12 @@ namespace Program.Tests
                 Assert.Equal(new[] { x + "," + 0, 0 + "," + y, x + "," + y },
                     cells.Cast<ArrayCell>().Select(c => (int)c.CellXOffset + "," + (int)c.CellYOffset).ToArray());
             }
+
+            // Two marks selected (the grid passes no common value) and the dialog cancelled: the grid
+            // gets back the value it passed, not the first mark's cells to set on both.
+            LECLine other = new LECLine(line.ParentJob);
+            GridEditorHost cancelled = new GridEditorHost(new object[] { line, other }, dialog => DialogResult.Cancel);
+            Assert.Null(new ArrayCellCollectionEditor().EditValue(cancelled, cancelled, null));
         }
 
         [Fact]

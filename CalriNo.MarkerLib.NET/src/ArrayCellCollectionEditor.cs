@@ -54,8 +54,8 @@ namespace CalriNo.MarkerLib.NET
                     return value;
             }
 
-            // The dialog edits only this clone. The original is returned unchanged unless the user
-            // confirms with OK.
+            // The dialog edits only this clone. The value passed in is returned unchanged unless the
+            // user confirms with OK.
             clonedcollection = originalcollection.Clone();
 
             cef = new ArrayCellCollectionEditorForm();
@@ -85,7 +85,7 @@ namespace CalriNo.MarkerLib.NET
                 return clonedcollection;
             } 
             else
-                return originalcollection;
+                return value;
         } 
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
