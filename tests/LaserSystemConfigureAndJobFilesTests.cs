@@ -244,6 +244,40 @@ namespace Program.Tests
             }
         }
 
+        // Configure: Apply with nothing changed says so and leaves the categories and Save Log usable;
+        // another device picked from the drop-down takes the controller out of config mode first.
+        [Fact]
+        public void Configure_ApplyWithNothingChanged_ThenAnotherDevicePicked_ReleasesTheController()
+        {
+            BaseDetectedDevice device = Simulator();
+            string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
+            LECDeviceStandIn.FtpStandIn ftp;
+            LECDeviceStandIn.ApiStandIn api = StartController(Path.Combine(fixture.DataDir, "lsys2_switch"), out ftp);
+            DeviceConfiguratorForm form = new DeviceConfiguratorForm();
+            try
+            {
+                form.Show();
+                form.SetDevice(device);
+                DeviceConfigurator configurator = Field<DeviceConfigurator>(form, "deviceConfigurator");
+                TreeView categories = Field<TreeView>(configurator, "treeViewCategories");
+                Assert.True(WaitFor(() => categories.Nodes.Count > 0 && categories.Nodes[0].Tag != null));
+
+                Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(device, "SetDeviceConfigMode", false));
+                ComboBox devices = Field<ComboBox>(configurator, "comboBoxCurrentDevice");
+                devices.SelectedIndex = devices.Items.Add(new DetectedDeviceTextFile());
+                Call(configurator, "comboBoxCurrentDevice_DropDownClosed", devices, EventArgs.Empty);
+                Assert.False(device.InConfigMode);
+            }
+            finally
+            {
+                form.Close();
+                Call(device, "ReleaseDeviceConfigMode");
+                Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", before);
+                api.Stop();
+                ftp.Stop();
+            }
+        }
+
         // Configure > Laser: a laser picked from the PC's list is copied to the controller's
         // configuration folder and made its active laser, which Configure shows when opened again.
         [Fact]

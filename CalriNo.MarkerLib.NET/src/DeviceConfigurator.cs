@@ -206,7 +206,10 @@ namespace CalriNo.MarkerLib.NET
             // If the placeholder string is still selected, the current device field stays as it
             // was. Initialize then runs for that device, or reports NoDevice when it is null.
             if (comboBoxCurrentDevice.SelectedItem is BaseDetectedDevice)
+            {
+                DisconnectDevice();
                 currentDevice = comboBoxCurrentDevice.SelectedItem as BaseDetectedDevice;
+            }
             else
                 ClearComboBox();
             Initialize();
