@@ -262,6 +262,10 @@ namespace Program.Tests
                 TreeView categories = Field<TreeView>(configurator, "treeViewCategories");
                 Assert.True(WaitFor(() => categories.Nodes.Count > 0 && categories.Nodes[0].Tag != null));
 
+                Assert.Equal(LECResponse.NoError, configurator.ApplySettingsToDevice());
+                Assert.True(categories.Enabled);
+                Assert.True(Field<Button>(configurator, "buttonSaveLogToFile").Enabled);
+
                 Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(device, "SetDeviceConfigMode", false));
                 ComboBox devices = Field<ComboBox>(configurator, "comboBoxCurrentDevice");
                 devices.SelectedIndex = devices.Items.Add(new DetectedDeviceTextFile());

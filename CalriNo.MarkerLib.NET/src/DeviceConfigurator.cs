@@ -639,7 +639,7 @@ namespace CalriNo.MarkerLib.NET
             if (!settingsChanged)
             {
                 OnUpdateOutputWindow(false, LocStr.GetLocStr(3396), Color.Black, true);
-                OnUpdateOutputWindow(false, LocStr.GetLocStr(3397), Color.Black, true);
+                OnUpdateOutputWindow(true, LocStr.GetLocStr(3397), Color.Black, true);
                 return LECResponse.NoError;
             }
 
