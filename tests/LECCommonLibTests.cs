@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -67,6 +68,69 @@ namespace Program.Tests
             {
                 device.Stop();
             }
+        }
+
+        /// <summary>
+        /// The device's FTP store: the stand-in serving root on a free port of 127.0.0.1, which the
+        /// FTP port setting points FileManagement at until the stand-in is stopped.
+        /// </summary>
+        private static void WithDeviceFtp(Action<string, int> test)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "lecftp_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "jobs"));
+            File.WriteAllText(Path.Combine(root, "jobs", "part.wlb"), "job bytes");
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            LECDeviceStandIn.FtpStandIn ftp = new LECDeviceStandIn.FtpStandIn(root, port);
+            ftp.Start();
+            int settingPort = FileManagement.FtpPort;
+            FileManagement.FtpPort = port;
+            try
+            {
+                test(root, port);
+            }
+            finally
+            {
+                FileManagement.FtpPort = settingPort;
+                ftp.Stop();
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void DeviceFileList_WithNoLocalAddressChosen_ListsTheFiles()
+        {
+            WithDeviceFtp((root, port) =>
+            {
+                List<FileItem> list = new List<FileItem>();
+                Assert.Equal(LECResponse.OK, FileManagement.GetDeviceFileListByFTP(DeviceOS.Linux, "", "127.0.0.1", LECFolderLocation.FlashJob, "", ref list));
+                Assert.Equal(new[] { "part.wlb" }, list.Select(f => f.FileTitle).ToArray());
+            });
+        }
+
+        [Fact]
+        public void FtpConnectionMadeWithAHost_ReachesThatHost_BeforeAndAfterConnect()
+        {
+            WithDeviceFtp((root, port) =>
+            {
+                string local = Path.Combine(root, "part.wlb");
+                Type type = typeof(FileManagement).Assembly.GetType("CalriNo.BelnoNixLib.FtpConnection2");
+                object ftp = Activator.CreateInstance(type, "127.0.0.1:" + port, "operator", "secret");
+                Assert.True((bool)type.GetMethod("DownloadFile").Invoke(ftp, new object[] { "jobs/part.wlb", local }));
+                Assert.Equal("job bytes", File.ReadAllText(local));
+                File.Delete(local);
+                type.GetMethod("Connect").Invoke(ftp, null);
+                Assert.True((bool)type.GetMethod("DownloadFile").Invoke(ftp, new object[] { "jobs/part.wlb", local }));
+                Assert.Equal("job bytes", File.ReadAllText(local));
+            });
+        }
+
+        [Fact]
+        public void PackageSizeOfTheWobbleTable_IsThePacketItsBuilderMakes()
+        {
+            Assert.Equal(fpgacontrol.Set_Wobble(new short[257]).Length, fpgacontrol.PackageSize(LECOpcodes.SetWobble));
         }
 
         [Fact]

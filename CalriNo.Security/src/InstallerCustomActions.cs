@@ -104,13 +104,20 @@ namespace CalriNo.Security
             }
         }
         /// <summary>
-        /// Gives everyone modify access to a folder
+        /// Gives everyone modify access to a data folder. The program's own folder (where this
+        /// assembly is installed) and the folders above it are left as they are: users able to modify
+        /// them could replace the program's files.
         /// </summary>
         /// <param name="appPath">The path of the folder to give modify access rights to</param>
         private void SetACLPath(string appPath)
         {
             try
             {
+                string programFolder = Path.GetDirectoryName(GetType().Assembly.Location) + Path.DirectorySeparatorChar;
+                if (programFolder.StartsWith(Path.GetFullPath(appPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                {
+                    return;
+                }
                 // get security identifier for everyone
                 SecurityIdentifier world = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 // get directory info of the target
