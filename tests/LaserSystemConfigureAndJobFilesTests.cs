@@ -209,15 +209,16 @@ namespace Program.Tests
             Assert.Equal(new[] { 26, 0x10003 }, new[] { read.InterlockConfig, read.UserOutInit });
         }
 
-        // Configure: every category of the dialog reads what the controller holds (its active laser
-        // and lens among them) and opens; none takes the settings thread down.
-        [Fact]
-        public void Configure_EveryCategoryOpens_WithTheControllersSettings()
+        /// <summary>
+        /// The device configurator shown for the simulator, against the controller stand-in serving
+        /// folder, once its categories are listed; the controller is released afterwards.
+        /// </summary>
+        private void WithConfigurator(string folder, Action<BaseDetectedDevice, DeviceConfigurator, TreeView, LECDeviceStandIn.ApiStandIn> test)
         {
             BaseDetectedDevice device = Simulator();
             string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
             LECDeviceStandIn.FtpStandIn ftp;
-            LECDeviceStandIn.ApiStandIn api = StartController(Path.Combine(fixture.DataDir, "lsys2_configure"), out ftp);
+            LECDeviceStandIn.ApiStandIn api = StartController(Path.Combine(fixture.DataDir, folder), out ftp);
             DeviceConfiguratorForm form = new DeviceConfiguratorForm();
             try
             {
@@ -226,51 +227,7 @@ namespace Program.Tests
                 DeviceConfigurator configurator = Field<DeviceConfigurator>(form, "deviceConfigurator");
                 TreeView categories = Field<TreeView>(configurator, "treeViewCategories");
                 Assert.True(WaitFor(() => categories.Nodes.Count > 0 && categories.Nodes[0].Tag != null));
-                foreach (TreeNode category in categories.Nodes)
-                {
-                    ClickNode(categories, category);
-                    PropertyInfo initialized = category.Tag.GetType().GetProperty("Initialized", Private | BindingFlags.Public);
-                    Assert.True(WaitFor(() => (bool)initialized.GetValue(category.Tag, null)), category.Text + ": " + Field<Label>(configurator, "labelError").Text);
-                }
-                Assert.Contains(((int)APICommands.GetActiveLaser).ToString(), api.Received);
-                Assert.Contains(((int)APICommands.GetActiveLens).ToString(), api.Received);
-            }
-            finally
-            {
-                form.Close();
-                Environment.SetEnvironmentVariable("MRKLIB_REMOTE_API_PORT", before);
-                api.Stop();
-                ftp.Stop();
-            }
-        }
-
-        // Configure: Apply with nothing changed says so and leaves the categories and Save Log usable;
-        // another device picked from the drop-down takes the controller out of config mode first.
-        [Fact]
-        public void Configure_ApplyWithNothingChanged_ThenAnotherDevicePicked_ReleasesTheController()
-        {
-            BaseDetectedDevice device = Simulator();
-            string before = Environment.GetEnvironmentVariable("MRKLIB_REMOTE_API_PORT");
-            LECDeviceStandIn.FtpStandIn ftp;
-            LECDeviceStandIn.ApiStandIn api = StartController(Path.Combine(fixture.DataDir, "lsys2_switch"), out ftp);
-            DeviceConfiguratorForm form = new DeviceConfiguratorForm();
-            try
-            {
-                form.Show();
-                form.SetDevice(device);
-                DeviceConfigurator configurator = Field<DeviceConfigurator>(form, "deviceConfigurator");
-                TreeView categories = Field<TreeView>(configurator, "treeViewCategories");
-                Assert.True(WaitFor(() => categories.Nodes.Count > 0 && categories.Nodes[0].Tag != null));
-
-                Assert.Equal(LECResponse.NoError, configurator.ApplySettingsToDevice());
-                Assert.True(categories.Enabled);
-                Assert.True(Field<Button>(configurator, "buttonSaveLogToFile").Enabled);
-
-                Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(device, "SetDeviceConfigMode", false));
-                ComboBox devices = Field<ComboBox>(configurator, "comboBoxCurrentDevice");
-                devices.SelectedIndex = devices.Items.Add(new DetectedDeviceTextFile());
-                Call(configurator, "comboBoxCurrentDevice_DropDownClosed", devices, EventArgs.Empty);
-                Assert.False(device.InConfigMode);
+                test(device, configurator, categories, api);
             }
             finally
             {
@@ -280,6 +237,43 @@ namespace Program.Tests
                 api.Stop();
                 ftp.Stop();
             }
+        }
+
+        // Configure: every category of the dialog reads what the controller holds (its active laser
+        // and lens among them) and opens; none takes the settings thread down.
+        [Fact]
+        public void Configure_EveryCategoryOpens_WithTheControllersSettings()
+        {
+            WithConfigurator("lsys2_configure", (device, configurator, categories, api) =>
+            {
+                foreach (TreeNode category in categories.Nodes)
+                {
+                    ClickNode(categories, category);
+                    PropertyInfo initialized = category.Tag.GetType().GetProperty("Initialized", Private | BindingFlags.Public);
+                    Assert.True(WaitFor(() => (bool)initialized.GetValue(category.Tag, null)), category.Text + ": " + Field<Label>(configurator, "labelError").Text);
+                }
+                Assert.Contains(((int)APICommands.GetActiveLaser).ToString(), api.Received);
+                Assert.Contains(((int)APICommands.GetActiveLens).ToString(), api.Received);
+            });
+        }
+
+        // Configure: Apply with nothing changed says so and leaves the categories and Save Log usable;
+        // another device picked from the drop-down takes the controller out of config mode first.
+        [Fact]
+        public void Configure_ApplyWithNothingChanged_ThenAnotherDevicePicked_ReleasesTheController()
+        {
+            WithConfigurator("lsys2_switch", (device, configurator, categories, api) =>
+            {
+                Assert.Equal(LECResponse.NoError, configurator.ApplySettingsToDevice());
+                Assert.True(categories.Enabled);
+                Assert.True(Field<Button>(configurator, "buttonSaveLogToFile").Enabled);
+
+                Assert.Equal(LECResponse.LEC_OK, (LECResponse)Call(device, "SetDeviceConfigMode", false));
+                ComboBox devices = Field<ComboBox>(configurator, "comboBoxCurrentDevice");
+                devices.SelectedIndex = devices.Items.Add(new DetectedDeviceTextFile());
+                Call(configurator, "comboBoxCurrentDevice_DropDownClosed", devices, EventArgs.Empty);
+                Assert.False(device.InConfigMode);
+            });
         }
 
         // Configure > Laser: a laser picked from the PC's list is copied to the controller's
