@@ -127,6 +127,43 @@ namespace Program.Tests
             });
         }
 
+        // The connection's file and folder calls on the device's store: a file's size and time come
+        // in the reply; a folder is deleted from the store's top; a folder copy keeps to its recurse
+        // flag, and an upload failed below it fails the copy.
+        [Fact]
+        public void FtpFileAndFolderCalls_GiveWhatTheStoreHolds()
+        {
+            WithDeviceFtp((root, port) =>
+            {
+                Type type = typeof(FileManagement).Assembly.GetType("CalriNo.BelnoNixLib.FtpConnection2");
+                object ftp = Activator.CreateInstance(type, "127.0.0.1:" + port, "operator", "secret");
+                Func<string, object[], object> call = (name, args) => type.GetMethod(name).Invoke(ftp, args);
+                Assert.Equal("9", call("GetFileSize", new object[] { "jobs/part.wlb" }));
+                Assert.Equal(File.GetLastWriteTimeUtc(Path.Combine(root, "jobs", "part.wlb")).ToString(), call("GetFileCreatedDateTime", new object[] { "jobs/part.wlb" }));
+
+                Directory.CreateDirectory(Path.Combine(root, "old", "sub"));
+                File.WriteAllText(Path.Combine(root, "old", "sub", "a.txt"), "a");
+                File.WriteAllText(Path.Combine(root, "old", "b.txt"), "b");
+                Assert.True((bool)call("DeleteDirectory", new object[] { "old" }));
+                Assert.False(Directory.Exists(Path.Combine(root, "old")));
+                Assert.Equal("", type.GetProperty("WorkDir").GetValue(ftp, null));
+
+                Directory.CreateDirectory(Path.Combine(root, "jobs", "deep"));
+                File.WriteAllText(Path.Combine(root, "jobs", "deep", "z.txt"), "z");
+                string local = Path.Combine(root, "pc");
+                type.GetProperty("WorkDir").SetValue(ftp, "jobs", null);
+                Assert.True((bool)call("DownloadDirectory", new object[] { local + "/", false }));
+                Assert.Equal(new[] { "part.wlb" }, Directory.GetFiles(local, "*", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray());
+
+                Directory.CreateDirectory(Path.Combine(local, "up", "sub"));
+                File.WriteAllText(Path.Combine(local, "up", "top.txt"), "top");
+                File.WriteAllText(Path.Combine(local, "up", "sub", "a.txt"), "a");
+                Directory.CreateDirectory(Path.Combine(root, "up"));
+                File.WriteAllText(Path.Combine(root, "up", "sub"), "a file where the folder goes");
+                Assert.False((bool)call("UploadDirectory", new object[] { Path.Combine(local, "up"), true, "*" }));
+            });
+        }
+
         [Fact]
         public void PackageSizeOfTheWobbleTable_IsThePacketItsBuilderMakes()
         {

@@ -276,6 +276,21 @@ namespace Program.Tests
             });
         }
 
+        // Configure: an upload the controller does not take is logged as an error, and the categories
+        // and Save Log are usable again.
+        [Fact]
+        public void Configure_ApplyFailing_LeavesTheCategoriesUsable()
+        {
+            WithConfigurator("lsys2_refused", (device, configurator, categories, api) =>
+            {
+                api.Stop();
+                object comPorts = categories.Nodes.Cast<TreeNode>().Single(n => n.Tag.GetType().Name == "COMPortSettings").Tag;
+                comPorts.GetType().GetProperty("Invalid").SetValue(comPorts, true, null);
+                Assert.Equal(LECResponse.BUSY, configurator.ApplySettingsToDevice());
+                Assert.True(WaitFor(() => categories.Enabled && Field<Button>(configurator, "buttonSaveLogToFile").Enabled));
+            });
+        }
+
         // Configure > Laser: a laser picked from the PC's list is copied to the controller's
         // configuration folder and made its active laser, which Configure shows when opened again.
         [Fact]

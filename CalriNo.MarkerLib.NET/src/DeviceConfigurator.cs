@@ -670,6 +670,7 @@ namespace CalriNo.MarkerLib.NET
                         LECResponse result = settings.SetDeviceSettings();
                         if (result != LECResponse.NoError)
                         {
+                            OnUpdateOutputWindow(true, LocStr.GetLocStr(3398) + " : " + result.ToString(), Color.Red, true);
                             if (ei != null)
                                 ei(this, result);
                             LECLibrary.Instance.Log(LoggingFlag.lf_ConfigChange, "DeviceConfigurator.ApplySettingsToDeviceThread - Error: " + result.ToString());

@@ -202,7 +202,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "DownloadFile (" + remoteFile + ") GetResponseStream() exception: " + str);
                 ftpResponse.Close();
                 return false;
@@ -220,7 +220,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "DownloadFile (" + remoteFile + ") ftpStream.Read() exception: " + str);
                 fs.Close();
                 ftpStream.Close();
@@ -238,7 +238,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "DownloadFile (" + remoteFile + ") exception: " + str);
                 returnCode = false;
             }
@@ -284,7 +284,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "UploadFile GetRequestStream() (" + remoteFile + ") exception: " + str);
                 if (ftpStream != null)
                     ftpStream.Close();
@@ -316,7 +316,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "UploadFile ftp send(" + remoteFile + ") exception: " + str);
                 returnCode = false;
             }
@@ -361,7 +361,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "Delete (" + deleteFile + ") exception: " + str);
                 return false;
             }
@@ -403,7 +403,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "Rename (" + newFileName + ") exception: " + str);
                 return false;
             }
@@ -463,7 +463,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "RemoveDirectory (" + targetDirectory + ") exception: " + str);
                 return false;
             }
@@ -476,12 +476,12 @@ namespace CalriNo.BelnoNixLib
             string saveWorkDir = this.WorkDir;
 
             ChangeWorkDir(directoryName);
-            string dname = saveWorkDir + "/" + directoryName;
-            // This check rejects names that ChangeWorkDir does not append verbatim, such as "..".
-            // With an empty WorkDir the expected value starts with "/" while WorkDir holds the
-            // bare name, so the call returns false without deleting anything.
+            string dname = ("" == saveWorkDir) ? directoryName : saveWorkDir + "/" + directoryName;
+            // This check rejects names that ChangeWorkDir does not append verbatim, such as "..",
+            // and puts WorkDir back as it was.
             if (dname.CompareTo(this.WorkDir) != 0)
             {
+                this.WorkDir = saveWorkDir;
                 return false;
             }
             string dirName = this.WorkDir;
@@ -549,7 +549,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException e)
             {
                 FtpWebResponse response = (FtpWebResponse)e.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : e.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "CreateDirectory (" + newDirectory + ") exception: " + str);
                 return false;
             }
@@ -578,7 +578,8 @@ namespace CalriNo.BelnoNixLib
             {
                 foreach (string dir in Directory.GetDirectories(path))
                 {
-                    UploadDirectory(dir, recurse, mask);
+                    if (!UploadDirectory(dir, recurse, mask))
+                        returnCode = false;
                 }
             }
 
@@ -601,7 +602,7 @@ namespace CalriNo.BelnoNixLib
                 {
                     for (int i = 0; i < files.Length; i++)
                     {
-                        if (files[i].IsDirectory)
+                        if (recurse && files[i].IsDirectory)
                         {
                             // Names with separators, colons, "." or ".." are skipped so an entry
                             // can neither leave the local target folder nor corrupt WorkDir.
@@ -684,7 +685,9 @@ namespace CalriNo.BelnoNixLib
                 string str = null;
                 try
                 {
-                    str = sr.ReadToEnd();
+                    // The time stamp comes in the reply (LastModified); the stream holds no data.
+                    sr.ReadToEnd();
+                    str = ftpResponse.LastModified.ToString();
                 }
                 catch (Exception Ex)
                 {
@@ -701,7 +704,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException Ex)
             {
                 FtpWebResponse response = (FtpWebResponse)Ex.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : Ex.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "GetFileCreatedDateTime (" + fileName + ") exception: " + str);
             }
             return "";
@@ -731,11 +734,10 @@ namespace CalriNo.BelnoNixLib
 
                 ftpStream = ftpResponse.GetResponseStream();
                 StreamReader sr = new StreamReader(ftpStream);
-                string str = null;
+                // The size comes in the reply (ContentLength); the stream holds no data.
+                string str = ftpResponse.ContentLength.ToString();
                 try
                 {
-                    // str stays null when the stream has no data, unlike GetFileCreatedDateTime,
-                    // which returns "" in that case.
                     while (sr.Peek() != -1)
                     {
                         str = sr.ReadToEnd();
@@ -744,7 +746,7 @@ namespace CalriNo.BelnoNixLib
                 catch (WebException e)
                 {
                     FtpWebResponse response = (FtpWebResponse)e.Response;
-                    string str2 = response.StatusDescription;
+                    string str2 = response != null ? response.StatusDescription : e.Message;
                     Logging.Instance.Log(LoggingFlag.lf_Always, "GetFileSize (" + fileName + ") exception: " + str2);
                     return "";
                 }
@@ -758,7 +760,7 @@ namespace CalriNo.BelnoNixLib
             catch (WebException Ex)
             {
                 FtpWebResponse response = (FtpWebResponse)Ex.Response;
-                string str = response.StatusDescription;
+                string str = response != null ? response.StatusDescription : Ex.Message;
                 Logging.Instance.Log(LoggingFlag.lf_Always, "GetFileSize (" + fileName + ") exception: " + str);
             }
             return "";
@@ -894,7 +896,7 @@ namespace CalriNo.BelnoNixLib
                 }
                 catch (WebException e)
                 {
-                    string strerror = ((FtpWebResponse)e.Response).StatusDescription;
+                    string strerror = e.Response != null ? ((FtpWebResponse)e.Response).StatusDescription : e.Message;
                     int ercode = (int)((FtpWebResponse)e.Response).StatusCode;
                     Logging.Instance.Log(LoggingFlag.lf_Always, "DirectoryListDetailed GetResponse exception description: " + strerror + " Code: " + ercode);
                     string[] str2 = new string[1];
@@ -919,7 +921,7 @@ namespace CalriNo.BelnoNixLib
                 }
                 catch (WebException e)
                 {
-                    string strerror = ((FtpWebResponse)e.Response).StatusDescription;
+                    string strerror = e.Response != null ? ((FtpWebResponse)e.Response).StatusDescription : e.Message;
                     Logging.Instance.Log(LoggingFlag.lf_Always, "DirectoryListDetailed GetResponseStream exception: " + strerror);
                     string[] str2 = new string[1];
                     str2[0] = "";

@@ -143,7 +143,7 @@ namespace CalriNo.LECCommonLib
 
             string remoteName = ConvertToLegalFTPFileName(Path.GetFileName(localFilePath));
             FtpConnection2 ftp = Open(localIPAddress, remoteIPAddress, location);
-            // GetFileSize gives "" when the file is missing; an answered size comes in the reply, not the stream (null)
+            // GetFileSize gives "" when the file is missing, else its size
             if (!overwrite && ftp.GetFileSize(remoteName) != "")
             {
                 ftp.Disconnect();
